@@ -1,0 +1,98 @@
+using UnityEngine;
+
+public class AreaCamEvent : MonoBehaviour {
+	
+	public Transform areaCameraTrans;
+	
+	[System.NonSerialized]
+	public CameraController camController;
+	
+	[System.NonSerialized]
+	public AreaCamera areaCamBehaviour;
+	
+
+	public float cameraEase = 1;
+	public float easeIn;
+	public float easeOut;
+	
+	public Transform lookTarget;
+	
+	public bool disablePlayerShoot = true;
+	public bool disablePlayerDodge = true;
+	public bool disablePlayerJump = false;
+	public bool disablePlayerMove = false;
+	
+	// Use this for initialization
+	public void Awake () {
+		
+		InitInfo();
+		
+	}
+	
+	public void InitInfo() {
+		
+		// Run in Awake so the references exist before OnEnable, which uses them; a missing
+		// MainCamera tag throws.
+		camController = (CameraController) GameObject.FindGameObjectWithTag("MainCamera").GetComponent(typeof(CameraController));
+		areaCamBehaviour = (AreaCamera)camController.GetComponent(typeof(AreaCamera));
+		
+	}
+	
+	void OnEnable() {
+	
+		// Index 1 selects the area camera, 0 returns to the default.
+		camController.SwitchCam(1);
+		areaCamBehaviour.Init(areaCameraTrans, cameraEase, easeIn, easeOut);
+		
+		DisablePlayer(true);
+		
+		// Look target is optional; without it the area camera keeps its own aim.
+		if (lookTarget != null)  areaCamBehaviour.SetCameraLookTarget(lookTarget);
+		
+	}
+	
+	void OnDisable() {
+		
+		camController.SwitchCam(0);
+		
+		// Disabling restores every control, whatever state it had before.
+		DisablePlayer(false);
+		
+	}
+	
+	public void DisablePlayer(bool b) {
+		
+		// b equal to true means lock the controls set by the flags.
+		bool blank = true;
+		
+		//checks for a player physics motor
+		CharController charController = (CharController) FindObjectOfType(typeof(CharController));
+		CharPhysMotor touchMe = (CharPhysMotor)FindObjectOfType(typeof(CharPhysMotor));
+		
+		// In the Heaven level controls are left untouched; touchMe must exist whenever
+		// charController does.
+		if (charController && Application.loadedLevelName != "Heaven")
+		{
+			if (b == blank) {
+				charController.disableShoot_ = disablePlayerShoot;
+				charController.disableDodge_ = disablePlayerDodge;
+				touchMe.disableJump_ = disablePlayerJump;
+				// Move is enabled unless disablePlayerMove is set.
+				charController.PlayerControlActive(!disablePlayerMove);
+			} else {
+				charController.disableShoot_ = false;
+				charController.disableDodge_ = false;
+				touchMe.disableJump_ = false;
+				charController.PlayerControlActive(true);
+				
+			}
+		
+		}
+			
+	}
+	
+	void Update() {
+		
+	}
+	
+}

@@ -1,0 +1,5 @@
+public enum CamStates : int {
+    near = 0,
+    far = 1,
+    moving = 2
+}

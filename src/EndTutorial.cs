@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks a tutorial as done when the player enters, so a pending or shown popup fades out.
+/// </summary>
+public class EndTutorial : MonoBehaviour {
+	TutorialPopup _tutorialPopup;
+	bool _canTrigger = true;
+	public bool debugDraw;
+	public TutorialType tutorialType;
+	public bool repeat;
+
+	// Use this for initialization
+	void Start () {
+		_tutorialPopup = GameObject.Find("TutorialPopup").GetComponent(typeof(TutorialPopup)) as TutorialPopup;
+
+		MeshRenderer mr = gameObject.GetComponent(typeof(MeshRenderer)) as MeshRenderer;
+		mr.enabled = debugDraw;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	
+	void OnTriggerEnter(Collider other){
+		if (other.gameObject.CompareTag("Player"))
+		{
+			if(_canTrigger)
+				_tutorialPopup.EndTutorial((int)tutorialType);
+		}
+		// Any collider, not only the player, uses up a non-repeating box.
+		if(!repeat)
+			_canTrigger = false;
+	}
+}

@@ -1,0 +1,6 @@
+public enum EventTriggerType : int {
+    area = 0,
+    startOfLevel = 1,
+    variable = 2,
+    other = 3
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds only a single public object field.
+/// </summary>
+public class FiniteStateMachine : MonoBehaviour {
+
+	public object placeHolder;
+}

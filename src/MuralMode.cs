@@ -1,0 +1,4 @@
+public enum MuralMode : int {
+    still = 0,
+    video = 1
+}

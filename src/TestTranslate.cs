@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class TestTranslate : MonoBehaviour {
+
+	public Transform targetTransform;
+	Vector3 pos;
+	Vector3 hdelta;
+	Vector3 targetTransformp;
+	public float descendFactor = 0.1f; 
+	public float hmaxspeed = 50;
+	public float hspeed = 1;
+	public float timeToMaxSpeed = 2;
+
+	// Use this for initialization
+	void Start () {
+		pos = transform.position;
+		targetTransformp = targetTransform.position;
+
+		hdelta = targetTransformp - pos;
+		hdelta.y = 0;
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+		pos.y = Mathf.Lerp (pos.y, targetTransformp.y, descendFactor);
+		hdelta = hdelta.normalized * hspeed * Time.deltaTime;
+		pos += hdelta;
+		transform.position = pos;
+
+		if (hspeed < hmaxspeed) {
+			hspeed += hmaxspeed / timeToMaxSpeed * Time.deltaTime;
+		} else {
+			hspeed = 30;
+		}
+
+	}
+}

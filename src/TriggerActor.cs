@@ -1,0 +1,49 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Put on the player. It routes hits on child colliders named EntryColl and ExitColl to the Trigger
+/// on their parent.
+/// </summary>
+[Serializable]
+public class TriggerActor : MonoBehaviour
+{
+    [NonSerialized]
+    public Trigger triggerComponent = null;
+
+    public virtual void Start()
+    {
+    }
+
+    public virtual void Update()
+    {
+    }
+
+    public virtual void OnTriggerEnter(Collider other)
+    {
+        var colliderName = other.gameObject.name;
+        if (colliderName == "EntryColl")
+        {
+            GameObject gObj = other.transform.parent.gameObject;
+            // Remembers the trigger last entered. ExitAction goes to that trigger, not the one
+            // that owns the exit collider.
+            triggerComponent = (Trigger) gObj.GetComponent(typeof(Trigger) as Type);
+            triggerComponent.EntryAction();
+        }
+    }
+
+    public virtual void OnTriggerExit(Collider other)
+    {
+        var collName = other.gameObject.name;
+        if (collName == "ExitColl")
+        {
+            GameObject gObj = other.transform.parent.gameObject;
+            // Throws if an ExitColl is left before any EntryColl has been entered.
+            triggerComponent.ExitAction();
+        }
+    }
+
+    public virtual void Main()
+    {
+    }
+}

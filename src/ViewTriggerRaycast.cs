@@ -1,0 +1,50 @@
+using UnityEngine;
+using UnityScript.Lang;
+
+//put this on your main camera
+public class ViewTriggerRaycast : MonoBehaviour {
+	//don't change this stuff
+	[HideInInspector]
+	public int raycastLength = 50;
+	/// <summary>
+	/// Assigned by ViewTriggerZone on player entry; Update reads it, so it must be set before this
+	/// component is enabled.
+	/// </summary>
+	[HideInInspector]
+	public ViewTriggerChecker viewTriggerChecker;
+	// Use this for initialization
+	void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		//reset boolean
+		viewTriggerChecker.inView = false;
+
+		RaycastHit hit;
+
+		RaycastHit[] hitsToSkip = null;
+		var hits = new Array();
+
+		//get all hits from raycast
+		hitsToSkip = Physics.RaycastAll(transform.position, transform.forward, raycastLength);
+
+		//only add hits without this tag
+		foreach(RaycastHit h in hitsToSkip)
+		{
+			hit = h;
+			// Zone volumes are skipped so the camera's own enclosing trigger does not block the
+			// view check.
+			if (hit.transform.gameObject.tag != "ViewTriggerZone")
+				hits.push(hit);
+		}
+
+		if (hits.length >= 1){
+			hit = (RaycastHit)hits[0];
+			if (hit.transform.gameObject == viewTriggerChecker.gameObject)
+			{
+				viewTriggerChecker.inView = true;
+			}
+		}
+	}
+}
