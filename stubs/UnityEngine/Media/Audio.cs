@@ -1,0 +1,107 @@
+// Stand-in for Unity's API (not Unity): audio and movie clocks (no sound, no picture): a clip plays for its length.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class AudioClip : Object
+	{
+		public float length;
+
+		public AudioClip() { }
+		public AudioClip(string name, float length) { this.name = name; this.length = length; }
+	}
+
+	public class AudioListener : Behaviour
+	{
+		public static float volume = 1f;
+		public static bool pause;
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f;
+		public float pitch = 1f;
+		public bool loop;
+		public bool mute;
+		public bool playOnAwake = true;
+		public bool ignoreListenerPause;
+		public int priority = 128;
+		public float minDistance = 1f;
+		public float maxDistance = 500f;
+		public float panLevel = 1f;
+		public float time;
+		bool playing, paused;
+		float delay;
+		int started;
+
+		public bool isPlaying { get { return playing && delay <= 0f; } }
+
+		// Play resumes a paused source; otherwise the clip starts from its beginning.
+		public void Play()
+		{
+			delay = 0f;
+			if (!paused) time = 0f;
+			paused = false;
+			playing = clip != null;
+		}
+
+		public void PlayDelayed(float delay) { Play(); this.delay = delay; }
+		public void Stop() { playing = paused = false; time = 0f; delay = 0f; }
+		public void Pause() { if (playing) paused = true; playing = false; }
+		public void PlayOneShot(AudioClip clip) { }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { }
+
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
+
+		internal void Step(float dt)
+		{
+			if (started != GetInstanceID())
+			{
+				started = GetInstanceID();
+				if (playOnAwake && !playing && !paused) Play();
+			}
+			if (!playing || AudioListener.pause && !ignoreListenerPause) return;
+			if (delay > 0f) { delay -= dt; return; }
+			if (clip == null) { playing = false; return; }
+			time += dt * Mathf.Abs(pitch);
+			if (time < clip.length) return;
+			if (loop && clip.length > 0f) time %= clip.length;
+			else Stop();
+		}
+	}
+
+	public class MovieTexture : Texture
+	{
+		public float duration;
+		public bool loop;
+		public AudioClip audioClip;
+		public bool isReadyToPlay = true;
+		internal float time;
+		bool playing, paused;
+		internal static readonly List<MovieTexture> Running = new List<MovieTexture>();
+
+		public bool isPlaying { get { return playing; } }
+
+		public void Play()
+		{
+			if (!paused) time = 0f;
+			paused = false;
+			playing = true;
+			if (!Running.Contains(this)) Running.Add(this);
+		}
+
+		public void Pause() { if (playing) paused = true; playing = false; }
+		public void Stop() { playing = paused = false; time = 0f; Running.Remove(this); }
+
+		internal void Step(float dt)
+		{
+			if (!playing) return;
+			time += dt;
+			if (time < duration) return;
+			if (loop && duration > 0f) time %= duration;
+			else Stop();
+		}
+	}
+}

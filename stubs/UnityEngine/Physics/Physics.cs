@@ -1,0 +1,258 @@
+// Stand-in for Unity's API (not Unity): Physics settings and queries (rays against collider boxes, real spheres for SphereCollider).
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine
+{
+	public struct RaycastHit
+	{
+		public Vector3 point { get; set; }
+		public Vector3 normal { get; set; }
+		public float distance { get; set; }
+		public Collider collider { get; internal set; }
+		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
+		// The body's transform when the collider has one, as in Unity.
+		public Transform transform
+		{
+			get
+			{
+				if (collider == null) return null;
+				Rigidbody rb = collider.attachedRigidbody;
+				return rb != null ? rb.transform : collider.transform;
+			}
+		}
+	}
+
+	// Two colliders in a fixed order (by instance id), compared by reference.
+	internal readonly struct ColliderPair : IEquatable<ColliderPair>
+	{
+		public readonly Collider a, b;
+		public ColliderPair(Collider x, Collider y)
+		{
+			if (x.GetInstanceID() <= y.GetInstanceID()) { a = x; b = y; }
+			else { a = y; b = x; }
+		}
+		public bool Equals(ColliderPair o) { return ReferenceEquals(a, o.a) && ReferenceEquals(b, o.b); }
+		public override bool Equals(object o) { return o is ColliderPair p && Equals(p); }
+		public override int GetHashCode() { return RuntimeHelpers.GetHashCode(a) * 397 ^ RuntimeHelpers.GetHashCode(b); }
+	}
+
+	public static partial class Physics
+	{
+		public const int DefaultRaycastLayers = -5, AllLayers = -1;
+		static readonly Vector3 DefaultGravity = new Vector3(0f, -9.81f, 0f);
+		public static Vector3 gravity = DefaultGravity;
+		static readonly HashSet<ColliderPair> ignored = new HashSet<ColliderPair>();
+		// Bit l2 of layerCollides[l1]: layers l1 and l2 collide.
+		static readonly int[] layerCollides = NewLayerTable();
+		// Overlaps up to this deep count as touching, not as penetration.
+		internal const float Skin = 1e-4f;
+
+		static int[] NewLayerTable() { int[] t = new int[32]; for (int i = 0; i < 32; i++) t[i] = -1; return t; }
+
+		// Back to a fresh scene's settings (Engine.Reset).
+		internal static void Reset()
+		{
+			gravity = DefaultGravity;
+			ignored.Clear();
+			for (int i = 0; i < 32; i++) layerCollides[i] = -1;
+			contacts.Clear();
+			anchors.Clear();
+		}
+
+		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true)
+		{
+			if (collider1 == null || collider2 == null) return;
+			if (ignore) ignored.Add(new ColliderPair(collider1, collider2));
+			else ignored.Remove(new ColliderPair(collider1, collider2));
+		}
+
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		{
+			layer1 &= 31; layer2 &= 31;
+			if (ignore) { layerCollides[layer1] &= ~(1 << layer2); layerCollides[layer2] &= ~(1 << layer1); }
+			else { layerCollides[layer1] |= 1 << layer2; layerCollides[layer2] |= 1 << layer1; }
+		}
+
+		internal static bool Collides(Collider a, Collider b)
+		{
+			return (layerCollides[a.gameObject.layer & 31] & (1 << (b.gameObject.layer & 31))) != 0 && !ignored.Contains(new ColliderPair(a, b));
+		}
+
+		// Every enabled collider on an active object.
+		internal static List<Collider> LiveColliders()
+		{
+			var list = new List<Collider>();
+			foreach (GameObject go in Engine.LiveObjects)
+				if (go != null && go.activeInHierarchy)
+					foreach (Component c in go.GetComponents(typeof(Collider)))
+						if (c != null && ((Collider)c).enabled) list.Add((Collider)c);
+			return list;
+		}
+
+		// ---- queries ----
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			return Raycast(origin, direction, out RaycastHit hit, distance, layerMask);
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			return Nearest(Cast(origin, direction, 0f, distance, layerMask), out hitInfo);
+		}
+
+		public static bool Raycast(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			return Raycast(ray.origin, ray.direction, out RaycastHit hit, distance, layerMask);
+		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			return Raycast(ray.origin, ray.direction, out hitInfo, distance, layerMask);
+		}
+
+		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			return Cast(origin, direction, 0f, distance, layerMask).ToArray();
+		}
+
+		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers)
+		{
+			return Linecast(start, end, out RaycastHit hit, layerMask);
+		}
+
+		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers)
+		{
+			Vector3 d = end - start;
+			return Raycast(start, d, out hitInfo, d.magnitude, layerMask);
+		}
+
+		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			return Nearest(Cast(origin, direction, radius, distance, layerMask), out hitInfo);
+		}
+
+		public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			return SphereCast(ray.origin, radius, ray.direction, out hitInfo, distance, layerMask);
+		}
+
+		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers)
+		{
+			var found = new List<Collider>();
+			foreach (Collider c in LiveColliders())
+				if ((layerMask & (1 << (c.gameObject.layer & 31))) != 0 && c.bounds.SqrDistance(position) <= radius * radius) found.Add(c);
+			return found.ToArray();
+		}
+
+		static bool Nearest(List<RaycastHit> hits, out RaycastHit nearest)
+		{
+			nearest = new RaycastHit();
+			bool any = false;
+			foreach (RaycastHit h in hits)
+				if (!any || h.distance < nearest.distance) { nearest = h; any = true; }
+			return any;
+		}
+
+		// Every collider the ray (a sphere of radius grow when > 0) meets within maxDistance; triggers included, a collider holding the start skipped.
+		static List<RaycastHit> Cast(Vector3 origin, Vector3 direction, float grow, float maxDistance, int layerMask)
+		{
+			var hits = new List<RaycastHit>();
+			if (direction.sqrMagnitude < 1e-12f) return hits;
+			Vector3 d = direction.normalized;
+			foreach (Collider c in LiveColliders())
+			{
+				if ((layerMask & (1 << (c.gameObject.layer & 31))) == 0) continue;
+				if (Hit(c, origin, d, grow, out float dist, out Vector3 normal) && dist <= maxDistance)
+					hits.Add(new RaycastHit { collider = c, distance = dist, normal = normal, point = origin + d * dist - normal * grow });
+			}
+			return hits;
+		}
+
+		static bool Hit(Collider c, Vector3 o, Vector3 d, float grow, out float dist, out Vector3 normal)
+		{
+			dist = 0f;
+			normal = Vector3.zero;
+			Bounds b = c.bounds;
+			if (c is SphereCollider)
+			{
+				Vector3 m = o - b.center;
+				float r = b.extents.x + grow, bq = Vector3.Dot(m, d), cq = m.sqrMagnitude - r * r;
+				if (cq < 0f || bq > 0f || bq * bq < cq) return false;
+				dist = -bq - Mathf.Sqrt(bq * bq - cq);
+				normal = (m + d * dist).normalized;
+				return true;
+			}
+			Vector3 lo = b.min - Vector3.one * grow, hi = b.max + Vector3.one * grow;
+			float tNear = float.NegativeInfinity, tFar = float.PositiveInfinity;
+			int axis = -1;
+			for (int i = 0; i < 3; i++)
+			{
+				if (Mathf.Abs(d[i]) < 1e-9f)
+				{
+					if (o[i] < lo[i] || o[i] > hi[i]) return false;
+					continue;
+				}
+				float t1 = (lo[i] - o[i]) / d[i], t2 = (hi[i] - o[i]) / d[i];
+				if (t1 > t2) { float x = t1; t1 = t2; t2 = x; }
+				if (t1 > tNear) { tNear = t1; axis = i; }
+				tFar = Mathf.Min(tFar, t2);
+			}
+			if (axis < 0 || tNear < 0f || tNear > tFar) return false;
+			dist = tNear;
+			normal[axis] = d[axis] > 0f ? -1f : 1f;
+			return true;
+		}
+
+		// ---- shared by the step and CharacterController ----
+
+		// Smallest move along one axis that takes box a out of box b, and its direction (axes whose bit is in frozen not used); false when they only touch or are apart.
+		internal static bool Depenetrate(Bounds a, Bounds b, int frozen, out Vector3 push, out Vector3 normal)
+		{
+			push = normal = Vector3.zero;
+			Vector3 amin = a.min, amax = a.max, bmin = b.min, bmax = b.max;
+			float best = float.PositiveInfinity, sign = 0f;
+			int axis = -1;
+			bool overlap = true;
+			for (int i = 0; i < 3; i++)
+			{
+				float up = bmax[i] - amin[i], down = amax[i] - bmin[i];
+				if (up <= Skin || down <= Skin) overlap = false;
+				if ((frozen & (1 << i)) != 0) continue;
+				if (up < best) { best = up; axis = i; sign = 1f; }
+				if (down < best) { best = down; axis = i; sign = -1f; }
+			}
+			if (axis < 0) return false;
+			push[axis] = sign * best;
+			normal[axis] = sign;
+			return overlap;
+		}
+
+		// How many pieces a move is cut into so a box never jumps more than half its size along an axis.
+		internal static int Substeps(Bounds box, Vector3 move)
+		{
+			Vector3 size = box.size;
+			float n = 1f;
+			for (int i = 0; i < 3; i++) n = Mathf.Max(n, Mathf.Ceil(Mathf.Abs(move[i]) / Mathf.Max(size[i] * 0.5f, 0.01f)));
+			return (int)Mathf.Min(n, 64f);
+		}
+
+		// Non-trigger colliders that stop a CharacterController: not its own object's, its children's or its body's.
+		internal static List<Collider> Blockers(CharacterController cc)
+		{
+			var list = new List<Collider>();
+			Rigidbody own = cc.attachedRigidbody;
+			foreach (Collider c in LiveColliders())
+			{
+				if (c.isTrigger || ReferenceEquals(c, cc) || !Collides(cc, c)) continue;
+				if (own != null && ReferenceEquals(c.attachedRigidbody, own)) continue;
+				bool mine = false;
+				for (Transform t = c.transform; t != null && !mine; t = t.parent) mine = ReferenceEquals(t, cc.transform);
+				if (!mine) list.Add(c);
+			}
+			return list;
+		}
+	}
+}
