@@ -201,17 +201,17 @@ public class CharIKAttraction : MonoBehaviour
     {
         // Handlers are pushed as start, update, exit triples; the numbers passed to ChangeState
         // elsewhere (0 default, 1 turning toward, 2 attracted, 3 turning back) follow this order.
-        this.fsm_.stateList.Push(new CompilerGenerated.fx(DefaultStart));
-        this.fsm_.stateList.Push(new CompilerGenerated.fx(DefaultUpdate));
-        this.fsm_.stateList.Push(new CompilerGenerated.fx(DefaultExit));
-        this.fsm_.stateList.Push(new CompilerGenerated.fx(DtoAStart));
-        this.fsm_.stateList.Push(new CompilerGenerated.fx(DtoAUpdate));
-        this.fsm_.stateList.Push(new CompilerGenerated.fx(DtoAExit));
-        this.fsm_.stateList.Push(new CompilerGenerated.fx(AttractedStart));
-        this.fsm_.stateList.Push(new CompilerGenerated.fx(AttractedUpdate));
-        this.fsm_.stateList.Push(new CompilerGenerated.fx(AttractedExit));
-        this.fsm_.stateList.Push(new CompilerGenerated.fx(AtoDStart));
-        this.fsm_.stateList.Push(new CompilerGenerated.fx(AtoDUpdate));
-        this.fsm_.stateList.Push(new CompilerGenerated.fx(AtoDExit));
+        this.fsm_.stateList.Push(new System.Action(DefaultStart));
+        this.fsm_.stateList.Push(new System.Action(DefaultUpdate));
+        this.fsm_.stateList.Push(new System.Action(DefaultExit));
+        this.fsm_.stateList.Push(new System.Action(DtoAStart));
+        this.fsm_.stateList.Push(new System.Action(DtoAUpdate));
+        this.fsm_.stateList.Push(new System.Action(DtoAExit));
+        this.fsm_.stateList.Push(new System.Action(AttractedStart));
+        this.fsm_.stateList.Push(new System.Action(AttractedUpdate));
+        this.fsm_.stateList.Push(new System.Action(AttractedExit));
+        this.fsm_.stateList.Push(new System.Action(AtoDStart));
+        this.fsm_.stateList.Push(new System.Action(AtoDUpdate));
+        this.fsm_.stateList.Push(new System.Action(AtoDExit));
     }
 }

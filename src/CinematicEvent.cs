@@ -115,7 +115,7 @@ public class CinematicEvent : MonoBehaviour
         {
             InitAnimStateList();
             cineCamAnimation.Rewind();
-            camController.SwitchCam(CameraController.eCam.animMove);
+            camController.SwitchCam((int)CamBehaviours.cinematic);
             cineCamBehaviour.InitCameraProperties(cineCameraTrans, cameraEase, easeIn, easeOut);
             cineCamBehaviour.InitCineSequence(cineCamAnimation, animStateList);
         }
@@ -128,7 +128,7 @@ public class CinematicEvent : MonoBehaviour
 
     public virtual void OnDisable()
     {
-        camController.SwitchCam(CameraController.eCam.orbit);
+        camController.SwitchCam((int)CamBehaviours.main);
     }
 
     public virtual void Update()
@@ -162,7 +162,7 @@ public class CinematicEvent : MonoBehaviour
         DisablePlayer(false);
         if (!HoldLastView_)
         {
-            camController.SwitchCam(CameraController.eCam.orbit);
+            camController.SwitchCam((int)CamBehaviours.main);
         }
     }
 

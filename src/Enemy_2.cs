@@ -166,11 +166,11 @@ public class Enemy_2 : MonoBehaviour
 
         // The dodge cooldown only refills outside the three dodge states, so a new dodge cannot
         // start until the previous one has fully finished and dodgeTimerMax_ has passed.
-        if (fsm_.curr_ != (int)FSM.States.ENEMY_ATTACKING_DODGE_START && fsm_.curr_ != (int)FSM.States.ENEMY_ATTACKING_DODGE_RECOVER && fsm_.curr_ != (int)FSM.States.ENEMY_ATTACKING_DODGE_RETURN)
+        if (fsm_.curr_ != (int)Enemy2States.ES_Dodge && fsm_.curr_ != (int)Enemy2States.ES_DodgeRecover && fsm_.curr_ != (int)Enemy2States.ES_DodgeReturn)
             if (arrowIncomingPattern_.dodgeTimer_ < arrowIncomingPattern_.dodgeTimerMax_)
                 arrowIncomingPattern_.dodgeTimer_ += Time.deltaTime;
 
-        if (fsm_.curr_ == (int)FSM.States.ENEMY_ATTACKING_ENGAGE || fsm_.curr_ == (int)FSM.States.ENEMY_ATTACKING_SHOOT)
+        if (fsm_.curr_ == (int)Enemy2States.ES_Engage || fsm_.curr_ == (int)Enemy2States.ES_ShootFireball)
             enemyTarget_.isEngagingPlayer_ = true;
         else
             enemyTarget_.isEngagingPlayer_ = false;
@@ -197,9 +197,9 @@ public class Enemy_2 : MonoBehaviour
     {
         // Guards against entering the dying state twice, which would count the death against the
         // spawn zone twice.
-        if (fsm_.curr_ != (int)FSM.States.ENEMY_DYING)
+        if (fsm_.curr_ != (int)Enemy2States.ES_Die)
         {
-            fsm_.ChangeState((int)FSM.States.ENEMY_DYING);
+            fsm_.ChangeState((int)Enemy2States.ES_Die);
             SendMessage("ParentDestroyed", transform, SendMessageOptions.DontRequireReceiver);
         }
     }
@@ -244,7 +244,7 @@ public class Enemy_2 : MonoBehaviour
                 // Engaging waits for the cooldown to reach its -1 sentinel; a positive value
                 // counts down below and drops to -1 once it reaches zero or less.
                 if (attackCooldownTimer_ < 0)
-                    fsm_.ChangeState((int)FSM.States.ENEMY_ATTACKING_ENGAGE);
+                    fsm_.ChangeState((int)Enemy2States.ES_Engage);
             }
 
         attackInterpTimer_ += Time.deltaTime * 2f;
@@ -339,23 +339,23 @@ public class Enemy_2 : MonoBehaviour
                         int rand = Random.Range(0, 100);
                         if (rand < chanceToShootFireball_)
                         {
-                            fsm_.ChangeState((int)FSM.States.ENEMY_ATTACKING_SHOOT);
+                            fsm_.ChangeState((int)Enemy2States.ES_ShootFireball);
                         }
                         else
                             attackDistHelper_ = attackDist_;
                     }
                     else
-                        fsm_.ChangeState((int)FSM.States.ENEMY_ATTACKING_CHARGE);
+                        fsm_.ChangeState((int)Enemy2States.ES_AttackCharge);
                 }
                 else
-                    fsm_.ChangeState((int)FSM.States.ENEMY_ATTACKING_DISENGAGE);
+                    fsm_.ChangeState((int)Enemy2States.ES_Disengage);
             else
-                fsm_.ChangeState((int)FSM.States.ENEMY_ATTACKING_DISENGAGE);
+                fsm_.ChangeState((int)Enemy2States.ES_Disengage);
 
         }
         else
             if (playerDist > disengageDist_ || targetDist > enemyTarget_.maxDistFromRoot_)
-                fsm_.ChangeState((int)FSM.States.ENEMY_ATTACKING_DISENGAGE);
+                fsm_.ChangeState((int)Enemy2States.ES_Disengage);
     }
 
     public virtual void EngageExit()
@@ -499,7 +499,7 @@ public class Enemy_2 : MonoBehaviour
                                 HitPlayer();
                         }
 
-                        fsm_.ChangeState((int)FSM.States.ENEMY_ATTACKING_CHARGE_RETURN);
+                        fsm_.ChangeState((int)Enemy2States.ES_AttackReturn);
                     }
 
                     rigidbody.AddForce(velocity);
@@ -512,7 +512,7 @@ public class Enemy_2 : MonoBehaviour
                 rigidbody.velocity = transform.forward * attackChargeSpeed_;
 
                 if (dist < closeToPointCheckDist_)
-                    fsm_.ChangeState((int)FSM.States.ENEMY_ATTACKING_CHARGE_RETURN);
+                    fsm_.ChangeState((int)Enemy2States.ES_AttackReturn);
             }
 
 
@@ -523,7 +523,7 @@ public class Enemy_2 : MonoBehaviour
         // Safety limit: however the charge goes, it returns after attackReturnTimerMax_ (1 s) of
         // active charging.
         if (attackReturnTimer_ >= (attackReturnTimerMax_ / 1f))
-            fsm_.ChangeState((int)FSM.States.ENEMY_ATTACKING_CHARGE_RETURN);
+            fsm_.ChangeState((int)Enemy2States.ES_AttackReturn);
     }
 
     public virtual void AttackChargeExit()
@@ -570,7 +570,7 @@ public class Enemy_2 : MonoBehaviour
 
             float dist = (oriEngagePos_ - transform.position).magnitude;
             if (dist < closeToPointCheckDist_)
-                fsm_.ChangeState((int)FSM.States.ENEMY_ATTACKING_DISENGAGE);
+                fsm_.ChangeState((int)Enemy2States.ES_Disengage);
 
             attackInterpTimer_ += Time.deltaTime * 2f;
             Vector3 dir = direction;
@@ -587,7 +587,7 @@ public class Enemy_2 : MonoBehaviour
 
             attackReturnTimer_ += Time.deltaTime;
             if (attackReturnTimer_ >= attackReturnTimerMax_)
-                fsm_.ChangeState((int)FSM.States.ENEMY_ATTACKING_DISENGAGE);
+                fsm_.ChangeState((int)Enemy2States.ES_Disengage);
 
 
             if (attackCooldownTimer_ > 0)
@@ -630,12 +630,12 @@ public class Enemy_2 : MonoBehaviour
 
         float dist = (oriPatrolPos_ - transform.position).magnitude;
         if (dist < closeToPointCheckDist_)
-            fsm_.ChangeState((int)FSM.States.ENEMY_PATROLLING);
+            fsm_.ChangeState((int)Enemy2States.ES_Patrol);
 
         // Falls back to patrol after attackReturnTimerMax_ even if the post is not reached.
         attackReturnTimer_ += Time.deltaTime;
         if (attackReturnTimer_ >= attackReturnTimerMax_)
-            fsm_.ChangeState((int)FSM.States.ENEMY_PATROLLING);
+            fsm_.ChangeState((int)Enemy2States.ES_Patrol);
 
         if (attackCooldownTimer_ > 0)
             attackCooldownTimer_ -= Time.deltaTime;
@@ -671,7 +671,7 @@ public class Enemy_2 : MonoBehaviour
         // The returned flag is fed back in on the next frame, so the shoot only ends after the
         // anticipation animation has started and then finished; the fireball itself is spawned in
         // ShootFireballExit.
-        inMecanimState_ = CheckAnimationFinished(inMecanimState_, "Base.ShootFireballAnticipation", (int)FSM.States.ENEMY_ATTACKING_SHOOT_RECOVER);
+        inMecanimState_ = CheckAnimationFinished(inMecanimState_, "Base.ShootFireballAnticipation", (int)Enemy2States.ES_ShootFireballReturn);
     }
 
     /// <summary>
@@ -719,7 +719,7 @@ public class Enemy_2 : MonoBehaviour
     public virtual void ShootFireballReturnUpdate()
     {
         // Wait for the recover animation to finish
-        inMecanimState_ = CheckAnimationFinished(inMecanimState_, "Base.ShootFireballRecover", (int)FSM.States.ENEMY_PATROLLING);
+        inMecanimState_ = CheckAnimationFinished(inMecanimState_, "Base.ShootFireballRecover", (int)Enemy2States.ES_Patrol);
     }
 
     public virtual void ShootFireballReturnExit()
@@ -756,7 +756,7 @@ public class Enemy_2 : MonoBehaviour
         else
         {
             arrowIncomingPattern_.dodgeEndTimer_ = (arrowIncomingPattern_.dodgeEndTimerMax_ + 1f);
-            fsm_.ChangeState((int)FSM.States.ENEMY_ATTACKING_DODGE_RECOVER);
+            fsm_.ChangeState((int)Enemy2States.ES_DodgeRecover);
         }
     }
 
@@ -780,9 +780,9 @@ public class Enemy_2 : MonoBehaviour
             // prevWasPatrol_ is set in DodgeArrow or Flinch. When the dodge came from patrol the
             // enemy flies back to its patrol point; otherwise it goes straight back to engaging.
             if (prevWasPatrol_ == true)
-                fsm_.ChangeState((int)FSM.States.ENEMY_ATTACKING_DODGE_RETURN);
+                fsm_.ChangeState((int)Enemy2States.ES_DodgeReturn);
             else
-                fsm_.ChangeState((int)FSM.States.ENEMY_ATTACKING_ENGAGE);
+                fsm_.ChangeState((int)Enemy2States.ES_Engage);
         }
 
 
@@ -812,7 +812,7 @@ public class Enemy_2 : MonoBehaviour
 
             float dist = (oriPatrolPos_ - transform.position).magnitude;
             if (dist < closeToPointCheckDist_)
-                fsm_.ChangeState((int)FSM.States.ENEMY_PATROLLING);
+                fsm_.ChangeState((int)Enemy2States.ES_Patrol);
             else
             {
                 if (rigidbody.velocity.magnitude < disengageSpeed_)
@@ -825,7 +825,7 @@ public class Enemy_2 : MonoBehaviour
 
             float dist = (oriEngagePos_ - transform.position).magnitude;
             if (dist < closeToPointCheckDist_)
-                fsm_.ChangeState((int)FSM.States.ENEMY_ATTACKING_ENGAGE);
+                fsm_.ChangeState((int)Enemy2States.ES_Engage);
             else
             {
                 if (rigidbody.velocity.magnitude < disengageSpeed_)
@@ -840,7 +840,7 @@ public class Enemy_2 : MonoBehaviour
 
         attackReturnTimer_ += Time.deltaTime;
         if (attackReturnTimer_ >= attackReturnTimerMax_)
-            fsm_.ChangeState((int)FSM.States.ENEMY_PATROLLING);
+            fsm_.ChangeState((int)Enemy2States.ES_Patrol);
     }
 
     public virtual void DodgeReturnExit()
@@ -885,7 +885,7 @@ public class Enemy_2 : MonoBehaviour
             // Death is decided only after the recoil plays out, so a killing hit still shows the
             // knockback before dying.
             if (enemyTarget_.hp_ > 0)
-                fsm_.ChangeState((int)FSM.States.ENEMY_FLINCH_RETURN);
+                fsm_.ChangeState((int)Enemy2States.ES_FlinchReturn);
             else
                 Die();
         }
@@ -912,7 +912,7 @@ public class Enemy_2 : MonoBehaviour
 
             float dist = (oriPatrolPos_ - transform.position).magnitude;
             if (dist < closeToPointCheckDist_)
-                fsm_.ChangeState((int)FSM.States.ENEMY_PATROLLING);
+                fsm_.ChangeState((int)Enemy2States.ES_Patrol);
             else
             {
                 if (rigidbody.velocity.magnitude < disengageSpeed_)
@@ -925,7 +925,7 @@ public class Enemy_2 : MonoBehaviour
 
             float dist = (oriEngagePos_ - transform.position).magnitude;
             if (dist < closeToPointCheckDist_)
-                fsm_.ChangeState((int)FSM.States.ENEMY_ATTACKING_ENGAGE);
+                fsm_.ChangeState((int)Enemy2States.ES_Engage);
             else
             {
                 if (rigidbody.velocity.magnitude < disengageSpeed_)
@@ -940,7 +940,7 @@ public class Enemy_2 : MonoBehaviour
 
         attackReturnTimer_ += Time.deltaTime;
         if (attackReturnTimer_ >= attackReturnTimerMax_)
-            fsm_.ChangeState((int)FSM.States.ENEMY_PATROLLING);
+            fsm_.ChangeState((int)Enemy2States.ES_Patrol);
     }
 
     public virtual void FlinchReturnExit()
@@ -985,8 +985,8 @@ public class Enemy_2 : MonoBehaviour
     {
         // A body hit while still climbing stops the charge early; a hit during the dive lets the
         // dive finish.
-        if (fsm_.curr_ == (int)FSM.States.ENEMY_ATTACKING_CHARGE && attackPattern_.hammerDownwards_ == false)
-            fsm_.ChangeState((int)FSM.States.ENEMY_ATTACKING_CHARGE_RETURN);
+        if (fsm_.curr_ == (int)Enemy2States.ES_AttackCharge && attackPattern_.hammerDownwards_ == false)
+            fsm_.ChangeState((int)Enemy2States.ES_AttackReturn);
 
         if (attackPattern_.hammerDownParticlesCreated_ == false && attackPattern_.hammerDownAOEEnabled_ == true)
         {
@@ -1019,7 +1019,7 @@ public class Enemy_2 : MonoBehaviour
 
     public virtual void DodgeArrow()
     {
-        if (fsm_.curr_ == (int)FSM.States.ENEMY_PATROLLING)
+        if (fsm_.curr_ == (int)Enemy2States.ES_Patrol)
         {
             ActivatePatrol(false);
             prevWasPatrol_ = true;
@@ -1055,12 +1055,12 @@ public class Enemy_2 : MonoBehaviour
 
         enemyTarget_.arrowIncomingTrans_ = null;
 
-        fsm_.ChangeState((int)FSM.States.ENEMY_ATTACKING_DODGE_START);
+        fsm_.ChangeState((int)Enemy2States.ES_Dodge);
     }
 
     public virtual void Flinch()
     {
-        if (fsm_.curr_ == (int)FSM.States.ENEMY_PATROLLING)
+        if (fsm_.curr_ == (int)Enemy2States.ES_Patrol)
         {
             ActivatePatrol(false);
             prevWasPatrol_ = true;
@@ -1092,7 +1092,7 @@ public class Enemy_2 : MonoBehaviour
         rigidbody.velocity = Vector3.zero;
         flinchForceApplied_ = false;
 
-        fsm_.ChangeState((int)FSM.States.ENEMY_FLINCH_START);
+        fsm_.ChangeState((int)Enemy2States.ES_Flinch);
     }
 
     /// <summary>
@@ -1129,7 +1129,7 @@ public class Enemy_2 : MonoBehaviour
 
 	/// <summary>
 	/// Pushes each state's Start, Update and Exit handlers in groups of three, so the group order
-	/// must match the FSM.States numbering; inserting or reordering a group shifts every later
+	/// must match the Enemy2States numbering; inserting or reordering a group shifts every later
 	/// state onto the wrong handlers. Initialises the machine in patrol.
 	/// </summary>
 	public virtual void Main ()
@@ -1186,6 +1186,6 @@ public class Enemy_2 : MonoBehaviour
         fsm_.stateList.Push(new System.Action(DieUpdate));
         fsm_.stateList.Push(new System.Action(DieExit));
 
-        fsm_.OnInit((int)FSM.States.ENEMY_PATROLLING);
+        fsm_.OnInit((int)Enemy2States.ES_Patrol);
 	}
 }

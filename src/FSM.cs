@@ -126,7 +126,7 @@ public class FSM {
 	/// <summary>
 	/// Fills the three slots directly, so states can be added in any order.
 	/// </summary>
-	public virtual void AddState(int index, object f_start, object f_update, object f_exit)
+	public virtual void AddState(int index, System.Action f_start, System.Action f_update, System.Action f_exit)
 	{
 		stateList[index*3] = f_start;
 		stateList[index*3+1] = f_update;

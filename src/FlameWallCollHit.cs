@@ -19,8 +19,8 @@ public class FlameWallCollHit : MonoBehaviour {
 	
 	public virtual void OnCollisionEnter( Collision other ) {
 		// Knocks the player back along the wall's forward direction on the flat plane, and only if
-		// the player is not already hit and not dead.
-		if (other.gameObject.CompareTag ("Player") && !playerController_.GotHit () && (playerController_.fsm_.curr_ != (int)PlayerState.PS_Dead)) {
+		// the player is not already hit or flinching (the player has no dead state).
+		if (other.gameObject.CompareTag ("Player") && !playerController_.GotHit () && (playerController_.fsm_.curr_ != (int)PlayerStates.PS_Flinch)) {
 			Vector3 dir = transform.forward;
 			dir.y = 0;
 			dir.Normalize ();

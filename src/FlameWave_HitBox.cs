@@ -49,7 +49,7 @@ public class FlameWave_HitBox : MonoBehaviour {
 		if (bossYao_) {
 			// Check if it's player in boss fight
 			if (enabled_ && timer_ >= reloadTime_) {
-				if (other.gameObject.CompareTag ("Player") && !bossYao_.playerController_.GotHit () && (bossYao_.playerController_.fsm_.curr_ != (int)PlayerState.PS_Dead)) {
+				if (other.gameObject.CompareTag ("Player") && !bossYao_.playerController_.GotHit () && (bossYao_.playerController_.fsm_.curr_ != (int)PlayerStates.PS_Flinch)) {
 					dir = bossYao_.playerTrans_.position - transform.position;
 					dir.y = 0;
 					dir.Normalize ();

@@ -46,7 +46,7 @@ public class MeleeAttackClaw : MonoBehaviour
 		{
 			// A player already in a hit reaction or pratfall is not hit again. Their collision
 			// with the claw is ignored instead.
-			if (!playerController_.GotHit() && playerController_.fsm_.curr_ != (int)EPlayerState.ES_PRATFALL)
+			if (!playerController_.GotHit() && playerController_.fsm_.curr_ != (int)PlayerStates.PS_Flinch)
 			{
 				// The knockback direction runs from enemyTrans_ to the player, not from the claw
 				// itself.

@@ -25,7 +25,7 @@ public class PatrolBSpline : MonoBehaviour
 
         float t = 0;
         while( t < 1.05f ) {
-            if( path_.m_controlPoints.length > 0 ) path_.Initialize();
+            if( path_.m_controlPoints.Count > 0 ) path_.Initialize();
             
             if( active_ )
             {

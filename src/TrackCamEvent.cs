@@ -52,7 +52,7 @@ public class TrackCamEvent : MonoBehaviour
     
     public virtual void OnEnable()
     {
-        camController.SwitchCam(CameraController.eCam.areaMove);
+        camController.SwitchCam((int)CamBehaviours.area);
         areaCamBehaviour.Init(trackCamXform, cameraEase, easeIn, easeOut);
         if (lookTarget != null)
         {
@@ -66,7 +66,7 @@ public class TrackCamEvent : MonoBehaviour
 
     public virtual void OnDisable()
     {
-        camController.SwitchCam(CameraController.eCam.orbit);
+        camController.SwitchCam((int)CamBehaviours.main);
     }
     
     public virtual void Update()
