@@ -49,7 +49,7 @@ public class Arrow : MonoBehaviour
         if(yao)
         {
             Enemy_BossYao enemy_BossYao = (Enemy_BossYao)yao.GetComponent(typeof(Enemy_BossYao));
-            if(enemy_BossYao && enemy_BossYao.fsm_.curr_ == (int)Enemy_BossYao.BossYaoStates.DESTROYED
+            if(enemy_BossYao && enemy_BossYao.fsm_.curr_ == (int)EnemyBossYaoStates.ES_DeathLoop
                && enemy_BossYao.collider.enabled
 			   && collider.enabled)
             {

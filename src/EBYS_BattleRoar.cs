@@ -26,8 +26,8 @@ public class EBYS_BattleRoar : MonoBehaviour
 		bossYao_.FacePlayer(1.0f);
 		
 		// The flag is fed back every frame so the helper can tell when the BattleRoar clip has
-		// been entered and then left. When that happens it hands over to ES_Hover.
-		inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_,"Base.BattleRoar",(int)EnemyBossYaoStates.ES_Hover);
+		// been entered and then left. When that happens it hands over to ES_Idle.
+		inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_,"Base.BattleRoar",(int)EnemyBossYaoStates.ES_Idle);
 	}
 	
 	public virtual void fsmExit()

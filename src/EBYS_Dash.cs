@@ -57,7 +57,7 @@ public class EBYS_Dash : MonoBehaviour
 
 		// Declare FSM state
 		// void fsmState(){} to set and update variables
-		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.DashStrike, fsmStart, fsmUpdate, fsmExit);
+		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_Dash, fsmStart, fsmUpdate, fsmExit);
 		
 		hspeedOri_ = hspeed_;
 	}
@@ -134,7 +134,7 @@ public class EBYS_Dash : MonoBehaviour
 
 			// FSM
 			ebys_dashReturn.prevState_ = prevState_;
-			bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.DashReturn);
+			bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_DashReturn);
 		}
 		
 		

@@ -29,7 +29,7 @@ public class EBYS_DashAnticipation : MonoBehaviour
 
 		// Declare FSM state
 		// void fsmState(){} to set and update variables
-		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.DashAnticipation, fsmStart, fsmUpdate, fsmExit);
+		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_DashAnticipation, fsmStart, fsmUpdate, fsmExit);
 	}
 	
 	public void fsmStart()
@@ -69,7 +69,7 @@ public class EBYS_DashAnticipation : MonoBehaviour
 		
 		ebys_dash.prevState_ = prevState_;
 		// Leaves for DashStrike once the named animation clip has finished.
-		inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_, "Base.DashAnticipation_2", (int)EnemyBossYaoStates.DashStrike);
+		inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_, "Base.DashAnticipation_2", (int)EnemyBossYaoStates.ES_Dash);
 	}
 	
 	public void fsmExit()

@@ -40,10 +40,6 @@ public class EBYS_DashCharge : MonoBehaviour
 	public float hitY_;
 
 	
-	/// <summary>
-	/// No FSM state is registered in Start, so the methods below only run when called from
-	/// elsewhere.
-	/// </summary>
 	public EBYS_DashCharge()
 	{
 		offsetHeight_ = 7.0f;
@@ -59,6 +55,7 @@ public class EBYS_DashCharge : MonoBehaviour
 	public void Start () 
 	{
 		bossYao_ = (Enemy_BossYao)GetComponent(typeof(Enemy_BossYao));
+		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_DashCharge, fsmStart, fsmUpdate, fsmExit);
 	}
 	
 	public void fsmStart()

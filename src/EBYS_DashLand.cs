@@ -25,6 +25,7 @@ public class EBYS_DashLand : MonoBehaviour
 	public void Start () 
 	{
 		bossYao_ = (Enemy_BossYao)GetComponent(typeof(Enemy_BossYao));
+		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_DashLand, fsmStart, fsmUpdate, fsmExit);
 	}
 	
 	public void fsmStart()

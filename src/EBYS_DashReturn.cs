@@ -32,7 +32,7 @@ public class EBYS_DashReturn : MonoBehaviour
 		
 		// Declare FSM state
 		// void fsmState(){} to set and update variables
-		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.DashReturn, fsmStart, fsmUpdate, fsmExit);
+		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_DashReturn, fsmStart, fsmUpdate, fsmExit);
 		
 		ebys_hover = (EBYS_Hover)GetComponent(typeof(EBYS_Hover));
 		ebys_move = (EBYS_MoveToPoint)GetComponent(typeof(EBYS_MoveToPoint));

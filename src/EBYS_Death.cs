@@ -22,7 +22,7 @@ public class EBYS_Death : MonoBehaviour {
 	public void Start ()
 	{
 		bossYao_ = (Enemy_BossYao)GetComponent (typeof (Enemy_BossYao));
-		bossYao_.fsm_.AddState (EnemyStateList.EBYS_DEATH, fsmStart, fsmUpdate, fsmExit);
+		bossYao_.fsm_.AddState ((int)EnemyBossYaoStates.ES_Death, fsmStart, fsmUpdate, fsmExit);
 
 		GameObject combatAudioObj = GameObject.Find ("BossCombatAudio");
 		if(combatAudioObj)
@@ -49,8 +49,8 @@ public class EBYS_Death : MonoBehaviour {
 	
 	public void fsmUpdate ()
 	{
-		// Passes EnemyStateList.NULL as the follow-up state, since nothing comes after death.
-		inMecanimState_ = bossYao_.CheckAnimationFinished (inMecanimState_, "Base.Death", EnemyStateList.NULL);
+		// Nothing but the dissolve comes after death, so the follow-up state is ES_DeathLoop.
+		inMecanimState_ = bossYao_.CheckAnimationFinished (inMecanimState_, "Base.Death", (int)EnemyBossYaoStates.ES_DeathLoop);
 	}
 	
 	public void fsmExit ()

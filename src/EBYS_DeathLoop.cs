@@ -23,7 +23,7 @@ public class EBYS_DeathLoop : MonoBehaviour {
 		bossYao_ = (Enemy_BossYao)GetComponent(typeof(Enemy_BossYao));
 		// The state is keyed by the enum value, so each state component must register in Start
 		// before the machine first changes to it.
-		bossYao_.fsm_.AddState((int)Enemy_BossYao.fsmStates.DeathLoop,
+		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_DeathLoop,
 		                       fsmStart,
 		                       fsmUpdate,
 		                       fsmExit);

@@ -28,7 +28,7 @@ public class EBYS_Escape : MonoBehaviour {
 	// Use this for initialization
 	public void Start () {
 		bossYao_ = (Enemy_BossYao)GetComponent(typeof(Enemy_BossYao));
-		bossYao_.fsm_.AddState((int)Enemy_BossYao.fsmStates.Escape,
+		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_Escape,
 		                       fsmStart,
 		                       fsmUpdate,
 		                       fsmExit);

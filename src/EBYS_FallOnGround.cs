@@ -10,7 +10,7 @@ public class EBYS_FallOnGround : MonoBehaviour {
 	// Use this for initialization
 	public void Start () {
 		bossYao_ = (Enemy_BossYao)GetComponent(typeof(Enemy_BossYao));
-		bossYao_.fsm_.AddState((int)Enemy_BossYao.fsmStates.FallOnGround,
+		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_FallOnGround,
 		                       fsmStart,
 		                       fsmUpdate,
 		                       fsmExit);
@@ -27,7 +27,7 @@ public class EBYS_FallOnGround : MonoBehaviour {
     {
         // The flag is returned and fed back each frame; it is reset in fsmStart so the check
         // starts fresh on each entry.
-        inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_, "Base.FallToGround", (int)Enemy_BossYao.fsmStates.GroundIdle);
+        inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_, "Base.FallToGround", (int)EnemyBossYaoStates.ES_GroundIdle);
     }
 	public void fsmExit()
 	{

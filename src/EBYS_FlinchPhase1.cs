@@ -66,7 +66,7 @@ public class EBYS_FlinchPhase1 : MonoBehaviour
 	public virtual void fsmUpdate()
 	{
 		BobVertically();
-		inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_,"Base.FlinchHead",(int)EnemyBossYaoStates.ES_Hover);
+		inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_,"Base.FlinchHead",(int)EnemyBossYaoStates.ES_Idle);
 	}
 	
 	public virtual void fsmExit()

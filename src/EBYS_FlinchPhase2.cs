@@ -34,7 +34,7 @@ public class EBYS_FlinchPhase2 : MonoBehaviour
 		
 		// Declare FSM state
 		// void fsmState(){} to set and update variables
-		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.FlinchPhase2, fsmStart, fsmUpdate, fsmExit);
+		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_FlinchPhase2, fsmStart, fsmUpdate, fsmExit);
 
 		
 		
@@ -77,7 +77,7 @@ public class EBYS_FlinchPhase2 : MonoBehaviour
 	public void fsmUpdate ()
 	{
 		// Goes to Phase2 once the knee flinch clip has finished.
-		inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_, "Base.FlinchKnee", (int)EnemyBossYaoStates.Phase2);
+		inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_, "Base.FlinchKnee", (int)EnemyBossYaoStates.ES_HoverUp);
 	}
 	
 	public void fsmExit()

@@ -15,7 +15,7 @@ public class EBYS_FlinchPhase3 : MonoBehaviour {
 	// Use this for initialization
 	public void Start () {
 		bossYao_ = (Enemy_BossYao)GetComponent(typeof(Enemy_BossYao));
-		bossYao_.fsm_.AddState((int)Enemy_BossYao.fsmStates.FlinchPhase3,
+		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_FlinchPhase3,
 		                       fsmStart,
 		                       fsmUpdate,
 		                       fsmExit);
@@ -50,7 +50,7 @@ public class EBYS_FlinchPhase3 : MonoBehaviour {
 
 	public void fsmUpdate()
     {
-        inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_, "Base.FlinchHalo", (int)Enemy_BossYao.fsmStates.Death);
+        inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_, "Base.FlinchHalo", (int)EnemyBossYaoStates.ES_Death);
 	}
 
 	public void fsmExit()

@@ -12,7 +12,7 @@ public class EBYS_GroundHitRecover : MonoBehaviour
     public void Start ()
     {
         bossYao_ = (Enemy_BossYao)GetComponent(typeof(Enemy_BossYao));
-        bossYao_.fsm_.AddState((int)Enemy_BossYao.fsmStates.GroundHitRecover,
+        bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_GroundHitRecover,
                                fsmStart,
                                fsmUpdate,
                                fsmExit);
@@ -27,7 +27,7 @@ public class EBYS_GroundHitRecover : MonoBehaviour
     
     public void fsmUpdate()
     {
-        inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_, "Base.GroundHitRecover", (int)Enemy_BossYao.fsmStates.Escape);
+        inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_, "Base.GroundHitRecover", (int)EnemyBossYaoStates.ES_Escape);
     }
 
     public void fsmExit()

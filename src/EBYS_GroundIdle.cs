@@ -24,7 +24,7 @@ public class EBYS_GroundIdle : MonoBehaviour
 	public void Start ()
 	{
 		bossYao_ = (Enemy_BossYao)GetComponent(typeof(Enemy_BossYao));
-		bossYao_.fsm_.AddState((int)Enemy_BossYao.fsmStates.GroundIdle,
+		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_GroundIdle,
 		                       fsmStart,
 		                       fsmUpdate,
 		                       fsmExit);
@@ -88,7 +88,7 @@ public class EBYS_GroundIdle : MonoBehaviour
             hit_ = false;
             // A hit wins over the timeout in the same frame; the timer is not advanced on the hit
             // frame.
-            bossYao_.fsm_.ChangeState((int)Enemy_BossYao.fsmStates.FlinchPhase3);
+            bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_FlinchPhase3);
             bossYao_.sfxManager_.PlayOnce("YaoWeaknessOnHit");
         }
         else
@@ -96,7 +96,7 @@ public class EBYS_GroundIdle : MonoBehaviour
             groundTimer_ += Time.deltaTime;
 
             if(groundTimer_ > onGroundTimeMax_)
-                bossYao_.fsm_.ChangeState((int)Enemy_BossYao.fsmStates.GroundRecover);
+                bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_GroundRecover);
         }
     }
     public void fsmExit()

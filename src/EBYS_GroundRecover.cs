@@ -12,7 +12,7 @@ public class EBYS_GroundRecover : MonoBehaviour
 	public void Start ()
 	{
 		bossYao_ = (Enemy_BossYao)GetComponent(typeof(Enemy_BossYao));
-		bossYao_.fsm_.AddState((int)Enemy_BossYao.fsmStates.GroundRecover,
+		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_GroundRecover,
 		                       fsmStart,
 		                       fsmUpdate,
 		                       fsmExit);
@@ -31,7 +31,7 @@ public class EBYS_GroundRecover : MonoBehaviour
 	public void fsmUpdate()
     {
         // When the animation finishes, the boss moves to GroundReturn.
-        inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_, "Base.GroundRecover", (int)Enemy_BossYao.fsmStates.GroundReturn);
+        inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_, "Base.GroundRecover", (int)EnemyBossYaoStates.ES_GroundReturn);
 	}
 	public void fsmExit()
 	{

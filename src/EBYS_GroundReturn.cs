@@ -21,7 +21,7 @@ public class EBYS_GroundReturn : MonoBehaviour
     public void Start ()
     {
         bossYao_ = (Enemy_BossYao)GetComponent(typeof(Enemy_BossYao));
-        bossYao_.fsm_.AddState((int)Enemy_BossYao.fsmStates.GroundReturn,
+        bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_GroundReturn,
                                fsmStart,
                                fsmUpdate,
                                fsmExit);
@@ -62,7 +62,7 @@ public class EBYS_GroundReturn : MonoBehaviour
             {
                 // Snaps exactly onto the stored point before handing back to Hover.
                 this.transform.position = ebys_hover.prevPosition_;
-                bossYao_.fsm_.ChangeState((int)Enemy_BossYao.fsmStates.Hover);
+                bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_Hover);
             }
         }
         else

@@ -67,7 +67,7 @@ public class EBYS_Hover : MonoBehaviour
 		
 		// Declare FSM state
 		// void fsmState(){} to set and update variables
-		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.Hover, fsmStart, fsmUpdate, fsmExit);
+		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_Hover, fsmStart, fsmUpdate, fsmExit);
 
 		
 		
@@ -91,7 +91,7 @@ public class EBYS_Hover : MonoBehaviour
 		collider.enabled = true;
 		
 		// hardcoded to always prioritize pausing AFTER a move first
-		if (bossYao_.fsm_.prev_ == (int)EnemyBossYaoStates.MoveToPosition)
+		if (bossYao_.fsm_.prev_ == (int)EnemyBossYaoStates.ES_MoveToPoint)
 			movedFromPoint_ = true;
 		else
 			movedFromPoint_ = false;
@@ -130,7 +130,7 @@ public class EBYS_Hover : MonoBehaviour
 				if (temp < chanceToMove_)
 				{
 					// Move
-					bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.MoveToPosition);
+					bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_MoveToPoint);
 				}
 				else
 				{
@@ -147,7 +147,7 @@ public class EBYS_Hover : MonoBehaviour
 				if (startWithSpawnMinion_)
 				{
 					startWithSpawnMinion_ = false;
-					bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.SpawnMinion);
+					bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_SpawnMinion);
 				}
 				
 				else
@@ -163,22 +163,22 @@ public class EBYS_Hover : MonoBehaviour
 					if (temp < chanceToMeleeStrike_)
 					{
 						// Strike Window (PCT)
-						bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.BeforeAttack);
+						bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_MeleeAnticipation);
 					}
 					else if (temp < chanceToMeleeStrike_ + chanceToChaseLand_)
 					{
 						// Chase Land
-						bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ChaseLand);
+						bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_ChaseLand);
 					}
 					else if (temp < chanceToMeleeStrike_ + chanceToChaseLand_ + chanceToSpawnMinion_)
 					{
 						// Spawn Minion
-						bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.SpawnMinion);
+						bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_SpawnMinion);
 					}
 					else
 					{
 						// Dash Strike
-						bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.DashStrike);
+						bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_Dash);
 					}
 				}
 			}
@@ -191,7 +191,7 @@ public class EBYS_Hover : MonoBehaviour
 		else
 		{
 			ebys_meleeStuck.stuckTimesConsecutive_ = 0;
-			bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.HoverDown);
+			bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_HoverDown);
 		}
 	}
 	

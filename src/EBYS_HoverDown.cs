@@ -28,7 +28,7 @@ public class EBYS_HoverDown : MonoBehaviour
 		
 		// Declare FSM state
 		// void fsmState(){} to set and update variables
-		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.HoverDown, fsmStart, fsmUpdate, fsmExit);
+		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_HoverDown, fsmStart, fsmUpdate, fsmExit);
 		
 		ebys_idle = (EBYS_Idle)GetComponent(typeof(EBYS_Idle));
 	}
@@ -55,7 +55,7 @@ public class EBYS_HoverDown : MonoBehaviour
 			// Idle.
 			transform.position = new Vector3 (transform.position.x, ebys_idle.fromVec_.y, transform.position.z);
 			bossYao_.oriY_ = ebys_idle.fromVec_.y;
-			bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.Idle);
+			bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_Idle);
 		}
 		else
 		{

@@ -30,7 +30,7 @@ public class EBYS_HoverUp : MonoBehaviour
 		
 		// Declare FSM state
 		// void fsmState(){} to set and update variables
-		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.HoverUp, fsmStart, fsmUpdate, fsmExit);
+		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_HoverUp, fsmStart, fsmUpdate, fsmExit);
 	}
 	
 	public void fsmStart ()
@@ -53,7 +53,7 @@ public class EBYS_HoverUp : MonoBehaviour
 			// Pins the exact top height before handing over, since Hover records its bob base on
 			// entry.
 			transform.position = new Vector3 (transform.position.x, oriY_ + hoverUpHeight_, transform.position.z);
-			bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.Hover);
+			bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_Hover);
 		}
 	}
 	

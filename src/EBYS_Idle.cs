@@ -51,7 +51,7 @@ public class EBYS_Idle : MonoBehaviour
 	public virtual void  Start ()
 	{
 		bossYao_ = (Enemy_BossYao)GetComponent(typeof(Enemy_BossYao));
-		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_Hover, fsmStart, fsmUpdate, fsmExit);
+		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_Idle, fsmStart, fsmUpdate, fsmExit);
 		
 		ebys_flinchPhase1 = (EBYS_FlinchPhase1)GetComponent(typeof(EBYS_FlinchPhase1));
 		

@@ -10,7 +10,7 @@ public class EBYS_IdleToFlight : MonoBehaviour
 	public virtual void  Start ()
 	{
 		bossYao_ = (Enemy_BossYao)GetComponent(typeof(Enemy_BossYao));
-		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_Idle_To_Flight, fsmStart, fsmUpdate, fsmExit);
+		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_IdleToFlight, fsmStart, fsmUpdate, fsmExit);
 	}
 	
 	public virtual void fsmStart()

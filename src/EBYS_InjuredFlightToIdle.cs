@@ -10,7 +10,7 @@ public class EBYS_InjuredFlightToIdle : MonoBehaviour
 	public virtual void  Start ()
 	{
 		bossYao_ = (Enemy_BossYao)GetComponent(typeof(Enemy_BossYao));
-		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_Flight_Injured_Land, fsmStart, fsmUpdate, fsmExit);
+		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_InjuredFlightToIdle, fsmStart, fsmUpdate, fsmExit);
 	}
 	
 	public virtual void fsmStart()
@@ -22,8 +22,8 @@ public class EBYS_InjuredFlightToIdle : MonoBehaviour
 	{
 		bossYao_.FacePlayer(1.0f);
 		
-		// Moves to ES_Hover once the InjuredFlightToIdle clip has played through.
-		inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_,"Base.InjuredFlightToIdle",(int)EnemyBossYaoStates.ES_Hover);
+		// Moves to ES_Idle once the InjuredFlightToIdle clip has played through.
+		inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_,"Base.InjuredFlightToIdle",(int)EnemyBossYaoStates.ES_Idle);
 	}
 	
 	public virtual void fsmExit()

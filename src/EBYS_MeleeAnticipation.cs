@@ -40,7 +40,7 @@ public class EBYS_MeleeAnticipation : MonoBehaviour {
 	public void Start ()
 	{
 		bossYao_ = (Enemy_BossYao)GetComponent (typeof (Enemy_BossYao));
-		bossYao_.fsm_.AddState (EnemyStateList.EBYS_MELEEANTICIPATION, fsmStart, fsmUpdate, fsmExit);
+		bossYao_.fsm_.AddState ((int)EnemyBossYaoStates.ES_MeleeAnticipation, fsmStart, fsmUpdate, fsmExit);
 		
 		ebys_meleeCharge = (EBYS_MeleeCharge)GetComponent (typeof (EBYS_MeleeCharge));
 	}
@@ -88,7 +88,7 @@ public class EBYS_MeleeAnticipation : MonoBehaviour {
 		
 		// The state change is driven only by the animation, so the boss may stop short of
 		// moveUpHeight_ or sit at the top until the clip ends.
-		inMecanimState_ = bossYao_.CheckAnimationFinished (inMecanimState_, "Base.MeleeAnticipation", EnemyStateList.EBYS_MELEECHARGE);
+		inMecanimState_ = bossYao_.CheckAnimationFinished (inMecanimState_, "Base.MeleeAnticipation", (int)EnemyBossYaoStates.ES_MeleeCharge);
 	}
 
 	public void fsmExit ()

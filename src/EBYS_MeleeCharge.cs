@@ -66,7 +66,7 @@ public class EBYS_MeleeCharge : MonoBehaviour {
 	public void Start ()
 	{
 		bossYao_ = (Enemy_BossYao)GetComponent (typeof (Enemy_BossYao));
-		bossYao_.fsm_.AddState (EnemyStateList.EBYS_MELEECHARGE, fsmStart, fsmUpdate, fsmExit);
+		bossYao_.fsm_.AddState ((int)EnemyBossYaoStates.ES_MeleeCharge, fsmStart, fsmUpdate, fsmExit);
 	}
 	
 	//************************************************************
@@ -124,7 +124,7 @@ public class EBYS_MeleeCharge : MonoBehaviour {
 			// Snaps to hitY_ so the stuck state always starts at the same ground height, whatever
 			// overshoot this frame's step caused.
 			transform.position = new Vector3(transform.position.x, hitY_, transform.position.z);
-			bossYao_.fsm_.ChangeState (EnemyStateList.EBYS_MELEESTUCK);			
+			bossYao_.fsm_.ChangeState ((int)EnemyBossYaoStates.ES_MeleeStuck);			
 		}	
 
 		// Spawn gust trails at intervals

@@ -41,7 +41,7 @@ public class EBYS_MeleeReturn : MonoBehaviour {
 	public void Start ()
 	{
 		bossYao_ = (Enemy_BossYao)GetComponent (typeof (Enemy_BossYao));
-		bossYao_.fsm_.AddState (EnemyStateList.EBYS_MELEERETURN, fsmStart, fsmUpdate, fsmExit);
+		bossYao_.fsm_.AddState ((int)EnemyBossYaoStates.ES_MeleeReturn, fsmStart, fsmUpdate, fsmExit);
 		
 		ebys_hover = (EBYS_Hover)GetComponent (typeof (EBYS_Hover));
 
@@ -120,6 +120,6 @@ public class EBYS_MeleeReturn : MonoBehaviour {
 		// usually stops just short of or past 1.
 		transform.position = bSpline_.Evaluate(1.0f);
 
-		bossYao_.fsm_.ChangeState (EnemyStateList.EBYS_FLOATIDLE);
+		bossYao_.fsm_.ChangeState ((int)EnemyBossYaoStates.ES_Hover);
 	}
 }

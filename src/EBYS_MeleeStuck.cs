@@ -37,7 +37,7 @@ public class EBYS_MeleeStuck : MonoBehaviour {
 	public void Start ()
 	{
 		bossYao_ = (Enemy_BossYao)GetComponent (typeof (Enemy_BossYao));
-		bossYao_.fsm_.AddState (EnemyStateList.EBYS_MELEESTUCK, fsmStart, fsmUpdate, fsmExit);
+		bossYao_.fsm_.AddState ((int)EnemyBossYaoStates.ES_MeleeStuck, fsmStart, fsmUpdate, fsmExit);
 	}
 
 	//************************************************************
@@ -61,7 +61,7 @@ public class EBYS_MeleeStuck : MonoBehaviour {
 
 	public void fsmUpdate ()
 	{
-		inMecanimState_ = bossYao_.CheckAnimationFinished (inMecanimState_, "Base.MeleeStuck", EnemyStateList.EBYS_MELEESTUCKIDLE);
+		inMecanimState_ = bossYao_.CheckAnimationFinished (inMecanimState_, "Base.MeleeStuck", (int)EnemyBossYaoStates.ES_MeleeStuckIdle);
 	}
 
 	public void fsmExit ()

@@ -28,7 +28,7 @@ public class EBYS_MeleeStuckIdle : MonoBehaviour {
 	public void Start ()
 	{
 		bossYao_ = (Enemy_BossYao)GetComponent (typeof (Enemy_BossYao));
-		bossYao_.fsm_.AddState (EnemyStateList.EBYS_MELEESTUCKIDLE, fsmStart, fsmUpdate, fsmExit);
+		bossYao_.fsm_.AddState ((int)EnemyBossYaoStates.ES_MeleeStuckIdle, fsmStart, fsmUpdate, fsmExit);
 
 		ebys_flinchPhase2 = (EBYS_FlinchPhase2)GetComponent (typeof (EBYS_FlinchPhase2));
 	}
@@ -70,10 +70,10 @@ public class EBYS_MeleeStuckIdle : MonoBehaviour {
 			if(ebys_flinchPhase2.flinchTimes_ >= bossYao_.phase2FlinchMax_)
 			{
 				ebys_flinchPhase2.flinchTimes_ = 0;
-				bossYao_.fsm_.ChangeState (EnemyStateList.EBYS_DISAPPEARSEQUENCE);
+				bossYao_.fsm_.ChangeState ((int)EnemyBossYaoStates.ES_FallOnGround);
 			}
 			else
-				bossYao_.fsm_.ChangeState (EnemyStateList.EBYS_FLINCHPHASE2);
+				bossYao_.fsm_.ChangeState ((int)EnemyBossYaoStates.ES_FlinchPhase2);
 		}
 		else
 		{
@@ -81,7 +81,7 @@ public class EBYS_MeleeStuckIdle : MonoBehaviour {
 
 			if(stuckTimer_ > stuckTimeMax_)
 			{
-				bossYao_.fsm_.ChangeState (EnemyStateList.EBYS_MELEESTUCKRECOVER);
+				bossYao_.fsm_.ChangeState ((int)EnemyBossYaoStates.ES_MeleeStuckRecover);
 			}
 		}
 	}

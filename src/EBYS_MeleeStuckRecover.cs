@@ -27,7 +27,7 @@ public class EBYS_MeleeStuckRecover : MonoBehaviour {
 	public void Start ()
 	{
 		bossYao_ = (Enemy_BossYao)GetComponent (typeof (Enemy_BossYao));
-		bossYao_.fsm_.AddState (EnemyStateList.EBYS_MELEESTUCKRECOVER, fsmStart, fsmUpdate, fsmExit);
+		bossYao_.fsm_.AddState ((int)EnemyBossYaoStates.ES_MeleeStuckRecover, fsmStart, fsmUpdate, fsmExit);
 	}
 	
 	//************************************************************
@@ -47,7 +47,7 @@ public class EBYS_MeleeStuckRecover : MonoBehaviour {
 	public void fsmUpdate ()
 	{
 		// Moves on to MELEERETURN only when the recover animation has finished.
-		inMecanimState_ = bossYao_.CheckAnimationFinished (inMecanimState_, "Base.MeleeStuckRecover", EnemyStateList.EBYS_MELEERETURN);
+		inMecanimState_ = bossYao_.CheckAnimationFinished (inMecanimState_, "Base.MeleeStuckRecover", (int)EnemyBossYaoStates.ES_MeleeReturn);
 	}
 	
 	public void fsmExit ()

@@ -84,7 +84,7 @@ public class EBYS_MoveToPoint : MonoBehaviour
 		
 		// Steps to a neighbouring waypoint in a random direction, wrapping at both ends. For
 		// example, with 4 points, stepping back from 0 gives 3. With one point or fewer nextPoint_
-		// is not set, and fsmUpdate falls back to Hover.
+		// is not set, and fsmUpdate goes straight back to prevState_.
 		if (pointList_.Count > 1)
 		{
 			var t = Random.Range(0,2);
@@ -112,7 +112,7 @@ public class EBYS_MoveToPoint : MonoBehaviour
 	
 	public virtual void fsmUpdate()
 	{
-		if (bossYao_.state_ != CharacterStates.CS_DEAD)
+		if (bossYao_.fsm_.curr_ != (int)EnemyBossYaoStates.ES_Death && bossYao_.fsm_.curr_ != (int)EnemyBossYaoStates.ES_DeathLoop)
 		{
 			bossYao_.FacePlayer(6f);
 			
@@ -150,7 +150,7 @@ public class EBYS_MoveToPoint : MonoBehaviour
 				}
 			}
 			else
-				bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_Hover);
+				bossYao_.fsm_.ChangeState((int)prevState_);
 		}
 	}
 	

@@ -23,7 +23,7 @@ public class EBYS_ShootFail : MonoBehaviour
 	{
 		bossYao_ = (Enemy_BossYao)GetComponent(typeof(Enemy_BossYao));
 		ebys_hover = (EBYS_Hover)GetComponent(typeof(EBYS_Hover));
-		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_Shoot_Fail, fsmStart, fsmUpdate, fsmExit);
+		bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_ShootFail, fsmStart, fsmUpdate, fsmExit);
 		ebys_shootFireball = (EBYS_ShootFireball)GetComponent(typeof(EBYS_ShootFireball));
 	}
 	
@@ -48,14 +48,14 @@ public class EBYS_ShootFail : MonoBehaviour
 	{
 		BobVertically();
 		
-		// Level 1 goes back to Flight. Other levels set startWithSpawnMinion_ and go to ES_Flinch
+		// Level 1 goes back to Flight. Other levels set startWithSpawnMinion_ and go to ES_FlinchPhase1
 		// instead.
 		if (bossYao_.bossLevel_ == BossLevel.BL_Level_1)
 			inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_,"Base.FireBall Fail",(int)EnemyBossYaoStates.ES_Flight);
 		else
 		{
 			ebys_hover.startWithSpawnMinion_ = true;
-			inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_,"Base.FireBall Fail",(int)EnemyBossYaoStates.ES_Flinch);
+			inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_,"Base.FireBall Fail",(int)EnemyBossYaoStates.ES_FlinchPhase1);
 		}
 			
 	}

@@ -51,7 +51,7 @@ public class EBYS_SpawnMinion : MonoBehaviour {
 	public void Start ()
 	{
 		bossYao_ = (Enemy_BossYao)GetComponent (typeof (Enemy_BossYao));
-		bossYao_.fsm_.AddState (EnemyStateList.EBYS_SPAWNMINION, fsmStart, fsmUpdate, fsmExit);
+		bossYao_.fsm_.AddState ((int)EnemyBossYaoStates.ES_SpawnMinion, fsmStart, fsmUpdate, fsmExit);
 
 		ebys_shootFireball = (EBYS_ShootFireball)GetComponent (typeof (EBYS_ShootFireball));
 		
@@ -167,7 +167,7 @@ public class EBYS_SpawnMinion : MonoBehaviour {
 			if(afterSpawnTimer_ > afterSpawnDelayTime_)
 			{
 				afterSpawnTimer_ = 0;
-				bossYao_.fsm_.ChangeState (EnemyStateList.EBYS_FLOATIDLE);
+				bossYao_.fsm_.ChangeState ((int)EnemyBossYaoStates.ES_Hover);
 			}
 		}
 	}

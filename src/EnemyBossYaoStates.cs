@@ -36,5 +36,8 @@ public enum EnemyBossYaoStates : int {
     ES_FlinchPhase3 = 34,
     ES_Death = 35,
     ES_DeathLoop = 36,
-    ES_Escape = 37
+    ES_Escape = 37,
+    ES_DashCharge = 38,
+    ES_DashLand = 39,
+    ES_ChaseReturn = 40
 }

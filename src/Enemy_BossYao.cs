@@ -62,9 +62,9 @@ public class Enemy_BossYao : MonoBehaviour
 		// starts.
 		oriY_ = transform.position.y;
 		if( bossLevel_ == BossLevel.BL_Level_1 )
-			fsm_.ChangeState( (int)BossYaoFSM.BY_BattleRoar );
+			fsm_.ChangeState( (int)EnemyBossYaoStates.ES_BattleRoar );
 		else if( bossLevel_ == BossLevel.BL_Level_2 )
-			fsm_.ChangeState( (int)BossYaoFSM.BY_SpawnPartners );
+			fsm_.ChangeState( (int)EnemyBossYaoStates.ES_SpawnMinion );
 		
 		ActivateShield( true );
 		

@@ -14,7 +14,7 @@ public class EBYS_Chase : MonoBehaviour
     public void Start()
     {
         bossYao_ = GetComponent(typeof(Enemy_BossYao)) as Enemy_BossYao;
-        bossYao_.fsm_.AddState((int)EBYS.Chase, fsmStart, fsmUpdate, fsmExit);
+        bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_Chase, fsmStart, fsmUpdate, fsmExit);
     }
 
     public void fsmStart()
@@ -44,7 +44,7 @@ public class EBYS_Chase : MonoBehaviour
             tempQuat.eulerAngles = tempRot;
             transform.rotation = tempQuat;
 
-            bossYao_.fsm_.ChangeState((int)EBYS.ChaseAttackAnticipation);
+            bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_ChaseAttackAnticipation);
         }
     }
 

@@ -22,7 +22,7 @@ public class EBYS_ChaseAttack : MonoBehaviour
     public void Start()
     {
         bossYao_ = GetComponent(typeof(Enemy_BossYao)) as Enemy_BossYao;
-        bossYao_.fsm_.AddState((int)EBYS.ChaseAttack, fsmStart, fsmUpdate, fsmExit);
+        bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_ChaseAttack, fsmStart, fsmUpdate, fsmExit);
 
         // meleeHit_ stays null unless there is a child named "MeleeHit"; the null checks below
         // cover that case.
@@ -68,7 +68,7 @@ public class EBYS_ChaseAttack : MonoBehaviour
             }
         }
 
-        inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_, "Base.ChaseAttack", (int)EBYS.ChaseReturn);
+        inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_, "Base.ChaseAttack", (int)EnemyBossYaoStates.ES_ChaseReturn);
     }
 
     public void fsmExit()

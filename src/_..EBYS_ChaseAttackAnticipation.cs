@@ -12,7 +12,7 @@ public class EBYS_ChaseAttackAnticipation : MonoBehaviour
     public void Start()
     {
         bossYao_ = GetComponent(typeof(Enemy_BossYao)) as Enemy_BossYao;
-        bossYao_.fsm_.AddState((int)EBYS.ChaseAttackAnticipation, fsmStart, fsmUpdate, fsmExit);
+        bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_ChaseAttackAnticipation, fsmStart, fsmUpdate, fsmExit);
     }
 
     public void fsmStart()
@@ -25,7 +25,7 @@ public class EBYS_ChaseAttackAnticipation : MonoBehaviour
 
     public void fsmUpdate()
     {
-        inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_, "Base.ChaseAttackAnticipation", (int)EBYS.ChaseAttack);
+        inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_, "Base.ChaseAttackAnticipation", (int)EnemyBossYaoStates.ES_ChaseAttack);
     }
 
     public void fsmExit()

@@ -15,7 +15,7 @@ public class EBYS_ChaseLand : MonoBehaviour
     public void Start()
     {
         bossYao_ = GetComponent(typeof(Enemy_BossYao)) as Enemy_BossYao;
-        bossYao_.fsm_.AddState((int)EBYS.ChaseLand, fsmStart, fsmUpdate, fsmExit);
+        bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_ChaseLand, fsmStart, fsmUpdate, fsmExit);
     }
 
     public void fsmStart()
@@ -38,7 +38,7 @@ public class EBYS_ChaseLand : MonoBehaviour
         if (distMag < bossYao_.closeToPointCheckDist_)
         {
             transform.position = destPosition_;
-            bossYao_.fsm_.ChangeState((int)EBYS.Chase);
+            bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_Chase);
         }
     }
 

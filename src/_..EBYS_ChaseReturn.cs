@@ -10,12 +10,10 @@ public class EBYS_ChaseReturn : MonoBehaviour
     private Enemy_BossYao bossYao_;
     private EBYS_Hover ebys_hover;
 
-    /// <summary>
-    /// Unlike the other states, this one does not add itself to fsm_ here.
-    /// </summary>
     public void Start()
     {
         bossYao_ = GetComponent(typeof(Enemy_BossYao)) as Enemy_BossYao;
+        bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_ChaseReturn, fsmStart, fsmUpdate, fsmExit);
         ebys_hover = (EBYS_Hover)GetComponent(typeof(EBYS_Hover));
     }
 
@@ -34,7 +32,7 @@ public class EBYS_ChaseReturn : MonoBehaviour
         if (distMag < bossYao_.closeToPointCheckDist_)
         {
             transform.position = ebys_hover.prevPosition_;
-            bossYao_.fsm_.ChangeState((int)EBYS.Hover);
+            bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_Hover);
         }
     }
 

@@ -32,7 +32,7 @@ public class EBYS_ShootFireball : MonoBehaviour
     public void Start()
     {
         bossYao_ = GetComponent(typeof(Enemy_BossYao)) as Enemy_BossYao;
-        bossYao_.fsm_.AddState((int)EBYS.ShootFireball, fsmStart, fsmUpdate, fsmExit);
+        bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_ShootFireball, fsmStart, fsmUpdate, fsmExit);
 
         ebys_flinchPhase1 = (EBYS_FlinchPhase1)GetComponent(typeof(EBYS_FlinchPhase1));
 
@@ -73,7 +73,7 @@ public class EBYS_ShootFireball : MonoBehaviour
 
         BobVertically();
 
-        inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_, "Base.FireBall", (int)EBYS.ShootFireballReturn);
+        inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_, "Base.FireBall", (int)EnemyBossYaoStates.ES_ShootFireballReturn);
     }
 
     /// <summary>

@@ -21,7 +21,7 @@ public class EBYS_ShootFireballReturn : MonoBehaviour
     public void Start()
     {
         bossYao_ = GetComponent(typeof(Enemy_BossYao)) as Enemy_BossYao;
-        bossYao_.fsm_.AddState((int)EBYS.ShootFireballReturn, fsmStart, fsmUpdate, fsmExit);
+        bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_ShootFireballReturn, fsmStart, fsmUpdate, fsmExit);
 
         ebys_flinchPhase1 = (EBYS_FlinchPhase1)GetComponent(typeof(EBYS_FlinchPhase1));
     }
@@ -55,9 +55,9 @@ public class EBYS_ShootFireballReturn : MonoBehaviour
         BobVertically();
 
         if (hit_)
-            bossYao_.fsm_.ChangeState((int)EBYS.Flinch);
+            bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_FlinchPhase1);
         else
-            inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_, "Base.FireBall Return", (int)EBYS.Idle);
+            inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_, "Base.FireBall Return", (int)EnemyBossYaoStates.ES_Idle);
     }
 
     public void fsmExit()

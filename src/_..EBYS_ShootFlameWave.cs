@@ -55,7 +55,7 @@ public class EBYS_ShootFlameWave : MonoBehaviour
     public void Start()
     {
         bossYao_ = GetComponent(typeof(Enemy_BossYao)) as Enemy_BossYao;
-        bossYao_.fsm_.AddState((int)EBYS.ShootFlameWave, fsmStart, fsmUpdate, fsmExit);
+        bossYao_.fsm_.AddState((int)EnemyBossYaoStates.ES_ShootFlameWave, fsmStart, fsmUpdate, fsmExit);
 
         ebys_shootFireball = (EBYS_ShootFireball)GetComponent(typeof(EBYS_ShootFireball));
 
@@ -208,7 +208,7 @@ public class EBYS_ShootFlameWave : MonoBehaviour
         // fbTimer_ has passed targetGetTime_, up to the frame the floor is placed.
         targetLocked_ = false;
 
-        inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_, "Base.FlameWave", (int)EBYS.Idle);
+        inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_, "Base.FlameWave", (int)EnemyBossYaoStates.ES_Idle);
 
         // The breath is kept at the spawner so it moves along with the bob and the animation.
         flameBreathTrans_.position = ebys_shootFireball.fireballSpawnerTrans_.position;
