@@ -22,7 +22,8 @@ public static partial class Scenes
 		var cc = Add<CharController>(player);
 		cc.spineTrans_ = Obj("Spine", position + new Vector3(0, 1.2f, 0), player.transform).transform;
 		cc.arrowSpawnerTrans_ = Obj("ArrowSpawner", position + new Vector3(0.2f, 1.4f, 0.5f), player.transform).transform;
-		Add<SFXManager>(Obj("SFXManager", player.transform)).soundCueList = new SoundCue[0];
+		motor.soundTags_ = new SoundTags { jumpSound_ = "Jump", landSound_ = "Land", runSound_ = "Run", walkSound_ = "Walk" };
+		Sounds(player.transform, "Jump", "Land", "Run", "Walk");
 		Add<Reticle>(player).reticleImage = Tex("Reticle", 64, 64);
 
 		var cam = Obj("Main Camera", position + new Vector3(0, 2, -3), null, "MainCamera");

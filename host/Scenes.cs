@@ -1,6 +1,6 @@
 // The host's scenes: each scene the game loads by name, built in code with the objects, components,
 // field values, tags, children and prefabs that the scene file would hold. Art is a blank placeholder.
-// Each area adds its own objects through the partial methods at the end of Level1/Level2/...
+// Each area adds its own objects through the partial methods at the end.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -27,6 +27,11 @@ public static partial class Scenes
 			case 5: HeavenGallery(); break;
 			case 6: HeavenMurals(); break;
 		}
+		PlayerObjects(Names[i]);
+		UiObjects(Names[i]);
+		EnemyObjects(Names[i]);
+		BossObjects(Names[i]);
+		WorldObjects(Names[i]);
 	}
 
 	// ---- helpers ----
@@ -43,6 +48,23 @@ public static partial class Scenes
 	public static Texture2D Tex(string name, int width = 256, int height = 64) { return new Texture2D(width, height) { name = name }; }
 	public static AudioClip Clip(string name, float length = 1) { return new AudioClip(name, length); }
 	public static GameObject Prefab(GameObject go) { Engine.MakePrefab(go); return go; }
+
+	// An SFXManager child named SFXManager holding one SoundCue child per name, each with its clip.
+	public static SFXManager Sounds(Transform parent, params string[] cues)
+	{
+		var manager = Obj("SFXManager", parent);
+		var list = new SoundCue[cues.Length];
+		for (int i = 0; i < cues.Length; i++)
+		{
+			var cue = Obj(cues[i], manager.transform);
+			Add<AudioSource>(cue);
+			list[i] = Add<SoundCue>(cue);
+			list[i].audioClips = new[] { Clip(cues[i]) };
+		}
+		var sfx = Add<SFXManager>(manager);
+		sfx.soundCueList = list;
+		return sfx;
+	}
 
 	// A GUITexture prefab that fades in over the screen (LevelTransition, SplashScreen).
 	static GUITexture ScreenTexture(string name)
@@ -100,7 +122,6 @@ public static partial class Scenes
 		Persistent();
 		Player(new Vector3(0, 0, 0));
 		MainMenu();
-		Level1Areas();
 	}
 
 	static void Level2()
@@ -108,17 +129,17 @@ public static partial class Scenes
 		Persistent();
 		Player(new Vector3(0, 0, 0));
 		MainMenu();
-		Level2Areas();
 	}
 
-	static void Heaven() { Persistent(); HeavenAreas(); }
-	static void HeavenGallery() { Persistent(); HeavenGalleryAreas(); }
-	static void HeavenMurals() { Persistent(); HeavenMuralsAreas(); }
+	static void Heaven() { Persistent(); }
+	static void HeavenGallery() { Persistent(); }
+	static void HeavenMurals() { Persistent(); }
 
 	// The level menu: Menu and PauseScript on one object, with its pages' textures and tooltips.
 	static void MainMenu()
 	{
 		var go = Obj("Menu");
+		Add<AudioSource>(go);
 		Add<PauseScript>(go);
 		var menu = Add<Menu>(go);
 		menu.background = Tex("MenuBackground", 1920, 1080);
@@ -153,10 +174,11 @@ public static partial class Scenes
 			list.Add(new ButtonTexture { toolTip = tips[i], normal = Tex(tips[i]), hover = Tex(tips[i] + "Hover"), x = 820, y = 450 + 100 * i });
 	}
 
-	// Each area's objects in the levels (partial: an area that adds nothing leaves its method out).
-	static partial void Level1Areas();
-	static partial void Level2Areas();
-	static partial void HeavenAreas();
-	static partial void HeavenGalleryAreas();
-	static partial void HeavenMuralsAreas();
+	// Each area's objects in the named scene, added after the scene's base (partial: each area
+	// implements its own in its own file).
+	static partial void PlayerObjects(string scene);
+	static partial void UiObjects(string scene);
+	static partial void EnemyObjects(string scene);
+	static partial void BossObjects(string scene);
+	static partial void WorldObjects(string scene);
 }
