@@ -62,9 +62,8 @@ public class EBYS_DashAnticipation : MonoBehaviour
 		Vector3 dir = delta / mag;
 		transform.Translate(dir * 5.0f * Time.deltaTime, Space.World);
 
-		// mag is the fixed start-to-destination distance, so this snap only happens if the whole
-		// rise is shorter than the check distance.
-		if (mag < bossYao_.closeToPointCheckDist_)
+		// Holds at the destination once the rise is done.
+		if ((destPos_ - transform.position).magnitude < bossYao_.closeToPointCheckDist_)
 			transform.position = destPos_;
 		
 		ebys_dash.prevState_ = prevState_;

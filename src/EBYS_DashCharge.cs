@@ -91,9 +91,9 @@ public class EBYS_DashCharge : MonoBehaviour
 			transform.rotation = Quaternion.Euler(new Vector3(0, transform.rotation.eulerAngles.y, 0));
 			transform.position = new Vector3(transform.position.x, hitY_, transform.position.z);
 			
-			// Runs every frame the boss is below hitY_, so the aim-from point keeps dropping by 7
-			// each such frame.
+			// The swoop ends on the floor, and the boss lands.
 			attackFromPosition_.y -= offsetHeight_;
+			bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_DashLand);
 		}
 		
 		

@@ -47,7 +47,10 @@ public class EBYS_DashLand : MonoBehaviour
 		
 		// Snaps once within the check distance so the boss does not jitter around the point.
 		if (mag < bossYao_.closeToPointCheckDist_)
+		{
 			transform.position = destPosition_;
+			bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_Idle);
+		}
 	}
 	
 	public void fsmExit()

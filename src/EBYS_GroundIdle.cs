@@ -19,6 +19,7 @@ public class EBYS_GroundIdle : MonoBehaviour
     private bool stopMovingY_ = false;
 
     public Transform prefabGroundDust_;
+    private Transform groundDust_;
 
 	// Use this for initialization
 	public void Start ()
@@ -61,7 +62,7 @@ public class EBYS_GroundIdle : MonoBehaviour
         stopMovingY_ = false;
 
         bossYao_.sfxManager_.PlayLoop("YaoGroundStruggle");
-        Instantiate(prefabGroundDust_, this.transform.position, Quaternion.Euler(0, 0, 0));
+        groundDust_ = (Transform)Instantiate(prefabGroundDust_, this.transform.position, Quaternion.Euler(0, 0, 0));
     }
 
     public void fsmUpdate()
@@ -108,6 +109,6 @@ public class EBYS_GroundIdle : MonoBehaviour
         ebys_flinchPhase3.haloTarget_.Activate(false);
         ebys_flinchPhase3.haloTarget_.EnemyTargetEnable(false);
         bossYao_.sfxManager_.Stop("YaoGroundStruggle");
-        ((Temporary)prefabGroundDust_.GetComponent(typeof(Temporary))).life = 1;
+        ((Temporary)groundDust_.GetComponent(typeof(Temporary))).life = 1;
     }
 }

@@ -177,8 +177,8 @@ public class EBYS_Hover : MonoBehaviour
 					}
 					else
 					{
-						// Dash Strike
-						bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_Dash);
+						// Dash Strike, through its anticipation, which records the state to return to
+						bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_DashAnticipation);
 					}
 				}
 			}

@@ -58,6 +58,8 @@ public class EBYS_Idle : MonoBehaviour
 		// Flame wave takes whatever percentage fireball and dash leave. The defaults 70 and 30
 		// leave 0.
 		chanceToShootFlameWave_ = 100-chanceToShootFireball_-chanceToDashCharge_;
+		// The idle height HoverDown brings the boss back to.
+		fromVec_ = transform.position;
 	}
 	
 	public virtual void fsmStart()
@@ -85,7 +87,10 @@ public class EBYS_Idle : MonoBehaviour
 	{
 		// Checked first every frame. The rest of this update still runs after ChangeState.
 		if (ebys_flinchPhase1.flinchTimes_ >= bossYao_.phase1FlinchMax_)
+		{
+			ebys_flinchPhase1.flinchTimes_ = 0;
 			bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_FlinchPhase2);
+		}
 		
 		bossYao_.FacePlayer(6f);
 		BobVertically();

@@ -130,6 +130,7 @@ public class EBYS_ShootFlameWave : MonoBehaviour
     {
         fbTimer_ = 0f;
         flameBreathState_ = 0;
+        targetLocked_ = false;
         fwTimer_ = 0f;
 
         bossYao_.anim_.SetBool("IsFlameWaving", true);
@@ -203,10 +204,6 @@ public class EBYS_ShootFlameWave : MonoBehaviour
             flameBreathTrans_.LookAt(bossYao_.playerTrans_.position);
         }
         #endregion
-
-        // Because the lock is cleared every frame, targetPos_ is taken again each frame once
-        // fbTimer_ has passed targetGetTime_, up to the frame the floor is placed.
-        targetLocked_ = false;
 
         inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_, "Base.FlameWave", (int)EnemyBossYaoStates.ES_Idle);
 

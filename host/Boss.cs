@@ -1,0 +1,285 @@
+// The boss arena of Level_2 (the fight with Yao), far down the path from the player's start (z 400 on),
+// with its floor at y 0 (the boss's heights are set relative to it). Walking in through the entrance
+// trigger plays the entrance cinematic: its clip events show the boss, drop it and start the fight.
+// BossWatch prints what the fight shows: the boss's state changes, weak spots, shield, hits, walls, music.
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static partial void BossObjects(string scene)
+	{
+		if (scene == "Level_2") BossArena();
+	}
+
+	// The Animator states the EBYS_* code waits on (Base.X), with clip lengths and the bool that enters each.
+	static void YaoAnimator(Animator anim)
+	{
+		anim.AddState("Fly", 1f, null, null, null, true);
+		anim.AddState("SpawnMinion", 2f, "IsSpawningMinion", null, "Fly");
+		anim.AddState("FireBall", 1.5f, "IsShooting", null, "FireBall Return");
+		anim.AddState("FireBall Return", 2f, null, null, "Fly");
+		anim.AddState("FlameWave", 3.5f, "IsFlameWaving", null, "Fly");
+		anim.AddState("FlinchHead", 1f, "IsHeadFlinching", null, "Fly");
+		anim.AddState("DashAnticipation_2", 2f, "IsDashing", null, "Fly");
+		anim.AddState("MeleeAnticipation", 1.5f, "IsMeleeCharging", null, "Fly");
+		anim.AddState("MeleeStuck", 1f, "IsMeleeStuck", null, "MeleeStuckIdle");
+		anim.AddState("MeleeStuckIdle", 1f, null, null, null, true);
+		anim.AddState("MeleeStuckRecover", 1.5f, "IsMeleeStuckRecover", null, "Fly");
+		anim.AddState("FlinchKnee", 1f, "IsKneeFlinching", null, "Fly");
+		anim.AddState("ChaseAttackAnticipation", 1f, "IsChaseAttacking", null, "ChaseAttack");
+		anim.AddState("ChaseAttack", 1f, null, null, "Fly");
+		anim.AddState("FallToGround", 1.5f, "IsFallingToGround", null, "GroundIdle");
+		anim.AddState("GroundIdle", 1f, null, null, null, true);
+		anim.AddState("GroundRecover", 1.5f, "IsGroundRecover", null, "Fly");
+		anim.AddState("FlinchHalo", 1f, "IsHaloFlinching", null, "Death");
+		anim.AddState("Death", 3f, null, null, "DeathLoop");
+		anim.AddState("DeathLoop", 1f, null, null, null, true);
+	}
+
+	static GameObject Part(string name, Transform parent, Vector3 local, float radius)
+	{
+		var go = Obj(name, parent.position + local, parent);
+		Add<SphereCollider>(go).radius = radius;
+		return go;
+	}
+
+	static Transform Fx(string name, float life)
+	{
+		var go = Obj(name);
+		Add<ParticleSystem>(go);
+		Add<Temporary>(go).life = life;
+		return Prefab(go).transform;
+	}
+
+	// Children named Node1..NodeN (numbered) or all named Node.
+	static Transform Nodes(string name, bool numbered, params Vector3[] points)
+	{
+		var parent = Obj(name, points[0]);
+		for (int i = 0; i < points.Length; i++) Obj(numbered ? "Node" + (i + 1) : "Node", points[i], parent.transform);
+		return parent.transform;
+	}
+
+	static void BossArena()
+	{
+		var floor = Obj("BossPathFloor", new Vector3(0, -0.5f, 250));
+		Add<BoxCollider>(floor).size = new Vector3(80, 1, 520);
+
+		// The arena's flame walls, off until the fight starts; each pushes the player back inward.
+		var walls = new List<TriggeredCollisionAndParticles>();
+		foreach (var w in new[] { new Vector3(0, 2, 410), new Vector3(0, 2, 470), new Vector3(-30, 2, 440), new Vector3(30, 2, 440) })
+		{
+			var wall = Obj("FlameWall" + (walls.Count + 1), w);
+			wall.transform.LookAt(new Vector3(0, 2, 440));
+			Add<BoxCollider>(wall).size = new Vector3(60, 4, 1);
+			Add<MeshRenderer>(wall);
+			Add<ParticleSystem>(wall);
+			Add<TriggerListener>(wall);
+			walls.Add(Add<TriggeredCollisionAndParticles>(wall));
+			Add<FlameWallCollHit>(wall);
+		}
+
+		var music = Obj("BossCombatAudio", new Vector3(0, 0, 440));
+		var source = Add<AudioSource>(music);
+		source.clip = Clip("BossBattle", 180);
+		source.playOnAwake = false;
+		var combat = Add<CombatAudio>(music);
+
+		// Yao waits hidden; the cinematic shows it (its music starts then) and drops it into the fight.
+		var yao = Obj("Yao", new Vector3(0, 12, 450));
+		Add<SphereCollider>(yao).radius = 2.5f;
+		Add<Rigidbody>(yao).isKinematic = true;
+		var boss = Add<Enemy_BossYao>(yao);
+		Add<TriggerListener>(yao);
+		Add<EnemyTarget>(yao);
+		boss.sfxManager_ = Sounds(yao.transform, "YaoFly", "YaoInjuredFly", "YaoIdle", "YaoGroundStruggle", "YaoMeleeIdle", "YaoReturn",
+			"YaoRoar", "YaoFalls", "YaoRecover", "YaoRecover2", "YaoOnHit", "YaoShootFail", "YaoShoot", "YaoFireLaunch", "YaoFlamewave",
+			"YaoDash", "YaoDashRoar", "YaoDashLand", "YaoWeaknessOnHit", "YaoDie", "YaoDissolve");
+		Add<StartBossAudioOnEnabled>(yao).combatAudio = combat;
+
+		var mesh = Obj("Yao_Mesh", yao.transform);
+		YaoAnimator(Add<Animator>(mesh));
+		Add<MeshRenderer>(mesh).materials = new[] { new Material { name = "YaoBody" }, new Material { name = "YaoDissolve" } };
+		var shield = Part("SphereShield", yao.transform, Vector3.zero, 3.5f);
+		Add<ParticleSystem>(shield);
+		shield.collider.enabled = false;
+		var head = Part("HeadTarget", yao.transform, new Vector3(0, 2, 0.5f), 1);
+		Add<EnemyTarget>(head).enabled_ = false;
+		Add<HeadTarget_BossYao>(head);
+		var knee = Part("KneeTarget", yao.transform, new Vector3(0, -2, 0.5f), 1);
+		var kneeTarget = Add<EnemyTarget>(knee);
+		kneeTarget.enabled_ = false;
+		kneeTarget.invincible_ = true;
+		Add<KneeTarget_BossYao>(knee);
+		var halo = Part("HaloTarget", yao.transform, new Vector3(0, 3.5f, -0.5f), 1);
+		var haloTarget = Add<EnemyTarget>(halo);
+		haloTarget.enabled_ = false;
+		haloTarget.invincible_ = true;
+		Add<HaloTarget_BossYao>(halo);
+		for (int i = 1; i <= 4; i++) Add<ParticleSystem>(Obj("WeakSpot" + i, yao.transform));
+		Obj("Fireball_Spawner", yao.transform.position + new Vector3(0, 1, 2), yao.transform);
+		var claw = Obj("MeleeHit", yao.transform.position + new Vector3(0, -1, 4), yao.transform);
+		Add<BoxCollider>(claw).size = new Vector3(3, 3, 4);
+		claw.collider.enabled = false;
+		Add<MeleeAttackClaw>(claw);
+
+		// Every state of the boss's machine, each registering its slot in Start.
+		Add<EBYS_Flight>(yao);
+		Add<EBYS_BattleRoar>(yao);
+		Add<EBYS_IdleToFlight>(yao);
+		Add<EBYS_InjuredFlightToIdle>(yao);
+		Add<EBYS_Idle>(yao);
+		Add<EBYS_MoveToPoint>(yao).pointListParent_ = Nodes("YaoPoints", true, new Vector3(-15, 12, 445), new Vector3(0, 12, 455), new Vector3(15, 12, 445), new Vector3(0, 12, 435));
+		var shoot = Add<EBYS_ShootFireball>(yao);
+		shoot.prefabFireCharge_ = Fx("FireCharge", 2);
+		var fireball = Obj("Fireball");
+		var fireBody = Add<Rigidbody>(fireball);
+		fireBody.useGravity = false;
+		Add<SphereCollider>(fireball).radius = 0.5f;
+		Add<EnemyTarget>(fireball);
+		Add<Projectile_Enemy>(fireball);
+		shoot.prefabFireball_ = Prefab(fireball).transform;
+		Add<EBYS_ShootFireballReturn>(yao);
+		var flame = Add<EBYS_ShootFlameWave>(yao);
+		flame.prefabFlameBreath_ = Fx("FlameBreath", 1000);
+		flame.prefabFireCharge_ = shoot.prefabFireCharge_;
+		flame.flameWallPosY_ = 0;
+		var burn = Obj("FloorBurn");
+		Add<ParticleSystem>(burn);
+		Add<MeshRenderer>(burn);
+		var coll = Obj("Coll", burn.transform);
+		var hitBox = Add<BoxCollider>(coll);
+		hitBox.isTrigger = true;
+		hitBox.center = new Vector3(0, 1, 0);
+		hitBox.size = new Vector3(10, 2, 10);
+		hitBox.enabled = false;
+		Add<FlameWave_HitBox>(coll);
+		flame.prefabFlameWall_ = Prefab(burn).transform;
+		Add<EBYS_ShootFail>(yao);
+		Add<EBYS_FlinchPhase1>(yao);
+		Add<EBYS_DashCharge>(yao).hitY_ = 0;
+		Add<EBYS_DashLand>(yao).stopY_ = 2;
+		Add<EBYS_HoverUp>(yao);
+		Add<EBYS_Hover>(yao);
+		Add<EBYS_HoverDown>(yao);
+		Add<EBYS_MeleeAnticipation>(yao);
+		Add<EBYS_MeleeCharge>(yao).hitY_ = 0;
+		var stuck = Add<EBYS_MeleeStuck>(yao);
+		stuck.prefabFissureFX = Fx("FissureFX", 3);
+		Add<EBYS_MeleeStuckIdle>(yao);
+		Add<EBYS_MeleeStuckRecover>(yao);
+		var spline = Nodes("YaoReturnSpline", true, Vector3.zero, Vector3.zero, Vector3.zero, Vector3.zero);
+		Add<EBYS_MeleeReturn>(yao).bSpline_ = Add<YaoUniformBSpline>(spline.gameObject);
+		Add<EBYS_FlinchPhase2>(yao);
+		Add<EBYS_DashAnticipation>(yao);
+		Add<EBYS_Dash>(yao).offsetY_ = 0;
+		Add<EBYS_DashReturn>(yao);
+		Add<EBYS_ChaseLand>(yao).stopY_ = 2;
+		Add<EBYS_Chase>(yao);
+		Add<EBYS_ChaseAttackAnticipation>(yao);
+		Add<EBYS_ChaseAttack>(yao).stopY_ = 2.8f;
+		Add<EBYS_ChaseReturn>(yao);
+		var spawn = Add<EBYS_SpawnMinion>(yao);
+		spawn.spawnPointListParent_ = Nodes("YaoSpawnPoints", false, new Vector3(-10, 0, 430), new Vector3(10, 0, 430), new Vector3(0, 0, 445));
+		spawn.prefabMinion_ = Prefab(Obj("YaoMinion")).transform;
+		var orb = Obj("SpawnMinionFireOrb");
+		Add<Rigidbody>(orb).useGravity = false;
+		var fireOrb = Add<SpawnMinionFireOrb>(orb);
+		fireOrb.collectionFX = Fx("OrbCollectFX", 1);
+		fireOrb.collectionSpeed = 15;
+		fireOrb.collectionEase = 0.05f;
+		spawn.prefabSpawnMinionFireOrb_ = Prefab(orb).transform;
+		Add<EBYS_FallOnGround>(yao);
+		Add<EBYS_GroundIdle>(yao).prefabGroundDust_ = Fx("GroundDust", 30);
+		Add<EBYS_GroundRecover>(yao);
+		Add<EBYS_GroundReturn>(yao);
+		Add<EBYS_GroundHitRecover>(yao);
+		Add<EBYS_FlinchPhase3>(yao);
+		var endEvent = Obj("BossBattleEnd");
+		endEvent.SetActive(false);
+		Add<EBYS_Death>(yao).bossBattleEndEvent = endEvent.transform;
+		var deathLoop = Add<EBYS_DeathLoop>(yao);
+		deathLoop.prefabGroundDust_ = Fx("DeathDust", 3);
+		var escape = Add<EBYS_Escape>(yao);
+		escape.combatAudio = combat;
+		escape.bossBattleEndEvent = endEvent.transform;
+		escape.objectToFlyTo_ = Obj("YaoEscapePoint", new Vector3(0, 40, 600)).transform;
+		deathLoop.yaoCollisionTL1 = escape.yaoCollisionTL1 = walls[0];
+		deathLoop.yaoCollisionTL2 = escape.yaoCollisionTL2 = walls[1];
+		deathLoop.yaoCollisionTL3 = escape.yaoCollisionTL3 = walls[2];
+		deathLoop.yaoCollisionTL4 = escape.yaoCollisionTL4 = walls[3];
+		yao.SetActive(false);
+
+		// The entrance cinematic: shows the boss on the dummy's pose, drops it (TriggerOn) and raises the walls.
+		var cine = Obj("YaoEntrance", new Vector3(0, 12, 450));
+		var clip = new AnimationClip { name = "YaoEntrance", length = 4.5f };
+		clip.AddEvent(new AnimationEvent { time = 0.1f, functionName = "AE_EnableDummy", intParameter = 1 });
+		clip.AddEvent(new AnimationEvent { time = 4f, functionName = "AE_DropDummy" });
+		clip.AddEvent(new AnimationEvent { time = 4f, functionName = "YaoAttack" });
+		var anim = Add<Animation>(cine);
+		anim.playAutomatically = false;
+		anim.clip = clip;
+		anim.AddClip(clip, clip.name);
+		var cineListener = Add<TriggerListener>(cine);
+		Add<EnvAnimControls>(cine);
+		var dummy = Add<YaoDummy>(cine);
+		dummy.dummyTransform = Obj("YaoDummyPose", new Vector3(0, 12, 450), cine.transform).transform;
+		dummy.actorTransform = yao.transform;
+		dummy.actorAnim = mesh.GetComponent(typeof(Animator)) as Animator;
+		var events = Add<Event_YaoEntranceEvents>(cine);
+		events.yao = yao.transform;
+		events.yaoTL = boss;
+		events.yaoCollisionTL1 = walls[0];
+		events.yaoCollisionTL2 = walls[1];
+		events.yaoCollisionTL3 = walls[2];
+		events.yaoCollisionTL4 = walls[3];
+
+		// The entrance: walking through it plays the cinematic and opens the fog.
+		var entrance = Obj("YaoEntranceTrigger", new Vector3(0, 1, 415));
+		var box = Add<BoxCollider>(entrance);
+		box.isTrigger = true;
+		box.size = new Vector3(80, 4, 2);
+		Add<TriggerListener>(entrance);
+		Add<TriggerBox>(entrance).listeners_.Add(cineListener);
+		Add<FogAdjustmentYaoIntro>(entrance);
+
+		var watch = Add<BossWatch>(Obj("BossWatch"));
+		watch.boss = boss;
+		watch.wall = walls[0];
+		watch.music = combat;
+	}
+}
+
+// Prints what the fight shows as it changes: the boss's state, its weak spots and shield, the player being hit,
+// the walls and the music.
+public class BossWatch : MonoBehaviour
+{
+	public Enemy_BossYao boss;
+	public TriggeredCollisionAndParticles wall;
+	public CombatAudio music;
+	readonly Dictionary<string, string> last_ = new Dictionary<string, string>();
+
+	void Note(string what, string value)
+	{
+		if (last_.TryGetValue(what, out string was) && was == value) return;
+		last_[what] = value;
+		Host.Out(string.Format(CultureInfo.InvariantCulture, "boss at {0:0.00}s: {1} {2}", Time.time, what, value));
+	}
+
+	void LateUpdate()
+	{
+		if (boss != null && boss.gameObject.activeInHierarchy)
+		{
+			Note("state", boss.active_ ? ((EnemyBossYaoStates)boss.fsm_.curr_).ToString() : "inactive in " + (EnemyBossYaoStates)boss.fsm_.curr_);
+			Note("shield", boss.transform.Find("SphereShield").collider.enabled ? "up" : "down");
+			Note("head", ((HeadTarget_BossYao)boss.GetComponentInChildren(typeof(HeadTarget_BossYao))).active_ ? "open" : "closed");
+			Note("knee", ((KneeTarget_BossYao)boss.GetComponentInChildren(typeof(KneeTarget_BossYao))).active_ ? "open" : "closed");
+			Note("halo", ((HaloTarget_BossYao)boss.GetComponentInChildren(typeof(HaloTarget_BossYao))).active_ ? "open" : "closed");
+			if (boss.playerController_ != null) Note("player", boss.playerController_.GotHit() ? "hit" : "ok");
+		}
+		else if (last_.ContainsKey("state")) Note("state", "gone");
+		Note("walls", wall.active_ ? "on" : "off");
+		Note("music", music.IsPlaying() ? "playing" : "stopped");
+	}
+}
