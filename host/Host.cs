@@ -1,5 +1,5 @@
 // The host's part of Unity: a fresh run in a scene, the frames, the input script and what is printed.
-// Script lines: wait N | axis NAME VALUE | button NAME down|up | key NAME down|up | mouse X Y
+// Script lines: wait N | axis NAME VALUE (NAME may have spaces: Mouse X) | button NAME down|up | key NAME down|up | mouse X Y
 // | mousebutton N down|up | show OBJECTNAME | # comment
 using System;
 using System.Collections.Generic;
@@ -50,7 +50,7 @@ public static class Host
 			switch (w[0])
 			{
 				case "wait": Frames(int.Parse(w[1])); break;
-				case "axis": Input.SetAxis(w[1], Num(w[2])); break;
+				case "axis": Input.SetAxis(string.Join(" ", w.Skip(1).Take(w.Length - 2)), Num(w[w.Length - 1])); break;
 				case "button": Input.SetButton(w[1], down); break;
 				case "key": Input.SetKey(w[1], down); break;
 				case "mouse": Input.SetMousePosition(new Vector3(Num(w[1]), Num(w[2]), 0)); break;

@@ -16,6 +16,7 @@ public class CheckPoint : MonoBehaviour
     {
         if (SaveSystem.current.saveInfo.checkpoint == checkpointNum)
         {
+            MovePlayerToCP();
         }
 	}
 	

@@ -1,7 +1,7 @@
 /*
  * Every frame, asks the shared SubtitleManager to show subtitleToShow with no end time while
- * viewTriggerChecker reports inView, or to end it otherwise. Both calls repeat every frame, not
- * only when the state changes.
+ * viewTriggerChecker reports inView; when the target leaves the view it ends it once, so other
+ * subtitles are left alone.
  */
 using UnityEngine;
 //shows a subtitle based on whether if a viewTriggerChecker says if something's in the view.
@@ -13,6 +13,7 @@ public class GameObjectSubtitle : MonoBehaviour
 	SubtitleManager _subtitleManager;
 	public float fadeTime;
 	public string subtitleToShow;
+	bool _shown;
 	
 	public GameObjectSubtitle()
 	{
@@ -31,7 +32,8 @@ public class GameObjectSubtitle : MonoBehaviour
 	{
 		if(viewTriggerChecker.inView)
 			_subtitleManager.ShowSubtitle(subtitleToShow, fadeTime, float.PositiveInfinity);
-		else
+		else if(_shown)
 			_subtitleManager.EndSubtitle(fadeTime);
+		_shown = viewTriggerChecker.inView;
 	}
 }

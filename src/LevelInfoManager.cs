@@ -42,20 +42,25 @@ public class LevelInfoManager : MonoBehaviour
             {
                 GenerateLevelInfo();
             }
-        
+        SaveSystem.current.SetCurrLevel(id);
+        SetEnemySpawns();
     }
 
     //create new dynamic level info
     public virtual void GenerateLevelInfo()
     {
         levelInfo.levelName = Application.loadedLevelName;
-        SaveSystem.current.SetCurrLevel(id);
 
         //add all spawn groups
         int maxGroupID = 0;
         // maxGroupID ends up as the highest group ID plus one. For example, IDs 0 and 2 give 3
         // slots.
         foreach (SpawnMinion enemySpawn in enemySpawns)
+        {
+            if (enemySpawn.spawnGroupID >= maxGroupID)
+                maxGroupID = enemySpawn.spawnGroupID + 1;
+        }
+        foreach (SpawnMinionDelayed enemySpawn in FindObjectsOfType(typeof(SpawnMinionDelayed)))
         {
             if (enemySpawn.spawnGroupID >= maxGroupID)
                 maxGroupID = enemySpawn.spawnGroupID + 1;

@@ -14,7 +14,10 @@ public class LevelTransition : MonoBehaviour
     {
         //there can only be 1 level transition
         if (current != null && current != this)
+        {
+            current.LevelInit();
             Destroy(gameObject);
+        }
 
         else
         {

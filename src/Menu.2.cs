@@ -241,6 +241,7 @@ public class Menu : MonoBehaviour
 		yield return new WaitForSeconds (3.0f);
 		
 		if (menuState_ == MenuState.MS_MainMenu || menuState_ == MenuState.MS_Paused) {
+		audioManager.FadeInBGM((int)BGMClips.BGM1, 10.0f, 1.0f, true);
 		yield return new WaitForSeconds (10.0f);
 		}
 	}
@@ -1004,7 +1005,8 @@ public class Menu : MonoBehaviour
 	}
 	
 	public virtual void onHoverSound() {
-		
+		if (onHoverSound_)
+		audio.PlayOneShot(onHoverSound_);
 	}
 	
 	/// <summary>

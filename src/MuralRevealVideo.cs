@@ -25,6 +25,7 @@ public class MuralRevealVideo : MonoBehaviour
 		if(renderer_) renderer_.material.SetFloat("_DissolveVal", 0);
 		
 		movieTex = renderer_.material.mainTexture as MovieTexture;
+		StartCoroutine(StartMovie());
 	}
 	
 	// Update is called once per frame
@@ -33,7 +34,7 @@ public class MuralRevealVideo : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Nothing here starts this coroutine, so it has to be started from outside.
+	/// Started by Start, so it runs when the component is first enabled.
 	/// </summary>
 	public virtual IEnumerator StartMovie()
 	{

@@ -74,7 +74,7 @@ namespace UnityEngine
 				Resume(null);
 				Broadcast("LateUpdate");
 				Hooks.GUIStep();
-				Broadcast("OnGUI");
+				Broadcast("OnGUI", GUI.ResetState);
 				Resume(typeof(WaitForEndOfFrame));
 				for (int n = 0; n < 16 && ProcessDestroys(); n++) { }
 				if (pendingLevel != null)
@@ -226,17 +226,28 @@ namespace UnityEngine
 		static void RunStarts()
 		{
 			foreach (MonoBehaviour mb in behaviours.ToArray())
-				if (!mb.destroyed && mb.awakened && !mb.started && mb._enabled && mb.go.activeInHierarchy)
+				if (!mb.destroyed && mb.awakened && !mb.started && mb._enabled && mb.go.activeInHierarchy && !Doomed(mb))
 				{
 					mb.started = true;
 					Call(mb, "Start", null);
 				}
 		}
 
-		static void Broadcast(string message)
+		// Destroyed before it started (a singleton's second copy destroys itself in Awake): it never starts.
+		static bool Doomed(MonoBehaviour mb)
+		{
+			return destroyQueue.Exists(d => d.Value <= Time.now + 1e-6 && ((object)d.Key == mb || (object)d.Key == mb.go));
+		}
+
+		// before: run ahead of each call (each script's OnGUI starts with a fresh GUI color and matrix).
+		static void Broadcast(string message, Action before = null)
 		{
 			foreach (MonoBehaviour mb in behaviours.ToArray())
-				if (Runs(mb) && FindMethod(mb.GetType(), message) != null) Call(mb, message, null);
+				if (Runs(mb) && FindMethod(mb.GetType(), message) != null)
+				{
+					before?.Invoke();
+					Call(mb, message, null);
+				}
 		}
 
 		// The message method by name, whatever its access, with 0 or 1 parameter (the 1-parameter form preferred).

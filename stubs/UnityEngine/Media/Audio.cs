@@ -32,10 +32,11 @@ namespace UnityEngine
 		public float panLevel = 1f;
 		public float time;
 		bool playing, paused;
-		float delay;
+		float delay, oneShot;
 		int started;
 
-		public bool isPlaying { get { return playing && delay <= 0f; } }
+		// One-shots count as playing for their clip's length.
+		public bool isPlaying { get { return playing && delay <= 0f || oneShot > 0f; } }
 
 		// Play resumes a paused source; otherwise the clip starts from its beginning.
 		public void Play()
@@ -49,8 +50,8 @@ namespace UnityEngine
 		public void PlayDelayed(float delay) { Play(); this.delay = delay; }
 		public void Stop() { playing = paused = false; time = 0f; delay = 0f; }
 		public void Pause() { if (playing) paused = true; playing = false; }
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
+		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { if (clip != null) oneShot = Mathf.Max(oneShot, clip.length); }
 
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
@@ -62,6 +63,7 @@ namespace UnityEngine
 				started = GetInstanceID();
 				if (playOnAwake && !playing && !paused) Play();
 			}
+			oneShot -= dt;
 			if (!playing || AudioListener.pause && !ignoreListenerPause) return;
 			if (delay > 0f) { delay -= dt; return; }
 			if (clip == null) { playing = false; return; }

@@ -82,6 +82,12 @@ namespace UnityEngine
 		{
 			Drawn.Clear();
 			tooltip = "";
+			ResetState();
+		}
+
+		// The state each script's OnGUI starts from.
+		internal static void ResetState()
+		{
 			color = contentColor = backgroundColor = Color.white;
 			matrix = Matrix4x4.identity;
 			depth = 0;
