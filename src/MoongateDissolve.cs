@@ -25,7 +25,7 @@ public class MoongateDissolve : MonoBehaviour {
 	void Update () {
 		// The collider only becomes a trigger once the reveal has finished, so the player is moved
 		// only after the gate is fully visible.
-		if (visibility_ > 1) boxCollider.isTrigger = true;
+		if (visibility_ >= 1) boxCollider.isTrigger = true;
 	}
 	
 	void OnCollisionEnter() {
@@ -40,13 +40,12 @@ public class MoongateDissolve : MonoBehaviour {
 	
 	IEnumerator Reveal() {
 		
+		AudioSource audio = (AudioSource)gameObject.GetComponent(typeof(AudioSource));
+		audio.Play();
 		while (visibility_ < 1) {
 			// Rises by 1/revealTime_ per second, e.g. 5 seconds to reach 1 with the default.
 			visibility_ += Time.deltaTime*(1/revealTime_);
 			renderer_.material.SetFloat("_DissolveVal", visibility_);
-			// Play is called every frame of the reveal, which restarts the clip each time.
-			AudioSource audio = (AudioSource)gameObject.GetComponent(typeof(AudioSource));
-			audio.Play();
 			yield return null;
 		}
 		

@@ -25,6 +25,9 @@ public class TriggerActor : MonoBehaviour
         if (colliderName == "EntryColl")
         {
             GameObject gObj = other.transform.parent.gameObject;
+            // A cutscene zone carries CutsceneTrigger instead of Trigger.
+            CutsceneTrigger cutscene = (CutsceneTrigger) gObj.GetComponent(typeof(CutsceneTrigger));
+            if (cutscene) { cutscene.EntryAction(); return; }
             // Remembers the trigger last entered. ExitAction goes to that trigger, not the one
             // that owns the exit collider.
             triggerComponent = (Trigger) gObj.GetComponent(typeof(Trigger) as Type);

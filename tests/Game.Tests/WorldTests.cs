@@ -1,0 +1,255 @@
+// Triggers, cinematics, the lantern gate, sounds and effects, through the host's Level_1/Level_2 world.
+// The test carries the player along the road (6 units a second) as the motor would walk it.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class WorldTests : GameTest
+{
+	static GameObject player_;
+
+	static void Level(string name)
+	{
+		Host.Boot(name);
+		Frames(2);
+		player_ = GameObject.FindWithTag("Player");
+		player_.transform.position = new Vector3(-56, 0, 0);	// the road's start
+		Frames(1);
+	}
+
+	static void WalkTo(float x, float z = 0)
+	{
+		Vector3 from = player_.transform.position, to = new Vector3(x, 0, z);
+		int steps = Mathf.CeilToInt((to - from).magnitude / 0.1f);
+		for (int i = 1; i <= steps; i++)
+		{
+			player_.transform.position = Vector3.Lerp(from, to, (float)i / steps);
+			Frames(1);
+		}
+	}
+
+	static T Get<T>(string name) where T : Component { return (T)GameObject.Find(name).GetComponent(typeof(T)); }
+	static bool Playing(string name) { return Get<AudioSource>(name).isPlaying; }
+
+	[Fact]
+	public void RoadZonesSwitchTheirEventsOnEntryAndExit()
+	{
+		Level("Level_1");
+		WalkTo(-61);
+		Assert.True(Get<PlayAudioOnEnabled>("BellTower").enabled);	// Trigger: EntryColl enables the event
+		Assert.True(Playing("BellTower"));
+		WalkTo(-68);
+		Assert.False(Get<PlayAudioOnEnabled>("BellTower").enabled);	// ExitColl disables it
+		Assert.True(Get<BoxCollider>("Spikes").enabled);				// TriggerBox -> TriggerListener -> TriggeredCollision
+		Assert.True(Get<ParticleSystem>("Flames").enableEmission);		// TriggeredCollisionAndParticles
+		Assert.True(Get<MeshRenderer>("Grate").enabled);
+		Assert.True(Get<Animation>("Windmill").isPlaying);				// EnvAnimControls
+		WalkTo(-73);
+		Assert.True(Get<VFX_TestEmitter>("SparkEmitter").enabled);		// TouchTrigger while inside
+		Frames(40);
+		Assert.Contains("log: 8", output);								// a spark (PrintLayer) was spawned
+		WalkTo(-76);
+		Assert.False(Get<VFX_TestEmitter>("SparkEmitter").enabled);
+		Assert.Contains(output, l => l.Contains("AmbushBox: triggered"));	// MyTriggerBox pulse
+		Assert.False(Get<MyTriggerBox>("AmbushBox").isTriggered);
+		Assert.True(Playing("CicadaZone"));								// PlaySoundOnTrigger
+		// Back through the box: without repeat_ it stays as it was.
+		WalkTo(-64);
+		Assert.True(Get<BoxCollider>("Spikes").enabled);
+	}
+
+	[Fact]
+	public void TriggerBoxRepeatFlipsItsListenersAndCanBeRearmed()
+	{
+		Level("Level_1");
+		var box = Get<TriggerBox>("TrapBox");
+		box.repeat_ = true;
+		WalkTo(-66); WalkTo(-68);
+		WalkTo(-66);
+		Assert.False(Get<BoxCollider>("Spikes").enabled);	// second entry: off
+		Assert.False(Get<MeshRenderer>("Grate").enabled);
+		box.repeat_ = false;
+		WalkTo(-68);
+		Assert.True(Get<BoxCollider>("Spikes").enabled);
+		Assert.False(box.enabled_);
+		((TriggerListener)box.GetComponent(typeof(TriggerListener))).Trigger(true);	// TriggerOn re-arms
+		Assert.True(box.enabled_);
+	}
+
+	[Fact]
+	public void VillageMusicNeedsTheMusicTriggerBeforeTheSwell()
+	{
+		Level("Level_1");
+		var swell = Get<SecondVillageSwellTrigger>("VillageSwell");
+		swell.transform.position = new Vector3(-62, 1, 0);	// the swell met first
+		WalkTo(-63);
+		Assert.True(Playing("VillageSwell"));
+		Frames(160);
+		Assert.NotEqual("BGM2", Get<AudioSource>("AudioManager").clip == null ? null : Get<AudioSource>("AudioManager").clip.name);
+		swell.transform.position = new Vector3(-70, 1, 0);
+		WalkTo(-71);
+		Frames(160);
+		Assert.Equal("BGM2", Get<AudioSource>("AudioManager").clip.name);
+		Assert.True(Playing("AudioManager"));
+	}
+
+	[Fact]
+	public void CutsceneZoneShowsTheShrineAndTheViewZoneItsSubtitle()
+	{
+		Level("Level_1");
+		var cam = Get<CameraController>("Main Camera");
+		WalkTo(-81);
+		Frames(2);
+		Assert.Contains("log: Starting ShrineCutscene", output);
+		Assert.True(Get<CinematicEvent>("ShrineCinematic").enabled);
+		Assert.Equal(2, cam.currCamBehaviour);
+		Frames(90);
+		Assert.True(Get<ViewTriggerChecker>("Shrine").inView);
+		Assert.Contains(output, l => l.Contains("An old shrine to the moon."));
+		Frames(120);
+		Assert.Equal(0, cam.currCamBehaviour);
+		Assert.True(Get<CinematicEvent>("ShrineCinematic").cineComplete_);
+		WalkTo(-78);
+		Assert.False(Get<ViewTriggerRaycast>("Main Camera").enabled);
+		Assert.False(Get<GameObjectSubtitle>("Shrine").enabled);
+	}
+
+	[Fact]
+	public void LanternSwitchesLightTheLanternsAndBothOpenTheGate()
+	{
+		Level("Level_1");
+		var gate = Get<KongMingGate>("KongMingGate");
+		WalkTo(-86);
+		Press("Fire2");
+		Frames(50);
+		var first = Get<GateLantern>("GateLantern1");
+		Assert.True(first.activated);
+		Assert.False(Get<Button>("LanternSwitch1").enabled);	// GateSwitchState
+		Assert.False(gate.gateBGM.isPlaying);
+		Frames(300);
+		Assert.Equal(5f, first.lanternLight.intensity);
+		WalkTo(-88);
+		Press("Fire2");
+		Frames(50);
+		Assert.True(gate.gateBGM.isPlaying);
+		Assert.False(gate.anim.isPlaying);
+		Frames(200);
+		Assert.True(gate.anim.isPlaying);
+		Assert.True(gate.gateOpenAudio.isPlaying);
+		Assert.True(GameObject.Find("GateTorchFire").activeSelf);	// ComponentEnabler -> TorchStarter
+	}
+
+	[Fact]
+	public void SpendingFireFlashesTheLanternFireCount()
+	{
+		Level("Level_1");
+		SaveSystem.current.saveInfo.fireCount = 3;
+		Get<Button>("LanternSwitch1").costToActivate = 2;
+		WalkTo(-86);
+		Press("Fire2");
+		Assert.Equal(1, SaveSystem.current.saveInfo.fireCount);
+		Frames(10);
+		Assert.Contains("label: 1", GUI.Drawn);
+		Frames(300);
+		Assert.DoesNotContain("label: 1", GUI.Drawn);
+	}
+
+	[Fact]
+	public void MoonGateDissolvesInOnceThenCarriesThePlayer()
+	{
+		Level("Level_1");
+		var moon = GameObject.Find("MoonGate");
+		Frames(16 * 60);
+		Assert.True(moon.audio.isPlaying);
+		Frames(60);
+		Assert.True(moon.audio.time > 0.9f);	// played once, not restarted each frame
+		Frames(5 * 60);
+		Assert.True(moon.collider.isTrigger);
+		Assert.Equal(1f, moon.renderer.material.GetFloat("_DissolveVal"), 1);
+		WalkTo(-90, -6);
+		player_.transform.position = new Vector3(-91.3f, 0, -6);	// a step into the gate
+		Frames(2);
+		Assert.Equal(-58f, player_.transform.position.x, 1);
+	}
+
+	[Fact]
+	public void ReceivingTheLanternMovesItOntoThePlayer()
+	{
+		Level("Level_1");
+		Press("Jump");
+		Frames(200);
+		WalkTo(-62, -8);
+		Frames(2);
+		Assert.False(Get<CharController>("Player").PlayerControlActive());
+		Assert.Equal("Untagged", GameObject.Find("Lantern_Interactable").tag);
+		Frames(120);
+		Assert.Null(GameObject.Find("Lantern_Interactable_Mesh"));
+		Assert.Equal("Lantern", GameObject.Find("PlayerLanternPoint").tag);
+		Assert.NotNull(GameObject.Find("PlayerLanternMesh"));
+	}
+
+	[Fact]
+	public void IntroCinematicDrivesTheBirdLocksThePlayerAndHandsControlBack()
+	{
+		Level("Level_1");
+		Press("Jump");
+		Frames(200);
+		var cc = Get<CharController>("Player");
+		var cam = Get<CameraController>("Main Camera");
+		var letterbox = (CineLetterBoxes)Object.FindObjectOfType(typeof(CineLetterBoxes));
+		PressKey("c");
+		Assert.Equal(2, cam.currCamBehaviour);
+		Assert.True(letterbox.inCine_);
+		Assert.Null(Engine.LastError);
+		Frames(20);
+		Assert.Equal(new Vector3(-102, 3, 2), GameObject.Find("Bird").transform.position);	// ActorDummy
+		Assert.False(cc.PlayerControlActive());						// Event_FusangBird walk
+		Frames(140);
+		Assert.False(cc.PlayerControlActive());						// HouyiCineControls
+		Assert.True(Get<TimedEnable>("LampTimer").enabled);			// EventTrigger
+		Frames(60);
+		Assert.True(cc.PlayerControlActive());
+		Assert.Equal(0, cam.currCamBehaviour);
+		Assert.False(letterbox.inCine_);
+		Assert.True(Get<LightFlicker>("Lamp").enabled);				// TimedEnable
+		Assert.True(Get<MovingTexture>("Waterfall").enabled);
+		Frames(60);
+		Assert.True(Get<Light>("Lamp").intensity > 0);
+		Assert.True(GameObject.Find("Waterfall").renderer.materials[1].GetTextureOffset("_MainTex").y > 0.9f);
+		// Not repeatable: the key again leaves the camera and the player alone.
+		PressKey("c");
+		Assert.Equal(0, cam.currCamBehaviour);
+		Assert.True(cc.PlayerControlActive());
+	}
+
+	[Fact]
+	public void EndGameCinematicFadesOutToLevel1AsAFirstStart()
+	{
+		Level("Level_2");
+		Press("Jump");
+		Frames(200);
+		SaveSystem.current.saveInfo.checkpoint = 3;
+		PressKey("e");
+		Frames(60 * 6);
+		Assert.Equal("Level_1", Application.loadedLevelName);
+		Assert.Equal(0, SaveSystem.current.saveInfo.checkpoint);
+		Assert.True(Screen.showCursor);
+	}
+
+	[Fact]
+	public void EffectsRunFromTheLoad()
+	{
+		Level("Level_1");
+		Frames(120);
+		Assert.True(RenderSettings.fogEndDistance >= 1100);				// FogAdjustment
+		Assert.Contains("world at 0.02s: CollisionWall mesh: off", output);	// ToggleCollisionMesh
+		Assert.Contains(output, l => l.Contains("FireFlipbook: frame 4 offset (0.0, 0.0)"));	// second row
+		Assert.Null(GameObject.Find("FireFlipbook"));					// non-looping flipbook removes itself
+		Assert.True(GameObject.Find("Leaf").transform.position.y < 7);	// Falling
+		Assert.Contains(output, l => l.EndsWith("Pond: splash"));		// ParticleOnTriggerWithGO
+		Frames(150);
+		Assert.Null(GameObject.Find("Leaf"));							// Temporary
+		Assert.False(Playing("WaterWheel"));							// WaterWheelSFX spun down
+		Assert.Contains(output, l => l.EndsWith("WaterWheel: creaks"));
+	}
+}
