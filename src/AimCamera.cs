@@ -37,6 +37,9 @@ public class AimCamera : MonoBehaviour {
 		// get starting angles
 		Vector3 angles = this.transform.eulerAngles;
 		xInput = angles.y;
+		// The same signed pitch as OnEnable, which has already run.
+		if (angles.x > 180)
+			angles.x -= 360;
 		yInput = angles.x;
 		
 		// set camRelativeOffset to 0, add back distance and right offset to position

@@ -47,9 +47,6 @@ public class Arrow_Coll_Behaviour : MonoBehaviour
 			if(meshRenderer && targetmeshRenderer)
 			{
 				meshRenderer.materials = targetmeshRenderer.materials;
-				// This removes only this component, not its object, so later arrow hits are no
-				// longer handled here.
-				Destroy(this);
 			}
 			
 			if(chainAudio)
@@ -70,6 +67,11 @@ public class Arrow_Coll_Behaviour : MonoBehaviour
 				Destroy(DestroyChain);
 				Destroy(UnfreezeRigidBody.transform.gameObject);
 			}
+			
+			// This removes only this component, not its object, so later arrow hits are no
+			// longer handled here. It goes last, as destroying it ends this coroutine.
+			if(meshRenderer && targetmeshRenderer)
+				Destroy(this);
 		}
 	}
 }

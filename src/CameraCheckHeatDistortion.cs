@@ -45,6 +45,8 @@ public class CameraCheckHeatDistortion : MonoBehaviour {
 					// again.
 					if (go[i].renderer && go[i].renderer.enabled) {
 						shortestDistance_ = dist;
+						// A farther one hidden before is shown again, as only the nearest is hidden.
+						if (heatRenderer_) heatRenderer_.enabled = true;
 						heatRenderer_ = (MeshRenderer)go[i].renderer;
 						// The nearest one within range is hidden while the camera is close.
 						heatRenderer_.enabled = false;

@@ -441,6 +441,16 @@ public class CharController : MonoBehaviour {
 		if(anim_.GetCurrentAnimatorStateInfo(0).IsName("Base.EpicLanding"))
 			return;
 		
+		// An incoming enemy hit brings up the dodge screen; Dodge (once it has been shown) and
+		// Fire2 move the dodge and interact screens on.
+		if(tutorialScreens_ && tutorialScreens_.ts_ == TutorialState.TTS_ShootComplete && CheckDodgeTutorial())
+			tutorialScreens_.DodgeTutorial();
+		
+		if(tutorialScreens_ && gamePaused_ == false && active_ == true
+			&& ((tutorialScreens_.ts_ == TutorialState.TTS_Dodge && tutorialScreens_.dodgeTutorialShown_ && Input.GetButtonDown("Dodge"))
+				|| (tutorialScreens_.ts_ == TutorialState.TTS_Interact && Input.GetButtonDown("Fire2"))))
+			tutorialScreens_.TriggerOn();
+		
 		if (Input.GetButtonDown("Fire1") && gamePaused_ == false && active_ == true && disableShoot_ == false) 
 		{
 			if(tutorialScreens_ && tutorialScreens_.ts_ == TutorialState.TTS_Shoot)
@@ -1397,9 +1407,10 @@ public class CharController : MonoBehaviour {
 		
 		playerInvulnerable_ = false;
 		
-		charPhysMotor_.PlayerControlActive(IsUsed); //get control back
+		charPhysMotor_.PlayerControlActive(active_); //get control back (unless a script took it)
 		rigidbody.drag = originalDrag_; //back to normal
 		rigidbody.velocity = Vector3.zero;
+		charIKAttraction_.enabled_ = true; //head look back on, as after a shot
 		
 		foreach(GameObject enemyGameObj in dodgeEnemyList_)
 		{
@@ -1498,8 +1509,9 @@ public class CharController : MonoBehaviour {
 		anim_.SetBool("Knockback", false);
 		playerInvulnerable_ = false;
 		
-		charPhysMotor_.PlayerControlActive(IsUsed); //get control back
+		charPhysMotor_.PlayerControlActive(active_); //get control back (unless a script took it)
 		rigidbody.drag = originalDrag_; //back to normal
+		charIKAttraction_.enabled_ = true; //head look back on, as after a shot
 		
 		heavyFlinch_ = false; //heavy flinch has to be set false
 		flinchForceApplied_ = true;
