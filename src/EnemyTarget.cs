@@ -55,12 +55,16 @@ public class EnemyTarget : MonoBehaviour
 
     private Transform playerTrans_;
 
+    // The default leash root is the enemy's own start position, taken in Awake (inside
+    // Instantiate), so the spawn zone's WanderRoot written after Instantiate is kept.
+    public virtual void Awake()
+    {
+        rootPos_ = transform.position;
+    }
+
     public virtual void Start()
     {
         trans_ = transform;
-        // The default leash root is the enemy's own start position. The spawn zone overwrites it
-        // after Instantiate and before Start runs.
-        rootPos_ = trans_.position;
         GameObject playerObj = GameObject.FindWithTag("Player");
         playerController_ = playerObj.GetComponent("CharController") as CharController;
         playerTrans_ = playerObj.GetComponent("Transform") as Transform;

@@ -36,8 +36,8 @@ public class Enemy_1 : MonoBehaviour {
 	// Public settings
 	public bool active_ = true;
 	/// <summary>
-	/// Drag restored to the rigidbody in Start and whenever the dodge or flinch state exits; it is
-	/// not serialized, so only code sets it.
+	/// The rigidbody's drag, taken in Start and restored whenever the dodge or flinch state exits;
+	/// it is not serialized, so only code sets it.
 	/// </summary>
 	[NonSerialized]
 	public float originalDrag_;
@@ -182,7 +182,7 @@ public class Enemy_1 : MonoBehaviour {
         
         // Rotation is driven only by this script, so physics is not allowed to spin the body.
         rigidbody.freezeRotation = true;
-        rigidbody.drag = originalDrag_;
+        originalDrag_ = rigidbody.drag;
         
         // Takes the sound manager from the first child transform named SFXManager; if there is
         // none, sounds_ stays null.
@@ -265,6 +265,9 @@ public class Enemy_1 : MonoBehaviour {
 		// ParentDestroyed, and no error is raised if nothing receives that message.
 		if(fsm_.curr_ != DieState) {
 			fsm_.ChangeState(DieState);
+			// The corpse takes no more arrows, so it cannot flinch and die a second time.
+			enemyTarget_.enabled_ = false;
+			enemyTarget_.flinching_ = false;
 			
 			// Send message to say die
 			this.SendMessage("ParentDestroyed", this.transform, SendMessageOptions.DontRequireReceiver);

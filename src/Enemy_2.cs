@@ -114,7 +114,7 @@ public class Enemy_2 : MonoBehaviour
         oriRot_.eulerAngles = vec;
 
         rigidbody.freezeRotation = true;
-        rigidbody.drag = originalDrag_;
+        originalDrag_ = rigidbody.drag;
 
         Component[] tempArray;
         // Looks up child objects by exact name; if none is named SFXManager or Yu, later calls on
@@ -200,6 +200,9 @@ public class Enemy_2 : MonoBehaviour
         if (fsm_.curr_ != (int)Enemy2States.ES_Die)
         {
             fsm_.ChangeState((int)Enemy2States.ES_Die);
+            // The corpse takes no more arrows, so it cannot flinch and die a second time.
+            enemyTarget_.enabled_ = false;
+            enemyTarget_.flinching_ = false;
             SendMessage("ParentDestroyed", transform, SendMessageOptions.DontRequireReceiver);
         }
     }

@@ -91,6 +91,15 @@ public class FSM {
 	
 	public virtual void OnUpdate()
 	{	
+		// A change requested outside OnUpdate (a hit, a dodge) is made first, so the old state's
+		// update cannot overwrite it.
+		if (next_ != curr_)
+		{
+			var state_func_pending_exit = stateList[curr_*3 + 2] as System.Action;
+			state_func_pending_exit();
+			curr_ = next_;
+		}
+		
 		// prev_ differs from curr_ only after a switch, so the new state's start runs on the
 		// update after the exit of the old one.
 		if (prev_ != curr_)

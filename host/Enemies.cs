@@ -1,0 +1,210 @@
+// The enemies' part of the level scenes, east of the player's start (x >= 100): a floor, Enemy_1 and
+// Enemy_2 with their WanderRoots, a B-spline patroller, a spawn zone switched on by its TriggerBox, the
+// scripted minion spawners with their trigger boxes, a claw hit box, a charred corpse, the Lantern the
+// fire orbs fly to (on the player), and the prefabs (minion, fireball, fire orbs, effects).
+using UnityEngine;
+
+public static partial class Scenes
+{
+	// The enemy prefabs of the scene last built (the boss area may use the minion and the orb).
+	public static Transform MinionPrefab, FireballPrefab, FireOrbPrefab, MinionFireOrbPrefab;
+
+	public static readonly string[] EnemyCues = { "MinionLoop", "MinionAttack", "MinionAlert", "MinionLaunch", "MinionDiveHit",
+		"MinionOnHit", "MinionDie", "MinionDisappear", "MinionDodge" };
+
+	static partial void EnemyObjects(string scene)
+	{
+		if (scene != "Level_1" && scene != "Level_2") return;
+		EnemyPrefabs();
+		var ground = Obj("EnemyGround", new Vector3(100, -0.5f, 10));
+		Add<BoxCollider>(ground).size = new Vector3(150, 1, 130);
+		var player = GameObject.FindWithTag("Player");
+		if (player != null) Obj("Lantern", player.transform.position + new Vector3(0.3f, 1.2f, 0), player.transform, "Lantern");
+		if (Object.FindObjectOfType(typeof(LevelInfoManager)) == null)
+			Add<LevelInfoManager>(Obj("LevelInfoManager")).id = scene == "Level_1" ? 0 : 1;
+		if (scene == "Level_2")
+		{
+			// A boss's summoning orb: it flies down to its end point and a minion comes out there.
+			var summon = MinionFireOrb(new Vector3(120, 8, 0));
+			summon.endPt = new Vector3(120, 2.5f, 0);
+			summon.prefabMinion_ = MinionPrefab;
+			return;
+		}
+
+		// A wandering Enemy_1 around its WanderRoot, and an Enemy_2 (fireball and hammer dive).
+		var groupA = Obj("EnemyGroupA", new Vector3(110, 0, 0));
+		Obj("WanderRoot", new Vector3(110, 2.5f, 0), groupA.transform);
+		var e1 = Enemy1("Enemy_1", new Vector3(110, 2.5f, 0), groupA.transform);
+		((PatrolWander)e1.GetComponent(typeof(PatrolWander))).maxWanderDistance_ = 4;
+		var groupB = Obj("EnemyGroupB", new Vector3(140, 0, 35));
+		Obj("WanderRoot", new Vector3(140, 3, 35), groupB.transform);
+		Enemy2("Enemy_2", new Vector3(140, 3, 35), groupB.transform);
+
+		// An Enemy_1 on a B-spline path (its sibling BSpline's children are the control points).
+		var groupC = Obj("EnemyGroupC", new Vector3(110, 0, 60));
+		var spline = Obj("BSpline", new Vector3(110, 2.5f, 60), groupC.transform);
+		Add<UniformBSpline>(spline);
+		foreach (Vector3 p in new[] { new Vector3(104, 2.5f, 60), new Vector3(110, 2.5f, 66), new Vector3(116, 2.5f, 60) })
+			Obj("Node", p, spline.transform);
+		var e3 = Enemy1("Enemy_1_Spline", new Vector3(104, 2.5f, 60), groupC.transform, false);
+		Add<PatrolBSpline>(e3).time_ = 6;
+
+		// A spawn zone: walking into its TriggerBox switches it on; it spawns minions at its SpawnPoints.
+		var zoneObj = Obj("EnemySpawnZone", new Vector3(160, 0, -20));
+		var zone = Add<EnemySpawnZone>(zoneObj);
+		zone.prefabEnemyToSpawn_ = MinionPrefab;
+		zone.numEnemiesToSpawn_ = 2;
+		zone.maxWanderDistance_ = 5;
+		foreach (Vector3 p in new[] { new Vector3(156, 3, -24), new Vector3(164, 3, -24) })
+			Add<MeshRenderer>(Obj("SpawnPoint", p, zoneObj.transform));
+		Add<MeshRenderer>(Obj("WanderRoot", new Vector3(160, 2.5f, -24), zoneObj.transform));
+		var music = Obj("CombatAudio", zoneObj.transform);
+		Add<CombatAudio>(music);
+		var musicSource = (AudioSource)music.GetComponent(typeof(AudioSource));
+		musicSource.clip = Clip("CombatMusic", 60);
+		musicSource.playOnAwake = false;
+		var boxObj = Obj("SpawnZoneTrigger", new Vector3(160, 1, -10));
+		var box = Add<BoxCollider>(boxObj);
+		box.size = new Vector3(8, 4, 4);
+		box.isTrigger = true;
+		Add<TriggerBox>(boxObj).listeners_.Add((TriggerListener)zoneObj.GetComponent(typeof(TriggerListener)));
+
+		// Scripted spawners: a minion comes out of the fire once the player steps into their trigger box.
+		MinionSpawner<SpawnMinion>("SpawnMinion", new Vector3(130, 2.5f, -40), 0);
+		MinionSpawner<SpawnMinionDelayed>("SpawnMinionDelayed", new Vector3(145, 2.5f, -40), 1);
+
+		// A claw hit box (as the boss swings it) and a charred corpse by the path.
+		var claw = Obj("ClawDummy", new Vector3(100, 0, -15));
+		Add<FiniteStateMachine>(claw);
+		var hit = Obj("MeleeHit", new Vector3(100, 1, -15), claw.transform);
+		Add<BoxCollider>(hit).size = new Vector3(1, 2, 1);
+		var meleeClaw = Add<MeleeAttackClaw>(hit);
+		meleeClaw.active_ = true;
+		meleeClaw.enemyTrans_ = claw.transform;
+		meleeClaw.knockbackForce_ = 20;
+		var corpse = Obj("CharredCorpse", new Vector3(120, 0.5f, -15));
+		Add<BoxCollider>(corpse).size = new Vector3(1.5f, 1, 1.5f);
+		Add<CharredCorpseEffect>(corpse).corpseAudio = EffectPrefab("CorpseAudio", true);
+		var dissolve = Add<Dissolve>(corpse);
+		dissolve.prefabAshParticles_ = EffectPrefab("AshParticles");
+		dissolve.prefabSpiritParticles_ = EffectPrefab("SpiritParticles");
+		Add<MeshRenderer>(Obj("CorpseMesh", corpse.transform)).material = new Material { name = "CharredDissolve" };
+	}
+
+	// The prefabs: the minion (an Enemy_1 that wanders), the fireball and the two kinds of fire orb.
+	public static void EnemyPrefabs()
+	{
+		var orb = Obj("FireOrb");
+		Add<Rigidbody>(orb).useGravity = false;
+		var fireOrb = Add<FireOrb>(orb);
+		fireOrb.collectionFX = EffectPrefab("FireOrbCollectFX");
+		fireOrb.collectionSpeed = 10;
+		fireOrb.collectionEase = 0.01f;
+		FireOrbPrefab = Prefab(orb).transform;
+
+		MinionFireOrbPrefab = Prefab(MinionFireOrb(Vector3.zero).gameObject).transform;
+
+		var ball = Obj("Fireball", Vector3.zero, null, "ProjectileEnemy");
+		ball.layer = (int)GameLayers.PROJECTILEENEMY;
+		Add<Rigidbody>(ball).useGravity = false;
+		Add<SphereCollider>(ball).radius = 0.3f;
+		Add<EnemyTarget>(ball);
+		var projectile = Add<Projectile_Enemy>(ball);
+		projectile.hitVFX_ = EffectPrefab("FireballHitVFX");
+		projectile.FireballOnHitAudio = EffectPrefab("FireballOnHitAudio", true);
+		FireballPrefab = Prefab(ball).transform;
+
+		var minion = Enemy1("Minion", Vector3.zero, null);
+		MinionPrefab = Prefab(minion).transform;
+	}
+
+	static SpawnMinionFireOrb MinionFireOrb(Vector3 position)
+	{
+		var summon = Obj("MinionFireOrb", position);
+		Add<Rigidbody>(summon).useGravity = false;
+		var summonOrb = Add<SpawnMinionFireOrb>(summon);
+		summonOrb.collectionFX = EffectPrefab("MinionFireOrbFX");
+		summonOrb.collectionSpeed = 6;
+		summonOrb.collectionEase = 0.05f;
+		return summonOrb;
+	}
+
+	// An Enemy_1: body, collider, target, state machine, sounds, wander patrol and the orb it drops.
+	public static GameObject Enemy1(string name, Vector3 position, Transform parent, bool wander = true)
+	{
+		var go = EnemyBody(name, position, parent);
+		Add<Enemy_1>(go);
+		if (wander) Add<PatrolWander>(go);
+		return go;
+	}
+
+	// An Enemy_2: like Enemy_1 with the Yu animator (fireball shot) and the hammer dive.
+	public static GameObject Enemy2(string name, Vector3 position, Transform parent)
+	{
+		var go = EnemyBody(name, position, parent);
+		((EnemyTarget)go.GetComponent(typeof(EnemyTarget))).hp_ = 2;
+		var yu = Obj("Yu", go.transform);
+		var anim = Add<Animator>(yu);
+		anim.AddState("Idle", 1, null, null, null, true);
+		anim.AddState("ShootFireballAnticipation", 0.5f, "ShootFireball", true, "ShootFireballRecover");
+		anim.AddState("ShootFireballRecover", 0.4f, null, null, "Idle");
+		anim.AddState("Die", 1, "Die", true);
+		var e2 = Add<Enemy_2>(go);
+		e2.prefabFireball_ = FireballPrefab;
+		e2.prefabFireballCharging_ = EffectPrefab("FireballCharging");
+		e2.attackPattern_.enabled_ = true;
+		e2.attackPattern_.prefabHammerGroundImpact_ = EffectPrefab("HammerGroundImpact");
+		e2.arrowIncomingPattern_.enabled_ = true;
+		Add<PatrolWander>(go).maxWanderDistance_ = 4;
+		return go;
+	}
+
+	static GameObject EnemyBody(string name, Vector3 position, Transform parent)
+	{
+		var go = Obj(name, position, parent);
+		var body = Add<Rigidbody>(go);
+		body.useGravity = false;
+		body.drag = 1;
+		Add<SphereCollider>(go).radius = 0.6f;
+		var target = Add<EnemyTarget>(go);
+		target.hp_ = 2;
+		target.enemyHeight_ = 0.5f;
+		Add<FireOrbHolder>(go).fireOrbPrefab = FireOrbPrefab;
+		Sounds(go.transform, EnemyCues);
+		return go;
+	}
+
+	// A spawner with its hidden mesh, its inactive FireParticles child and its own trigger box in front.
+	static T MinionSpawner<T>(string name, Vector3 position, int group) where T : MonoBehaviour
+	{
+		var go = Obj(name, position);
+		Add<MeshRenderer>(go);
+		Obj("FireParticles", go.transform).SetActive(false);
+		var boxObj = Obj(name + "Trigger", new Vector3(position.x, 1, position.z + 6));
+		Add<MeshRenderer>(boxObj);
+		var box = Add<BoxCollider>(boxObj);
+		box.size = new Vector3(4, 4, 4);
+		box.isTrigger = true;
+		var trigger = Add<MyTriggerBox>(boxObj);
+		var spawner = Add<T>(go);
+		var audio = EffectPrefab("MinionSummonAudio", true);
+		if (spawner is SpawnMinion s)
+		{
+			s.spawnGroupID = group; s.prefab = MinionPrefab; s.myTriggerBox = trigger; s.minionSummonAudio = audio; s.saveSystemEnabled = true;
+		}
+		if (spawner is SpawnMinionDelayed d)
+		{
+			d.spawnGroupID = group; d.prefab = MinionPrefab; d.myTriggerBox = trigger; d.minionSummonAudio = audio; d.saveSystemEnabled = true;
+			d.timeDelayBeforeSpawn = 1;
+		}
+		return spawner;
+	}
+
+	// An effect left where it was spawned (particles, or a sound with its AudioSource).
+	static Transform EffectPrefab(string name, bool sound = false)
+	{
+		var go = Obj(name);
+		if (sound) Add<AudioSource>(go).clip = Clip(name);
+		return Prefab(go).transform;
+	}
+}
