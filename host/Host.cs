@@ -18,6 +18,8 @@ public static class Host
 	public static void Boot(string scene)
 	{
 		Engine.Reset();
+		// One seed for every run, so a script prints the same each time.
+		UnityEngine.Random.seed = 1;
 		Errors = 0;
 		lastGui_.Clear();
 		Engine.Log = s => Out("log: " + s);
