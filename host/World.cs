@@ -165,14 +165,17 @@ public static partial class Scenes
 		var wheel = Obj("WaterWheel", new Vector3(-105, 2, -6));
 		var wheelBody = Add<Rigidbody>(wheel);
 		wheelBody.useGravity = false;
-		wheelBody.angularVelocity = new Vector3(0, 0, 3);
 		wheelBody.angularDrag = 0.5f;
 		var wheelSfx = Add<WaterWheelSFX>(wheel);
 		wheelSfx.rigidBody = wheelBody;
 		wheelSfx.audioSource = Sound(wheel, "WheelCreak", 0.5f);
 		wheelSfx.audioSource.loop = true;
 		wheelSfx.magnitudeThreshold = 1;
-		WorldWatch.Watch("WaterWheel", () => wheelSfx.audioSource.isPlaying ? "creaks" : "quiet");
+		var wheelSplash = Add<PlayAudioOnPhysRotate>(wheel);
+		wheelSplash.rigidBody = wheelBody;
+		wheelSplash.audioSource = Sound(wheel, "WheelSplash", 1);
+		Add<Sluice>(wheel).spin = new Vector3(0, 0, 3);
+		WorldWatch.Watch("WaterWheel", () => (wheelSfx.audioSource.isPlaying ? "creaks" : "quiet") + (wheelSplash.audioSource.isPlaying ? ", splashes" : ""));
 		var pond = Zone("Pond", new Vector3(-110, 0, -10), new Vector3(4, 1, 4));
 		var boulder = Obj("Boulder", new Vector3(-110, 6, -10));
 		Add<SphereCollider>(boulder);
@@ -237,7 +240,7 @@ public static partial class Scenes
 
 		// x -72: a TouchTrigger runs the spark emitter while the player stands in it.
 		var emitter = Add<VFX_TestEmitter>(Obj("SparkEmitter", new Vector3(-73, 2, 4)));
-		emitter.interval = 0.5f;
+		emitter.interval = 0.2f;
 		var spark = Prefab(Obj("Spark"));
 		spark.layer = 8;
 		Add<Temporary>(spark).life = 0.3f;
@@ -391,6 +394,21 @@ public static partial class Scenes
 		key.input = "e";
 		WorldWatch.Watch("EndingCinematic", () => OnOff(cine.enabled) + (cine.cineCamAnimation.isPlaying ? ", playing" : ""));
 		WorldWatch.Watch("end fade", () => { var t = GameObject.Find("EndFade(Clone)"); return t ? "alpha " + Mathf.Floor(((GUITexture)t.GetComponent(typeof(GUITexture))).color.a * 4) / 4 : "-"; });
+	}
+}
+
+// The scene's stand-in for the river that Unity's physics would bring: the sluice opens at 3 s and
+// the water spins the resting wheel once.
+public class Sluice : MonoBehaviour
+{
+	public Vector3 spin;
+	public float openAt = 3;
+
+	void FixedUpdate()
+	{
+		if (openAt < 0 || (openAt -= Time.fixedDeltaTime) > 0) return;
+		rigidbody.angularVelocity = spin;
+		openAt = -1;
 	}
 }
 

@@ -249,7 +249,46 @@ public class WorldTests : GameTest
 		Assert.Contains(output, l => l.EndsWith("Pond: splash"));		// ParticleOnTriggerWithGO
 		Frames(150);
 		Assert.Null(GameObject.Find("Leaf"));							// Temporary
-		Assert.False(Playing("WaterWheel"));							// WaterWheelSFX spun down
-		Assert.Contains(output, l => l.EndsWith("WaterWheel: creaks"));
+	}
+
+	[Fact]
+	public void SoundsFollowTheirCuesAreasBodiesAndTheSfxOption()
+	{
+		Level("Level_1");
+		// SFXManager: named cues play, report and stop; an unknown name is told once and skipped.
+		var sfx = (SFXManager)player_.transform.Find("SFXManager").GetComponent(typeof(SFXManager));
+		sfx.Play("Land");
+		Assert.True(sfx.IsPlaying("Land"));
+		sfx.Stop("Land");
+		Assert.False(sfx.IsPlaying("Land"));
+		sfx.PlayOnce("NoSuchCue");
+		Assert.Contains("log: Player has missing NoSuchCue", output);
+		// SoundArea: full inside the inner radius, a fade to the outer one, silence beyond.
+		var fall = Get<AudioSource>("WaterfallSound");
+		player_.transform.position = new Vector3(-100, 0, 0);
+		Frames(2);
+		float near = fall.volume;
+		WalkTo(-70);
+		float far = fall.volume;
+		WalkTo(-56);
+		Assert.True(near >= 0.5f && far > 0 && far < near);
+		Assert.Equal(0, fall.volume);
+		// The wheel: the sluice wakes it at 3 s; the splash plays once, the creak while it turns fast.
+		Frames(160);
+		Assert.Contains(output, l => l.EndsWith("WaterWheel: creaks, splashes"));
+		Frames(150);
+		Assert.False(Playing("WaterWheel"));
+		Assert.False(Get<PlayAudioOnPhysRotate>("WaterWheel").audioSource.isPlaying);
+		// The crate: pushed it scrapes (PlayAudioOnPhysMove), bumped by the player it knocks.
+		WalkTo(-76);
+		var body = (CharacterController)player_.GetComponent(typeof(CharacterController));
+		for (int i = 0; i < 40; i++) { body.Move(new Vector3(-0.1f, 0, 0)); Frames(1); }
+		Assert.Contains(output, l => l.Contains("Crate: scrapes"));
+		Assert.Contains(output, l => l.Contains("knocks"));
+		// The SFX option (AudioManager's modifier) silences the BGS area sound (VolumeControl).
+		((Globals)GameObject.Find("Globals").GetComponent(typeof(Globals))).sfxVolumeGlobal = 0;
+		player_.transform.position = new Vector3(-100, 0, 0);
+		Frames(2);
+		Assert.Equal(0, fall.volume);
 	}
 }
