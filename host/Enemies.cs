@@ -1,7 +1,7 @@
 // The enemies' part of the level scenes, east of the player's start (x >= 100): a floor, Enemy_1 and
 // Enemy_2 with their WanderRoots, a B-spline patroller, a spawn zone switched on by its TriggerBox, the
-// scripted minion spawners with their trigger boxes, a claw hit box, a charred corpse, the Lantern the
-// fire orbs fly to (on the player), and the prefabs (minion, fireball, fire orbs, effects).
+// scripted minion spawners with their trigger boxes, a claw hit box, a charred corpse, and the
+// prefabs (minion, fireball, fire orbs, effects).
 using UnityEngine;
 
 public static partial class Scenes
@@ -16,10 +16,8 @@ public static partial class Scenes
 	{
 		if (scene != "Level_1" && scene != "Level_2") return;
 		EnemyPrefabs();
-		var ground = Obj("EnemyGround", new Vector3(100, -0.5f, 10));
-		Add<BoxCollider>(ground).size = new Vector3(150, 1, 130);
-		var player = GameObject.FindWithTag("Player");
-		if (player != null) Obj("Lantern", player.transform.position + new Vector3(0.3f, 1.2f, 0), player.transform, "Lantern");
+		var ground = Obj("EnemyGround", new Vector3(90, -0.5f, 10));
+		Add<BoxCollider>(ground).size = new Vector3(176, 1, 130);
 		if (Object.FindObjectOfType(typeof(LevelInfoManager)) == null)
 			Add<LevelInfoManager>(Obj("LevelInfoManager")).id = scene == "Level_1" ? 0 : 1;
 		if (scene == "Level_2")
@@ -82,7 +80,7 @@ public static partial class Scenes
 		meleeClaw.active_ = true;
 		meleeClaw.enemyTrans_ = claw.transform;
 		meleeClaw.knockbackForce_ = 20;
-		var corpse = Obj("CharredCorpse", new Vector3(120, 0.5f, -15));
+		var corpse = Obj("CharredCorpse", new Vector3(120, 0.5f, -18));
 		Add<BoxCollider>(corpse).size = new Vector3(1.5f, 1, 1.5f);
 		Add<CharredCorpseEffect>(corpse).corpseAudio = EffectPrefab("CorpseAudio", true);
 		var dissolve = Add<Dissolve>(corpse);
@@ -152,6 +150,7 @@ public static partial class Scenes
 		var e2 = Add<Enemy_2>(go);
 		e2.prefabFireball_ = FireballPrefab;
 		e2.prefabFireballCharging_ = EffectPrefab("FireballCharging");
+		e2.chanceToShootFireball_ = 50;
 		e2.attackPattern_.enabled_ = true;
 		e2.attackPattern_.prefabHammerGroundImpact_ = EffectPrefab("HammerGroundImpact");
 		e2.arrowIncomingPattern_.enabled_ = true;

@@ -101,6 +101,7 @@ public class EnemyTests : GameTest
 	{
 		Boot();
 		var enemy = Get<Enemy_2>("Enemy_2");
+		enemy.chanceToShootFireball_ = 100;
 		PlacePlayer(new Vector3(140, 0, 22));
 		Projectile_Enemy ball = null;
 		for (int i = 0; i < 300 && !Player().GotHit(); i++)
@@ -163,7 +164,7 @@ public class EnemyTests : GameTest
 	public void CharredCorpseSpeaksAndDissolvesWhenThePlayerTouchesIt()
 	{
 		Boot();
-		PlacePlayer(new Vector3(120, 0, -15));
+		PlacePlayer(new Vector3(120, 0, -18));
 		Frames(2);
 		Assert.Contains(output, l => l.Contains("Help me!"));
 		Assert.NotNull(GameObject.Find("AshParticles(Clone)"));
