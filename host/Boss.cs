@@ -64,7 +64,7 @@ public static partial class Scenes
 	static void BossArena()
 	{
 		var floor = Obj("BossPathFloor", new Vector3(0, -0.5f, 250));
-		Add<BoxCollider>(floor).size = new Vector3(80, 1, 520);
+		Add<BoxCollider>(floor).size = new Vector3(600, 1, 1400); // wide: missed arrows end on it
 
 		// The arena's flame walls, off until the fight starts; each pushes the player back inward.
 		var walls = new List<TriggeredCollisionAndParticles>();
@@ -88,7 +88,9 @@ public static partial class Scenes
 
 		// Yao waits hidden; the cinematic shows it (its music starts then) and drops it into the fight.
 		var yao = Obj("Yao", new Vector3(0, 12, 450));
-		Add<SphereCollider>(yao).radius = 2.5f;
+		// The body's collider lies on a layer of its own, which the bow's aim-assist ray (layers 0 and 3) passes by.
+		Add<SphereCollider>(yao).radius = 1.2f;
+		yao.layer = 8;
 		Add<Rigidbody>(yao).isKinematic = true;
 		var boss = Add<Enemy_BossYao>(yao);
 		Add<TriggerListener>(yao);
@@ -130,7 +132,7 @@ public static partial class Scenes
 		Add<EBYS_IdleToFlight>(yao);
 		Add<EBYS_InjuredFlightToIdle>(yao);
 		Add<EBYS_Idle>(yao);
-		Add<EBYS_MoveToPoint>(yao).pointListParent_ = Nodes("YaoPoints", true, new Vector3(-15, 12, 445), new Vector3(0, 12, 455), new Vector3(15, 12, 445), new Vector3(0, 12, 435));
+		Add<EBYS_MoveToPoint>(yao).pointListParent_ = Nodes("YaoPoints", true, new Vector3(-3, 12, 442), new Vector3(0, 12, 446), new Vector3(3, 12, 442), new Vector3(0, 12, 438));
 		var shoot = Add<EBYS_ShootFireball>(yao);
 		shoot.prefabFireCharge_ = Fx("FireCharge", 2);
 		var fireball = Obj("Fireball");
@@ -164,7 +166,7 @@ public static partial class Scenes
 		Add<EBYS_Hover>(yao);
 		Add<EBYS_HoverDown>(yao);
 		Add<EBYS_MeleeAnticipation>(yao);
-		Add<EBYS_MeleeCharge>(yao).hitY_ = 0;
+		Add<EBYS_MeleeCharge>(yao).hitY_ = 2.5f;
 		var stuck = Add<EBYS_MeleeStuck>(yao);
 		stuck.prefabFissureFX = Fx("FissureFX", 3);
 		Add<EBYS_MeleeStuckIdle>(yao);

@@ -202,7 +202,7 @@ public class BossTests : GameTest
 		StartFight();
 		Hover(100, 0);
 		Until(EnemyBossYaoStates.ES_MeleeStuckIdle, 600);
-		Assert.Equal(0, boss.transform.position.y, 1);
+		Assert.Equal(2.5, boss.transform.position.y, 1);
 		Assert.True(Part<KneeTarget_BossYao>().active_);
 		Assert.False(ShieldUp);
 		// A knee hit flinches the boss and clears the run of stuck dives.
