@@ -246,6 +246,10 @@ public static partial class Scenes
 		Add<TriggerBox>(entrance).listeners_.Add(cineListener);
 		Add<FogAdjustmentYaoIntro>(entrance);
 
+		// The bow's aim camera pitches up far enough here to see the flying boss's head and halo.
+		var aim = Object.FindObjectOfType(typeof(AimCamera)) as AimCamera;
+		if (aim != null) aim.limits.yMin = -50;
+
 		var watch = Add<BossWatch>(Obj("BossWatch"));
 		watch.boss = boss;
 		watch.wall = walls[0];
