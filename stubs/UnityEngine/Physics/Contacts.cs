@@ -130,6 +130,9 @@ namespace UnityEngine
 					{
 						if (ReferenceEquals(o.c.gameObject, c.gameObject) || !Collides(c, o.c)) continue;
 						if (!Depenetrate(c.bounds, o.box, frozen, out Vector3 push, out Vector3 nrm)) continue;
+						// Another body's collider pushes sideways, never down under the floor.
+						if (push.y < 0f && o.rb != null && !Depenetrate(c.bounds, o.box, frozen | 2, out push, out nrm)) continue;
+						if (o.rb != null) push = Shove(c.bounds, push, others.ConvertAll(e => e.c));
 						t.position += push;
 						for (int i = 0; i < 3; i++)
 							if (push[i] * body.velocity[i] < 0f) body.velocity[i] = 0f;

@@ -239,6 +239,20 @@ namespace UnityEngine
 			return (int)Mathf.Min(n, 64f);
 		}
 
+		// How much of a push out of a body's collider box a can take before it would enter a static collider it was not in (a shove cannot pass a wall).
+		internal static Vector3 Shove(Bounds a, Vector3 push, IEnumerable<Collider> others)
+		{
+			int n = Substeps(a, push);
+			for (int s = 1; s <= n; s++)
+			{
+				Bounds b = a;
+				b.center += push * ((float)s / n);
+				foreach (Collider c in others)
+					if (c.attachedRigidbody == null && Depenetrate(b, c.bounds, 0, out _, out _) && !Depenetrate(a, c.bounds, 0, out _, out _)) return push * ((float)(s - 1) / n);
+			}
+			return push;
+		}
+
 		// Non-trigger colliders that stop a CharacterController: not its own object's, its children's or its body's.
 		internal static List<Collider> Blockers(CharacterController cc)
 		{
