@@ -239,6 +239,7 @@ public static partial class Scenes
 
 		// The entrance: walking through it plays the cinematic and opens the fog.
 		var entrance = Obj("YaoEntranceTrigger", new Vector3(0, 1, 415));
+		entrance.layer = 2; // Ignore Raycast: the bow's aim-assist ray from the arena's edge passes it
 		var box = Add<BoxCollider>(entrance);
 		box.isTrigger = true;
 		box.size = new Vector3(80, 4, 2);
