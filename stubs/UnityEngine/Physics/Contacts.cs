@@ -128,7 +128,7 @@ namespace UnityEngine
 				foreach (Collider c in own)
 					foreach (Entry o in others)
 					{
-						if (ReferenceEquals(o.c.gameObject, c.gameObject) || !Collides(c, o.c)) continue;
+						if (ReferenceEquals(o.c.gameObject, c.gameObject) || !Collides(c, o.c) || SphereApart(c, o.box) || SphereApart(o.c, c.bounds)) continue;
 						if (!Depenetrate(c.bounds, o.box, frozen, out Vector3 push, out Vector3 nrm)) continue;
 						// Another body's collider pushes sideways, never down under the floor.
 						if (push.y < 0f && o.rb != null && !Depenetrate(c.bounds, o.box, frozen | 2, out push, out nrm)) continue;
@@ -146,6 +146,15 @@ namespace UnityEngine
 			for (int i = 0; i < 3; i++)
 				if (amin[i] > bmax[i] + TouchEpsilon || bmin[i] > amax[i] + TouchEpsilon) return false;
 			return true;
+		}
+
+		// A sphere meets a box only where the box comes within its radius (not at the corners of its own box).
+		static bool SphereApart(Collider c, Bounds other)
+		{
+			if (!(c is SphereCollider)) return false;
+			Bounds b = c.bounds;
+			float r = b.extents.x + TouchEpsilon;
+			return other.SqrDistance(b.center) > r * r;
 		}
 
 		static bool Dynamic(Entry e) { return e.c is CharacterController || e.rb != null && !e.rb.isKinematic; }
@@ -173,7 +182,7 @@ namespace UnityEngine
 					bool trigger = a.c.isTrigger || b.c.isTrigger;
 					// Solid contacts need a side that really moves: a non-kinematic body or a CharacterController.
 					if (!trigger && !Dynamic(a) && !Dynamic(b)) continue;
-					if (!Touching(a.box, b.box) || !Collides(a.c, b.c)) continue;
+					if (!Touching(a.box, b.box) || SphereApart(a.c, b.box) || SphereApart(b.c, a.box) || !Collides(a.c, b.c)) continue;
 					var pair = new ColliderPair(a.c, b.c);
 					if (!ReferenceEquals(pair.a, a.c)) { Entry x = a; a = b; b = x; }
 					Bounds overlap = new Bounds();
