@@ -83,6 +83,7 @@ public static partial class Scenes
 		var music = Obj("BossCombatAudio", new Vector3(0, 0, 440));
 		var source = Add<AudioSource>(music);
 		source.clip = Clip("BossBattle", 180);
+		source.loop = true;
 		source.playOnAwake = false;
 		var combat = Add<CombatAudio>(music);
 
