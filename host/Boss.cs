@@ -132,7 +132,10 @@ public static partial class Scenes
 		Add<EBYS_BattleRoar>(yao);
 		Add<EBYS_IdleToFlight>(yao);
 		Add<EBYS_InjuredFlightToIdle>(yao);
-		Add<EBYS_Idle>(yao);
+		// Phase 1's attack chances: what fireball and dash leave goes to the flame wave.
+		var idle = Add<EBYS_Idle>(yao);
+		idle.chanceToShootFireball_ = 50;
+		idle.chanceToDashCharge_ = 20;
 		Add<EBYS_MoveToPoint>(yao).pointListParent_ = Nodes("YaoPoints", true, new Vector3(-3, 12, 442), new Vector3(0, 12, 446), new Vector3(3, 12, 442), new Vector3(0, 12, 438));
 		var shoot = Add<EBYS_ShootFireball>(yao);
 		shoot.prefabFireCharge_ = Fx("FireCharge", 2);
