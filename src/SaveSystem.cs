@@ -68,6 +68,7 @@ public class SaveSystem : MonoBehaviour
 		saveInfo.currLevelName = "Level_1";                                       
 		saveInfo.checkpoint = -1;
 		saveInfo.fireCount = 0;
+		saveInfo.levelList.Clear(); // each level's enemy groups are generated anew on its next start
 				
 		saveInfo.checkpoint = 0;
 		

@@ -209,6 +209,24 @@ public class UiTests : GameTest
 	}
 
 	[Fact]
+	public void ResetSaveArmsEveryEnemyGroupAgainOnTheNextStart()
+	{
+		Level1Menu();
+		// A save with Level_1's SpawnMinion group beaten, as SpawnMinion leaves it.
+		SaveSystem.current.saveInfo.currLevelInfo.undefeatedEnemyGroups[0] = false;
+		SaveSystem.current.SaveGameInfo();
+		// Options (the fifth button), then Reset save (the options page's sixth); then a restart.
+		Hover(600, 720 - 590);
+		Click();
+		Hover(600, 66);
+		Click();
+		Level1Menu();
+		var spawns = Object.FindObjectsOfType(typeof(SpawnMinion)).Cast<SpawnMinion>().ToList();
+		Assert.NotEmpty(spawns);
+		Assert.All(spawns, s => Assert.True(s.canSpawn));
+	}
+
+	[Fact]
 	public void ACheckpointIsSavedOnEntryAndTheLevelRestartsThere()
 	{
 		Level1InPlay();
