@@ -930,14 +930,14 @@ public class Menu : MonoBehaviour
 	
 	/// <summary>
 	/// i moves forward by deltaTime/length each frame. With length 2 at 60 fps, that is about 120
-	/// frames. The fade needs a nonzero deltaTime, so timeScale is set to 0 only after the loop
-	/// ends. The end value is set explicitly, because i can overshoot 1 and stop before the last
+	/// frames. While time is already stopped (deltaTime 0), the fixed 1/60 step is used instead.
+	/// The end value is set explicitly, because i can overshoot 1 and stop before the last
 	/// lerp step reaches it.
 	/// </summary>
 	public virtual IEnumerator GUIFade(float start, float end, float length, bool fromMainMenu) {
 		
 		float i = 0;
-		for (i = 0; i <= 1; i += Time.deltaTime * (1/length)) {
+		for (i = 0; i <= 1; i += (Time.deltaTime > float.Epsilon ? Time.deltaTime : pseudo_deltaTime) * (1/length)) {
 			guiAlpha_ = Mathf.Lerp(start, end, i);
 			yield return null;
 		}
@@ -950,6 +950,7 @@ public class Menu : MonoBehaviour
 		menuState_ = MenuState.MS_Game;
 		else {
 			menuState_ = MenuState.MS_Paused;
+			currToolTip = "StartButton"; // in play the axis moved the main menu's selection
 			Time.timeScale = 0;
 			playerController_.PlayerControlActive(false);
 		}

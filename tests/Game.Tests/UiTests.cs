@@ -153,6 +153,31 @@ public class UiTests : GameTest
 	}
 
 	[Fact]
+	public void PauseOnATimeStoppingTutorialScreenOpensThePausePageAndPauseResumes()
+	{
+		Menu menu = Level1InPlay();
+		Enter("ShootScreenBox", 60);
+		Assert.Equal(0f, Time.timeScale);
+		Press("Pause");
+		Frames(20);
+		Assert.Equal(MenuState.MS_Paused, menu.GetMenuState());
+		Press("Pause");
+		Assert.Equal(MenuState.MS_Game, menu.GetMenuState());
+	}
+
+	[Fact]
+	public void AfterWalkingBackTheKeysStillStepThroughThePausePage()
+	{
+		Menu menu = Level1InPlay();
+		Step(-1);
+		Press("Pause");
+		Frames(20);
+		Step(-1);
+		Press("Jump");
+		Assert.Equal(MenuState.MS_PausedQuit, menu.GetMenuState());
+	}
+
+	[Fact]
 	public void SingletonsSurviveALoadTheirCopiesDieInAwakeAndTheNewSceneFadesIn()
 	{
 		Level1InPlay();
