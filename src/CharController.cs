@@ -1238,6 +1238,16 @@ public class CharController : MonoBehaviour {
 			shootToDodge_ = true;
 		else
 			pss_ = PlayerShootingStates.PSS_None;
+		
+		// Control taken away mid-aim (PlayerControlActive(false) goes to idle) ends the aim as a
+		// finished shot does, keeping a camera that the script taking control switched to.
+		if(fsm_.next_ == 0)
+		{
+			int camBehaviour = mainCam_.nextCamBehaviour;
+			ShootReleaseExit();
+			if(camBehaviour != 3)
+				mainCam_.nextCamBehaviour = camBehaviour;
+		}
 	}
 	
 	public virtual void ShootReleaseStart()

@@ -282,6 +282,35 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
+	public void ControlTakenMidAimEndsTheAimAsAShotDoesButKeepsTheCameraTheScriptSwitchedTo()
+	{
+		Stage();
+		var anim = (Animator)player.GetComponent(typeof(Animator));
+		Input.SetButton("Fire1", true);
+		Frames(20);
+		cc.PlayerControlActive(false);
+		Frames(40);
+		Assert.Equal(0, cc.fsm_.curr_);
+		Assert.Equal(0, Rig.currCamBehaviour);
+		Assert.Equal(0, anim.GetInteger("ShootState"));
+		Assert.True(((CharIKAttraction)player.GetComponent(typeof(CharIKAttraction))).enabled_);
+		Assert.DoesNotContain(GUI.Drawn, d => d.Contains("Reticle"));
+
+		// A SwitchCamera (its flags take movement) enabled mid-aim: its cinematic camera stays.
+		Input.SetButton("Fire1", false);
+		cc.PlayerControlActive(true);
+		Frames(1);
+		Input.SetButton("Fire1", true);
+		Frames(20);
+		Assert.Equal(3, Rig.currCamBehaviour);
+		((CinematicCamera)Camera.main.GetComponent(typeof(CinematicCamera))).targetCameraXform = Scenes.Obj("CinePoint", new Vector3(0, 3, -5)).transform;
+		Scenes.Add<SwitchCamera>(Scenes.Obj("Switch")).targetCameraBehaviour = CamBehaviours.cinematic;
+		Frames(2);
+		Assert.Equal(0, cc.fsm_.curr_);
+		Assert.Equal(2, Rig.currCamBehaviour);
+	}
+
+	[Fact]
 	public void HeadTurnsToANearAttractorAndBackAndAJointTakesItsTargetsTurn()
 	{
 		GameObject attractor = null, bone = null;
