@@ -438,9 +438,10 @@ public class Enemy_1 : MonoBehaviour {
 		
 		// The blend toward the level pose grows by 2 per second, so the rotation fully settles
 		// within 0.5 s. Quaternion.Lerp clamps its factor anyway, so the cap below only keeps the
-		// timer bounded.
+		// timer bounded. While PatrolWander drives the patrol, its heading holds.
 		attackInterpTimer_ += Time.deltaTime*2.0f;
-		this.transform.rotation = Quaternion.Lerp(this.transform.rotation, oriRot_, attackInterpTimer_);
+		if(patrolBSpline_ != null || patrolWander_ == null)
+			this.transform.rotation = Quaternion.Lerp(this.transform.rotation, oriRot_, attackInterpTimer_);
 		if(attackInterpTimer_ >= 1.0f)
 			attackInterpTimer_ = 1.0f;
 		

@@ -252,8 +252,9 @@ public class Enemy_2 : MonoBehaviour
 
         attackInterpTimer_ += Time.deltaTime * 2f;
         // The rising Lerp factor (twice the elapsed time, capped at 1) eases back to the resting
-        // heading within about half a second.
-        transform.rotation = Quaternion.Lerp(transform.rotation, oriRot_, attackInterpTimer_);
+        // heading within about half a second. While PatrolWander drives the patrol, its heading holds.
+        if (patrolBSpline_ != null || patrolWander_ == null)
+            transform.rotation = Quaternion.Lerp(transform.rotation, oriRot_, attackInterpTimer_);
         if (attackInterpTimer_ >= 1f)
             attackInterpTimer_ = 1f;
 

@@ -72,6 +72,24 @@ public class EnemyTests : GameTest
 		Assert.Equal(new Vector3(116, 2.5f, 60), spline.path_.Evaluate(1));
 	}
 
+	// PatrolWander's headings hold: each wanderer strays sideways off the line it first faced.
+	[Fact]
+	public void WanderingEnemiesTurnToTheHeadingsTheyPick()
+	{
+		Boot();
+		var enemies = new[] { GameObject.Find("Enemy_1").transform, GameObject.Find("Enemy_2").transform };
+		var start = enemies.Select(e => e.position).ToArray();
+		var side = enemies.Select(e => e.right).ToArray();
+		var sideways = new float[2];
+		for (int i = 0; i < 600; i++)
+		{
+			Frames(1);
+			for (int k = 0; k < 2; k++)
+				sideways[k] = Mathf.Max(sideways[k], Mathf.Abs(Vector3.Dot(enemies[k].position - start[k], side[k])));
+		}
+		Assert.True(sideways[0] > 1.5f && sideways[1] > 1.5f, "sideways " + sideways[0] + ", " + sideways[1]);
+	}
+
 	[Fact]
 	public void Enemy1EngagesThePlayerInSightAndItsChargeKnocksThePlayerBack()
 	{
