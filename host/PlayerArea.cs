@@ -1,7 +1,7 @@
 // The player's part of Level_1, around the start (x -30..30, z 0..60): the ground, an archery target
 // and a chained lantern to shoot, a lantern button, a head-look attractor, a single-joint IK rig,
-// camera zones (area and track), a teleport pad, a control lock-out zone, heat distortions and
-// the debug fly cameras.
+// camera zones (area, track, SwitchCamera, AreaCamTrigger), a teleport pad, a control lock-out zone,
+// heat distortions and the debug fly cameras.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -86,6 +86,32 @@ public static partial class Scenes
 		trackEvent.easeIn = 0.02f;
 		trackEvent.easeOut = 0.02f;
 		PlayerZoneEvent(trackZone, trackEvent);
+
+		// Up the right side (x 24, z 34..52): a zone whose SwitchCamera gives the aim camera and takes dodge
+		// and jump, one whose SwitchCamera gives the follow camera and every control back, and a zone whose
+		// AreaCamTrigger holds the camera on a point that turns to the player.
+		var switchZone = PlayerZone("SwitchCamZone", new Vector3(24, 0, 34), 4, 7);
+		var switchCam = Add<SwitchCamera>(switchZone);
+		switchCam.targetCameraBehaviour = CamBehaviours.aim;
+		switchCam.enablePlayerDodge = false;
+		switchCam.enablePlayerMove = true;
+		PlayerZoneEvent(switchZone, switchCam);
+		var switchBackZone = PlayerZone("SwitchCamBackZone", new Vector3(24, 0, 42), 4, 7);
+		var switchBack = Add<SwitchCamera>(switchBackZone);
+		switchBack.targetCameraBehaviour = CamBehaviours.main;
+		switchBack.enablePlayerJump = true;
+		switchBack.enablePlayerMove = true;
+		PlayerZoneEvent(switchBackZone, switchBack);
+		var areaTriggerZone = PlayerZone("AreaCamTriggerZone", new Vector3(24, 0, 52), 4, 7);
+		var areaTrigger = Add<AreaCamTrigger>(areaTriggerZone);
+		areaTrigger.areaCameraTrans = Obj("AreaCamTriggerPoint", new Vector3(29, 6, 47)).transform;
+		areaTrigger.camController = (CameraController)Camera.main.GetComponent(typeof(CameraController));
+		areaTrigger.areaCamBehaviour = (AreaCamera)Camera.main.GetComponent(typeof(AreaCamera));
+		areaTrigger.cameraEase = 0.1f;
+		areaTrigger.easeIn = 0.02f;
+		areaTrigger.easeOut = 0.02f;
+		areaTrigger.lookTarget = player.transform;
+		PlayerZoneEvent(areaTriggerZone, areaTrigger);
 
 		// A pad on the right that sends the player to a spot further ahead.
 		var padZone = PlayerZone("TeleportPad", new Vector3(26, 0, 4), 2, 3);

@@ -238,6 +238,33 @@ public class PlayerTests : GameTest
 		Assert.False(cc.disableShoot_);
 	}
 
+	// Level_1 as the program builds it: into the SwitchCamera zones and the AreaCamTrigger zone, out between them.
+	[Fact]
+	public void SwitchCameraAndAreaCamTriggerZonesSwitchTheCameraAndSetTheControls()
+	{
+		Host.Boot("Level_1");
+		Frames(70);
+		Press("Jump");
+		Frames(130);
+		cc = Find<CharController>("Player");
+		var motor = Find<CharPhysMotor>("Player");
+		var area = (AreaCamera)Camera.main.GetComponent(typeof(AreaCamera));
+		void At(float z) { cc.transform.position = new Vector3(24, 0, z); Frames(3); }
+		At(34);
+		Assert.Equal(3, Rig.currCamBehaviour);
+		Assert.True(cc.disableDodge_ && motor.disableJump_ && !cc.disableShoot_ && cc.PlayerControlActive());
+		At(38);
+		At(42);
+		Assert.Equal(0, Rig.currCamBehaviour);
+		Assert.False(cc.disableDodge_ || motor.disableJump_);
+		At(47);
+		At(52);
+		Assert.Equal(1, Rig.currCamBehaviour);
+		Assert.True(area.lookTarget == cc.transform && area.interpolationFactor == 0.1f && area.enterEase == 0.02f);
+		At(58);
+		Assert.Equal(0, Rig.currCamBehaviour);
+	}
+
 	[Fact]
 	public void TheLanternButtonWalksThePlayerThereSwapsTheLanternAndGivesControlBack()
 	{
