@@ -238,6 +238,33 @@ public class PlayerTests : GameTest
 		Assert.False(cc.disableShoot_);
 	}
 
+	// Level_1 as the program builds it: into the SwitchCamera zones and the AreaCamTrigger zone, out between them.
+	[Fact]
+	public void SwitchCameraAndAreaCamTriggerZonesSwitchTheCameraAndSetTheControls()
+	{
+		Host.Boot("Level_1");
+		Frames(70);
+		Press("Jump");
+		Frames(130);
+		cc = Find<CharController>("Player");
+		var motor = Find<CharPhysMotor>("Player");
+		var area = (AreaCamera)Camera.main.GetComponent(typeof(AreaCamera));
+		void At(float z) { cc.transform.position = new Vector3(24, 0, z); Frames(3); }
+		At(34);
+		Assert.Equal(3, Rig.currCamBehaviour);
+		Assert.True(cc.disableDodge_ && motor.disableJump_ && !cc.disableShoot_ && cc.PlayerControlActive());
+		At(38);
+		At(42);
+		Assert.Equal(0, Rig.currCamBehaviour);
+		Assert.False(cc.disableDodge_ || motor.disableJump_);
+		At(47);
+		At(52);
+		Assert.Equal(1, Rig.currCamBehaviour);
+		Assert.True(area.lookTarget == cc.transform && area.interpolationFactor == 0.1f && area.enterEase == 0.02f);
+		At(58);
+		Assert.Equal(0, Rig.currCamBehaviour);
+	}
+
 	[Fact]
 	public void TheLanternButtonWalksThePlayerThereSwapsTheLanternAndGivesControlBack()
 	{
@@ -279,6 +306,35 @@ public class PlayerTests : GameTest
 		Frames(15);
 		Assert.False(cc.PlayerControlActive());
 		Assert.False(Motor.PlayerControlActive());
+	}
+
+	[Fact]
+	public void ControlTakenMidAimEndsTheAimAsAShotDoesButKeepsTheCameraTheScriptSwitchedTo()
+	{
+		Stage();
+		var anim = (Animator)player.GetComponent(typeof(Animator));
+		Input.SetButton("Fire1", true);
+		Frames(20);
+		cc.PlayerControlActive(false);
+		Frames(40);
+		Assert.Equal(0, cc.fsm_.curr_);
+		Assert.Equal(0, Rig.currCamBehaviour);
+		Assert.Equal(0, anim.GetInteger("ShootState"));
+		Assert.True(((CharIKAttraction)player.GetComponent(typeof(CharIKAttraction))).enabled_);
+		Assert.DoesNotContain(GUI.Drawn, d => d.Contains("Reticle"));
+
+		// A SwitchCamera (its flags take movement) enabled mid-aim: its cinematic camera stays.
+		Input.SetButton("Fire1", false);
+		cc.PlayerControlActive(true);
+		Frames(1);
+		Input.SetButton("Fire1", true);
+		Frames(20);
+		Assert.Equal(3, Rig.currCamBehaviour);
+		((CinematicCamera)Camera.main.GetComponent(typeof(CinematicCamera))).targetCameraXform = Scenes.Obj("CinePoint", new Vector3(0, 3, -5)).transform;
+		Scenes.Add<SwitchCamera>(Scenes.Obj("Switch")).targetCameraBehaviour = CamBehaviours.cinematic;
+		Frames(2);
+		Assert.Equal(0, cc.fsm_.curr_);
+		Assert.Equal(2, Rig.currCamBehaviour);
 	}
 
 	[Fact]
