@@ -1,7 +1,9 @@
-// The boss arena of Level_2 (the fight with Yao), far down the path from the player's start (z 400 on),
-// with its floor at y 0 (the boss's heights are set relative to it). Walking in through the entrance
-// trigger plays the entrance cinematic: its clip events show the boss, drop it and start the fight.
-// BossWatch prints what the fight shows: the boss's state changes, weak spots, shield, hits, walls, music.
+// The boss arenas (the fight with Yao), each with its floor at y 0 (the boss's heights are set relative to
+// it), built by one builder. Level_2's lies far down the path north of the player's start (z 410..470):
+// walking in through the entrance trigger plays the entrance cinematic, whose clip events show the boss,
+// drop it and start the fight. Level_1's lies south of the start (z -190..-130): Yao waits there in flight
+// and walking in starts the fight. BossWatch prints what the fight shows: the boss's state changes, weak
+// spots, shield, hits, walls, music.
 using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
@@ -10,6 +12,7 @@ public static partial class Scenes
 {
 	static partial void BossObjects(string scene)
 	{
+		if (scene == "Level_1") BossArenaLevel1();
 		if (scene == "Level_2") BossArena();
 	}
 
@@ -61,17 +64,80 @@ public static partial class Scenes
 		return parent.transform;
 	}
 
+	// The battle's end event (EBYS_Death and EBYS_Escape switch it on) of the boss last built: the world hangs the ending on it.
+	public static GameObject BossBattleEnd;
+
+	// Level_2's arena (centre z 440), entered from the south: the entrance cinematic drops the boss into the fight.
 	static void BossArena()
 	{
 		var floor = Obj("BossPathFloor", new Vector3(0, -0.5f, 250));
 		Add<BoxCollider>(floor).size = new Vector3(600, 1, 1400); // wide: missed arrows end on it
+		var c = new Vector3(0, 0, 440);
+		var walls = ArenaWalls(c, 1);
+		var combat = (CombatAudio)GameObject.Find("BossCombatAudio").GetComponent(typeof(CombatAudio));
+		var boss = Yao(c, 1, BossLevel.BL_Level_2, walls);
+		var yao = boss.gameObject;
+		// Yao waits hidden; the cinematic shows it (its music starts then) and drops it into the fight.
+		Add<StartBossAudioOnEnabled>(yao).combatAudio = combat;
+		yao.SetActive(false);
 
-		// The arena's flame walls, off until the fight starts; each pushes the player back inward.
+		// The entrance cinematic: shows the boss on the dummy's pose, drops it (TriggerOn) and raises the walls.
+		var cine = Obj("YaoEntrance", new Vector3(0, 12, 450));
+		var clip = new AnimationClip { name = "YaoEntrance", length = 4.5f };
+		clip.AddEvent(new AnimationEvent { time = 0.1f, functionName = "AE_EnableDummy", intParameter = 1 });
+		clip.AddEvent(new AnimationEvent { time = 4f, functionName = "AE_DropDummy" });
+		clip.AddEvent(new AnimationEvent { time = 4f, functionName = "YaoAttack" });
+		var anim = Add<Animation>(cine);
+		anim.playAutomatically = false;
+		anim.clip = clip;
+		anim.AddClip(clip, clip.name);
+		var cineListener = Add<TriggerListener>(cine);
+		Add<EnvAnimControls>(cine);
+		var dummy = Add<YaoDummy>(cine);
+		dummy.dummyTransform = Obj("YaoDummyPose", new Vector3(0, 12, 450), cine.transform).transform;
+		dummy.actorTransform = yao.transform;
+		dummy.actorAnim = yao.transform.Find("Yao_Mesh").GetComponent(typeof(Animator)) as Animator;
+		var events = Add<Event_YaoEntranceEvents>(cine);
+		events.yao = yao.transform;
+		events.yaoTL = boss;
+		events.yaoCollisionTL1 = walls[0];
+		events.yaoCollisionTL2 = walls[1];
+		events.yaoCollisionTL3 = walls[2];
+		events.yaoCollisionTL4 = walls[3];
+
+		// The entrance: walking through it plays the cinematic and opens the fog.
+		var entrance = Entrance(c, 1);
+		((TriggerBox)entrance.GetComponent(typeof(TriggerBox))).listeners_.Add(cineListener);
+		Add<FogAdjustmentYaoIntro>(entrance);
+
+		// The bow's aim camera pitches up far enough here to see the flying boss's head and halo.
+		var aim = Object.FindObjectOfType(typeof(AimCamera)) as AimCamera;
+		if (aim != null) aim.limits.yMin = -50;
+	}
+
+	// Level_1's arena (centre z -160), south of the start along x = 0 (z < -20 holds no other area's objects),
+	// entered from the north: Yao waits there in flight; walking in starts the fight with its battle roar,
+	// and its TriggerBossCollisions raises the flame walls.
+	static void BossArenaLevel1()
+	{
+		Add<BoxCollider>(Obj("BossPath", new Vector3(0, -0.5f, -40))).size = new Vector3(4, 1, 42);
+		Add<BoxCollider>(Obj("BossPathFloor", new Vector3(0, -0.5f, -160))).size = new Vector3(200, 1, 200);
+		var c = new Vector3(0, 0, -160);
+		var walls = ArenaWalls(c, -1);
+		var boss = Yao(c, -1, BossLevel.BL_Level_1, walls);
+		Add<TriggerBossCollisions>(boss.gameObject).trigList_.AddRange(walls);
+		((TriggerBox)Entrance(c, -1).GetComponent(typeof(TriggerBox))).listeners_.Add((TriggerListener)boss.GetComponent(typeof(TriggerListener)));
+	}
+
+	// The arena's four flame walls around its centre c (dir 1: entered from lower z, -1: from higher z), off
+	// until the fight starts, each pushing the player back inward; and the boss's music.
+	static List<TriggeredCollisionAndParticles> ArenaWalls(Vector3 c, float dir)
+	{
 		var walls = new List<TriggeredCollisionAndParticles>();
-		foreach (var w in new[] { new Vector3(0, 2, 410), new Vector3(0, 2, 470), new Vector3(-30, 2, 440), new Vector3(30, 2, 440) })
+		foreach (var w in new[] { new Vector3(0, 2, -30 * dir), new Vector3(0, 2, 30 * dir), new Vector3(-30, 2, 0), new Vector3(30, 2, 0) })
 		{
-			var wall = Obj("FlameWall" + (walls.Count + 1), w);
-			wall.transform.LookAt(new Vector3(0, 2, 440));
+			var wall = Obj("FlameWall" + (walls.Count + 1), c + w);
+			wall.transform.LookAt(c + new Vector3(0, 2, 0));
 			Add<BoxCollider>(wall).size = new Vector3(60, 4, 1);
 			Add<MeshRenderer>(wall);
 			Add<ParticleSystem>(wall);
@@ -80,29 +146,52 @@ public static partial class Scenes
 			Add<FlameWallCollHit>(wall);
 		}
 
-		var music = Obj("BossCombatAudio", new Vector3(0, 0, 440));
+		var music = Obj("BossCombatAudio", c);
 		var source = Add<AudioSource>(music);
 		source.clip = Clip("BossBattle", 180);
 		source.loop = true;
 		source.playOnAwake = false;
-		var combat = Add<CombatAudio>(music);
+		Add<CombatAudio>(music);
+		return walls;
+	}
 
-		// Yao waits hidden; the cinematic shows it (its music starts then) and drops it into the fight.
-		var yao = Obj("Yao", new Vector3(0, 12, 450));
+	// The entrance trigger, 5 units inside the near wall.
+	static GameObject Entrance(Vector3 c, float dir)
+	{
+		var entrance = Obj("YaoEntranceTrigger", c + new Vector3(0, 1, -25 * dir));
+		entrance.layer = 2; // Ignore Raycast: the bow's aim-assist ray from the arena's edge passes it
+		var box = Add<BoxCollider>(entrance);
+		box.isTrigger = true;
+		box.size = new Vector3(80, 4, 2);
+		Add<TriggerListener>(entrance);
+		Add<TriggerBox>(entrance);
+		return entrance;
+	}
+
+	// Yao for the arena centred on c (dir as for its walls), at the far side, 12 up: the body, its weak spots,
+	// shield, claw and fireball spawner, every state of its machine with its prefabs, waypoints and spawn points.
+	static Enemy_BossYao Yao(Vector3 c, float dir, BossLevel level, List<TriggeredCollisionAndParticles> walls)
+	{
+		System.Func<float, float, float, Vector3> at = (x, y, z) => c + new Vector3(x, y, z * dir);
+		var combat = (CombatAudio)GameObject.Find("BossCombatAudio").GetComponent(typeof(CombatAudio));
+		var yao = Obj("Yao", at(0, 12, 10));
 		// The body's collider lies on a layer of its own, which the bow's aim-assist ray (layers 0 and 3) passes by.
 		Add<SphereCollider>(yao).radius = 1.2f;
 		yao.layer = 8;
 		Add<Rigidbody>(yao).isKinematic = true;
 		var boss = Add<Enemy_BossYao>(yao);
+		boss.bossLevel_ = level;
 		Add<TriggerListener>(yao);
 		Add<EnemyTarget>(yao);
 		boss.sfxManager_ = Sounds(yao.transform, "YaoFly", "YaoInjuredFly", "YaoIdle", "YaoGroundStruggle", "YaoMeleeIdle", "YaoReturn",
 			"YaoRoar", "YaoFalls", "YaoRecover", "YaoRecover2", "YaoOnHit", "YaoShootFail", "YaoShoot", "YaoFireLaunch", "YaoFlamewave",
 			"YaoDash", "YaoDashRoar", "YaoDashLand", "YaoWeaknessOnHit", "YaoDie", "YaoDissolve");
-		Add<StartBossAudioOnEnabled>(yao).combatAudio = combat;
 
 		var mesh = Obj("Yao_Mesh", yao.transform);
-		YaoAnimator(Add<Animator>(mesh));
+		var animator = Add<Animator>(mesh);
+		YaoAnimator(animator);
+		// Level_1's Yao roars when its flight ends (TriggerOn leaves ES_Flight).
+		if (level == BossLevel.BL_Level_1) animator.AddState("BattleRoar", 2.5f, "Flight", false, "Fly");
 		Add<MeshRenderer>(mesh).materials = new[] { new Material { name = "YaoBody" }, new Material { name = "YaoDissolve" } };
 		var shield = Part("SphereShield", yao.transform, Vector3.zero, 3.5f);
 		Add<ParticleSystem>(shield);
@@ -136,7 +225,7 @@ public static partial class Scenes
 		var idle = Add<EBYS_Idle>(yao);
 		idle.chanceToShootFireball_ = 50;
 		idle.chanceToDashCharge_ = 20;
-		Add<EBYS_MoveToPoint>(yao).pointListParent_ = Nodes("YaoPoints", true, new Vector3(-3, 12, 442), new Vector3(0, 12, 446), new Vector3(3, 12, 442), new Vector3(0, 12, 438));
+		Add<EBYS_MoveToPoint>(yao).pointListParent_ = Nodes("YaoPoints", true, at(-3, 12, 2), at(0, 12, 6), at(3, 12, 2), at(0, 12, -2));
 		var shoot = Add<EBYS_ShootFireball>(yao);
 		shoot.prefabFireCharge_ = Fx("FireCharge", 2);
 		var fireball = Obj("Fireball");
@@ -187,7 +276,7 @@ public static partial class Scenes
 		Add<EBYS_ChaseAttack>(yao).stopY_ = 2.8f;
 		Add<EBYS_ChaseReturn>(yao);
 		var spawn = Add<EBYS_SpawnMinion>(yao);
-		spawn.spawnPointListParent_ = Nodes("YaoSpawnPoints", false, new Vector3(-10, 0, 430), new Vector3(10, 0, 430), new Vector3(0, 0, 445));
+		spawn.spawnPointListParent_ = Nodes("YaoSpawnPoints", false, at(-10, 0, -10), at(10, 0, -10), at(0, 0, 5));
 		spawn.prefabMinion_ = Prefab(Obj("YaoMinion")).transform;
 		var orb = Obj("SpawnMinionFireOrb");
 		Add<Rigidbody>(orb).useGravity = false;
@@ -202,63 +291,25 @@ public static partial class Scenes
 		Add<EBYS_GroundReturn>(yao);
 		Add<EBYS_GroundHitRecover>(yao);
 		Add<EBYS_FlinchPhase3>(yao);
-		var endEvent = Obj("BossBattleEnd");
-		endEvent.SetActive(false);
-		Add<EBYS_Death>(yao).bossBattleEndEvent = endEvent.transform;
+		BossBattleEnd = Obj("BossBattleEnd");
+		BossBattleEnd.SetActive(false);
+		Add<EBYS_Death>(yao).bossBattleEndEvent = BossBattleEnd.transform;
 		var deathLoop = Add<EBYS_DeathLoop>(yao);
 		deathLoop.prefabGroundDust_ = Fx("DeathDust", 3);
 		var escape = Add<EBYS_Escape>(yao);
 		escape.combatAudio = combat;
-		escape.bossBattleEndEvent = endEvent.transform;
-		escape.objectToFlyTo_ = Obj("YaoEscapePoint", new Vector3(0, 40, 600)).transform;
+		escape.bossBattleEndEvent = BossBattleEnd.transform;
+		escape.objectToFlyTo_ = Obj("YaoEscapePoint", at(0, 40, 160)).transform;
 		deathLoop.yaoCollisionTL1 = escape.yaoCollisionTL1 = walls[0];
 		deathLoop.yaoCollisionTL2 = escape.yaoCollisionTL2 = walls[1];
 		deathLoop.yaoCollisionTL3 = escape.yaoCollisionTL3 = walls[2];
 		deathLoop.yaoCollisionTL4 = escape.yaoCollisionTL4 = walls[3];
-		yao.SetActive(false);
 
-		// The entrance cinematic: shows the boss on the dummy's pose, drops it (TriggerOn) and raises the walls.
-		var cine = Obj("YaoEntrance", new Vector3(0, 12, 450));
-		var clip = new AnimationClip { name = "YaoEntrance", length = 4.5f };
-		clip.AddEvent(new AnimationEvent { time = 0.1f, functionName = "AE_EnableDummy", intParameter = 1 });
-		clip.AddEvent(new AnimationEvent { time = 4f, functionName = "AE_DropDummy" });
-		clip.AddEvent(new AnimationEvent { time = 4f, functionName = "YaoAttack" });
-		var anim = Add<Animation>(cine);
-		anim.playAutomatically = false;
-		anim.clip = clip;
-		anim.AddClip(clip, clip.name);
-		var cineListener = Add<TriggerListener>(cine);
-		Add<EnvAnimControls>(cine);
-		var dummy = Add<YaoDummy>(cine);
-		dummy.dummyTransform = Obj("YaoDummyPose", new Vector3(0, 12, 450), cine.transform).transform;
-		dummy.actorTransform = yao.transform;
-		dummy.actorAnim = mesh.GetComponent(typeof(Animator)) as Animator;
-		var events = Add<Event_YaoEntranceEvents>(cine);
-		events.yao = yao.transform;
-		events.yaoTL = boss;
-		events.yaoCollisionTL1 = walls[0];
-		events.yaoCollisionTL2 = walls[1];
-		events.yaoCollisionTL3 = walls[2];
-		events.yaoCollisionTL4 = walls[3];
-
-		// The entrance: walking through it plays the cinematic and opens the fog.
-		var entrance = Obj("YaoEntranceTrigger", new Vector3(0, 1, 415));
-		entrance.layer = 2; // Ignore Raycast: the bow's aim-assist ray from the arena's edge passes it
-		var box = Add<BoxCollider>(entrance);
-		box.isTrigger = true;
-		box.size = new Vector3(80, 4, 2);
-		Add<TriggerListener>(entrance);
-		Add<TriggerBox>(entrance).listeners_.Add(cineListener);
-		Add<FogAdjustmentYaoIntro>(entrance);
-
-		// The bow's aim camera pitches up far enough here to see the flying boss's head and halo.
-		var aim = Object.FindObjectOfType(typeof(AimCamera)) as AimCamera;
-		if (aim != null) aim.limits.yMin = -50;
-
-		var watch = Add<BossWatch>(Obj("BossWatch"));
+		var watch = Add<BossWatch>(Obj("BossWatch", c));
 		watch.boss = boss;
 		watch.wall = walls[0];
 		watch.music = combat;
+		return boss;
 	}
 }
 
@@ -280,6 +331,9 @@ public class BossWatch : MonoBehaviour
 
 	void LateUpdate()
 	{
+		// Quiet while the player is away from the arena (the watch stands at its centre).
+		GameObject player = GameObject.FindWithTag("Player");
+		if (player == null || (player.transform.position - transform.position).magnitude > 80) return;
 		if (boss != null && boss.gameObject.activeInHierarchy)
 		{
 			Note("state", boss.active_ ? ((EnemyBossYaoStates)boss.fsm_.curr_).ToString() : "inactive in " + (EnemyBossYaoStates)boss.fsm_.curr_);

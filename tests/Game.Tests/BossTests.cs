@@ -131,6 +131,27 @@ public class BossTests : GameTest
 	}
 
 	[Fact]
+	public void Level1BossWaitsInFlightAndWalkingInStartsItWithItsBattleRoar()
+	{
+		Random.seed = 1;
+		Host.Boot("Level_1");
+		Frames(70);
+		Press("Jump");
+		boss = Find<Enemy_BossYao>("Yao");
+		Assert.Equal(EnemyBossYaoStates.ES_Flight, State);
+		Assert.False(boss.active_);
+		Assert.True(boss.anim_.GetBool("Flight"));
+		GameObject.FindWithTag("Player").transform.position = new Vector3(0, 0, -134);
+		Until(EnemyBossYaoStates.ES_BattleRoar, 10);
+		Assert.True(ShieldUp);
+		Assert.True(Find<TriggeredCollisionAndParticles>("FlameWall1").active_);
+		Assert.True(boss.anim_.GetCurrentAnimatorStateInfo(0).IsName("Base.BattleRoar"));
+		Until(EnemyBossYaoStates.ES_Idle, 300);
+		for (int i = 0; i < 600 && State == EnemyBossYaoStates.ES_Idle; i++) Frames(1);
+		Assert.Contains(State, new[] { EnemyBossYaoStates.ES_MoveToPoint, EnemyBossYaoStates.ES_ShootFireball, EnemyBossYaoStates.ES_ShootFlameWave, EnemyBossYaoStates.ES_DashCharge });
+	}
+
+	[Fact]
 	public void FlameWaveBurnsTheFloorWhereThePlayerStoodWhenItAimed()
 	{
 		StartFight();
