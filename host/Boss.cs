@@ -194,6 +194,7 @@ public static partial class Scenes
 		if (level == BossLevel.BL_Level_1) animator.AddState("BattleRoar", 2.5f, "Flight", false, "Fly");
 		Add<MeshRenderer>(mesh).materials = new[] { new Material { name = "YaoBody" }, new Material { name = "YaoDissolve" } };
 		var shield = Part("SphereShield", yao.transform, Vector3.zero, 3.5f);
+		shield.tag = "EnemyShield";
 		Add<ParticleSystem>(shield);
 		shield.collider.enabled = false;
 		var head = Part("HeadTarget", yao.transform, new Vector3(0, 2, 0.5f), 1);
@@ -210,7 +211,8 @@ public static partial class Scenes
 		haloTarget.invincible_ = true;
 		Add<HaloTarget_BossYao>(halo);
 		for (int i = 1; i <= 4; i++) Add<ParticleSystem>(Obj("WeakSpot" + i, yao.transform));
-		Obj("Fireball_Spawner", yao.transform.position + new Vector3(0, 1, 2), yao.transform);
+		// Between the hands, in front of the shield (radius 3.5), so that the fireball (radius 0.5) leaves it free.
+		Obj("Fireball_Spawner", yao.transform.position + new Vector3(0, 1, 4.5f), yao.transform);
 		var claw = Obj("MeleeHit", yao.transform.position + new Vector3(0, -1, 4), yao.transform);
 		Add<BoxCollider>(claw).size = new Vector3(3, 3, 4);
 		claw.collider.enabled = false;
@@ -228,12 +230,14 @@ public static partial class Scenes
 		Add<EBYS_MoveToPoint>(yao).pointListParent_ = Nodes("YaoPoints", true, at(-3, 12, 2), at(0, 12, 6), at(3, 12, 2), at(0, 12, -2));
 		var shoot = Add<EBYS_ShootFireball>(yao);
 		shoot.prefabFireCharge_ = Fx("FireCharge", 2);
-		var fireball = Obj("Fireball");
-		var fireBody = Add<Rigidbody>(fireball);
-		fireBody.useGravity = false;
+		// The fireball flies on the enemies' projectile layer (which the player's arrows pass by) and lives long
+		// enough to cross the arena.
+		var fireball = Obj("Fireball", Vector3.zero, null, "ProjectileEnemy");
+		fireball.layer = (int)GameLayers.PROJECTILEENEMY;
+		Add<Rigidbody>(fireball).useGravity = false;
 		Add<SphereCollider>(fireball).radius = 0.5f;
 		Add<EnemyTarget>(fireball);
-		Add<Projectile_Enemy>(fireball);
+		Add<Projectile_Enemy>(fireball).timerMax_ = 3;
 		shoot.prefabFireball_ = Prefab(fireball).transform;
 		Add<EBYS_ShootFireballReturn>(yao);
 		var flame = Add<EBYS_ShootFlameWave>(yao);

@@ -131,6 +131,23 @@ public class BossTests : GameTest
 	}
 
 	[Fact]
+	public void FireballLeavesTheShieldHomesOnThePlayerAndKnocksThemDown()
+	{
+		StartFight();
+		Idle(0, 100, 0);
+		for (int shot = 0; shot < 3; shot++)
+		{
+			Until(EnemyBossYaoStates.ES_ShootFireball, 600);
+			Until(EnemyBossYaoStates.ES_ShootFireballReturn, 200);
+			bool hit = false;
+			for (int i = 0; i < 120 && !hit; i++) { Frames(1); hit = Player.GotHit(); }
+			Assert.True(hit);
+			Assert.Equal(3f, ((Animator)Player.GetComponent(typeof(Animator))).GetFloat("FlinchType"));
+			Assert.True(Part<HeadTarget_BossYao>().active_);
+		}
+	}
+
+	[Fact]
 	public void Level1BossWaitsInFlightAndWalkingInStartsItWithItsBattleRoar()
 	{
 		Random.seed = 1;
