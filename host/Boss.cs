@@ -280,8 +280,10 @@ public static partial class Scenes
 		Add<EBYS_ChaseAttack>(yao).stopY_ = 2.8f;
 		Add<EBYS_ChaseReturn>(yao);
 		var spawn = Add<EBYS_SpawnMinion>(yao);
-		spawn.spawnPointListParent_ = Nodes("YaoSpawnPoints", false, at(-10, 0, -10), at(10, 0, -10), at(0, 0, 5));
-		spawn.prefabMinion_ = Prefab(Obj("YaoMinion")).transform;
+		// The minions fly at the height of the game's other minions.
+		spawn.spawnPointListParent_ = Nodes("YaoSpawnPoints", false, at(-10, 2.5f, -10), at(10, 2.5f, -10), at(0, 2.5f, 5));
+		// The game's own minion, as the spawn zones bring: an Enemy_1 with its target, body and collider.
+		spawn.prefabMinion_ = MinionPrefab;
 		var orb = Obj("SpawnMinionFireOrb");
 		Add<Rigidbody>(orb).useGravity = false;
 		var fireOrb = Add<SpawnMinionFireOrb>(orb);

@@ -148,6 +148,23 @@ public class BossTests : GameTest
 	}
 
 	[Fact]
+	public void MinionsShotDeadLeaveTheNextSpawnFreeToLaunchItsOrbs()
+	{
+		StartFight();
+		var spawn = (EBYS_SpawnMinion)boss.GetComponent(typeof(EBYS_SpawnMinion));
+		Until(EnemyBossYaoStates.ES_Hover, 600);
+		foreach (Transform minion in spawn.spawnMinionList_.ToArray())
+		{
+			EnemyTests.Shoot(minion, new Vector3(0, 0, -3)).damage_ = 2;
+			Frames(10);
+			Assert.True(((EnemyTarget)minion.GetComponent(typeof(EnemyTarget))).hp_ <= 0);
+		}
+		Until(EnemyBossYaoStates.ES_SpawnMinion, 900);
+		Frames(60);
+		Assert.Equal(3, Object.FindObjectsOfType(typeof(SpawnMinionFireOrb)).Length);
+	}
+
+	[Fact]
 	public void Level1BossWaitsInFlightAndWalkingInStartsItWithItsBattleRoar()
 	{
 		Random.seed = 1;

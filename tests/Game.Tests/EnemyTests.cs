@@ -23,7 +23,7 @@ public class EnemyTests : GameTest
 	static T Get<T>(string name) where T : Component { return (T)GameObject.Find(name).GetComponent(typeof(T)); }
 
 	// An arrow like the player's, already flying at the target from 3 units away.
-	static Arrow Shoot(Transform target, Vector3 from)
+	internal static Arrow Shoot(Transform target, Vector3 from)
 	{
 		var go = Scenes.Obj("Arrow", target.position + from, null, "Arrow");
 		go.layer = (int)GameLayers.PROJECTILEPLAYER;
