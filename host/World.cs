@@ -372,8 +372,8 @@ public static partial class Scenes
 		WorldWatch.Watch("WaterfallSound", () => "volume " + fallSound.audio.volume.ToString("0.0", CultureInfo.InvariantCulture));
 	}
 
-	// The end of the game, west of Level_2's start: the debug key e plays the ending, whose last
-	// event fades to white and returns to Level_1 as a first start.
+	// The end of the game, west of Level_2's start: the boss battle's end (or the debug key e) plays the
+	// ending, whose last event fades to white and returns to Level_1 as a first start.
 	static void WorldLevel2()
 	{
 		WorldPlayer();
@@ -392,6 +392,10 @@ public static partial class Scenes
 		var key = Add<ScriptTrigger>(Obj("EndingKey", new Vector3(-100, 0, 0)));
 		key.triggerEvent = cine;
 		key.input = "e";
+		// Switched on when the boss dies (or escapes): once the boss has dissolved, it starts the ending.
+		var end = Add<ComponentEnabler>(BossBattleEnd);
+		end.delayTime = 12;
+		end.targetComponents.Add(cine);
 		WorldWatch.Watch("EndingCinematic", () => OnOff(cine.enabled) + (cine.cineCamAnimation.isPlaying ? ", playing" : ""));
 		WorldWatch.Watch("end fade", () => { var t = GameObject.Find("EndFade(Clone)"); return t ? "alpha " + Mathf.Floor(((GUITexture)t.GetComponent(typeof(GUITexture))).color.a * 4) / 4 : "-"; });
 	}

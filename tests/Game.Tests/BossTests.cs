@@ -165,6 +165,18 @@ public class BossTests : GameTest
 	}
 
 	[Fact]
+	public void BeatingTheBossPlaysTheEndingAndReturnsToLevel1()
+	{
+		StartFight();
+		var ending = Find<CinematicEvent>("EndingCinematic");
+		boss.fsm_.ChangeState((int)EnemyBossYaoStates.ES_Death);
+		bool played = false;
+		for (int i = 0; i < 1500 && Application.loadedLevelName == "Level_2"; i++) { Frames(1); played |= ending != null && ending.enabled; }
+		Assert.True(played);
+		Assert.Equal("Level_1", Application.loadedLevelName);
+	}
+
+	[Fact]
 	public void Level1BossWaitsInFlightAndWalkingInStartsItWithItsBattleRoar()
 	{
 		Random.seed = 1;
