@@ -3,9 +3,10 @@
 // walking in through the entrance trigger plays the entrance cinematic, whose clip events show the boss,
 // drop it and start the fight. Level_1's lies south of the start (z -190..-130): Yao waits there in flight
 // and walking in starts the fight. BossWatch prints what the fight shows: the boss's state changes, weak
-// spots, shield, hits, walls, music.
+// spots, shield, hits, fireballs, minions, walls, music.
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 
 public static partial class Scenes
@@ -320,7 +321,7 @@ public static partial class Scenes
 }
 
 // Prints what the fight shows as it changes: the boss's state, its weak spots and shield, the player being hit,
-// the walls and the music.
+// its flight and roar, a fireball in flight, the minions alive and the orbs bringing them, the walls and the music.
 public class BossWatch : MonoBehaviour
 {
 	public Enemy_BossYao boss;
@@ -348,6 +349,11 @@ public class BossWatch : MonoBehaviour
 			Note("knee", ((KneeTarget_BossYao)boss.GetComponentInChildren(typeof(KneeTarget_BossYao))).active_ ? "open" : "closed");
 			Note("halo", ((HaloTarget_BossYao)boss.GetComponentInChildren(typeof(HaloTarget_BossYao))).active_ ? "open" : "closed");
 			if (boss.playerController_ != null) Note("player", boss.playerController_.GotHit() ? "hit" : "ok");
+			Note("flight", boss.anim_ == null ? "-" : boss.anim_.GetBool("Flight") ? "flying" : boss.anim_.GetBool("IsInjuredFlight") ? "injured flight" : "-");
+			Note("roar", boss.sfxManager_.transform.Find("YaoRoar").audio.isPlaying ? "roars" : "-");
+			Note("fireball", GameObject.Find("Fireball(Clone)") ? "in flight" : "none");
+			var spawn = (EBYS_SpawnMinion)boss.GetComponent(typeof(EBYS_SpawnMinion));
+			Note("minions", spawn.spawnMinionList_.Count(t => t != null && ((EnemyTarget)t.GetComponent(typeof(EnemyTarget))).hp_ > 0) + " alive, orbs " + FindObjectsOfType(typeof(SpawnMinionFireOrb)).Length);
 		}
 		else if (last_.ContainsKey("state")) Note("state", "gone");
 		Note("walls", wall.active_ ? "on" : "off");
