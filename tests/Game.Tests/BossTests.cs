@@ -131,6 +131,73 @@ public class BossTests : GameTest
 	}
 
 	[Fact]
+	public void FireballLeavesTheShieldHomesOnThePlayerAndKnocksThemDown()
+	{
+		StartFight();
+		Idle(0, 100, 0);
+		for (int shot = 0; shot < 3; shot++)
+		{
+			Until(EnemyBossYaoStates.ES_ShootFireball, 600);
+			Until(EnemyBossYaoStates.ES_ShootFireballReturn, 200);
+			bool hit = false;
+			for (int i = 0; i < 120 && !hit; i++) { Frames(1); hit = Player.GotHit(); }
+			Assert.True(hit);
+			Assert.Equal(3f, ((Animator)Player.GetComponent(typeof(Animator))).GetFloat("FlinchType"));
+			Assert.True(Part<HeadTarget_BossYao>().active_);
+		}
+	}
+
+	[Fact]
+	public void MinionsShotDeadLeaveTheNextSpawnFreeToLaunchItsOrbs()
+	{
+		StartFight();
+		var spawn = (EBYS_SpawnMinion)boss.GetComponent(typeof(EBYS_SpawnMinion));
+		Until(EnemyBossYaoStates.ES_Hover, 600);
+		foreach (Transform minion in spawn.spawnMinionList_.ToArray())
+		{
+			EnemyTests.Shoot(minion, new Vector3(0, 0, -3)).damage_ = 2;
+			Frames(10);
+			Assert.True(((EnemyTarget)minion.GetComponent(typeof(EnemyTarget))).hp_ <= 0);
+		}
+		Until(EnemyBossYaoStates.ES_SpawnMinion, 900);
+		Frames(60);
+		Assert.Equal(3, Object.FindObjectsOfType(typeof(SpawnMinionFireOrb)).Length);
+	}
+
+	[Fact]
+	public void BeatingTheBossPlaysTheEndingAndReturnsToLevel1()
+	{
+		StartFight();
+		var ending = Find<CinematicEvent>("EndingCinematic");
+		boss.fsm_.ChangeState((int)EnemyBossYaoStates.ES_Death);
+		bool played = false;
+		for (int i = 0; i < 1500 && Application.loadedLevelName == "Level_2"; i++) { Frames(1); played |= ending != null && ending.enabled; }
+		Assert.True(played);
+		Assert.Equal("Level_1", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void Level1BossWaitsInFlightAndWalkingInStartsItWithItsBattleRoar()
+	{
+		Random.seed = 1;
+		Host.Boot("Level_1");
+		Frames(70);
+		Press("Jump");
+		boss = Find<Enemy_BossYao>("Yao");
+		Assert.Equal(EnemyBossYaoStates.ES_Flight, State);
+		Assert.False(boss.active_);
+		Assert.True(boss.anim_.GetBool("Flight"));
+		GameObject.FindWithTag("Player").transform.position = new Vector3(0, 0, -134);
+		Until(EnemyBossYaoStates.ES_BattleRoar, 10);
+		Assert.True(ShieldUp);
+		Assert.True(Find<TriggeredCollisionAndParticles>("FlameWall1").active_);
+		Assert.True(boss.anim_.GetCurrentAnimatorStateInfo(0).IsName("Base.BattleRoar"));
+		Until(EnemyBossYaoStates.ES_Idle, 300);
+		for (int i = 0; i < 600 && State == EnemyBossYaoStates.ES_Idle; i++) Frames(1);
+		Assert.Contains(State, new[] { EnemyBossYaoStates.ES_MoveToPoint, EnemyBossYaoStates.ES_ShootFireball, EnemyBossYaoStates.ES_ShootFlameWave, EnemyBossYaoStates.ES_DashCharge });
+	}
+
+	[Fact]
 	public void FlameWaveBurnsTheFloorWhereThePlayerStoodWhenItAimed()
 	{
 		StartFight();
