@@ -24,15 +24,14 @@ public class VFX_TestEmitter : MonoBehaviour
     }
 
     /// <summary>
-    /// The first spawn comes one interval after enabling, then one every interval until the
-    /// component or its object is disabled.
+    /// The first spawn comes one interval after enabling, then one every interval until the object
+    /// is disabled.
     /// </summary>
     public virtual IEnumerator Emit()
     {
         while (true)
         {
             yield return new WaitForSeconds(interval);
-            if (!enabled) yield break;
             Instantiate(vfx, transform.position, Quaternion.identity);
         }
     }
