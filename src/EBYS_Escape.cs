@@ -44,9 +44,9 @@ public class EBYS_Escape : MonoBehaviour {
     /// </summary>
     public void fsmStart()
     {
-        bossYao_.playerController_.enemyList_.Remove(ebys_flinchPhase1.headTarget_.GetComponent(typeof(EnemyTarget)));
-        bossYao_.playerController_.enemyList_.Remove(ebys_flinchPhase2.kneeTarget_.GetComponent(typeof(EnemyTarget)));
-        bossYao_.playerController_.enemyList_.Remove(ebys_flinchPhase3.haloTarget_.GetComponent(typeof(EnemyTarget)));
+        bossYao_.playerController_.enemyList_.Remove(ebys_flinchPhase1.headTarget_);
+        bossYao_.playerController_.enemyList_.Remove(ebys_flinchPhase2.kneeTarget_);
+        bossYao_.playerController_.enemyList_.Remove(ebys_flinchPhase3.haloTarget_);
         bossYao_.playerController_.enemyList_.Remove(bossYao_.enemyTarget_);
 
         escapeTimer_ = 0;

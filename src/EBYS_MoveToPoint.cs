@@ -84,7 +84,7 @@ public class EBYS_MoveToPoint : MonoBehaviour
 		
 		// Steps to a neighbouring waypoint in a random direction, wrapping at both ends. For
 		// example, with 4 points, stepping back from 0 gives 3. With one point or fewer nextPoint_
-		// is not set, and fsmUpdate goes straight back to prevState_.
+		// is not set, and fsmUpdate falls back to Hover.
 		if (pointList_.Count > 1)
 		{
 			var t = Random.Range(0,2);
@@ -150,7 +150,7 @@ public class EBYS_MoveToPoint : MonoBehaviour
 				}
 			}
 			else
-				bossYao_.fsm_.ChangeState((int)prevState_);
+				bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_Hover);
 		}
 	}
 	

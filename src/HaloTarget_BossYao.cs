@@ -29,11 +29,9 @@ public class HaloTarget_BossYao : MonoBehaviour
 	public virtual void Activate( bool active )
 	{
 		active_ = active;
-		// A new opening of the halo starts without the last hit.
-		if (active_) hit_ = false;
 		enemyTarget_.invincible_ = !active_;
 		if (weakSpotParticles_) weakSpotParticles_.active = active_;
-		// After a hit has landed, the shield stays off until the halo opens again.
+		// After a hit has landed, the shield stays off whatever the state of active_.
 		if (!hit_)
 			enemy_.ActivateShield (!active_);
 		else

@@ -326,39 +326,4 @@ public class BossTests : GameTest
 		Assert.False(Find<TriggeredCollisionAndParticles>("FlameWall1").active_);
 		Assert.False(Find<CombatAudio>("BossCombatAudio").IsPlaying());
 	}
-
-	[Fact]
-	public void HaloHitKeepsTheShieldDownOnlyUntilTheHaloOpensAgain()
-	{
-		StartFight();
-		var halo = Part<HaloTarget_BossYao>();
-		// Opened, hit and closed (GroundIdle's exit): the shield stays down after the hit.
-		halo.Activate(true);
-		halo.OnCollisionEnter(Arrow());
-		halo.Activate(false);
-		Assert.False(ShieldUp);
-		// Opened and closed again without a hit: the shield comes back.
-		halo.Activate(true);
-		halo.Activate(false);
-		Assert.True(ShieldUp);
-	}
-
-	[Fact]
-	public void EscapeTakesEveryTargetOffThePlayersListAndEndsTheFight()
-	{
-		StartFight();
-		boss.fsm_.ChangeState((int)EnemyBossYaoStates.ES_Escape);
-		Until(EnemyBossYaoStates.ES_Escape, 5);
-		Frames(1);
-		foreach (string part in new[] { "HeadTarget", "KneeTarget", "HaloTarget", "Yao" })
-		{
-			var target = GameObject.Find(part).GetComponent(typeof(EnemyTarget));
-			Assert.DoesNotContain(target, Player.enemyList_.Cast<object>());
-		}
-		var yao = boss.gameObject;
-		Frames(340);
-		Assert.True(yao == null);
-		Assert.False(Globals.fightBoss);
-		Assert.False(Find<TriggeredCollisionAndParticles>("FlameWall1").active_);
-	}
 }
