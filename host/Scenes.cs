@@ -135,10 +135,13 @@ public static partial class Scenes
 	static void HeavenGallery() { Persistent(); }
 	static void HeavenMurals() { Persistent(); }
 
-	// The level menu: Menu and PauseScript on one object, with its pages' textures and tooltips.
+	// The level menu: Menu, PauseScript and a CineLetterBoxes (CineBasicControls finds it by the tag Menu) on one
+	// object, with its pages' textures and tooltips; an object tagged Menus is present beside it.
 	static void MainMenu()
 	{
-		var go = Obj("Menu");
+		var go = Obj("Menu", Vector3.zero, null, "Menu");
+		Add<CineLetterBoxes>(go).cineLetterBoxTexture = Tex("LetterBox", 1920, 90);
+		Obj("Menus", Vector3.zero, null, "Menus");
 		Add<AudioSource>(go);
 		Add<PauseScript>(go);
 		var menu = Add<Menu>(go);

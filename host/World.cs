@@ -60,8 +60,9 @@ public static partial class Scenes
 	{
 		GameObject player = GameObject.FindWithTag("Player");
 		if (player.GetComponent(typeof(TriggerActor)) == null) Add<TriggerActor>(player);
-		// The cinematic letterbox (CinematicCamera and CineBasicControls find it by its tag).
-		var letterbox = (CineLetterBoxes)UnityEngine.Object.FindObjectOfType(typeof(CineLetterBoxes));
+		// The cinematic letterbox (CinematicCamera finds it by its tag).
+		GameObject tagged = GameObject.FindWithTag("CineLetterBoxes");
+		var letterbox = tagged ? (CineLetterBoxes)tagged.GetComponent(typeof(CineLetterBoxes)) : null;
 		if (letterbox == null)
 		{
 			letterbox = Add<CineLetterBoxes>(Obj("CineLetterBoxes", Vector3.zero, null, "CineLetterBoxes"));
@@ -100,7 +101,8 @@ public static partial class Scenes
 				Event(1.2f, "StopMoveEvent", 0, 0, "Walk"), Event(1.5f, "DummyPlayAnimation", 0, 0, "Interact"),
 				Event(1.9f, "DropDummy", 0)),
 			AnimClip("IntroClose", 1.5f,
-				Event(0.2f, "SetPlayerControlInactve"), Event(0.5f, "EnableTargets"), Event(1.0f, "DummyStopAnimation", 0, 0, "Interact")));
+				Event(0.2f, "SetPlayerControlInactve"), Event(0.5f, "EnableTargets"), Event(1.0f, "DummyStopAnimation", 0, 0, "Interact"),
+				Event(1.4f, "EndLetterBox")));
 		var cine = Add<CinematicEvent>(intro);
 		cine.cineCameraTrans = camPoint.transform;
 		cine.cineCamAnimation = introAnim;
@@ -109,6 +111,8 @@ public static partial class Scenes
 		Add<HouyiCineControls>(intro);
 		Add<Event_FusangBird>(intro).pointList.Add(Obj("IntroWalkPoint", new Vector3(-3, 0, 0)).transform);
 		Add<CineBasicControls>(intro);
+		var menuLetterbox = (CineLetterBoxes)GameObject.FindWithTag("Menu").GetComponent(typeof(CineLetterBoxes));
+		WorldWatch.Watch("menu letterbox", () => OnOff(menuLetterbox.inCine_));
 		Add<GeneralAnimEvent>(intro);
 		var lampTimer = Add<TimedEnable>(Obj("LampTimer", new Vector3(-100, 0, 4)));
 		lampTimer.time = 1;

@@ -9,8 +9,8 @@ public class CineBasicControls : MonoBehaviour
 	
 	public virtual void Start () 
 	{
-		// Needs an object tagged CineLetterBoxes carrying CineLetterBoxes when this starts.
-		menuCine = ((GameObject.FindGameObjectWithTag("CineLetterBoxes")as GameObject).GetComponent(typeof(CineLetterBoxes))as CineLetterBoxes);
+		// Needs an object tagged Menu carrying CineLetterBoxes when this starts.
+		menuCine = ((GameObject.FindGameObjectWithTag("Menu")as GameObject).GetComponent(typeof(CineLetterBoxes))as CineLetterBoxes);
 	}
 	
 	public virtual void Update () 

@@ -37,9 +37,9 @@ public class CineLetterBoxes : MonoBehaviour {
 	}
 
 	public virtual void Start () {
-		GameObject menus = GameObject.FindGameObjectWithTag("CineLetterBoxes");
-		// Menu is looked up on this object, not on the object tagged CineLetterBoxes, which is
-		// only checked for presence.
+		GameObject menus = GameObject.FindGameObjectWithTag("Menus");
+		// Menu is looked up on this object, not on the object tagged Menus, which is only checked
+		// for presence.
 		if (menus) menu_ = (Menu)GetComponent("Menu");
 	}
 	public virtual void Update () {
