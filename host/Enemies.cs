@@ -67,9 +67,10 @@ public static partial class Scenes
 		box.isTrigger = true;
 		Add<TriggerBox>(boxObj).listeners_.Add((TriggerListener)zoneObj.GetComponent(typeof(TriggerListener)));
 
-		// Scripted spawners: a minion comes out of the fire once the player steps into their trigger box.
-		MinionSpawner<SpawnMinion>("SpawnMinion", new Vector3(130, 2.5f, -40), 0);
-		MinionSpawner<SpawnMinionDelayed>("SpawnMinionDelayed", new Vector3(145, 2.5f, -40), 1);
+		// Scripted spawners of one group (0) on one trigger box: a minion comes out of each one's fire once the
+		// player steps into the box, SpawnMinionDelayed's a second later.
+		var spawnBox = MinionSpawner<SpawnMinion>("SpawnMinion", new Vector3(130, 2.5f, -40), null).myTriggerBox;
+		MinionSpawner<SpawnMinionDelayed>("SpawnMinionDelayed", new Vector3(145, 2.5f, -40), spawnBox);
 
 		// A claw hit box (as the boss swings it) and a charred corpse by the path.
 		var claw = Obj("ClawDummy", new Vector3(100, 0, -15));
@@ -173,27 +174,31 @@ public static partial class Scenes
 		return go;
 	}
 
-	// A spawner with its hidden mesh, its inactive FireParticles child and its own trigger box in front.
-	static T MinionSpawner<T>(string name, Vector3 position, int group) where T : MonoBehaviour
+	// A spawner of group 0 with its hidden mesh, its inactive FireParticles child and the given trigger box, or
+	// its own in front.
+	static T MinionSpawner<T>(string name, Vector3 position, MyTriggerBox trigger) where T : MonoBehaviour
 	{
 		var go = Obj(name, position);
 		Add<MeshRenderer>(go);
 		Obj("FireParticles", go.transform).SetActive(false);
-		var boxObj = Obj(name + "Trigger", new Vector3(position.x, 1, position.z + 6));
-		Add<MeshRenderer>(boxObj);
-		var box = Add<BoxCollider>(boxObj);
-		box.size = new Vector3(4, 4, 4);
-		box.isTrigger = true;
-		var trigger = Add<MyTriggerBox>(boxObj);
+		if (trigger == null)
+		{
+			var boxObj = Obj(name + "Trigger", new Vector3(position.x, 1, position.z + 6));
+			Add<MeshRenderer>(boxObj);
+			var box = Add<BoxCollider>(boxObj);
+			box.size = new Vector3(4, 4, 4);
+			box.isTrigger = true;
+			trigger = Add<MyTriggerBox>(boxObj);
+		}
 		var spawner = Add<T>(go);
 		var audio = EffectPrefab("MinionSummonAudio", true);
 		if (spawner is SpawnMinion s)
 		{
-			s.spawnGroupID = group; s.prefab = MinionPrefab; s.myTriggerBox = trigger; s.minionSummonAudio = audio; s.saveSystemEnabled = true;
+			s.prefab = MinionPrefab; s.myTriggerBox = trigger; s.minionSummonAudio = audio; s.saveSystemEnabled = true;
 		}
 		if (spawner is SpawnMinionDelayed d)
 		{
-			d.spawnGroupID = group; d.prefab = MinionPrefab; d.myTriggerBox = trigger; d.minionSummonAudio = audio; d.saveSystemEnabled = true;
+			d.prefab = MinionPrefab; d.myTriggerBox = trigger; d.minionSummonAudio = audio; d.saveSystemEnabled = true;
 			d.timeDelayBeforeSpawn = 1;
 		}
 		return spawner;

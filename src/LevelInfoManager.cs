@@ -60,11 +60,6 @@ public class LevelInfoManager : MonoBehaviour
             if (enemySpawn.spawnGroupID >= maxGroupID)
                 maxGroupID = enemySpawn.spawnGroupID + 1;
         }
-        foreach (SpawnMinionDelayed enemySpawn in FindObjectsOfType(typeof(SpawnMinionDelayed)))
-        {
-            if (enemySpawn.spawnGroupID >= maxGroupID)
-                maxGroupID = enemySpawn.spawnGroupID + 1;
-        }
         // Only adds entries, so existing defeat flags are kept; new groups start as undefeated.
         while (levelInfo.undefeatedEnemyGroups.Count < maxGroupID)
             levelInfo.undefeatedEnemyGroups.Add(true);

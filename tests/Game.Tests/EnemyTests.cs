@@ -219,11 +219,9 @@ public class EnemyTests : GameTest
 	{
 		Boot();
 		PlacePlayer(new Vector3(130, 0, -34));
-		Frames(90);
-		PlacePlayer(new Vector3(145, 0, -34));
-		Frames(180);
+		Frames(150);
 		var groups = SaveSystem.current.saveInfo.currLevelInfo.undefeatedEnemyGroups;
-		Assert.Equal(new[] { false, false }, groups);
+		Assert.Equal(new[] { false }, groups);
 		Assert.Equal(2, GameObject.FindObjectsOfType(typeof(Enemy_1)).Count(e => ((Enemy_1)e).name == "Minion(Clone)"));
 
 		// Loaded again, the beaten groups stay empty.
