@@ -362,15 +362,17 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
-	public void TheFirstAimFromAnUpwardPitchKeepsThePitch()
+	public void TheFirstAimAfterLookingUpKeepsThePitch()
 	{
 		Stage();
-		Camera.main.transform.rotation = Quaternion.Euler(-10, 0, 0);
+		Input.SetAxis("Mouse Y", 1);	// the follow camera looks up to its limit, -15
+		Frames(20);
+		Input.SetAxis("Mouse Y", 0);
 		Input.SetButton("Fire1", true);
-		Frames(4);
+		Frames(30);
 		Assert.Equal(3, Rig.currCamBehaviour);
 		float pitch = Camera.main.transform.eulerAngles.x;
-		Assert.True(pitch > 340 || pitch < 5, "pitch " + pitch);
+		Assert.True(pitch > 340, "pitch " + pitch);
 	}
 
 	[Fact]
