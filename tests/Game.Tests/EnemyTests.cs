@@ -264,10 +264,10 @@ public class EnemyTests : GameTest
 	{
 		Boot();
 		var target = Get<EnemyTarget>("Enemy_1");
-		var body = target.rigidbody;
 		target.hp_ = 1;
 		Shoot(target.transform, new Vector3(0, 0, -2));
-		while (target.hp_ == 1) Frames(1);
+		for (int i = 0; i < 60 && target.hp_ == 1; i++) Frames(1);
+		Assert.Equal(0, target.hp_);
 		// The player steps into engage range just as the killing arrow lands.
 		PlacePlayer(target.transform.position + new Vector3(0, -2.5f, -6));
 		Frames(60);
