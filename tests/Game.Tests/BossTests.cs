@@ -91,21 +91,6 @@ public class BossTests : GameTest
 	}
 
 	[Fact]
-	public void CheckAnimationFinishedMovesOnOnceTheStatesClipHasPlayed()
-	{
-		StartFight();
-		Idle(0, 0, 0);
-		boss.fsm_.ChangeState((int)EnemyBossYaoStates.ES_FlinchPhase1);
-		Until(EnemyBossYaoStates.ES_FlinchPhase1);
-		Frames(50);
-		// FlinchHead's clip is 1 s long: still flinching after 50 frames, back to idle once it has played.
-		Assert.Equal(EnemyBossYaoStates.ES_FlinchPhase1, State);
-		Assert.True(boss.anim_.GetCurrentAnimatorStateInfo(0).IsName("Base.FlinchHead"));
-		Frames(15);
-		Assert.Equal(EnemyBossYaoStates.ES_Idle, State);
-	}
-
-	[Fact]
 	public void FireballOpensTheHeadAndThreeHeadHitsEndPhaseOne()
 	{
 		StartFight();

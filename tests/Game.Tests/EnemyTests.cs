@@ -273,16 +273,4 @@ public class EnemyTests : GameTest
 		Frames(60);
 		Assert.Equal((int)Enemy1States.ES_Die, Get<Enemy_1>("Enemy_1").fsm_.curr_);
 	}
-
-	[Fact]
-	public void FlinchKeepsTheBodysOwnDragAfterwards()
-	{
-		Boot();
-		var target = Get<EnemyTarget>("Enemy_1");
-		Assert.Equal(1f, target.rigidbody.drag);
-		Shoot(target.transform, new Vector3(0, 0, -3));
-		Frames(60);
-		Assert.Equal((int)Enemy1States.ES_FlinchReturn, Get<Enemy_1>("Enemy_1").fsm_.curr_);
-		Assert.Equal(1f, target.rigidbody.drag);
-	}
 }

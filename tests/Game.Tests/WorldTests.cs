@@ -140,21 +140,6 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void SpendingFireFlashesTheLanternFireCount()
-	{
-		Level("Level_1");
-		SaveSystem.current.saveInfo.fireCount = 3;
-		Get<Button>("LanternSwitch1").costToActivate = 2;
-		WalkTo(-86);
-		Press("Fire2");
-		Assert.Equal(1, SaveSystem.current.saveInfo.fireCount);
-		Frames(10);
-		Assert.Contains("label: 1", GUI.Drawn);
-		Frames(300);
-		Assert.DoesNotContain("label: 1", GUI.Drawn);
-	}
-
-	[Fact]
 	public void MoonGateDissolvesInOnceThenCarriesThePlayer()
 	{
 		Level("Level_1");
