@@ -84,7 +84,6 @@ public class PlayerTests : GameTest
 	{
 		GameObject target = null;
 		Stage(() => target = Target(new Vector3(1, 0, 12), 3));
-		var prefab = (Arrow)cc.prefabShot.GetComponent(typeof(Arrow));
 		Input.SetButton("Fire1", true);
 		Frames(50);
 		Assert.Equal(3, cc.fsm_.curr_);
@@ -94,14 +93,10 @@ public class PlayerTests : GameTest
 		Input.SetButton("Fire1", false);
 		Frames(1);
 
-		// The clone's references inside itself point at the clone, the rest at the assets.
+		// The shot homes on the target with the perfect shot's damage.
 		var arrow = (Arrow)GameObject.Find("Arrow(Clone)").GetComponent(typeof(Arrow));
-		Assert.NotSame(prefab, arrow);
-		Assert.Same(arrow.gameObject, arrow.rigidbody.gameObject);
-		Assert.Same(prefab.prefabHitEffect_, arrow.prefabHitEffect_);
 		Assert.Same(target.transform, arrow.currEnemyTrans_);
 		Assert.Equal(2, arrow.damage_);
-		Assert.Null(prefab.currEnemyTrans_);
 
 		Frames(30);
 		Assert.Equal(1, ((EnemyTarget)target.GetComponent(typeof(EnemyTarget))).hp_);

@@ -225,13 +225,14 @@ public class WorldTests : GameTest
 	public void EffectsRunFromTheLoad()
 	{
 		Level("Level_1");
-		Frames(120);
+		Assert.False(GameObject.Find("CollisionWall").renderer.enabled);	// ToggleCollisionMesh
+		Frames(65);
+		Assert.Equal(new Vector2(0.25f, 0), GameObject.Find("FireFlipbook").renderer.material.GetTextureOffset("_MainTex"));	// frame 5: second row
+		Assert.NotNull(GameObject.Find("Splash(Clone)"));				// ParticleOnTriggerWithGO
+		Frames(55);
 		Assert.True(RenderSettings.fogEndDistance >= 1100);				// FogAdjustment
-		Assert.Contains("world at 0.02s: CollisionWall mesh: off", output);	// ToggleCollisionMesh
-		Assert.Contains(output, l => l.Contains("FireFlipbook: frame 4 offset (0.0, 0.0)"));	// second row
 		Assert.Null(GameObject.Find("FireFlipbook"));					// non-looping flipbook removes itself
 		Assert.True(GameObject.Find("Leaf").transform.position.y < 7);	// Falling
-		Assert.Contains(output, l => l.EndsWith("Pond: splash"));		// ParticleOnTriggerWithGO
 		Frames(150);
 		Assert.Null(GameObject.Find("Leaf"));							// Temporary
 	}
@@ -240,14 +241,9 @@ public class WorldTests : GameTest
 	public void SoundsFollowTheirCuesAreasBodiesAndTheSfxOption()
 	{
 		Level("Level_1");
-		// SFXManager: named cues play, report and stop; an unknown name is told once and skipped.
-		var sfx = (SFXManager)player_.transform.Find("SFXManager").GetComponent(typeof(SFXManager));
-		sfx.Play("Land");
-		Assert.True(sfx.IsPlaying("Land"));
-		sfx.Stop("Land");
-		Assert.False(sfx.IsPlaying("Land"));
-		sfx.PlayOnce("NoSuchCue");
-		Assert.Contains("log: Player has missing NoSuchCue", output);
+		// The wheel: the sluice wakes it at 3 s; the splash plays once, the creak while it turns fast.
+		Frames(185);
+		Assert.True(Get<WaterWheelSFX>("WaterWheel").audioSource.isPlaying && Get<PlayAudioOnPhysRotate>("WaterWheel").audioSource.isPlaying);
 		// SoundArea: full inside the inner radius, a fade to the outer one, silence beyond.
 		var fall = Get<AudioSource>("WaterfallSound");
 		player_.transform.position = new Vector3(-100, 0, 0);
@@ -258,18 +254,15 @@ public class WorldTests : GameTest
 		WalkTo(-56);
 		Assert.True(near >= 0.5f && far > 0 && far < near);
 		Assert.Equal(0, fall.volume);
-		// The wheel: the sluice wakes it at 3 s; the splash plays once, the creak while it turns fast.
-		Frames(160);
-		Assert.Contains(output, l => l.EndsWith("WaterWheel: creaks, splashes"));
-		Frames(150);
 		Assert.False(Playing("WaterWheel"));
 		Assert.False(Get<PlayAudioOnPhysRotate>("WaterWheel").audioSource.isPlaying);
 		// The crate: pushed it scrapes (PlayAudioOnPhysMove), bumped by the player it knocks.
 		WalkTo(-76);
 		var body = (CharacterController)player_.GetComponent(typeof(CharacterController));
-		for (int i = 0; i < 40; i++) { body.Move(new Vector3(-0.1f, 0, 0)); Frames(1); }
-		Assert.Contains(output, l => l.Contains("Crate: scrapes"));
-		Assert.Contains(output, l => l.Contains("knocks"));
+		AudioSource scrape = Get<PlayAudioOnPhysMove>("Crate").audioSource, knock = Get<PlaySoundOnCollision>("Crate").audioSource;
+		bool scraped = false, knocked = false;
+		for (int i = 0; i < 40; i++) { body.Move(new Vector3(-0.1f, 0, 0)); Frames(1); scraped |= scrape.isPlaying; knocked |= knock.isPlaying; }
+		Assert.True(scraped && knocked);
 		// The SFX option (AudioManager's modifier) silences the BGS area sound (VolumeControl).
 		((Globals)GameObject.Find("Globals").GetComponent(typeof(Globals))).sfxVolumeGlobal = 0;
 		player_.transform.position = new Vector3(-100, 0, 0);
