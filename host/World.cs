@@ -345,11 +345,17 @@ public static partial class Scenes
 		dissolve.playerTargetPos = Obj("MoonGateExit", new Vector3(-58, 0, 0));
 		WorldWatch.Watch("MoonGate", () => "dissolve " + Mathf.Floor(moon.renderer.material.GetFloat("_DissolveVal") * 4) / 4 + (moon.collider.isTrigger ? ", open" : ", solid") + (moon.audio.isPlaying ? ", chimes" : ""));
 
-		// Off the road at x -62, z -8: receiving the lantern (a TriggerBox tells the cutscene).
+		// Off the road at x -62, z -8: receiving the lantern (a TriggerBox tells the cutscene, which takes
+		// control, and its animation, whose last event gives control back once the lantern is the player's).
 		var gift = Add<TriggerBox>(Zone("LanternGiftBox", new Vector3(-62, 1, -8), new Vector3(3, 3, 3)));
 		var receive = Obj("ReceiveLantern", new Vector3(-62, 0, -10));
 		gift.listeners_.Add(Add<TriggerListener>(receive));
 		var cutsceneLantern = Add<ReceivingLanternCutscene>(receive);
+		var receiveAnim = Obj("ReceiveLanternAnim", new Vector3(-62, 0, -10));
+		Anim(receiveAnim, false, AnimClip("ReceiveLantern", 2.2f, Event(2.2f, "SetPlayerControlActive")));
+		gift.listeners_.Add(Add<TriggerListener>(receiveAnim));
+		Add<EnvAnimControls>(receiveAnim);
+		Add<HouyiCineControls>(receiveAnim);
 		var worldLantern = Obj("Lantern_Interactable", new Vector3(-62, 1, -10), null, "Lantern");
 		Add<MeshRenderer>(Obj("Lantern_Interactable_Mesh", worldLantern.transform));
 		cutsceneLantern.playerLanternPt = Obj("PlayerLanternPoint", cc.transform.position + new Vector3(0.3f, 1, 0), cc.transform).transform;

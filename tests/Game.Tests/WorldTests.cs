@@ -173,7 +173,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void ReceivingTheLanternMovesItOntoThePlayer()
+	public void ReceivingTheLanternMovesItOntoThePlayerThenGivesControlBack()
 	{
 		Level("Level_1");
 		Press("Jump");
@@ -186,6 +186,12 @@ public class WorldTests : GameTest
 		Assert.Null(GameObject.Find("Lantern_Interactable_Mesh"));
 		Assert.Equal("Lantern", GameObject.Find("PlayerLanternPoint").tag);
 		Assert.NotNull(GameObject.Find("PlayerLanternMesh"));
+		// The gift's animation (EnvAnimControls) gives control back: the player walks off.
+		Frames(20);
+		Input.SetAxis("Horizontal", -1);
+		Frames(30);
+		Input.SetAxis("Horizontal", 0);
+		Assert.True(player_.transform.position.x < -63);
 	}
 
 	[Fact]
