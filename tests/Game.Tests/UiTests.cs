@@ -293,13 +293,14 @@ public class UiTests : GameTest
 	public void StatueSubtitleEndsOnlyWhenItLeavesTheViewNotOtherSubtitles()
 	{
 		Level1InPlay();
-		Enter("StatueZone");
+		Enter("StatueZone", 1);
+		var checker = Find<ViewTriggerChecker>("Statue");
+		var look = (ViewTriggerRaycast)Camera.main.GetComponent(typeof(ViewTriggerRaycast));
+		if (look) look.enabled = false;	// the test sets the view (from the zone the player's camera sees the statue)
+		checker.inView = false;
 		SubtitleManager.GetInstance().ShowSubtitle("Another line", 0.1f, 0);
 		Frames(30);
 		Assert.True(Drawn("Another line"));
-		var checker = Find<ViewTriggerChecker>("Statue");
-		var look = (ViewTriggerRaycast)Camera.main.GetComponent(typeof(ViewTriggerRaycast));
-		if (look) look.enabled = false;
 		checker.inView = true;
 		Frames(30);
 		Assert.True(Drawn("A statue of the archer."));

@@ -115,6 +115,23 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
+	public void ThePlayersOwnCameraSeesTheShrineFromTheViewZone()
+	{
+		Level("Level_1");
+		Press("Jump");
+		Frames(100);
+		player_.transform.position = new Vector3(-83.5f, 0, -1);	// in the view zone, past the cutscene's entry
+		Input.SetAxis("Horizontal", -1);	// a step west and a little south: the player turns, the camera still looks north
+		Input.SetAxis("Vertical", -0.1f);
+		Frames(5);
+		Input.SetAxis("Horizontal", 0);
+		Input.SetAxis("Vertical", 0);
+		Frames(120);
+		Assert.Equal(0, Get<CameraController>("Main Camera").currCamBehaviour);
+		Assert.True(Get<ViewTriggerChecker>("Shrine").inView);	// the view ray passes the player's side
+	}
+
+	[Fact]
 	public void LanternSwitchesLightTheLanternsAndBothOpenTheGate()
 	{
 		Level("Level_1");
@@ -255,6 +272,26 @@ public class WorldTests : GameTest
 		Assert.Contains(output, l => l.EndsWith("Pond: splash"));		// ParticleOnTriggerWithGO
 		Frames(150);
 		Assert.Null(GameObject.Find("Leaf"));							// Temporary
+	}
+
+	[Fact]
+	public void TheWaterfallsVolumeHoldsWhileThePlayerStandsStill()
+	{
+		Level("Level_1");
+		Press("Jump");
+		Frames(100);
+		player_.transform.position = new Vector3(-93, 0, -2);
+		Frames(30);
+		var fall = Get<AudioSource>("WaterfallSound");
+		float first = fall.volume, low = first, high = first;
+		for (int i = 0; i < 60; i++)
+		{
+			Frames(1);
+			low = Mathf.Min(low, fall.volume);
+			high = Mathf.Max(high, fall.volume);
+		}
+		Assert.True(first > 0);
+		Assert.Equal(low, high);	// the ray from the player's feet does not count the player's own colliders
 	}
 
 	[Fact]

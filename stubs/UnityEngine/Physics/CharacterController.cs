@@ -35,6 +35,17 @@ namespace UnityEngine
 			return new Bounds(transform.position + Vector3.Scale(center, s), new Vector3(r, h, r) * 2f);
 		}
 
+		// An upright capsule to rays, like Unity's.
+		internal override bool Round(out Vector3 a, out Vector3 b, out float r)
+		{
+			Bounds box = WorldBounds();
+			r = box.extents.x;
+			Vector3 half = Vector3.up * (box.extents.y - r);
+			a = box.center - half;
+			b = box.center + half;
+			return true;
+		}
+
 		public CollisionFlags Move(Vector3 motion)
 		{
 			Transform t = transform;

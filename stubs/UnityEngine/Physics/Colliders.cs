@@ -1,4 +1,5 @@
-// Stand-in for Unity's API (not Unity): colliders; physics sees each as its world box (AABB) built from the transform.
+// Stand-in for Unity's API (not Unity): colliders; physics sees each as its world box (AABB) built from the transform,
+// and rays see spheres and capsules as round.
 namespace UnityEngine
 {
 	public class Collider : Component
@@ -24,6 +25,9 @@ namespace UnityEngine
 		public Bounds bounds { get { return WorldBounds(); } }
 
 		internal virtual Bounds WorldBounds() { return Box(Vector3.zero, Vector3.one); }
+
+		// A round collider's segment a-b and radius (a sphere has a = b), for rays; false for a box.
+		internal virtual bool Round(out Vector3 a, out Vector3 b, out float r) { a = b = Vector3.zero; r = 0f; return false; }
 
 		// World AABB of a local box: its eight corners through the transform (rotation and lossyScale).
 		internal Bounds Box(Vector3 center, Vector3 size)
@@ -60,6 +64,12 @@ namespace UnityEngine
 			float r = radius * MaxAbs(transform.lossyScale);
 			return new Bounds(transform.TransformPoint(center), new Vector3(r, r, r) * 2f);
 		}
+		internal override bool Round(out Vector3 a, out Vector3 b, out float r)
+		{
+			a = b = transform.TransformPoint(center);
+			r = radius * MaxAbs(transform.lossyScale);
+			return true;
+		}
 	}
 
 	public class CapsuleCollider : Collider
@@ -73,6 +83,16 @@ namespace UnityEngine
 			Vector3 size = new Vector3(radius, radius, radius) * 2f;
 			size[direction] = Mathf.Max(height, radius * 2f);
 			return Box(center, size);
+		}
+		internal override bool Round(out Vector3 a, out Vector3 b, out float r)
+		{
+			Vector3 s = transform.lossyScale, axis = Vector3.zero;
+			axis[direction] = 1f;
+			r = radius * Mathf.Max(Mathf.Abs(s[(direction + 1) % 3]), Mathf.Abs(s[(direction + 2) % 3]));
+			Vector3 half = transform.TransformDirection(axis) * Mathf.Max(height * 0.5f * Mathf.Abs(s[direction]) - r, 0f);
+			a = transform.TransformPoint(center) - half;
+			b = a + half * 2f;
+			return true;
 		}
 	}
 

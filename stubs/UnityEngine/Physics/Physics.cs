@@ -1,4 +1,4 @@
-// Stand-in for Unity's API (not Unity): Physics settings and queries (rays against collider boxes, real spheres for SphereCollider).
+// Stand-in for Unity's API (not Unity): Physics settings and queries (rays against collider boxes, round spheres and capsules).
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -171,21 +171,19 @@ namespace UnityEngine
 			return hits;
 		}
 
+		// Where the ray first meets the collider: spheres and capsules round, other colliders as their box. A start
+		// inside it, or within Skin of it (a foot on its own collider's base), is no hit, as in Unity.
 		static bool Hit(Collider c, Vector3 o, Vector3 d, float grow, out float dist, out Vector3 normal)
 		{
 			dist = 0f;
 			normal = Vector3.zero;
-			Bounds b = c.bounds;
-			if (c is SphereCollider)
-			{
-				Vector3 m = o - b.center;
-				float r = b.extents.x + grow, bq = Vector3.Dot(m, d), cq = m.sqrMagnitude - r * r;
-				if (cq < 0f || bq > 0f || bq * bq < cq) return false;
-				dist = -bq - Mathf.Sqrt(bq * bq - cq);
-				normal = (m + d * dist).normalized;
-				return true;
-			}
-			Vector3 lo = b.min - Vector3.one * grow, hi = b.max + Vector3.one * grow;
+			if (c.Round(out Vector3 a, out Vector3 b, out float r)) return RoundHit(a, b, r + grow, o, d, out dist, out normal);
+			Bounds box = c.bounds, near;
+			box.Expand(2f * grow);
+			near = box;
+			near.Expand(2f * Skin);
+			if (near.Contains(o)) return false;
+			Vector3 lo = box.min, hi = box.max;
 			float tNear = float.NegativeInfinity, tFar = float.PositiveInfinity;
 			int axis = -1;
 			for (int i = 0; i < 3; i++)
@@ -204,6 +202,35 @@ namespace UnityEngine
 			dist = tNear;
 			normal[axis] = d[axis] > 0f ? -1f : 1f;
 			return true;
+		}
+
+		// The same for a capsule round the segment a-b (a sphere when a = b): its side, then its two round ends. A ray
+		// that only grazes it (a camera offset by the player's radius) passes, as it dips less than Skin into it.
+		static bool RoundHit(Vector3 a, Vector3 b, float r, Vector3 o, Vector3 d, out float dist, out Vector3 normal)
+		{
+			dist = float.PositiveInfinity;
+			normal = Vector3.zero;
+			Vector3 ab = b - a, m = o - a;
+			float len = ab.magnitude;
+			Vector3 u = len > 1e-6f ? ab / len : Vector3.zero;
+			if ((m - u * Mathf.Clamp(Vector3.Dot(m, u), 0f, len)).sqrMagnitude <= (r + Skin) * (r + Skin)) return false;
+			r -= Skin;
+			Vector3 mp = m - u * Vector3.Dot(m, u), dp = d - u * Vector3.Dot(d, u);
+			float qa = dp.sqrMagnitude, qb = Vector3.Dot(mp, dp), qc = mp.sqrMagnitude - r * r;
+			if (len > 1e-6f && qa > 1e-12f && qb * qb - qa * qc >= 0f)
+			{
+				float t = (-qb - Mathf.Sqrt(qb * qb - qa * qc)) / qa, along = Vector3.Dot(m + d * t, u);
+				if (t >= 0f && along >= 0f && along <= len) { dist = t; normal = (mp + dp * t).normalized; }
+			}
+			foreach (Vector3 e in new[] { a, b })
+			{
+				Vector3 me = o - e;
+				float bq = Vector3.Dot(me, d), cq = me.sqrMagnitude - r * r;
+				if (bq > 0f || bq * bq < cq) continue;
+				float t = -bq - Mathf.Sqrt(bq * bq - cq);
+				if (t >= 0f && t < dist) { dist = t; normal = (me + d * t).normalized; }
+			}
+			return dist < float.PositiveInfinity;
 		}
 
 		// ---- shared by the step and CharacterController ----
