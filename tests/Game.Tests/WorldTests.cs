@@ -172,21 +172,20 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void MoonGateDissolvesInOnceThenCarriesThePlayer()
+	public void MoonGateDissolvesInOnceThenCarriesThePlayerWaitingAtIt()
 	{
 		Level("Level_1");
 		var moon = GameObject.Find("MoonGate");
-		Frames(16 * 60);
+		WalkTo(-91.2f, -6);	// against the still solid gate
+		Frames(10 * 60);
 		Assert.True(moon.audio.isPlaying);
 		Frames(60);
 		Assert.True(moon.audio.time > 0.9f);	// played once, not restarted each frame
+		Assert.Equal(-91.2f, player_.transform.position.x, 1);
 		Frames(5 * 60);
 		Assert.True(moon.collider.isTrigger);
 		Assert.Equal(1f, moon.renderer.material.GetFloat("_DissolveVal"), 1);
-		WalkTo(-90, -6);
-		player_.transform.position = new Vector3(-91.3f, 0, -6);	// a step into the gate
-		Frames(2);
-		Assert.Equal(-58f, player_.transform.position.x, 1);
+		Assert.Equal(-58f, player_.transform.position.x, 1);	// the touching pair turned trigger: OnTriggerEnter
 	}
 
 	[Fact]

@@ -192,10 +192,11 @@ namespace UnityEngine
 				}
 			Dictionary<ColliderPair, Contact> before = contacts;
 			contacts = now;
+			// A pair whose collider was made a trigger (or solid) while touching ends its old kind of contact and enters the new.
 			foreach (KeyValuePair<ColliderPair, Contact> kv in before)
-				if (!now.ContainsKey(kv.Key) && kv.Value.a != null && kv.Value.b != null) Send(kv.Value, "Exit", false);
+				if ((!now.TryGetValue(kv.Key, out Contact n) || n.trigger != kv.Value.trigger) && kv.Value.a != null && kv.Value.b != null) Send(kv.Value, "Exit", false);
 			foreach (KeyValuePair<ColliderPair, Contact> kv in now)
-				Send(kv.Value, before.ContainsKey(kv.Key) ? "Stay" : "Enter", true);
+				Send(kv.Value, before.TryGetValue(kv.Key, out Contact old) && old.trigger == kv.Value.trigger ? "Stay" : "Enter", true);
 		}
 
 		static void Send(Contact k, string phase, bool withContacts)
