@@ -115,6 +115,21 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
+	public void AnArrowHomingOnAMinionThatMovesAcrossTheShotHitsItsSphere()
+	{
+		GameObject minion = null;
+		Stage(() => { Scenes.EnemyPrefabs(); minion = Scenes.Enemy1("Minion", new Vector3(1.5f, 3.5f, 9), null, false); });
+		Input.SetButton("Fire1", true);
+		for (int i = 0; i < 80; i++)
+		{
+			if (i == 50) Input.SetButton("Fire1", false);
+			minion.rigidbody.velocity = new Vector3(-4, 0, 0);	// it flies across: the arrow comes at it off-centre
+			Frames(1);
+		}
+		Assert.True(((EnemyTarget)minion.GetComponent(typeof(EnemyTarget))).hp_ < 2);
+	}
+
+	[Fact]
 	public void ReleasingWhileLoadingOrLettingGoOfFire2CancelsTheShot()
 	{
 		Stage();

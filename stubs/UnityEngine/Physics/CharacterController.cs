@@ -71,9 +71,9 @@ namespace UnityEngine
 					foreach (Collider o in others)
 					{
 						Bounds ob = o.bounds;
-						if (!Physics.Depenetrate(bounds, ob, 0, out Vector3 push, out Vector3 nrm)) continue;
+						if (!Physics.PushOut(this, bounds, o, ob, 0, out Vector3 push, out Vector3 nrm)) continue;
 						// A body's collider (a boss landing on the player) pushes sideways, never down under the floor.
-						if (push.y < 0f && o.attachedRigidbody != null && !Physics.Depenetrate(bounds, ob, 2, out push, out nrm)) continue;
+						if (push.y < 0f && o.attachedRigidbody != null && !Physics.PushOut(this, bounds, o, ob, 2, out push, out nrm)) continue;
 						if (o.attachedRigidbody != null) push = Physics.Shove(bounds, push, others);
 						t.position += push;
 						flags |= nrm.y > 0.5f ? CollisionFlags.Below : nrm.y < -0.5f ? CollisionFlags.Above : CollisionFlags.Sides;

@@ -128,10 +128,10 @@ namespace UnityEngine
 				foreach (Collider c in own)
 					foreach (Entry o in others)
 					{
-						if (ReferenceEquals(o.c.gameObject, c.gameObject) || !Collides(c, o.c) || SphereApart(c, o.box) || SphereApart(o.c, c.bounds)) continue;
-						if (!Depenetrate(c.bounds, o.box, frozen, out Vector3 push, out Vector3 nrm)) continue;
+						if (ReferenceEquals(o.c.gameObject, c.gameObject) || !Collides(c, o.c)) continue;
+						if (!PushOut(c, c.bounds, o.c, o.box, frozen, out Vector3 push, out Vector3 nrm)) continue;
 						// Another body's collider pushes sideways, never down under the floor.
-						if (push.y < 0f && o.rb != null && !Depenetrate(c.bounds, o.box, frozen | 2, out push, out nrm)) continue;
+						if (push.y < 0f && o.rb != null && !PushOut(c, c.bounds, o.c, o.box, frozen | 2, out push, out nrm)) continue;
 						if (o.rb != null) push = Shove(c.bounds, push, others.ConvertAll(e => e.c));
 						t.position += push;
 						for (int i = 0; i < 3; i++)
@@ -140,21 +140,14 @@ namespace UnityEngine
 			}
 		}
 
-		static bool Touching(Bounds a, Bounds b)
+		// Boxes that meet or nearly; a sphere meets only within its radius (not at the corners of its own box).
+		static bool Touching(Entry a, Entry b)
 		{
-			Vector3 amin = a.min, amax = a.max, bmin = b.min, bmax = b.max;
+			if (SphereDepth(a.c, a.box, b.c, b.box, out float depth, out _)) return depth >= -TouchEpsilon;
+			Vector3 amin = a.box.min, amax = a.box.max, bmin = b.box.min, bmax = b.box.max;
 			for (int i = 0; i < 3; i++)
 				if (amin[i] > bmax[i] + TouchEpsilon || bmin[i] > amax[i] + TouchEpsilon) return false;
 			return true;
-		}
-
-		// A sphere meets a box only where the box comes within its radius (not at the corners of its own box).
-		static bool SphereApart(Collider c, Bounds other)
-		{
-			if (!(c is SphereCollider)) return false;
-			Bounds b = c.bounds;
-			float r = b.extents.x + TouchEpsilon;
-			return other.SqrDistance(b.center) > r * r;
 		}
 
 		static bool Dynamic(Entry e) { return e.c is CharacterController || e.rb != null && !e.rb.isKinematic; }
@@ -182,12 +175,12 @@ namespace UnityEngine
 					bool trigger = a.c.isTrigger || b.c.isTrigger;
 					// Solid contacts need a side that really moves: a non-kinematic body or a CharacterController.
 					if (!trigger && !Dynamic(a) && !Dynamic(b)) continue;
-					if (!Touching(a.box, b.box) || SphereApart(a.c, b.box) || SphereApart(b.c, a.box) || !Collides(a.c, b.c)) continue;
+					if (!Touching(a, b) || !Collides(a.c, b.c)) continue;
 					var pair = new ColliderPair(a.c, b.c);
 					if (!ReferenceEquals(pair.a, a.c)) { Entry x = a; a = b; b = x; }
 					Bounds overlap = new Bounds();
 					overlap.SetMinMax(Vector3.Max(a.box.min, b.box.min), Vector3.Min(a.box.max, b.box.max));
-					Depenetrate(a.box, b.box, 0, out Vector3 push, out Vector3 normal);
+					PushOut(a.c, a.box, b.c, b.box, 0, out Vector3 push, out Vector3 normal);
 					now[pair] = new Contact { a = a.c, b = b.c, ra = a.rb, rb = b.rb, trigger = trigger, point = overlap.center, normal = normal, va = VelocityOf(a.c, a.rb), vb = VelocityOf(b.c, b.rb) };
 				}
 			Dictionary<ColliderPair, Contact> before = contacts;

@@ -257,6 +257,33 @@ namespace UnityEngine
 			return overlap;
 		}
 
+		// Where a side is a sphere: how deep collider a (box ab) is in b (box bb), negative when apart, and a's way out,
+		// by the sphere (the other side by its box); false for two boxes or a centre inside the other's box (boxes decide).
+		internal static bool SphereDepth(Collider a, Bounds ab, Collider b, Bounds bb, out float depth, out Vector3 normal)
+		{
+			bool sa = a is SphereCollider, sb = b is SphereCollider;
+			depth = 0f;
+			normal = Vector3.zero;
+			if (!sa && !sb) return false;
+			Vector3 pa = sa ? ab.center : ab.ClosestPoint(bb.center);
+			Vector3 n = pa - (sb ? bb.center : bb.ClosestPoint(pa));
+			float d = n.magnitude;
+			if (d < Skin) return false;
+			depth = (sa ? ab.extents.x : 0f) + (sb ? bb.extents.x : 0f) - d;
+			normal = n / d;
+			return true;
+		}
+
+		// The move that takes collider a (box ab) out of b (box bb): a sphere by its sphere, else Depenetrate; false when they only touch or are apart.
+		internal static bool PushOut(Collider a, Bounds ab, Collider b, Bounds bb, int frozen, out Vector3 push, out Vector3 normal)
+		{
+			if (!SphereDepth(a, ab, b, bb, out float depth, out normal)) return Depenetrate(ab, bb, frozen, out push, out normal);
+			push = normal * depth;
+			for (int i = 0; i < 3; i++)
+				if ((frozen & (1 << i)) != 0) push[i] = 0f;
+			return depth > Skin;
+		}
+
 		// How many pieces a move is cut into so a box never jumps more than half its size along an axis.
 		internal static int Substeps(Bounds box, Vector3 move)
 		{
