@@ -115,6 +115,23 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
+	public void ThePlayersOwnCameraSeesTheShrineFromTheViewZone()
+	{
+		Level("Level_1");
+		Press("Jump");
+		Frames(100);
+		player_.transform.position = new Vector3(-83.5f, 0, -1);	// in the view zone, past the cutscene's entry
+		Input.SetAxis("Horizontal", -1);	// a step west and a little south: the player turns, the camera still looks north
+		Input.SetAxis("Vertical", -0.1f);
+		Frames(5);
+		Input.SetAxis("Horizontal", 0);
+		Input.SetAxis("Vertical", 0);
+		Frames(120);
+		Assert.Equal(0, Get<CameraController>("Main Camera").currCamBehaviour);
+		Assert.True(Get<ViewTriggerChecker>("Shrine").inView);	// the view ray passes the player's side
+	}
+
+	[Fact]
 	public void LanternSwitchesLightTheLanternsAndBothOpenTheGate()
 	{
 		Level("Level_1");
@@ -140,25 +157,24 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void MoonGateDissolvesInOnceThenCarriesThePlayer()
+	public void MoonGateDissolvesInOnceThenCarriesThePlayerWaitingAtIt()
 	{
 		Level("Level_1");
 		var moon = GameObject.Find("MoonGate");
-		Frames(16 * 60);
+		WalkTo(-91.2f, -6);	// against the still solid gate
+		Frames(10 * 60);
 		Assert.True(moon.audio.isPlaying);
 		Frames(60);
 		Assert.True(moon.audio.time > 0.9f);	// played once, not restarted each frame
+		Assert.Equal(-91.2f, player_.transform.position.x, 1);
 		Frames(5 * 60);
 		Assert.True(moon.collider.isTrigger);
 		Assert.Equal(1f, moon.renderer.material.GetFloat("_DissolveVal"), 1);
-		WalkTo(-90, -6);
-		player_.transform.position = new Vector3(-91.3f, 0, -6);	// a step into the gate
-		Frames(2);
-		Assert.Equal(-58f, player_.transform.position.x, 1);
+		Assert.Equal(-58f, player_.transform.position.x, 1);	// the touching pair turned trigger: OnTriggerEnter
 	}
 
 	[Fact]
-	public void ReceivingTheLanternMovesItOntoThePlayer()
+	public void ReceivingTheLanternMovesItOntoThePlayerThenGivesControlBack()
 	{
 		Level("Level_1");
 		Press("Jump");
@@ -171,6 +187,12 @@ public class WorldTests : GameTest
 		Assert.Null(GameObject.Find("Lantern_Interactable_Mesh"));
 		Assert.Equal("Lantern", GameObject.Find("PlayerLanternPoint").tag);
 		Assert.NotNull(GameObject.Find("PlayerLanternMesh"));
+		// The gift's animation (EnvAnimControls) gives control back: the player walks off.
+		Frames(20);
+		Input.SetAxis("Horizontal", -1);
+		Frames(30);
+		Input.SetAxis("Horizontal", 0);
+		Assert.True(player_.transform.position.x < -63);
 	}
 
 	[Fact]
@@ -235,6 +257,26 @@ public class WorldTests : GameTest
 		Assert.True(GameObject.Find("Leaf").transform.position.y < 7);	// Falling
 		Frames(150);
 		Assert.Null(GameObject.Find("Leaf"));							// Temporary
+	}
+
+	[Fact]
+	public void TheWaterfallsVolumeHoldsWhileThePlayerStandsStill()
+	{
+		Level("Level_1");
+		Press("Jump");
+		Frames(100);
+		player_.transform.position = new Vector3(-93, 0, -2);
+		Frames(30);
+		var fall = Get<AudioSource>("WaterfallSound");
+		float first = fall.volume, low = first, high = first;
+		for (int i = 0; i < 60; i++)
+		{
+			Frames(1);
+			low = Mathf.Min(low, fall.volume);
+			high = Mathf.Max(high, fall.volume);
+		}
+		Assert.True(first > 0);
+		Assert.Equal(low, high);	// the ray from the player's feet does not count the player's own colliders
 	}
 
 	[Fact]

@@ -35,6 +35,17 @@ namespace UnityEngine
 			return new Bounds(transform.position + Vector3.Scale(center, s), new Vector3(r, h, r) * 2f);
 		}
 
+		// An upright capsule to rays, like Unity's.
+		internal override bool Round(out Vector3 a, out Vector3 b, out float r)
+		{
+			Bounds box = WorldBounds();
+			r = box.extents.x;
+			Vector3 half = Vector3.up * (box.extents.y - r);
+			a = box.center - half;
+			b = box.center + half;
+			return true;
+		}
+
 		public CollisionFlags Move(Vector3 motion)
 		{
 			Transform t = transform;
@@ -60,9 +71,9 @@ namespace UnityEngine
 					foreach (Collider o in others)
 					{
 						Bounds ob = o.bounds;
-						if (!Physics.Depenetrate(bounds, ob, 0, out Vector3 push, out Vector3 nrm)) continue;
+						if (!Physics.PushOut(this, bounds, o, ob, 0, out Vector3 push, out Vector3 nrm)) continue;
 						// A body's collider (a boss landing on the player) pushes sideways, never down under the floor.
-						if (push.y < 0f && o.attachedRigidbody != null && !Physics.Depenetrate(bounds, ob, 2, out push, out nrm)) continue;
+						if (push.y < 0f && o.attachedRigidbody != null && !Physics.PushOut(this, bounds, o, ob, 2, out push, out nrm)) continue;
 						if (o.attachedRigidbody != null) push = Physics.Shove(bounds, push, others);
 						t.position += push;
 						flags |= nrm.y > 0.5f ? CollisionFlags.Below : nrm.y < -0.5f ? CollisionFlags.Above : CollisionFlags.Sides;
