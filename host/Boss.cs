@@ -5,7 +5,6 @@
 // and walking in starts the fight. BossWatch prints what the fight shows: the boss's state changes, weak
 // spots, shield, hits, fireballs, minions, walls, music.
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -313,6 +312,7 @@ public static partial class Scenes
 		deathLoop.yaoCollisionTL4 = escape.yaoCollisionTL4 = walls[3];
 
 		var watch = Add<BossWatch>(Obj("BossWatch", c));
+		watch.line_ = "boss at {0:0.00}s: {1} {2}";
 		watch.boss = boss;
 		watch.wall = walls[0];
 		watch.music = combat;
@@ -322,21 +322,13 @@ public static partial class Scenes
 
 // Prints what the fight shows as it changes: the boss's state, its weak spots and shield, the player being hit,
 // its flight and roar, a fireball in flight, the minions alive and the orbs bringing them, the walls and the music.
-public class BossWatch : MonoBehaviour
+public class BossWatch : Watcher
 {
 	public Enemy_BossYao boss;
 	public TriggeredCollisionAndParticles wall;
 	public CombatAudio music;
-	readonly Dictionary<string, string> last_ = new Dictionary<string, string>();
 
-	void Note(string what, string value)
-	{
-		if (last_.TryGetValue(what, out string was) && was == value) return;
-		last_[what] = value;
-		Host.Out(string.Format(CultureInfo.InvariantCulture, "boss at {0:0.00}s: {1} {2}", Time.time, what, value));
-	}
-
-	void LateUpdate()
+	protected override void LateUpdate()
 	{
 		// Quiet while the player is away from the arena (the watch stands at its centre).
 		GameObject player = GameObject.FindWithTag("Player");

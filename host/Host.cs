@@ -88,3 +88,33 @@ public static class Host
 		return string.Join(Environment.NewLine, lines);
 	}
 }
+
+// Prints each watched value when it changes, one line a change: line_ is its format (the time, what, the value);
+// with quiet_ a first value "-" is not printed.
+public class Watcher : MonoBehaviour
+{
+	public string line_;
+	public bool quiet_;
+	protected readonly Dictionary<string, string> last_ = new Dictionary<string, string>();
+	readonly List<KeyValuePair<string, Func<string>>> watches_ = new List<KeyValuePair<string, Func<string>>>();
+
+	public void Add(string what, Func<string> value) { watches_.Add(new KeyValuePair<string, Func<string>>(what, value)); }
+
+	protected void Note(string what, string value)
+	{
+		bool seen = last_.TryGetValue(what, out string was);
+		last_[what] = value;
+		if (seen ? was != value : !quiet_ || value != "-") Host.Out(string.Format(CultureInfo.InvariantCulture, line_, Time.time, what, value));
+	}
+
+	protected virtual void LateUpdate()
+	{
+		foreach (var w in watches_)
+		{
+			string value;
+			try { value = w.Value(); }
+			catch (Exception e) { value = e.GetType().Name; }
+			Note(w.Key, value);
+		}
+	}
+}

@@ -2,9 +2,6 @@
 // and a chained lantern to shoot, a lantern button, a head-look attractor, a single-joint IK rig,
 // camera zones (area, track, SwitchCamera, AreaCamTrigger), a teleport pad, a control lock-out zone,
 // heat distortions and the debug fly cameras.
-using System;
-using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
 
 public static partial class Scenes
@@ -138,8 +135,7 @@ public static partial class Scenes
 		Add<FlameWallCollHit>(flames).knockDown_ = true;
 		PlayerBox(Obj("ClipWall", new Vector3(-5, 1, -1.5f)), new Vector3(2, 2, 0.2f), false);
 
-		PlayerWatch.Start(player, target);
-		PlayerWatch.Add("heat distortions", () => (heat1.enabled ? "shown" : "hidden") + ", " + (heat2.enabled ? "shown" : "hidden"));
+		PlayerWatch(player, target).Add("heat distortions", () => (heat1.enabled ? "shown" : "hidden") + ", " + (heat2.enabled ? "shown" : "hidden"));
 
 		// Debug cameras: free look and move, and a steady fly-forward.
 		Add<FlyCam>(Obj("FlyCam", new Vector3(0, 10, 0))).moveSpeed = 0.5f;
@@ -170,54 +166,36 @@ public static partial class Scenes
 		triggerEvent.enabled = false;
 		Add<Trigger>(zone).triggerEvent = triggerEvent;
 	}
-}
 
-// Prints what changes on the player, its bow and its camera, one line per change ("player at T: what: value").
-public class PlayerWatch : MonoBehaviour
-{
-	static readonly string[] States = { "idle", "move", "jump", "aim", "release", "dodge", "flinch" };
-	readonly List<KeyValuePair<string, Func<string>>> watches = new List<KeyValuePair<string, Func<string>>>();
-	readonly Dictionary<string, string> last = new Dictionary<string, string>();
-
-	public static void Start(GameObject player, GameObject target)
+	// Prints what changes on the player, its bow and its camera, one line per change ("player at T: what: value").
+	static Watcher PlayerWatch(GameObject player, GameObject target)
 	{
-		var w = current_ = Scenes.Add<PlayerWatch>(new GameObject("PlayerWatch"));
+		string[] states = { "idle", "move", "jump", "aim", "release", "dodge", "flinch" };
+		var w = Add<Watcher>(new GameObject("PlayerWatch"));
+		w.line_ = "player at {0:0.00}s: {1}: {2}";
 		var cc = (CharController)player.GetComponent(typeof(CharController));
 		var anim = (Animator)player.GetComponent(typeof(Animator));
 		var head = (HeadLookController)player.GetComponent(typeof(HeadLookController));
 		var rig = (CameraController)Camera.main.GetComponent(typeof(CameraController));
 		var et = (EnemyTarget)target.GetComponent(typeof(EnemyTarget));
 		var pss = typeof(CharController).GetField("pss_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-		Add("state", () => States[cc.fsm_.curr_]);
-		Add("charge", () => pss.GetValue(cc).ToString());
-		Add("aim target", () => cc.currEnemyFound_ && cc.currEnemyTrans_ ? cc.currEnemyTrans_.name : "-");
-		Add("animator", () => "ShootState " + anim.GetInteger("ShootState") + ", Dodge " + anim.GetBool("Dodge") + ", Knockback " + anim.GetBool("Knockback")
+		w.Add("state", () => states[cc.fsm_.curr_]);
+		w.Add("charge", () => pss.GetValue(cc).ToString());
+		w.Add("aim target", () => cc.currEnemyFound_ && cc.currEnemyTrans_ ? cc.currEnemyTrans_.name : "-");
+		w.Add("animator", () => "ShootState " + anim.GetInteger("ShootState") + ", Dodge " + anim.GetBool("Dodge") + ", Knockback " + anim.GetBool("Knockback")
 			+ ", FlinchType " + anim.GetFloat("FlinchType") + ", Interact " + anim.GetBool("Interact") + ", FlavourIdleType " + anim.GetInteger("FlavourIdleType")
 			+ ", Grounded " + anim.GetBool("Grounded"));
-		Add("head look", () => head.effect <= 0 ? "off" : head.effect >= 1 ? "on " + head.target : "turning");
-		Add("arrows", () => GameObject.FindGameObjectsWithTag("Arrow").Length + " in flight");
-		Add("ArcheryTarget", () => et ? "hp " + et.hp_ : "gone");
-		Add("cam behaviour", () => rig.currCamBehaviour.ToString());
+		w.Add("head look", () => head.effect <= 0 ? "off" : head.effect >= 1 ? "on " + head.target : "turning");
+		w.Add("arrows", () => GameObject.FindGameObjectsWithTag("Arrow").Length + " in flight");
+		w.Add("ArcheryTarget", () => et ? "hp " + et.hp_ : "gone");
+		w.Add("cam behaviour", () => rig.currCamBehaviour.ToString());
 		var distortion = GameObject.Find("CamDistortionEffect").renderer;
-		Add("hit distortion", () => distortion.enabled ? "shown" : "hidden");
+		w.Add("hit distortion", () => distortion.enabled ? "shown" : "hidden");
 		Renderer held = player.transform.Find("Spine/Lantern").renderer, swapped = player.transform.Find("Spine/LanternInteractMesh").renderer;
 		var light = (Light)GameObject.Find("ButtonLanternLight").GetComponent(typeof(Light));
-		Add("lanterns", () => "held " + (held.enabled ? "shown" : "hidden") + ", interact mesh " + (swapped.enabled ? "shown" : "hidden")
+		w.Add("lanterns", () => "held " + (held.enabled ? "shown" : "hidden") + ", interact mesh " + (swapped.enabled ? "shown" : "hidden")
 			+ ", ButtonLanternLight " + (light.enabled ? "on" : "off"));
-		Add("reticle", () => GUI.Drawn.Exists(d => d.Contains("Reticle")) ? "drawn" : "-");
-	}
-
-	static PlayerWatch current_;
-	public static void Add(string what, Func<string> value) { current_.watches.Add(new KeyValuePair<string, Func<string>>(what, value)); }
-
-	void LateUpdate()
-	{
-		foreach (var w in watches)
-		{
-			string v = w.Value();
-			if (last.TryGetValue(w.Key, out string old) && old == v) continue;
-			last[w.Key] = v;
-			Host.Out(string.Format(CultureInfo.InvariantCulture, "player at {0:0.00}s: {1}: {2}", Time.time, w.Key, v));
-		}
+		w.Add("reticle", () => GUI.Drawn.Exists(d => d.Contains("Reticle")) ? "drawn" : "-");
+		return w;
 	}
 }

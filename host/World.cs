@@ -3,7 +3,6 @@
 // start: its zones lie along z = 0 from x = -60 to -100 (walk with Horizontal -1); the rest sits at
 // x <= -100. WorldWatch prints what a player would see or hear change in these objects.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 
@@ -53,6 +52,10 @@ public static partial class Scenes
 		return new AnimationEvent { time = time, functionName = function, intParameter = i, floatParameter = f, stringParameter = s };
 	}
 
+	// What a player would see or hear change in these objects, printed by the scene's WorldWatch.
+	static Watcher worldWatch_;
+	static void Watch(string label, Func<string> state) { worldWatch_.Add(label, state); }
+
 	static string OnOff(bool b) { return b ? "on" : "off"; }
 
 	// The player's pieces the world needs: TriggerActor (routes EntryColl/ExitColl) and a letterbox.
@@ -68,16 +71,19 @@ public static partial class Scenes
 			letterbox = Add<CineLetterBoxes>(Obj("CineLetterBoxes", Vector3.zero, null, "CineLetterBoxes"));
 			letterbox.cineLetterBoxTexture = Tex("LetterBox", 1920, 90);
 		}
-		WorldWatch.Watch("letterbox", () => OnOff(letterbox.inCine_));
+		worldWatch_ = Add<Watcher>(Obj("WorldWatch"));
+		worldWatch_.line_ = "world at {0:0.00}s: {1}: {2}";
+		worldWatch_.quiet_ = true;
+		Watch("letterbox", () => OnOff(letterbox.inCine_));
 		if (UnityEngine.Object.FindObjectOfType(typeof(LanternFire)) == null) Add<LanternFire>(Obj("LanternFire")).guiStyle = new GUIStyle();
 		var sfx = (SFXManager)player.transform.Find("SFXManager").GetComponent(typeof(SFXManager));
 		foreach (SoundCue cue in sfx.soundCueList)
 		{
 			SoundCue c = cue;
-			WorldWatch.Watch("player sound " + c.name, () => c.GetComponent<AudioSource>().isPlaying ? "plays" : "-");
+			Watch("player sound " + c.name, () => c.GetComponent<AudioSource>().isPlaying ? "plays" : "-");
 		}
 		var cc = (CharController)player.GetComponent(typeof(CharController));
-		WorldWatch.Watch("player control", () => OnOff(cc.PlayerControlActive()));
+		Watch("player control", () => OnOff(cc.PlayerControlActive()));
 		return cc;
 	}
 
@@ -112,7 +118,7 @@ public static partial class Scenes
 		Add<Event_FusangBird>(intro).pointList.Add(Obj("IntroWalkPoint", new Vector3(-3, 0, 0)).transform);
 		Add<CineBasicControls>(intro);
 		var menuLetterbox = (CineLetterBoxes)GameObject.FindWithTag("Menu").GetComponent(typeof(CineLetterBoxes));
-		WorldWatch.Watch("menu letterbox", () => OnOff(menuLetterbox.inCine_));
+		Watch("menu letterbox", () => OnOff(menuLetterbox.inCine_));
 		Add<GeneralAnimEvent>(intro);
 		var lampTimer = Add<TimedEnable>(Obj("LampTimer", new Vector3(-100, 0, 4)));
 		lampTimer.time = 1;
@@ -121,9 +127,9 @@ public static partial class Scenes
 		var key = Add<ScriptTrigger>(Obj("IntroKey", new Vector3(-100, 0, 0)));
 		key.triggerEvent = cine;
 		key.input = "c";
-		WorldWatch.Watch("IntroCinematic", () => OnOff(cine.enabled) + (introAnim.isPlaying ? ", playing" : "") + (cine.cineComplete_ ? ", complete" : ""));
-		WorldWatch.Watch("camera", () => ((CameraController)Camera.main.GetComponent(typeof(CameraController))).currCamBehaviour.ToString());
-		WorldWatch.Watch("Bird", () => bird.activeSelf ? "at " + bird.transform.position : "hidden");
+		Watch("IntroCinematic", () => OnOff(cine.enabled) + (introAnim.isPlaying ? ", playing" : "") + (cine.cineComplete_ ? ", complete" : ""));
+		Watch("camera", () => ((CameraController)Camera.main.GetComponent(typeof(CameraController))).currCamBehaviour.ToString());
+		Watch("Bird", () => bird.activeSelf ? "at " + bird.transform.position : "hidden");
 
 		// ---- effects at x <= -100: the lamps (switched on by the intro's timer), a scrolling
 		// waterfall, a flipbook, a billboard, falling leaves, a glider and the fog.
@@ -140,8 +146,8 @@ public static partial class Scenes
 		scroll.uvAnimationRate = new Vector2(0, 1);
 		scroll.enabled = false;
 		lampTimer.targetComponents.Add(scroll);
-		WorldWatch.Watch("Lamp", () => OnOff(flicker.enabled) + (lampLight.intensity > 0.4f ? ", lit" : ", dark"));
-		WorldWatch.Watch("Waterfall", () => OnOff(scroll.enabled) + ", offset v " + Mathf.Floor(waterfall.renderer.materials[1].GetTextureOffset("_MainTex").y));
+		Watch("Lamp", () => OnOff(flicker.enabled) + (lampLight.intensity > 0.4f ? ", lit" : ", dark"));
+		Watch("Waterfall", () => OnOff(scroll.enabled) + ", offset v " + Mathf.Floor(waterfall.renderer.materials[1].GetTextureOffset("_MainTex").y));
 
 		var flipbook = Obj("FireFlipbook", new Vector3(-104, 1, 6));
 		Add<MeshRenderer>(flipbook).sharedMaterial = new Material { name = "FireSheet" };
@@ -149,23 +155,23 @@ public static partial class Scenes
 		sheet.tilemap = new Vector2(4, 2);
 		sheet.animFPS = 4;
 		sheet.loop = false;
-		WorldWatch.Watch("FireFlipbook", () => flipbook ? "frame " + sheet.index + " offset " + flipbook.renderer.sharedMaterial.GetTextureOffset("_MainTex") : "gone");
+		Watch("FireFlipbook", () => flipbook ? "frame " + sheet.index + " offset " + flipbook.renderer.sharedMaterial.GetTextureOffset("_MainTex") : "gone");
 		var sprite = Obj("CloudSprite", new Vector3(-108, 8, 6));
 		Add<BillboardEffect>(sprite).offset = 1;
 		var leaf = Obj("Leaf", new Vector3(-106, 10, 6));
 		Add<Falling>(leaf);
 		Add<Temporary>(leaf).life = 4;
-		WorldWatch.Watch("Leaf", () => leaf ? "at height " + Mathf.Round(leaf.transform.position.y) : "gone");
+		Watch("Leaf", () => leaf ? "at height " + Mathf.Round(leaf.transform.position.y) : "gone");
 		var lantern = Obj("SkyLantern", new Vector3(-120, 20, 20));
 		Add<TestTranslate>(lantern).targetTransform = Obj("SkyLanternTarget", new Vector3(-200, 10, 20)).transform;
 		var wall = Obj("CollisionWall", new Vector3(-112, 1, -6));
 		Add<BoxCollider>(wall).size = new Vector3(1, 2, 6);
 		Add<MeshRenderer>(wall);
 		Add<ToggleCollisionMesh>(wall).toggleMesh = false;
-		WorldWatch.Watch("CollisionWall mesh", () => OnOff(wall.renderer.enabled));
+		Watch("CollisionWall mesh", () => OnOff(wall.renderer.enabled));
 		RenderSettings.fogEndDistance = 300;
 		Add<FogAdjustment>(Obj("Fog", new Vector3(-100, 0, 0)));
-		WorldWatch.Watch("fog end", () => RenderSettings.fogEndDistance >= 1100 ? "1100+" : "under 1100");
+		Watch("fog end", () => RenderSettings.fogEndDistance >= 1100 ? "1100+" : "under 1100");
 		var wheel = Obj("WaterWheel", new Vector3(-105, 2, -6));
 		var wheelBody = Add<Rigidbody>(wheel);
 		wheelBody.useGravity = false;
@@ -179,7 +185,7 @@ public static partial class Scenes
 		wheelSplash.rigidBody = wheelBody;
 		wheelSplash.audioSource = Sound(wheel, "WheelSplash", 1);
 		Add<Sluice>(wheel).spin = new Vector3(0, 0, 3);
-		WorldWatch.Watch("WaterWheel", () => (wheelSfx.audioSource.isPlaying ? "creaks" : "quiet") + (wheelSplash.audioSource.isPlaying ? ", splashes" : ""));
+		Watch("WaterWheel", () => (wheelSfx.audioSource.isPlaying ? "creaks" : "quiet") + (wheelSplash.audioSource.isPlaying ? ", splashes" : ""));
 		var pond = Zone("Pond", new Vector3(-110, 0, -10), new Vector3(4, 1, 4));
 		var boulder = Obj("Boulder", new Vector3(-110, 6, -10));
 		Add<SphereCollider>(boulder);
@@ -189,7 +195,7 @@ public static partial class Scenes
 		var splasher = Add<ParticleOnTriggerWithGO>(pond);
 		splasher.targetGameObject = boulder;
 		splasher.particles_ = splash.transform;
-		WorldWatch.Watch("Pond", () => GameObject.Find("Splash(Clone)") ? "splash" : "calm");
+		Watch("Pond", () => GameObject.Find("Splash(Clone)") ? "splash" : "calm");
 
 		WorldRoad(cc);
 	}
@@ -210,15 +216,15 @@ public static partial class Scenes
 		Add<Trigger>(bellZone).triggerEvent = bellPlay;
 		Zone("EntryColl", new Vector3(-60, 1, 0), across, bellZone.transform);
 		Zone("ExitColl", new Vector3(-65, 1, 0), across, bellZone.transform);
-		WorldWatch.Watch("BellTower", () => OnOff(bellPlay.enabled) + (bellPlay.audioSource.isPlaying ? ", rings" : ""));
+		Watch("BellTower", () => OnOff(bellPlay.enabled) + (bellPlay.audioSource.isPlaying ? ", rings" : ""));
 
 		// x -64: the village music trigger arms the swell at x -70 (gong, then the second village's music).
 		var swell = Add<SecondVillageSwellTrigger>(Zone("VillageSwell", new Vector3(-70, 1, 0), across));
 		swell.gongSwellShort = Sound(swell.gameObject, "GongSwell", 2);
 		Add<SecondVillageMusicTrigger>(Zone("VillageMusic", new Vector3(-64, 1, 0), across)).swell = swell;
 		var bgm = (AudioSource)GameObject.Find("AudioManager").GetComponent(typeof(AudioSource));
-		WorldWatch.Watch("gong", () => swell.gongSwellShort.isPlaying ? "sounds" : "quiet");
-		WorldWatch.Watch("music", () => bgm.isPlaying ? bgm.clip.name + " at volume " + bgm.volume.ToString("0.0", CultureInfo.InvariantCulture) : "none");
+		Watch("gong", () => swell.gongSwellShort.isPlaying ? "sounds" : "quiet");
+		Watch("music", () => bgm.isPlaying ? bgm.clip.name + " at volume " + bgm.volume.ToString("0.0", CultureInfo.InvariantCulture) : "none");
 
 		// x -67: a TriggerBox tells its listeners: spikes (collider), a fire trap (particles, colliders,
 		// meshes) and a windmill (its animation).
@@ -238,9 +244,9 @@ public static partial class Scenes
 		var millAnim = Anim(mill, false, AnimClip("Turn", 2));
 		box.listeners_.Add(Add<TriggerListener>(mill));
 		Add<EnvAnimControls>(mill);
-		WorldWatch.Watch("Spikes", () => OnOff(spikeBox.enabled));
-		WorldWatch.Watch("FireTrap", () => "flames " + OnOff(flames.enableEmission) + ", grate " + OnOff(trapMesh.enabled) + ", hot " + OnOff(trapHot.enabled));
-		WorldWatch.Watch("Windmill", () => millAnim.isPlaying ? "turns" : "still");
+		Watch("Spikes", () => OnOff(spikeBox.enabled));
+		Watch("FireTrap", () => "flames " + OnOff(flames.enableEmission) + ", grate " + OnOff(trapMesh.enabled) + ", hot " + OnOff(trapHot.enabled));
+		Watch("Windmill", () => millAnim.isPlaying ? "turns" : "still");
 
 		// x -72: a TouchTrigger runs the spark emitter while the player stands in it.
 		var emitter = Add<VFX_TestEmitter>(Obj("SparkEmitter", new Vector3(-73, 2, 4)));
@@ -252,16 +258,16 @@ public static partial class Scenes
 		emitter.vfx = spark.transform;
 		emitter.enabled = false;
 		Add<TouchTrigger>(Zone("SparkZone", new Vector3(-73, 1, 0), new Vector3(2, 3, 8))).targetComponent = emitter;
-		WorldWatch.Watch("SparkEmitter", () => OnOff(emitter.enabled));
+		Watch("SparkEmitter", () => OnOff(emitter.enabled));
 
 		// x -75: a MyTriggerBox pulse and a cicada sound zone.
 		var ambush = Zone("AmbushBox", new Vector3(-75, 1, 0), across);
 		Add<MeshRenderer>(ambush);
 		var pulse = Add<MyTriggerBox>(ambush);
-		WorldWatch.Watch("AmbushBox", () => pulse.isTriggered ? "triggered" : "-");
+		Watch("AmbushBox", () => pulse.isTriggered ? "triggered" : "-");
 		var cicadas = Zone("CicadaZone", new Vector3(-76, 1, 0), across);
 		Add<PlaySoundOnTrigger>(cicadas).audioSourceList = new[] { Sound(cicadas, "Cicadas", 4) };
-		WorldWatch.Watch("CicadaZone", () => cicadas.audio.isPlaying ? "cicadas" : "quiet");
+		Watch("CicadaZone", () => cicadas.audio.isPlaying ? "cicadas" : "quiet");
 
 		// x -78: a crate the player pushes (it wakes and scrapes) and bumps (a knock).
 		var crate = Obj("Crate", new Vector3(-78.5f, 0.5f, 0));
@@ -272,7 +278,7 @@ public static partial class Scenes
 		scrape.audioSource = Sound(crate, "CrateScrape", 1);
 		var knock = Sound(crate, "CrateKnock", 0.5f);
 		Add<PlaySoundOnCollision>(crate).audioSource = knock;
-		WorldWatch.Watch("Crate", () => (scrape.audioSource.isPlaying ? "scrapes" : "-") + (knock.isPlaying ? ", knocks" : ""));
+		Watch("Crate", () => (scrape.audioSource.isPlaying ? "scrapes" : "-") + (knock.isPlaying ? ", knocks" : ""));
 
 		// x -80: a cutscene zone (CutsceneTrigger) shows the shrine; in the view zone the camera ray on
 		// the shrine brings up its subtitle.
@@ -299,8 +305,8 @@ public static partial class Scenes
 		var cutscene = Obj("ShrineCutscene", new Vector3(-80, 0, 0));
 		Add<CutsceneTrigger>(cutscene).triggerEvent = shrineEvent;
 		Zone("EntryColl", new Vector3(-80, 1, 0), across, cutscene.transform);
-		WorldWatch.Watch("ShrineCinematic", () => OnOff(shrineEvent.enabled) + (shrineEvent.cineCamAnimation.isPlaying ? ", playing" : ""));
-		WorldWatch.Watch("shrine in view", () => ray.enabled && checker.inView ? "yes" : "no");
+		Watch("ShrineCinematic", () => OnOff(shrineEvent.enabled) + (shrineEvent.cineCamAnimation.isPlaying ? ", playing" : ""));
+		Watch("shrine in view", () => ray.enabled && checker.inView ? "yes" : "no");
 
 		// x -86, -88: two switches light their gate lanterns (Fire2); both lit open the Kong Ming gate.
 		var gate = Obj("KongMingGate", new Vector3(-98, 0, 0));
@@ -335,10 +341,10 @@ public static partial class Scenes
 			var state = Add<GateSwitchState>(sw);
 			state.btn = button;
 			lit.gateSwitchState = state;
-			WorldWatch.Watch("GateLantern" + i, () => (lit.activated ? "lit" : "unlit") + ", light " + Mathf.Floor(lit.lanternLight.intensity) + ", switch " + OnOff(button.enabled));
+			Watch("GateLantern" + i, () => (lit.activated ? "lit" : "unlit") + ", light " + Mathf.Floor(lit.lanternLight.intensity) + ", switch " + OnOff(button.enabled));
 		}
-		WorldWatch.Watch("KongMingGate", () => (kmg.gateBGM.isPlaying ? "theme plays" : "no theme") + (kmg.anim.isPlaying ? ", opening" : "") + (kmg.gateOpenAudio.isPlaying ? ", rumbles" : ""));
-		WorldWatch.Watch("GateTorchFire", () => torch.activeSelf ? "burning" : "out");
+		Watch("KongMingGate", () => (kmg.gateBGM.isPlaying ? "theme plays" : "no theme") + (kmg.anim.isPlaying ? ", opening" : "") + (kmg.gateOpenAudio.isPlaying ? ", rumbles" : ""));
+		Watch("GateTorchFire", () => torch.activeSelf ? "burning" : "out");
 
 		// x -90: the moon gate dissolves in after 15 s, then carries the player back to x -58.
 		var moon = Obj("MoonGate", new Vector3(-92, 1, -6));
@@ -347,7 +353,7 @@ public static partial class Scenes
 		Sound(moon, "MoonChime", 6);
 		var dissolve = Add<MoongateDissolve>(moon);
 		dissolve.playerTargetPos = Obj("MoonGateExit", new Vector3(-58, 0, 0));
-		WorldWatch.Watch("MoonGate", () => "dissolve " + Mathf.Floor(moon.renderer.material.GetFloat("_DissolveVal") * 4) / 4 + (moon.collider.isTrigger ? ", open" : ", solid") + (moon.audio.isPlaying ? ", chimes" : ""));
+		Watch("MoonGate", () => "dissolve " + Mathf.Floor(moon.renderer.material.GetFloat("_DissolveVal") * 4) / 4 + (moon.collider.isTrigger ? ", open" : ", solid") + (moon.audio.isPlaying ? ", chimes" : ""));
 
 		// Off the road at x -62, z -8: receiving the lantern (a TriggerBox tells the cutscene, which takes
 		// control, and its animation, whose last event gives control back once the lantern is the player's).
@@ -366,7 +372,7 @@ public static partial class Scenes
 		var carried = Obj("PlayerLanternMesh", cc.transform);
 		carried.SetActive(false);
 		cutsceneLantern.playerLanternMesh = carried.transform;
-		WorldWatch.Watch("lantern", () => "world " + worldLantern.tag + (GameObject.Find("Lantern_Interactable_Mesh") ? " shown" : " hidden") + ", player's " + cutsceneLantern.playerLanternPt.tag + (carried.activeSelf ? " shown" : " hidden"));
+		Watch("lantern", () => "world " + worldLantern.tag + (GameObject.Find("Lantern_Interactable_Mesh") ? " shown" : " hidden") + ", player's " + cutsceneLantern.playerLanternPt.tag + (carried.activeSelf ? " shown" : " hidden"));
 
 		// The waterfall's sound, by area and occluded by what stands between.
 		var fallSound = Obj("WaterfallSound", new Vector3(-110, 1, 0));
@@ -379,7 +385,7 @@ public static partial class Scenes
 		area.minimumArea = 30;
 		area.maximumArea = 100;
 		area.occludeSound = true;
-		WorldWatch.Watch("WaterfallSound", () => "volume " + fallSound.audio.volume.ToString("0.0", CultureInfo.InvariantCulture));
+		Watch("WaterfallSound", () => "volume " + fallSound.audio.volume.ToString("0.0", CultureInfo.InvariantCulture));
 	}
 
 	// The end of the game, west of Level_2's start: the boss battle's end (or the debug key e) plays the
@@ -406,8 +412,8 @@ public static partial class Scenes
 		var end = Add<ComponentEnabler>(BossBattleEnd);
 		end.delayTime = 12;
 		end.targetComponents.Add(cine);
-		WorldWatch.Watch("EndingCinematic", () => OnOff(cine.enabled) + (cine.cineCamAnimation.isPlaying ? ", playing" : ""));
-		WorldWatch.Watch("end fade", () => { var t = GameObject.Find("EndFade(Clone)"); return t ? "alpha " + Mathf.Floor(((GUITexture)t.GetComponent(typeof(GUITexture))).color.a * 4) / 4 : "-"; });
+		Watch("EndingCinematic", () => OnOff(cine.enabled) + (cine.cineCamAnimation.isPlaying ? ", playing" : ""));
+		Watch("end fade", () => { var t = GameObject.Find("EndFade(Clone)"); return t ? "alpha " + Mathf.Floor(((GUITexture)t.GetComponent(typeof(GUITexture))).color.a * 4) / 4 : "-"; });
 	}
 }
 
@@ -423,35 +429,5 @@ public class Sluice : MonoBehaviour
 		if (openAt < 0 || (openAt -= Time.fixedDeltaTime) > 0) return;
 		rigidbody.angularVelocity = spin;
 		openAt = -1;
-	}
-}
-
-// The host's printout for this area: each watched state is printed when it changes.
-public class WorldWatch : MonoBehaviour
-{
-	readonly List<string> labels_ = new List<string>();
-	readonly List<Func<string>> states_ = new List<Func<string>>();
-	readonly List<string> last_ = new List<string>();
-
-	public static void Watch(string label, Func<string> state)
-	{
-		GameObject go = GameObject.Find("WorldWatch");
-		var w = go != null ? (WorldWatch)go.GetComponent(typeof(WorldWatch)) : Scenes.Add<WorldWatch>(Scenes.Obj("WorldWatch"));
-		w.labels_.Add(label);
-		w.states_.Add(state);
-		w.last_.Add(null);
-	}
-
-	void LateUpdate()
-	{
-		for (int i = 0; i < states_.Count; i++)
-		{
-			string now;
-			try { now = states_[i](); }
-			catch (Exception e) { now = e.GetType().Name; }
-			if (now == last_[i] || last_[i] == null && now == "-") { last_[i] = now; continue; }
-			last_[i] = now;
-			Host.Out(string.Format(CultureInfo.InvariantCulture, "world at {0:0.00}s: {1}: {2}", Time.time, labels_[i], now));
-		}
 	}
 }
