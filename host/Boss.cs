@@ -48,14 +48,6 @@ public static partial class Scenes
 		return go;
 	}
 
-	static Transform Fx(string name, float life)
-	{
-		var go = Obj(name);
-		Add<ParticleSystem>(go);
-		Add<Temporary>(go).life = life;
-		return Prefab(go).transform;
-	}
-
 	// Children named Node1..NodeN (numbered) or all named Node.
 	static Transform Nodes(string name, bool numbered, params Vector3[] points)
 	{
@@ -229,7 +221,7 @@ public static partial class Scenes
 		idle.chanceToDashCharge_ = 20;
 		Add<EBYS_MoveToPoint>(yao).pointListParent_ = Nodes("YaoPoints", true, at(-3, 12, 2), at(0, 12, 6), at(3, 12, 2), at(0, 12, -2));
 		var shoot = Add<EBYS_ShootFireball>(yao);
-		shoot.prefabFireCharge_ = Fx("FireCharge", 2);
+		shoot.prefabFireCharge_ = Effect("FireCharge", 2);
 		// The fireball flies on the enemies' projectile layer (which the player's arrows pass by) and lives long
 		// enough to cross the arena.
 		var fireball = Obj("Fireball", Vector3.zero, null, "ProjectileEnemy");
@@ -241,7 +233,7 @@ public static partial class Scenes
 		shoot.prefabFireball_ = Prefab(fireball).transform;
 		Add<EBYS_ShootFireballReturn>(yao);
 		var flame = Add<EBYS_ShootFlameWave>(yao);
-		flame.prefabFlameBreath_ = Fx("FlameBreath", 1000);
+		flame.prefabFlameBreath_ = Effect("FlameBreath", 1000);
 		flame.prefabFireCharge_ = shoot.prefabFireCharge_;
 		flame.flameWallPosY_ = 0;
 		var burn = Obj("FloorBurn");
@@ -265,7 +257,7 @@ public static partial class Scenes
 		Add<EBYS_MeleeAnticipation>(yao);
 		Add<EBYS_MeleeCharge>(yao).hitY_ = 2.5f;
 		var stuck = Add<EBYS_MeleeStuck>(yao);
-		stuck.prefabFissureFX = Fx("FissureFX", 3);
+		stuck.prefabFissureFX = Effect("FissureFX", 3);
 		Add<EBYS_MeleeStuckIdle>(yao);
 		Add<EBYS_MeleeStuckRecover>(yao);
 		var spline = Nodes("YaoReturnSpline", true, Vector3.zero, Vector3.zero, Vector3.zero, Vector3.zero);
@@ -287,12 +279,12 @@ public static partial class Scenes
 		var orb = Obj("SpawnMinionFireOrb");
 		Add<Rigidbody>(orb).useGravity = false;
 		var fireOrb = Add<SpawnMinionFireOrb>(orb);
-		fireOrb.collectionFX = Fx("OrbCollectFX", 1);
+		fireOrb.collectionFX = Effect("OrbCollectFX", 1);
 		fireOrb.collectionSpeed = 15;
 		fireOrb.collectionEase = 0.05f;
 		spawn.prefabSpawnMinionFireOrb_ = Prefab(orb).transform;
 		Add<EBYS_FallOnGround>(yao);
-		Add<EBYS_GroundIdle>(yao).prefabGroundDust_ = Fx("GroundDust", 30);
+		Add<EBYS_GroundIdle>(yao).prefabGroundDust_ = Effect("GroundDust", 30);
 		Add<EBYS_GroundRecover>(yao);
 		Add<EBYS_GroundReturn>(yao);
 		Add<EBYS_GroundHitRecover>(yao);
@@ -301,7 +293,7 @@ public static partial class Scenes
 		BossBattleEnd.SetActive(false);
 		Add<EBYS_Death>(yao).bossBattleEndEvent = BossBattleEnd.transform;
 		var deathLoop = Add<EBYS_DeathLoop>(yao);
-		deathLoop.prefabGroundDust_ = Fx("DeathDust", 3);
+		deathLoop.prefabGroundDust_ = Effect("DeathDust", 3);
 		var escape = Add<EBYS_Escape>(yao);
 		escape.combatAudio = combat;
 		escape.bossBattleEndEvent = BossBattleEnd.transform;

@@ -83,10 +83,10 @@ public static partial class Scenes
 		meleeClaw.knockbackForce_ = 20;
 		var corpse = Obj("CharredCorpse", new Vector3(120, 0.5f, -18));
 		Add<BoxCollider>(corpse).size = new Vector3(1.5f, 1, 1.5f);
-		Add<CharredCorpseEffect>(corpse).corpseAudio = EffectPrefab("CorpseAudio", true);
+		Add<CharredCorpseEffect>(corpse).corpseAudio = Effect("CorpseAudio", sound: true);
 		var dissolve = Add<Dissolve>(corpse);
-		dissolve.prefabAshParticles_ = EffectPrefab("AshParticles");
-		dissolve.prefabSpiritParticles_ = EffectPrefab("SpiritParticles");
+		dissolve.prefabAshParticles_ = Effect("AshParticles");
+		dissolve.prefabSpiritParticles_ = Effect("SpiritParticles");
 		Add<MeshRenderer>(Obj("CorpseMesh", corpse.transform)).material = new Material { name = "CharredDissolve" };
 	}
 
@@ -96,7 +96,7 @@ public static partial class Scenes
 		var orb = Obj("FireOrb");
 		Add<Rigidbody>(orb).useGravity = false;
 		var fireOrb = Add<FireOrb>(orb);
-		fireOrb.collectionFX = EffectPrefab("FireOrbCollectFX");
+		fireOrb.collectionFX = Effect("FireOrbCollectFX");
 		fireOrb.collectionSpeed = 10;
 		fireOrb.collectionEase = 0.01f;
 		FireOrbPrefab = Prefab(orb).transform;
@@ -109,8 +109,8 @@ public static partial class Scenes
 		Add<SphereCollider>(ball).radius = 0.3f;
 		Add<EnemyTarget>(ball);
 		var projectile = Add<Projectile_Enemy>(ball);
-		projectile.hitVFX_ = EffectPrefab("FireballHitVFX");
-		projectile.FireballOnHitAudio = EffectPrefab("FireballOnHitAudio", true);
+		projectile.hitVFX_ = Effect("FireballHitVFX");
+		projectile.FireballOnHitAudio = Effect("FireballOnHitAudio", sound: true);
 		FireballPrefab = Prefab(ball).transform;
 
 		var minion = Enemy1("Minion", Vector3.zero, null);
@@ -122,7 +122,7 @@ public static partial class Scenes
 		var summon = Obj("MinionFireOrb", position);
 		Add<Rigidbody>(summon).useGravity = false;
 		var summonOrb = Add<SpawnMinionFireOrb>(summon);
-		summonOrb.collectionFX = EffectPrefab("MinionFireOrbFX");
+		summonOrb.collectionFX = Effect("MinionFireOrbFX");
 		summonOrb.collectionSpeed = 6;
 		summonOrb.collectionEase = 0.05f;
 		return summonOrb;
@@ -150,10 +150,10 @@ public static partial class Scenes
 		anim.AddState("Die", 1, "Die", true);
 		var e2 = Add<Enemy_2>(go);
 		e2.prefabFireball_ = FireballPrefab;
-		e2.prefabFireballCharging_ = EffectPrefab("FireballCharging");
+		e2.prefabFireballCharging_ = Effect("FireballCharging");
 		e2.chanceToShootFireball_ = 50;
 		e2.attackPattern_.enabled_ = true;
-		e2.attackPattern_.prefabHammerGroundImpact_ = EffectPrefab("HammerGroundImpact");
+		e2.attackPattern_.prefabHammerGroundImpact_ = Effect("HammerGroundImpact");
 		e2.arrowIncomingPattern_.enabled_ = true;
 		Add<PatrolWander>(go).maxWanderDistance_ = 4;
 		return go;
@@ -191,7 +191,7 @@ public static partial class Scenes
 			trigger = Add<MyTriggerBox>(boxObj);
 		}
 		var spawner = Add<T>(go);
-		var audio = EffectPrefab("MinionSummonAudio", true);
+		var audio = Effect("MinionSummonAudio", sound: true);
 		if (spawner is SpawnMinion s)
 		{
 			s.prefab = MinionPrefab; s.myTriggerBox = trigger; s.minionSummonAudio = audio; s.saveSystemEnabled = true;
@@ -202,13 +202,5 @@ public static partial class Scenes
 			d.timeDelayBeforeSpawn = 1;
 		}
 		return spawner;
-	}
-
-	// An effect left where it was spawned (particles, or a sound with its AudioSource).
-	static Transform EffectPrefab(string name, bool sound = false)
-	{
-		var go = Obj(name);
-		if (sound) Add<AudioSource>(go).clip = Clip(name);
-		return Prefab(go).transform;
 	}
 }

@@ -39,15 +39,15 @@ public static partial class Scenes
 		cc.prefabShot = ArrowPrefab();
 		cc.prefabFakeArrowParent = Add<FakeArrowParent>(Prefab(Obj("FakeArrowParent"))).transform;
 		cc.prefabFakeArrow = Add<FakeArrow>(Prefab(Obj("FakeArrow"))).transform;
-		cc.prefabPerfectIndicator_ = PlayerEffect("PerfectIndicator", 0.5f);
-		cc.prefabGetHit_ = PlayerEffect("GetHitEffect", 0.5f);
+		cc.prefabPerfectIndicator_ = Effect("PerfectIndicator", 0.5f);
+		cc.prefabGetHit_ = Effect("GetHitEffect", 0.5f);
 		var indicator = Obj("TargetIndicator", Vector3.zero, null, "TargetIndicator");
 		Add<TargetIndicator>(indicator);
 		Add<MeshRenderer>(Obj("Targetting", indicator.transform));
 		cc.prefabTargetIndicator_ = Prefab(indicator).transform;
 		motor.soundTags_ = new SoundTags { jumpSound_ = "Jump", landSound_ = "Land", runSound_ = "Run", walkSound_ = "Walk" };
-		motor.particlePrefabs_.prefabDodgeParticles_ = PlayerEffect("DodgeDust", 0.5f);
-		motor.particlePrefabs_.prefabLandParticles_ = PlayerEffect("LandDust", 0.5f);
+		motor.particlePrefabs_.prefabDodgeParticles_ = Effect("DodgeDust", 0.5f);
+		motor.particlePrefabs_.prefabLandParticles_ = Effect("LandDust", 0.5f);
 		Sounds(player.transform, "Jump", "Land", "Run", "Walk", "BowDraw", "ArrowLaunchNormal", "ArrowLaunchOvercharge", "HouYiDodge", "HouYiOnHit");
 		Add<Reticle>(player).reticleImage = Tex("Reticle", 64, 64);
 
@@ -90,19 +90,10 @@ public static partial class Scenes
 		Add<BoxCollider>(arrow).size = new Vector3(0.1f, 0.1f, 0.6f);
 		Add<TrailRenderer>(arrow);
 		var a = Add<Arrow>(arrow);
-		a.prefabHitEffect_ = PlayerEffect("HitEffect", 0.5f);
-		a.prefabHitWeakPointEffect_ = PlayerEffect("HitWeakPointEffect", 0.5f);
-		a.prefabHitEffectNull_ = PlayerEffect("HitEffectNull", 0.5f);
+		a.prefabHitEffect_ = Effect("HitEffect", 0.5f);
+		a.prefabHitWeakPointEffect_ = Effect("HitWeakPointEffect", 0.5f);
+		a.prefabHitEffectNull_ = Effect("HitEffectNull", 0.5f);
 		Prefab(arrow);
 		return arrow.transform;
-	}
-
-	// A particle effect that goes after a while.
-	static Transform PlayerEffect(string name, float life)
-	{
-		var go = Obj(name);
-		Add<ParticleSystem>(go);
-		Add<Temporary>(go).life = life;
-		return Prefab(go).transform;
 	}
 }

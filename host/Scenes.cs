@@ -21,8 +21,7 @@ public static partial class Scenes
 		{
 			case 0: Splash(); break;
 			case 1: Opening(); break;
-			case 2: Level1(); break;
-			case 3: Level2(); break;
+			case 2: case 3: Level(); break;
 			case 4: Heaven(); break;
 			case 5: HeavenGallery(); break;
 			case 6: HeavenMurals(); break;
@@ -48,6 +47,24 @@ public static partial class Scenes
 	public static Texture2D Tex(string name, int width = 256, int height = 64) { return new Texture2D(width, height) { name = name }; }
 	public static AudioClip Clip(string name, float length = 1) { return new AudioClip(name, length); }
 	public static GameObject Prefab(GameObject go) { Engine.MakePrefab(go); return go; }
+
+	static AudioSource Sound(GameObject go, string clip, float length = 2)
+	{
+		var a = Add<AudioSource>(go);
+		a.playOnAwake = false;
+		a.clip = Clip(clip, length);
+		return a;
+	}
+
+	// An effect prefab: particles that go after life seconds; without a life, one left where it was spawned
+	// (particles, or a sound with its AudioSource).
+	static Transform Effect(string name, float life = 0, bool sound = false)
+	{
+		var go = Obj(name);
+		if (life > 0) { Add<ParticleSystem>(go); Add<Temporary>(go).life = life; }
+		if (sound) Add<AudioSource>(go).clip = Clip(name);
+		return Prefab(go).transform;
+	}
 
 	// An SFXManager child named SFXManager holding one SoundCue child per name, each with its clip.
 	public static SFXManager Sounds(Transform parent, params string[] cues)
@@ -114,17 +131,11 @@ public static partial class Scenes
 		opening.sunShafts = shafts;
 		opening.sunTransform = Obj("Sun", new Vector3(0, 50, 100)).transform;
 		Add<TitleScript>(Obj("Title")).title = Tex("Title", 800, 300);
-		Add<CineLetterBoxes>(Obj("CineLetterBoxes", Vector3.zero, null, "CineLetterBoxes")).cineLetterBoxTexture = Tex("LetterBox", 1920, 90);
+		LetterBoxes();
 	}
 
-	static void Level1()
-	{
-		Persistent();
-		Player(new Vector3(0, 0, 0));
-		MainMenu();
-	}
-
-	static void Level2()
+	// Level_1 and Level_2: the player at the start and the level menu.
+	static void Level()
 	{
 		Persistent();
 		Player(new Vector3(0, 0, 0));

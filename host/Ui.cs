@@ -40,22 +40,20 @@ public static partial class Scenes
 		return b;
 	}
 
-	static AudioSource UiSound(GameObject go, string clip, float length)
-	{
-		var a = Add<AudioSource>(go);
-		a.playOnAwake = false;
-		a.clip = Clip(clip, length);
-		return a;
-	}
-
 	static Material MovieMat(string name, float seconds)
 	{
 		return new Material { name = name, mainTexture = new MovieTexture { name = name, duration = seconds } };
 	}
 
-	static void UiLetterBoxes()
+	// The cinematic letterbox (CinematicCamera finds it by its tag).
+	static void LetterBoxes()
 	{
 		Add<CineLetterBoxes>(Obj("CineLetterBoxes", Vector3.zero, null, "CineLetterBoxes")).cineLetterBoxTexture = Tex("LetterBox", 1920, 90);
+	}
+
+	static void UiLetterBoxes()
+	{
+		LetterBoxes();
 		Add<AspectRatioLetterBoxes>(Obj("AspectRatioLetterBoxes")).letterBoxTexture = Tex("Black", 4, 4);
 	}
 
@@ -68,7 +66,7 @@ public static partial class Scenes
 
 		// Popups: shown on entry after a delay, cleared by the control (Fire1) or an EndTutorial box.
 		var popupObj = Obj("TutorialPopup");
-		UiSound(popupObj, "TutorialChime", 1);
+		Sound(popupObj, "TutorialChime", 1);
 		var popup = Add<TutorialPopup>(popupObj);
 		popup.cameraTutorialImage = Tex("TutCamera", 600, 200);
 		popup.movementTutorialImage = Tex("TutMovement", 600, 200);
@@ -114,8 +112,8 @@ public static partial class Scenes
 		murals.renderer_ = Add<MeshRenderer>(muralObj);
 		murals.stillMat = new Material { name = "MuralStill" };
 		murals.videoMat = MovieMat("MuralMovie", 4);
-		murals.voiceSrc = UiSound(muralObj, "MuralVoice", 4);
-		murals.revealSfx = UiSound(Obj("MuralSfx", muralObj.transform), "MuralReveal", 2);
+		murals.voiceSrc = Sound(muralObj, "MuralVoice", 4);
+		murals.revealSfx = Sound(Obj("MuralSfx", muralObj.transform), "MuralReveal", 2);
 		UiButton("MuralButton", 60, 0, murals);
 
 		// A subtitle shown while the camera (its ViewTriggerRaycast: the world's part) looks at the statue.
@@ -144,8 +142,8 @@ public static partial class Scenes
 		var obj = Obj("MuralVideo", new Vector3(3, 2, 6));
 		Add<MeshRenderer>(obj).material = MovieMat("MuralVideo", 3);
 		var video = Add<MuralRevealVideo>(obj);
-		video.voiceSrc = UiSound(obj, "MuralVideoVoice", 3);
-		video.bgmSrc = UiSound(Obj("MuralVideoMusic", obj.transform), "MuralVideoMusic", 3);
+		video.voiceSrc = Sound(obj, "MuralVideoVoice", 3);
+		video.bgmSrc = Sound(Obj("MuralVideoMusic", obj.transform), "MuralVideoMusic", 3);
 		UiButton("MuralVideoButton", 6, 0, video);
 		// A shrine that restarts the level.
 		var restart = Add<RestartLevel>(Obj("Restart"));
@@ -187,7 +185,7 @@ public static partial class Scenes
 		{
 			var screen = Obj("MuralScreen" + i);
 			Add<GUITexture>(screen).texture = new MovieTexture { name = "MuralFilm" + i, duration = 3 };
-			UiSound(screen, "MuralFilmVoice" + i, 3).playOnAwake = true;
+			Sound(screen, "MuralFilmVoice" + i, 3).playOnAwake = true;
 			Prefab(screen);
 			var play = Add<MuralFullscreenPlay>(Obj("MuralPlay" + i));
 			play.muralGUItex = (GUITexture)screen.GetComponent(typeof(GUITexture));

@@ -24,14 +24,6 @@ public static partial class Scenes
 		return go;
 	}
 
-	static AudioSource Sound(GameObject go, string clip, float length = 2)
-	{
-		var a = Add<AudioSource>(go);
-		a.playOnAwake = false;
-		a.clip = Clip(clip, length);
-		return a;
-	}
-
 	static Animation Anim(GameObject go, bool auto, params AnimationClip[] clips)
 	{
 		var anim = Add<Animation>(go);
@@ -58,19 +50,12 @@ public static partial class Scenes
 
 	static string OnOff(bool b) { return b ? "on" : "off"; }
 
-	// The player's pieces the world needs: TriggerActor (routes EntryColl/ExitColl) and a letterbox.
+	// The player's pieces the world needs: TriggerActor (routes EntryColl/ExitColl) and the UI's letterbox.
 	static CharController WorldPlayer()
 	{
 		GameObject player = GameObject.FindWithTag("Player");
 		if (player.GetComponent(typeof(TriggerActor)) == null) Add<TriggerActor>(player);
-		// The cinematic letterbox (CinematicCamera finds it by its tag).
-		GameObject tagged = GameObject.FindWithTag("CineLetterBoxes");
-		var letterbox = tagged ? (CineLetterBoxes)tagged.GetComponent(typeof(CineLetterBoxes)) : null;
-		if (letterbox == null)
-		{
-			letterbox = Add<CineLetterBoxes>(Obj("CineLetterBoxes", Vector3.zero, null, "CineLetterBoxes"));
-			letterbox.cineLetterBoxTexture = Tex("LetterBox", 1920, 90);
-		}
+		var letterbox = (CineLetterBoxes)GameObject.FindWithTag("CineLetterBoxes").GetComponent(typeof(CineLetterBoxes));
 		worldWatch_ = Add<Watcher>(Obj("WorldWatch"));
 		worldWatch_.line_ = "world at {0:0.00}s: {1}: {2}";
 		worldWatch_.quiet_ = true;
