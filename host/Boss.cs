@@ -150,11 +150,8 @@ public static partial class Scenes
 	// The entrance trigger, 5 units inside the near wall.
 	static GameObject Entrance(Vector3 c, float dir)
 	{
-		var entrance = Obj("YaoEntranceTrigger", c + new Vector3(0, 1, -25 * dir));
+		var entrance = Zone("YaoEntranceTrigger", c + new Vector3(0, 1, -25 * dir), new Vector3(80, 4, 2));
 		entrance.layer = 2; // Ignore Raycast: the bow's aim-assist ray from the arena's edge passes it
-		var box = Add<BoxCollider>(entrance);
-		box.isTrigger = true;
-		box.size = new Vector3(80, 4, 2);
 		Add<TriggerListener>(entrance);
 		Add<TriggerBox>(entrance);
 		return entrance;
@@ -239,12 +236,8 @@ public static partial class Scenes
 		var burn = Obj("FloorBurn");
 		Add<ParticleSystem>(burn);
 		Add<MeshRenderer>(burn);
-		var coll = Obj("Coll", burn.transform);
-		var hitBox = Add<BoxCollider>(coll);
-		hitBox.isTrigger = true;
-		hitBox.center = new Vector3(0, 1, 0);
-		hitBox.size = new Vector3(10, 2, 10);
-		hitBox.enabled = false;
+		var coll = Zone("Coll", Vector3.zero, new Vector3(10, 2, 10), burn.transform, 1);
+		coll.collider.enabled = false;
 		Add<FlameWave_HitBox>(coll);
 		flame.prefabFlameWall_ = Prefab(burn).transform;
 		Add<EBYS_ShootFail>(yao);

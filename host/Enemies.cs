@@ -61,11 +61,7 @@ public static partial class Scenes
 		var musicSource = (AudioSource)music.GetComponent(typeof(AudioSource));
 		musicSource.clip = Clip("CombatMusic", 60);
 		musicSource.playOnAwake = false;
-		var boxObj = Obj("SpawnZoneTrigger", new Vector3(160, 1, -10));
-		var box = Add<BoxCollider>(boxObj);
-		box.size = new Vector3(8, 4, 4);
-		box.isTrigger = true;
-		Add<TriggerBox>(boxObj).listeners_.Add((TriggerListener)zoneObj.GetComponent(typeof(TriggerListener)));
+		Add<TriggerBox>(Zone("SpawnZoneTrigger", new Vector3(160, 1, -10), new Vector3(8, 4, 4))).listeners_.Add((TriggerListener)zoneObj.GetComponent(typeof(TriggerListener)));
 
 		// Scripted spawners of one group (0) on one trigger box: a minion comes out of each one's fire once the
 		// player steps into the box, SpawnMinionDelayed's a second later.
@@ -183,11 +179,8 @@ public static partial class Scenes
 		Obj("FireParticles", go.transform).SetActive(false);
 		if (trigger == null)
 		{
-			var boxObj = Obj(name + "Trigger", new Vector3(position.x, 1, position.z + 6));
+			var boxObj = Zone(name + "Trigger", new Vector3(position.x, 1, position.z + 6), new Vector3(4, 4, 4));
 			Add<MeshRenderer>(boxObj);
-			var box = Add<BoxCollider>(boxObj);
-			box.size = new Vector3(4, 4, 4);
-			box.isTrigger = true;
 			trigger = Add<MyTriggerBox>(boxObj);
 		}
 		var spawner = Add<T>(go);

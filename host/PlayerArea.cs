@@ -10,11 +10,13 @@ public static partial class Scenes
 	{
 		if (scene != "Level_1") return;
 		var player = GameObject.Find("Player");
-		PlayerBox(Obj("Ground", new Vector3(0, -0.5f, 29)), new Vector3(60, 1, 62), false);
+		Add<BoxCollider>(Obj("Ground", new Vector3(0, -0.5f, 29))).size = new Vector3(60, 1, 62);
 
 		// A target ahead on the right (the UI's lane runs along x = 0): aim assist picks it from x = 9.
 		var target = Obj("ArcheryTarget", new Vector3(12, 0, 14));
-		PlayerBox(target, new Vector3(1, 2, 1), false).center = new Vector3(0, 1, 0);
+		var targetBox = Add<BoxCollider>(target);
+		targetBox.size = new Vector3(1, 2, 1);
+		targetBox.center = new Vector3(0, 1, 0);
 		Add<Rigidbody>(target).isKinematic = true;
 		var et = Add<EnemyTarget>(target);
 		et.hp_ = 3;
@@ -22,7 +24,7 @@ public static partial class Scenes
 
 		// A lantern hanging on a chain further right: an arrow shot from x = 22 frees it and it falls.
 		var lantern = Obj("ChainedLantern", new Vector3(22, 1.2f, 12));
-		PlayerBox(lantern, new Vector3(0.8f, 0.8f, 0.8f), false);
+		Add<BoxCollider>(lantern).size = new Vector3(0.8f, 0.8f, 0.8f);
 		var body = Add<Rigidbody>(lantern);
 		body.constraints = RigidbodyConstraints.FreezeAll;
 		var acb = Add<Arrow_Coll_Behaviour>(lantern);
@@ -35,7 +37,7 @@ public static partial class Scenes
 		acb.targetmeshRenderer = lit;
 		acb.arrowTargetEffect = Obj("TargetGlow", lantern.transform);
 		acb.FakeFloorCollision = Obj("FakeFloor", new Vector3(22, 0.7f, 12));
-		PlayerBox(acb.FakeFloorCollision, new Vector3(1, 0.2f, 1), false);
+		Add<BoxCollider>(acb.FakeFloorCollision).size = new Vector3(1, 0.2f, 1);
 		acb.DestroyChain = Obj("Chain", new Vector3(22, 2.5f, 12));
 		var chainAudio = Obj("ChainAudio");
 		Add<AudioSource>(chainAudio).clip = Clip("ChainRattle", 1.5f);
@@ -44,8 +46,7 @@ public static partial class Scenes
 
 		// A button that lights a lantern: Fire2 inside its zone walks the player there to interact.
 		// (Zones stay off z = 0, the world's road west, and x = 0, the UI's lane north.)
-		var button = Obj("LanternButton", new Vector3(-8, 0, 6));
-		PlayerBox(button, new Vector3(3, 2, 3), true);
+		var button = Zone("LanternButton", new Vector3(-8, 0, 6), new Vector3(3, 2, 3), null, 1);
 		var light = Add<Light>(Obj("ButtonLanternLight", new Vector3(-8, 2, 8)));
 		light.enabled = false;
 		Add<Button>(button).targetComponents.Add(light);
@@ -131,9 +132,9 @@ public static partial class Scenes
 		// A burning wall ahead of x = 7 that knocks the player back; a wall behind x = -5 the camera clips against.
 		var flames = Obj("FlameWall", new Vector3(7, 1, 6));
 		flames.transform.rotation = Quaternion.Euler(0, 180, 0);
-		PlayerBox(flames, new Vector3(2, 2, 0.5f), false);
+		Add<BoxCollider>(flames).size = new Vector3(2, 2, 0.5f);
 		Add<FlameWallCollHit>(flames).knockDown_ = true;
-		PlayerBox(Obj("ClipWall", new Vector3(-5, 1, -1.5f)), new Vector3(2, 2, 0.2f), false);
+		Add<BoxCollider>(Obj("ClipWall", new Vector3(-5, 1, -1.5f))).size = new Vector3(2, 2, 0.2f);
 
 		PlayerWatch(player, target).Add("heat distortions", () => (heat1.enabled ? "shown" : "hidden") + ", " + (heat2.enabled ? "shown" : "hidden"));
 
@@ -142,22 +143,13 @@ public static partial class Scenes
 		Add<CameraFlyScript>(Obj("CameraFly", new Vector3(0, 10, 0)));
 	}
 
-	static BoxCollider PlayerBox(GameObject go, Vector3 size, bool trigger)
-	{
-		var box = Add<BoxCollider>(go);
-		box.size = size;
-		box.center = new Vector3(0, trigger ? size.y / 2 : 0, 0);
-		box.isTrigger = trigger;
-		return box;
-	}
-
 	// A Trigger zone: an inner EntryColl and an outer ExitColl (the player's TriggerActor routes them)
 	// that turns its event on and off; the event starts disabled.
 	static GameObject PlayerZone(string name, Vector3 position, float entry, float exit)
 	{
 		var zone = Obj(name, position);
-		PlayerBox(Obj("EntryColl", zone.transform), new Vector3(entry, 3, entry), true);
-		PlayerBox(Obj("ExitColl", zone.transform), new Vector3(exit, 3, exit), true);
+		Zone("EntryColl", position, new Vector3(entry, 3, entry), zone.transform, 1.5f);
+		Zone("ExitColl", position, new Vector3(exit, 3, exit), zone.transform, 1.5f);
 		return zone;
 	}
 

@@ -48,6 +48,17 @@ public static partial class Scenes
 	public static AudioClip Clip(string name, float length = 1) { return new AudioClip(name, length); }
 	public static GameObject Prefab(GameObject go) { Engine.MakePrefab(go); return go; }
 
+	// A box trigger volume; lift raises its centre above the object (a zone that stands on the ground).
+	public static GameObject Zone(string name, Vector3 position, Vector3 size, Transform parent = null, float lift = 0)
+	{
+		var go = Obj(name, position, parent);
+		var box = Add<BoxCollider>(go);
+		box.isTrigger = true;
+		box.size = size;
+		box.center = new Vector3(0, lift, 0);
+		return go;
+	}
+
 	static AudioSource Sound(GameObject go, string clip, float length = 2)
 	{
 		var a = Add<AudioSource>(go);

@@ -17,11 +17,8 @@ public static partial class Scenes
 	// A trigger box with a (hidden) mesh, as the level's trigger volumes are.
 	static GameObject UiBox(string name, float z, float depth = 2, float y = 1)
 	{
-		var go = Obj(name, new Vector3(0, y, z));
+		var go = Zone(name, new Vector3(0, y, z), new Vector3(6, 2, depth));
 		Add<MeshRenderer>(go);
-		var box = Add<BoxCollider>(go);
-		box.isTrigger = true;
-		box.size = new Vector3(6, 2, depth);
 		return go;
 	}
 

@@ -14,16 +14,6 @@ public static partial class Scenes
 		if (scene == "Level_2") WorldLevel2();
 	}
 
-	// A box trigger volume.
-	public static GameObject Zone(string name, Vector3 position, Vector3 size, Transform parent = null)
-	{
-		var go = Obj(name, position, parent);
-		var box = Add<BoxCollider>(go);
-		box.isTrigger = true;
-		box.size = size;
-		return go;
-	}
-
 	static Animation Anim(GameObject go, bool auto, params AnimationClip[] clips)
 	{
 		var anim = Add<Animation>(go);
