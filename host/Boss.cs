@@ -5,7 +5,6 @@
 // and walking in starts the fight. BossWatch prints what the fight shows: the boss's state changes, weak
 // spots, shield, hits, fireballs, minions, walls, music.
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -47,14 +46,6 @@ public static partial class Scenes
 		var go = Obj(name, parent.position + local, parent);
 		Add<SphereCollider>(go).radius = radius;
 		return go;
-	}
-
-	static Transform Fx(string name, float life)
-	{
-		var go = Obj(name);
-		Add<ParticleSystem>(go);
-		Add<Temporary>(go).life = life;
-		return Prefab(go).transform;
 	}
 
 	// Children named Node1..NodeN (numbered) or all named Node.
@@ -159,11 +150,8 @@ public static partial class Scenes
 	// The entrance trigger, 5 units inside the near wall.
 	static GameObject Entrance(Vector3 c, float dir)
 	{
-		var entrance = Obj("YaoEntranceTrigger", c + new Vector3(0, 1, -25 * dir));
+		var entrance = Zone("YaoEntranceTrigger", c + new Vector3(0, 1, -25 * dir), new Vector3(80, 4, 2));
 		entrance.layer = 2; // Ignore Raycast: the bow's aim-assist ray from the arena's edge passes it
-		var box = Add<BoxCollider>(entrance);
-		box.isTrigger = true;
-		box.size = new Vector3(80, 4, 2);
 		Add<TriggerListener>(entrance);
 		Add<TriggerBox>(entrance);
 		return entrance;
@@ -230,7 +218,7 @@ public static partial class Scenes
 		idle.chanceToDashCharge_ = 20;
 		Add<EBYS_MoveToPoint>(yao).pointListParent_ = Nodes("YaoPoints", true, at(-3, 12, 2), at(0, 12, 6), at(3, 12, 2), at(0, 12, -2));
 		var shoot = Add<EBYS_ShootFireball>(yao);
-		shoot.prefabFireCharge_ = Fx("FireCharge", 2);
+		shoot.prefabFireCharge_ = Effect("FireCharge", 2);
 		// The fireball flies on the enemies' projectile layer (which the player's arrows pass by) and lives long
 		// enough to cross the arena.
 		var fireball = Obj("Fireball", Vector3.zero, null, "ProjectileEnemy");
@@ -242,18 +230,14 @@ public static partial class Scenes
 		shoot.prefabFireball_ = Prefab(fireball).transform;
 		Add<EBYS_ShootFireballReturn>(yao);
 		var flame = Add<EBYS_ShootFlameWave>(yao);
-		flame.prefabFlameBreath_ = Fx("FlameBreath", 1000);
+		flame.prefabFlameBreath_ = Effect("FlameBreath", 1000);
 		flame.prefabFireCharge_ = shoot.prefabFireCharge_;
 		flame.flameWallPosY_ = 0;
 		var burn = Obj("FloorBurn");
 		Add<ParticleSystem>(burn);
 		Add<MeshRenderer>(burn);
-		var coll = Obj("Coll", burn.transform);
-		var hitBox = Add<BoxCollider>(coll);
-		hitBox.isTrigger = true;
-		hitBox.center = new Vector3(0, 1, 0);
-		hitBox.size = new Vector3(10, 2, 10);
-		hitBox.enabled = false;
+		var coll = Zone("Coll", Vector3.zero, new Vector3(10, 2, 10), burn.transform, 1);
+		coll.collider.enabled = false;
 		Add<FlameWave_HitBox>(coll);
 		flame.prefabFlameWall_ = Prefab(burn).transform;
 		Add<EBYS_ShootFail>(yao);
@@ -266,7 +250,7 @@ public static partial class Scenes
 		Add<EBYS_MeleeAnticipation>(yao);
 		Add<EBYS_MeleeCharge>(yao).hitY_ = 2.5f;
 		var stuck = Add<EBYS_MeleeStuck>(yao);
-		stuck.prefabFissureFX = Fx("FissureFX", 3);
+		stuck.prefabFissureFX = Effect("FissureFX", 3);
 		Add<EBYS_MeleeStuckIdle>(yao);
 		Add<EBYS_MeleeStuckRecover>(yao);
 		var spline = Nodes("YaoReturnSpline", true, Vector3.zero, Vector3.zero, Vector3.zero, Vector3.zero);
@@ -288,12 +272,12 @@ public static partial class Scenes
 		var orb = Obj("SpawnMinionFireOrb");
 		Add<Rigidbody>(orb).useGravity = false;
 		var fireOrb = Add<SpawnMinionFireOrb>(orb);
-		fireOrb.collectionFX = Fx("OrbCollectFX", 1);
+		fireOrb.collectionFX = Effect("OrbCollectFX", 1);
 		fireOrb.collectionSpeed = 15;
 		fireOrb.collectionEase = 0.05f;
 		spawn.prefabSpawnMinionFireOrb_ = Prefab(orb).transform;
 		Add<EBYS_FallOnGround>(yao);
-		Add<EBYS_GroundIdle>(yao).prefabGroundDust_ = Fx("GroundDust", 30);
+		Add<EBYS_GroundIdle>(yao).prefabGroundDust_ = Effect("GroundDust", 30);
 		Add<EBYS_GroundRecover>(yao);
 		Add<EBYS_GroundReturn>(yao);
 		Add<EBYS_GroundHitRecover>(yao);
@@ -302,7 +286,7 @@ public static partial class Scenes
 		BossBattleEnd.SetActive(false);
 		Add<EBYS_Death>(yao).bossBattleEndEvent = BossBattleEnd.transform;
 		var deathLoop = Add<EBYS_DeathLoop>(yao);
-		deathLoop.prefabGroundDust_ = Fx("DeathDust", 3);
+		deathLoop.prefabGroundDust_ = Effect("DeathDust", 3);
 		var escape = Add<EBYS_Escape>(yao);
 		escape.combatAudio = combat;
 		escape.bossBattleEndEvent = BossBattleEnd.transform;
@@ -313,6 +297,7 @@ public static partial class Scenes
 		deathLoop.yaoCollisionTL4 = escape.yaoCollisionTL4 = walls[3];
 
 		var watch = Add<BossWatch>(Obj("BossWatch", c));
+		watch.line_ = "boss at {0:0.00}s: {1} {2}";
 		watch.boss = boss;
 		watch.wall = walls[0];
 		watch.music = combat;
@@ -322,21 +307,13 @@ public static partial class Scenes
 
 // Prints what the fight shows as it changes: the boss's state, its weak spots and shield, the player being hit,
 // its flight and roar, a fireball in flight, the minions alive and the orbs bringing them, the walls and the music.
-public class BossWatch : MonoBehaviour
+public class BossWatch : Watcher
 {
 	public Enemy_BossYao boss;
 	public TriggeredCollisionAndParticles wall;
 	public CombatAudio music;
-	readonly Dictionary<string, string> last_ = new Dictionary<string, string>();
 
-	void Note(string what, string value)
-	{
-		if (last_.TryGetValue(what, out string was) && was == value) return;
-		last_[what] = value;
-		Host.Out(string.Format(CultureInfo.InvariantCulture, "boss at {0:0.00}s: {1} {2}", Time.time, what, value));
-	}
-
-	void LateUpdate()
+	protected override void LateUpdate()
 	{
 		// Quiet while the player is away from the arena (the watch stands at its centre).
 		GameObject player = GameObject.FindWithTag("Player");
