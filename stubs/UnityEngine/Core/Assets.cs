@@ -1,7 +1,6 @@
 // Stand-in for Unity's API (not Unity): textures and fonts, Resources.Load of placeholder files, PlayerPrefs kept in a file.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 
 namespace UnityEngine
@@ -63,72 +62,38 @@ namespace UnityEngine
 		}
 	}
 
-	// Kept in a text file (one key<TAB>type<TAB>value line, values escaped), so saves survive a restart.
+	// Kept in a text file (one key<TAB>value line; the game keeps one base64 string), so saves survive a restart.
 	public static class PlayerPrefs
 	{
 		public static string FilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ArcheryGame", "PlayerPrefs.txt");
-		static Dictionary<string, object> prefs;
+		static Dictionary<string, string> prefs;
 		static string loadedFrom;
 
-		static Dictionary<string, object> Prefs
+		static Dictionary<string, string> Prefs
 		{
 			get
 			{
 				if (prefs != null && loadedFrom == FilePath) return prefs;
-				prefs = new Dictionary<string, object>();
+				prefs = new Dictionary<string, string>();
 				loadedFrom = FilePath;
 				if (File.Exists(FilePath))
 					foreach (string line in File.ReadAllLines(FilePath))
 					{
 						string[] p = line.Split('\t');
-						if (p.Length != 3) continue;
-						string v = Unescape(p[2]);
-						prefs[Unescape(p[0])] = p[1] == "int" ? int.Parse(v, CultureInfo.InvariantCulture)
-							: p[1] == "float" ? (object)float.Parse(v, CultureInfo.InvariantCulture) : v;
+						if (p.Length == 2) prefs[p[0]] = p[1];
 					}
 				return prefs;
 			}
 		}
 
-		static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r"); }
-
-		static string Unescape(string s)
-		{
-			System.Text.StringBuilder b = new System.Text.StringBuilder();
-			for (int i = 0; i < s.Length; i++)
-			{
-				if (s[i] != '\\' || i + 1 == s.Length) { b.Append(s[i]); continue; }
-				char c = s[++i];
-				b.Append(c == 't' ? '\t' : c == 'n' ? '\n' : c == 'r' ? '\r' : c);
-			}
-			return b.ToString();
-		}
-
-		static T Get<T>(string key, T defaultValue) { return Prefs.TryGetValue(key, out object v) && v is T t ? t : defaultValue; }
-		static void Set(string key, object value) { Prefs[key] = value; Save(); }
-
-		public static int GetInt(string key) { return Get(key, 0); }
-		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
-		public static float GetFloat(string key) { return Get(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
-		public static string GetString(string key) { return Get(key, ""); }
-		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
-		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
-		public static void SetString(string key, string value) { Set(key, value ?? ""); }
-		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (Prefs.Remove(key)) Save(); }
+		public static string GetString(string key) { return Prefs.TryGetValue(key, out string v) ? v : ""; }
+		public static void SetString(string key, string value) { Prefs[key] = value ?? ""; Save(); }
 		public static void DeleteAll() { Prefs.Clear(); Save(); }
 
 		public static void Save()
 		{
 			List<string> lines = new List<string>();
-			foreach (KeyValuePair<string, object> kv in Prefs)
-			{
-				string type = kv.Value is int ? "int" : kv.Value is float ? "float" : "string";
-				string v = kv.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
-				lines.Add(Escape(kv.Key) + "\t" + type + "\t" + Escape(v));
-			}
+			foreach (KeyValuePair<string, string> kv in Prefs) lines.Add(kv.Key + "\t" + kv.Value);
 			string dir = Path.GetDirectoryName(FilePath);
 			if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
 			File.WriteAllLines(FilePath, lines);

@@ -1,7 +1,6 @@
 // Stand-in for Unity's API (not Unity): components, behaviours and scripts (MonoBehaviour) with coroutines.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -14,7 +13,7 @@ namespace UnityEngine
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 
 		// Obsolete Unity 4 setter: activates or deactivates the GameObject.
-		public bool active { get { return go.activeInHierarchy; } set { go.SetActive(value); } }
+		public bool active { set { go.SetActive(value); } }
 
 		public bool CompareTag(string tag) { return go.CompareTag(tag); }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
@@ -23,13 +22,7 @@ namespace UnityEngine
 		public Component[] GetComponents(Type type) { return go.GetComponents(type); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
-		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
 		public Component[] GetComponentsInChildren(Type type) { return go.GetComponentsInChildren(type); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return go.GetComponentsInChildren(type, includeInactive); }
-		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName) { go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
 	}
 
@@ -58,8 +51,5 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, routine); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) Engine.StopCoroutines(this, routine.routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
 	}
 }

@@ -54,7 +54,6 @@ namespace UnityEngine
 			{
 				AwakePending();
 				Time.frameCount++;
-				Time.realtime += FrameTime;
 				Time.delta = FrameTime * Time.timeScale;
 				Time.now += Time.delta;
 				RunStarts();
@@ -65,7 +64,6 @@ namespace UnityEngine
 					Time.inFixed = true;
 					Broadcast("FixedUpdate");
 					Hooks.FixedStep(Time.fixedDeltaTime);
-					Resume(typeof(WaitForFixedUpdate));
 					Time.inFixed = false;
 				}
 				RunStarts();
@@ -84,7 +82,7 @@ namespace UnityEngine
 					pendingLevel = null;
 					pendingOp = null;
 					LoadLevel(level);
-					if (op != null) { op.isDone = true; op.progress = 1f; }
+					if (op != null) op.isDone = true;
 				}
 			}
 			finally
@@ -215,7 +213,7 @@ namespace UnityEngine
 					else
 					{
 						if (mb.enableFired) { mb.enableFired = false; Call(mb, "OnDisable", null); }
-						StopCoroutines(mb, null);
+						StopCoroutines(mb);
 					}
 				}
 			}
@@ -374,17 +372,17 @@ namespace UnityEngine
 				object w = co.wait;
 				bool ready;
 				if (kind != null) ready = w != null && w.GetType() == kind;
-				else if (w is WaitForFixedUpdate || w is WaitForEndOfFrame || w is Coroutine) ready = false;
+				else if (w is WaitForEndOfFrame || w is Coroutine) ready = false;
 				else if (w is AsyncOperation op) ready = op.isDone;
 				else ready = Time.frameCount >= co.frame && (!(w is WaitForSeconds) || Time.now >= co.wakeAt);
 				if (ready) Advance(co);
 			}
 		}
 
-		internal static void StopCoroutines(MonoBehaviour mb, IEnumerator routine)
+		internal static void StopCoroutines(MonoBehaviour mb)
 		{
 			foreach (Coroutine co in coroutines.ToArray())
-				if (co.owner == (object)mb && (routine == null || co.routine == routine))
+				if (co.owner == (object)mb)
 				{
 					co.done = true;
 					coroutines.Remove(co);
@@ -441,7 +439,7 @@ namespace UnityEngine
 		{
 			c.destroyed = true;
 			if (!(c is MonoBehaviour mb)) return;
-			StopCoroutines(mb, null);
+			StopCoroutines(mb);
 			behaviours.Remove(mb);
 			pending.Remove(mb);
 		}
@@ -497,14 +495,14 @@ namespace UnityEngine
 		}
 
 		// Copies the fields Unity would copy: every field of engine components; the serialized fields
-		// of scripts (public or [SerializeField], not [NonSerialized], of a serializable type).
+		// of scripts (public, not [NonSerialized], of a serializable type).
 		static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
 		{
 			bool engine = src.GetType().Assembly == typeof(Engine).Assembly;
 			for (Type t = src.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (!engine && (NotSerialized(f) || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) || !Serializable(f.FieldType))) continue;
+					if (!engine && (NotSerialized(f) || !f.IsPublic || !Serializable(f.FieldType))) continue;
 					f.SetValue(dst, CopyValue(f.GetValue(src), map, 0));
 				}
 			if (src is Behaviour b) ((Behaviour)dst)._enabled = b._enabled;

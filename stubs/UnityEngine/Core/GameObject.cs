@@ -23,7 +23,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return (Transform)components[0]; } }
-		public GameObject gameObject { get { return this; } }
 		public string tag { get { return _tag; } set { _tag = value ?? "Untagged"; } }
 		public int layer { get; set; }
 		public bool activeSelf { get { return _activeSelf; } }
@@ -41,7 +40,7 @@ namespace UnityEngine
 
 		internal bool inPrefab { get { return isPrefab || (transform.parent != null && transform.parent.gameObject.inPrefab); } }
 
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+		public bool active { set { SetActive(value); } }
 
 		public void SetActive(bool value)
 		{
@@ -63,16 +62,12 @@ namespace UnityEngine
 		{
 			if (componentType == typeof(Transform)) return null;
 			foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (req != null && !req.IsAbstract && GetComponent(req) == null) AddComponent(req);
+				if (!rc.m_Type0.IsAbstract && GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			Attach(c);
 			Engine.ComponentAdded(c);
 			return c;
 		}
-
-		public Component AddComponent(string className) { Type t = Engine.FindType(className); return t == null ? null : AddComponent(t); }
-		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		public Component GetComponent(Type type)
 		{
@@ -93,11 +88,8 @@ namespace UnityEngine
 			return l.Count > 0 ? l[0] : null;
 		}
 
-		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
 		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return Collect(type, true, includeInactive).ToArray(); }
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Typed<T>(Collect(typeof(T), true, includeInactive)); }
 
 		static T[] Typed<T>(List<Component> l)
 		{
@@ -118,8 +110,6 @@ namespace UnityEngine
 			return into;
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			if (!Engine.SendMessageAll(this, methodName, value) && options == SendMessageOptions.RequireReceiver)

@@ -6,7 +6,7 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		internal static double now, realtime, fixedAcc;
+		internal static double now, fixedAcc;
 		internal static float delta;
 		internal static bool inFixed;
 		static float scale = 1f;
@@ -14,32 +14,19 @@ namespace UnityEngine
 		public static float time { get { return (float)now; } }
 		// Inside FixedUpdate it is the fixed step, as in Unity.
 		public static float deltaTime { get { return inFixed ? fixedDeltaTime : delta; } }
-		public static float smoothDeltaTime { get { return delta; } }
-		public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
 		public static float fixedDeltaTime { get; set; } = 1f / 60f;
 		public static float timeScale { get { return scale; } set { scale = Math.Max(0f, value); } }
-		// A real clock advancing by the frame step, whatever timeScale is (deterministic runs).
-		public static float realtimeSinceStartup { get { return (float)realtime; } }
 		public static int frameCount { get; internal set; }
 
 		internal static void Reset()
 		{
-			now = realtime = fixedAcc = 0;
+			now = fixedAcc = 0;
 			delta = 0f;
 			scale = 1f;
 			inFixed = false;
 			fixedDeltaTime = 1f / 60f;
 			frameCount = 0;
 		}
-	}
-
-	public enum KeyCode
-	{
-		None, Backspace, Tab, Return, Escape, Space, Semicolon, LeftShift, RightShift, LeftControl, LeftAlt,
-		UpArrow, DownArrow, LeftArrow, RightArrow,
-		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Mouse0, Mouse1, Mouse2
 	}
 
 	// Axes, buttons, keys and the mouse, as the host sets them; the Down/Up flags last one Engine.Step.
@@ -54,23 +41,12 @@ namespace UnityEngine
 		public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 		public static void SetButton(string buttonName, bool isDown) { Set("b:" + buttonName, isDown); }
 		public static void SetKey(string name, bool isDown) { Set("k:" + name.ToLowerInvariant(), isDown); }
-		public static void SetKey(KeyCode key, bool isDown) { SetKey(KeyName(key), isDown); }
 		public static void SetMouseButton(int button, bool isDown) { Set("m:" + button, isDown); }
 
 		static void Set(string id, bool isDown)
 		{
 			if (isDown && held.Add(id)) down.Add(id);
 			else if (!isDown && held.Remove(id)) up.Add(id);
-		}
-
-		static string KeyName(KeyCode key)
-		{
-			string s = key.ToString();
-			if (s.StartsWith("Alpha")) return s.Substring(5);
-			if (key == KeyCode.Semicolon) return ";";
-			if (s.EndsWith("Arrow")) return s.Substring(0, s.Length - 5).ToLowerInvariant();
-			if (s.StartsWith("Left") || s.StartsWith("Right")) return (s.StartsWith("Left") ? "left " : "right ") + s.Substring(s.StartsWith("Left") ? 4 : 5).ToLowerInvariant();
-			return s.ToLowerInvariant();
 		}
 
 		public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
@@ -81,14 +57,8 @@ namespace UnityEngine
 		public static bool GetKey(string name) { return held.Contains("k:" + name.ToLowerInvariant()); }
 		public static bool GetKeyDown(string name) { return down.Contains("k:" + name.ToLowerInvariant()); }
 		public static bool GetKeyUp(string name) { return up.Contains("k:" + name.ToLowerInvariant()); }
-		public static bool GetKey(KeyCode key) { return GetKey(KeyName(key)); }
-		public static bool GetKeyDown(KeyCode key) { return GetKeyDown(KeyName(key)); }
-		public static bool GetKeyUp(KeyCode key) { return GetKeyUp(KeyName(key)); }
-		public static bool GetMouseButton(int button) { return held.Contains("m:" + button); }
 		public static bool GetMouseButtonDown(int button) { return down.Contains("m:" + button); }
-		public static bool GetMouseButtonUp(int button) { return up.Contains("m:" + button); }
 		public static bool anyKey { get { return held.Count > 0; } }
-		public static bool anyKeyDown { get { return down.Count > 0; } }
 
 		internal static void EndFrame() { down.Clear(); up.Clear(); }
 
@@ -105,13 +75,9 @@ namespace UnityEngine
 	{
 		public static string loadedLevelName { get; internal set; } = "";
 		public static int loadedLevel { get; internal set; }
-		public static bool isLoadingLevel { get { return Engine.pendingLevel != null; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 
 		// Deferred to the end of the frame; the host's builder matches names case-insensitively.
 		public static void LoadLevel(string name) { Engine.RequestLoad(name, null); }
-		public static void LoadLevel(int index) { LoadLevel(LevelName(index)); }
 
 		public static AsyncOperation LoadLevelAsync(string levelName)
 		{
@@ -119,10 +85,6 @@ namespace UnityEngine
 			Engine.RequestLoad(levelName, op);
 			return op;
 		}
-
-		public static AsyncOperation LoadLevelAsync(int index) { return LoadLevelAsync(LevelName(index)); }
-
-		static string LevelName(int index) { return index >= 0 && index < Engine.LevelNames.Count ? Engine.LevelNames[index] : index.ToString(); }
 
 		public static void Quit() { Engine.QuitRequested = true; }
 	}
@@ -132,19 +94,14 @@ namespace UnityEngine
 		public static void Log(object message) { Engine.Log?.Invoke(message == null ? "Null" : message.ToString()); }
 		public static void LogWarning(object message) { Log(message); }
 		public static void LogError(object message) { Log(message); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
 	}
 
 	public struct Resolution
 	{
 		public int width { get; set; }
 		public int height { get; set; }
-		public int refreshRate { get; set; }
 	}
 
 	public static class Screen
@@ -161,12 +118,12 @@ namespace UnityEngine
 			{
 				int[] sizes = { 800, 600, 1024, 768, 1280, 720, 1366, 768, 1600, 900, 1920, 1080 };
 				Resolution[] r = new Resolution[sizes.Length / 2];
-				for (int i = 0; i < r.Length; i++) r[i] = new Resolution { width = sizes[2 * i], height = sizes[2 * i + 1], refreshRate = 60 };
+				for (int i = 0; i < r.Length; i++) r[i] = new Resolution { width = sizes[2 * i], height = sizes[2 * i + 1] };
 				return r;
 			}
 		}
 
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
+		public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
 
 		public static void SetResolution(int width, int height, bool fullscreen)
 		{
@@ -183,7 +140,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum CursorMode { Auto, ForceSoftware }
+	public enum CursorMode { Auto }
 
 	public static class Cursor
 	{

@@ -9,9 +9,6 @@ namespace UnityEngine
 		public AudioSource audio { get { return go.GetComponent(typeof(AudioSource)) as AudioSource; } }
 		public Camera camera { get { return go.GetComponent(typeof(Camera)) as Camera; } }
 		public Light light { get { return go.GetComponent(typeof(Light)) as Light; } }
-		public ParticleSystem particleSystem { get { return go.GetComponent(typeof(ParticleSystem)) as ParticleSystem; } }
-		public Animation animation { get { return go.GetComponent(typeof(Animation)) as Animation; } }
-		public GUITexture guiTexture { get { return go.GetComponent(typeof(GUITexture)) as GUITexture; } }
 	}
 
 	public sealed partial class GameObject
@@ -20,10 +17,6 @@ namespace UnityEngine
 		public Collider collider { get { return GetComponent(typeof(Collider)) as Collider; } }
 		public Renderer renderer { get { return GetComponent(typeof(Renderer)) as Renderer; } }
 		public AudioSource audio { get { return GetComponent(typeof(AudioSource)) as AudioSource; } }
-		public Camera camera { get { return GetComponent(typeof(Camera)) as Camera; } }
-		public Light light { get { return GetComponent(typeof(Light)) as Light; } }
 		public ParticleSystem particleSystem { get { return GetComponent(typeof(ParticleSystem)) as ParticleSystem; } }
-		public Animation animation { get { return GetComponent(typeof(Animation)) as Animation; } }
-		public GUITexture guiTexture { get { return GetComponent(typeof(GUITexture)) as GUITexture; } }
 	}
 }

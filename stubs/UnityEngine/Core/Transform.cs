@@ -34,10 +34,9 @@ namespace UnityEngine
 
 		public Vector3 lossyScale { get { return _parent == null ? localScale : Mul(_parent.lossyScale, localScale); } }
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } set { _localRotation = Quaternion.Euler(value); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
-		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -52,11 +51,8 @@ namespace UnityEngine
 		}
 
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Inverse(rotation) * d; }
 
 		public Transform parent { get { return _parent; } set { SetParent(value, true); } }
-
-		public void SetParent(Transform p) { SetParent(p, true); }
 
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
@@ -76,16 +72,12 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return _parent == null ? this : _parent.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 
 		public bool IsChildOf(Transform p)
 		{
 			for (Transform t = this; t != null; t = t._parent) if (t == p) return true;
 			return false;
 		}
-
-		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
 
 		// A child by name, or a path of names "a/b" below this transform.
 		public Transform Find(string name)
@@ -107,7 +99,6 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
@@ -116,18 +107,7 @@ namespace UnityEngine
 			if (d.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(d, worldUp);
 		}
 
-		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-		public void Rotate(float x, float y, float z, Space relativeTo) { Rotate(new Vector3(x, y, z), relativeTo); }
-
-		public void Rotate(Vector3 eulerAngles, Space relativeTo)
-		{
-			if (relativeTo == Space.Self) _localRotation = _localRotation * Quaternion.Euler(eulerAngles);
-			else rotation = Quaternion.Euler(eulerAngles) * rotation;
-		}
-
 		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
 
 		public void Translate(Vector3 translation, Space relativeTo)
 		{

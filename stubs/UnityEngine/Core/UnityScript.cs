@@ -32,14 +32,12 @@ namespace UnityScript.Lang
 		public int Push(object value) { items.Add(value); return items.Count; }
 		public int push(object value) { return Push(value); }
 		public void Remove(object obj) { items.RemoveAll(x => Equals(x, obj)); }
-		public void Clear() { items.Clear(); }
 		public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
 	}
 
 	public static class UnityBuiltins
 	{
 		public static float parseFloat(int value) { return value; }
-		public static float parseFloat(float value) { return value; }
 	}
 }
 

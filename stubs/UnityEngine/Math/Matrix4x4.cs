@@ -1,6 +1,5 @@
 // Stand-in for Unity's API (not Unity): Matrix4x4, column vectors (p' = M * p), mRC = row R, column C.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -37,13 +36,6 @@ namespace UnityEngine
 		public static Matrix4x4 zero { get { return new Matrix4x4(); } }
 		public static Matrix4x4 identity { get { Matrix4x4 m = new Matrix4x4(); m.m00 = m.m11 = m.m22 = m.m33 = 1f; return m; } }
 
-		public static Matrix4x4 Scale(Vector3 v)
-		{
-			Matrix4x4 m = new Matrix4x4();
-			m.m00 = v.x; m.m11 = v.y; m.m22 = v.z; m.m33 = 1f;
-			return m;
-		}
-
 		// Translation * Rotation * Scale.
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
 		{
@@ -54,18 +46,6 @@ namespace UnityEngine
 			m.m02 = f.x; m.m12 = f.y; m.m22 = f.z;
 			m.m03 = pos.x; m.m13 = pos.y; m.m23 = pos.z; m.m33 = 1f;
 			return m;
-		}
-
-		public Matrix4x4 transpose
-		{
-			get
-			{
-				Matrix4x4 t = new Matrix4x4();
-				for (int r = 0; r < 4; r++)
-					for (int c = 0; c < 4; c++)
-						t[c, r] = this[r, c];
-				return t;
-			}
 		}
 
 		// Gauss-Jordan with partial pivoting; a singular matrix gives zero.
@@ -101,50 +81,9 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isIdentity { get { return this == identity; } }
-
-		// With the projective divide.
-		public Vector3 MultiplyPoint(Vector3 v)
-		{
-			Vector3 p = MultiplyPoint3x4(v);
-			float w = m30 * v.x + m31 * v.y + m32 * v.z + m33;
-			return w == 0f ? p : p / w;
-		}
 		public Vector3 MultiplyPoint3x4(Vector3 v)
 		{
 			return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z + m03, m10 * v.x + m11 * v.y + m12 * v.z + m13, m20 * v.x + m21 * v.y + m22 * v.z + m23);
-		}
-		public Vector3 MultiplyVector(Vector3 v)
-		{
-			return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z, m10 * v.x + m11 * v.y + m12 * v.z, m20 * v.x + m21 * v.y + m22 * v.z);
-		}
-
-		public static Matrix4x4 operator *(Matrix4x4 lhs, Matrix4x4 rhs)
-		{
-			Matrix4x4 m = new Matrix4x4();
-			for (int r = 0; r < 4; r++)
-				for (int c = 0; c < 4; c++)
-					m[r, c] = lhs[r, 0] * rhs[0, c] + lhs[r, 1] * rhs[1, c] + lhs[r, 2] * rhs[2, c] + lhs[r, 3] * rhs[3, c];
-			return m;
-		}
-
-		public static bool operator ==(Matrix4x4 lhs, Matrix4x4 rhs)
-		{
-			for (int i = 0; i < 16; i++)
-				if (lhs[i] != rhs[i])
-					return false;
-			return true;
-		}
-		public static bool operator !=(Matrix4x4 lhs, Matrix4x4 rhs) { return !(lhs == rhs); }
-		public override bool Equals(object other) { return other is Matrix4x4 m && this == m; }
-		public override int GetHashCode() { return HashCode.Combine(m00, m11, m22, m03, m13, m23); }
-		public override string ToString()
-		{
-			CultureInfo c = CultureInfo.InvariantCulture;
-			string s = "";
-			for (int r = 0; r < 4; r++)
-				s += this[r, 0].ToString("F5", c) + "\t" + this[r, 1].ToString("F5", c) + "\t" + this[r, 2].ToString("F5", c) + "\t" + this[r, 3].ToString("F5", c) + "\n";
-			return s;
 		}
 	}
 }

@@ -1,6 +1,5 @@
 // Stand-in for Unity's API (not Unity): Quaternion with Unity's conventions (left-handed; Euler applies Z, then X, then Y).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -57,17 +56,6 @@ namespace UnityEngine
 				return identity;
 			float h = angle * Mathf.Deg2Rad * 0.5f, s = MathF.Sin(h);
 			return new Quaternion(axis.x * s, axis.y * s, axis.z * s, MathF.Cos(h));
-		}
-
-		public void ToAngleAxis(out float angle, out Vector3 axis)
-		{
-			Quaternion q = Normalized(this);
-			if (q.w < 0f)
-				q = new Quaternion(-q.x, -q.y, -q.z, -q.w);
-			angle = 2f * MathF.Acos(Mathf.Clamp(q.w, -1f, 1f)) * Mathf.Rad2Deg;
-			axis = new Vector3(q.x, q.y, q.z).normalized;
-			if (axis == Vector3.zero)
-				axis = Vector3.right;
 		}
 
 		public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
@@ -135,14 +123,6 @@ namespace UnityEngine
 			return d > 0.999999f ? 0f : MathF.Acos(d) * 2f * Mathf.Rad2Deg;
 		}
 
-		public static Quaternion Inverse(Quaternion rotation)
-		{
-			float n = Dot(rotation, rotation);
-			if (n < 1E-20f)
-				return identity;
-			return new Quaternion(-rotation.x / n, -rotation.y / n, -rotation.z / n, rotation.w / n);
-		}
-
 		// Componentwise lerp along the short way, normalized; t clamped.
 		public static Quaternion Lerp(Quaternion from, Quaternion to, float t)
 		{
@@ -207,18 +187,6 @@ namespace UnityEngine
 			Vector3 q = new Vector3(rotation.x, rotation.y, rotation.z);
 			Vector3 t = 2f * Vector3.Cross(q, point);
 			return point + rotation.w * t + Vector3.Cross(q, t);
-		}
-
-		// Same rotation (q and -q included).
-		public static bool operator ==(Quaternion lhs, Quaternion rhs) { return MathF.Abs(Dot(lhs, rhs)) > 0.999999f; }
-		public static bool operator !=(Quaternion lhs, Quaternion rhs) { return !(lhs == rhs); }
-
-		public override bool Equals(object other) { return other is Quaternion q && x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w); }
-		public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
-		public override string ToString()
-		{
-			CultureInfo c = CultureInfo.InvariantCulture;
-			return "(" + x.ToString("F1", c) + ", " + y.ToString("F1", c) + ", " + z.ToString("F1", c) + ", " + w.ToString("F1", c) + ")";
 		}
 	}
 }

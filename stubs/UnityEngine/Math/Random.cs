@@ -7,11 +7,7 @@ namespace UnityEngine
 		static System.Random s_Rng = new System.Random(s_Seed);
 
 		// Setting the seed restarts the sequence (tests set it for repeatable runs).
-		public static int seed
-		{
-			get { return s_Seed; }
-			set { s_Seed = value; s_Rng = new System.Random(value); }
-		}
+		public static int seed { set { s_Seed = value; s_Rng = new System.Random(value); } }
 
 		// 0..1, both ends included.
 		public static float value { get { return s_Rng.Next() / (float)(int.MaxValue - 1); } }
@@ -20,23 +16,5 @@ namespace UnityEngine
 		public static int Range(int min, int max) { return max <= min ? min : s_Rng.Next(min, max); }
 		// Both ends included.
 		public static float Range(float min, float max) { return min + (max - min) * value; }
-
-		public static Vector3 onUnitSphere
-		{
-			get
-			{
-				float z = Range(-1f, 1f), a = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(1f - z * z);
-				return new Vector3(r * Mathf.Cos(a), r * Mathf.Sin(a), z);
-			}
-		}
-		public static Vector3 insideUnitSphere { get { return onUnitSphere * Mathf.Pow(value, 1f / 3f); } }
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				float a = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(value);
-				return new Vector2(r * Mathf.Cos(a), r * Mathf.Sin(a));
-			}
-		}
 	}
 }

@@ -6,8 +6,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-
 	public class AnimationEvent
 	{
 		public float time;
@@ -15,15 +13,11 @@ namespace UnityEngine
 		public string stringParameter;
 		public float floatParameter;
 		public int intParameter;
-		public Object objectReferenceParameter;
-		public AnimationState animationState;
 	}
 
 	public class AnimationClip : Object
 	{
 		public float length;
-		public float frameRate = 30f;
-		public WrapMode wrapMode;
 		internal List<AnimationEvent> events = new List<AnimationEvent>();
 
 		public void AddEvent(AnimationEvent evt) { events.Add(evt); }
@@ -34,18 +28,10 @@ namespace UnityEngine
 		public string name;
 		public AnimationClip clip;
 		public float time;
-		public float speed = 1f;
-		public float weight;
 		public bool enabled;
-		public WrapMode wrapMode;
 		internal bool fresh; // just started: events at the start time fire too
 
 		public float length { get { return clip != null ? clip.length : 0f; } }
-		public float normalizedTime
-		{
-			get { return length > 0f ? time / length : 0f; }
-			set { time = value * length; }
-		}
 
 		internal AnimationState Copy() { return (AnimationState)MemberwiseClone(); }
 	}
@@ -54,7 +40,6 @@ namespace UnityEngine
 	{
 		public AnimationClip clip;
 		public bool playAutomatically = true;
-		public WrapMode wrapMode;
 		List<AnimationState> states = new List<AnimationState>();
 		int owner, started;
 
@@ -78,7 +63,7 @@ namespace UnityEngine
 		public void AddClip(AnimationClip clip, string newName)
 		{
 			RemoveClip(newName);
-			States.Add(new AnimationState { name = newName, clip = clip, wrapMode = clip.wrapMode });
+			States.Add(new AnimationState { name = newName, clip = clip });
 			if (this.clip == null) this.clip = clip;
 		}
 
@@ -87,7 +72,6 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator() { return States.GetEnumerator(); }
 
 		public bool isPlaying { get { return States.Exists(s => s.enabled); } }
-		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 
 		public bool Play()
 		{
@@ -105,17 +89,12 @@ namespace UnityEngine
 			foreach (AnimationState o in States) if (o != s) o.enabled = false;
 			if (!s.enabled) { s.time = 0f; s.fresh = true; }
 			s.enabled = true;
-			s.weight = 1f;
 			return true;
 		}
 
-		public void CrossFade(string animation, float fadeLength = 0.3f) { Play(animation); }
-		public void Stop() { foreach (AnimationState s in States) { s.enabled = false; s.time = 0f; } }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0f; } }
 		public void Rewind() { foreach (AnimationState s in States) s.time = 0f; }
-		public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0f; }
 
-		// One frame: each playing clip's clock runs and the events it passes call their functions on this object.
+		// One frame: each playing clip's clock runs to its end, and the events it passes call their functions on this object.
 		internal void Step(float dt)
 		{
 			if (started != GetInstanceID())
@@ -126,32 +105,12 @@ namespace UnityEngine
 			foreach (AnimationState s in States.ToArray())
 			{
 				if (!s.enabled) continue;
-				float len = s.length, from = s.time, to = from + dt * s.speed;
-				WrapMode mode = s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode;
+				float len = s.length, from = s.time, to = from + dt;
 				bool fresh = s.fresh;
 				s.fresh = false;
-				if (mode == WrapMode.Loop || mode == WrapMode.PingPong)
-				{
-					if (len <= 0f) { s.time = to; continue; }
-					while (to >= len)
-					{
-						Fire(s, from, len, fresh);
-						from = 0f; to -= len; fresh = true;
-					}
-					s.time = to;
-					Fire(s, from, to, fresh);
-				}
-				else if (mode == WrapMode.ClampForever)
-				{
-					s.time = Mathf.Min(to, len);
-					Fire(s, from, s.time, fresh);
-				}
-				else
-				{
-					s.time = Mathf.Min(to, len);
-					Fire(s, from, s.time, fresh);
-					if (to >= len) { s.enabled = false; s.time = 0f; }
-				}
+				s.time = Mathf.Min(to, len);
+				Fire(s, from, s.time, fresh);
+				if (to >= len) { s.enabled = false; s.time = 0f; }
 			}
 		}
 
@@ -161,7 +120,6 @@ namespace UnityEngine
 			foreach (AnimationEvent e in s.clip.events.ToArray())
 			{
 				if (e.time > to || e.time < from || e.time == from && !withStart) continue;
-				e.animationState = s;
 				Engine.SendMessageAll(gameObject, e.functionName, Argument(e));
 			}
 		}
@@ -181,7 +139,7 @@ namespace UnityEngine
 						if (p == typeof(string)) return e.stringParameter;
 						if (p == typeof(float)) return e.floatParameter;
 						if (p == typeof(int)) return e.intParameter;
-						return e.objectReferenceParameter;
+						return null;
 					}
 			return e;
 		}

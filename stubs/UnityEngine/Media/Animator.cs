@@ -5,15 +5,11 @@ namespace UnityEngine
 {
 	public class Animator : Behaviour
 	{
-		class State { public string name, param, next; public object value; public float length; public bool loop; }
+		class State { public string name, param, next; public object value; public float length; }
 
-		public float speed = 1f;
-		public bool applyRootMotion;
 		List<State> states = new List<State>();
 		Dictionary<int, object> values = new Dictionary<int, object>();
-		HashSet<int> triggers = new HashSet<int>();
 		HashSet<State> holding = new HashSet<State>(); // states whose condition held at the last check
-		Dictionary<int, float> layerWeights = new Dictionary<int, float>();
 		State current;
 		float time;
 		int owner;
@@ -26,9 +22,7 @@ namespace UnityEngine
 			owner = id;
 			states = new List<State>(states);
 			values = new Dictionary<int, object>(values);
-			triggers = new HashSet<int>(triggers);
 			holding = new HashSet<State>(holding);
-			layerWeights = new Dictionary<int, float>(layerWeights);
 		}
 
 		public static int StringToHash(string name)
@@ -39,12 +33,12 @@ namespace UnityEngine
 		}
 
 		// The scene's state table: the first state added is the default; param/value is the condition that enters it
-		// from any state (null value = trigger or bool true, bool = equal, int = equal, float = greater than); next is
-		// where it goes when its clip ends (else it loops or holds).
+		// from any state (null value = bool true, bool = equal, int = equal, float = greater than); next is
+		// where it goes when its clip ends (else it stays). loop: as the scene marks its clips (nothing reads it).
 		public void AddState(string name, float length, string param = null, object value = null, string next = null, bool loop = false)
 		{
 			Own();
-			State s = new State { name = Strip(name), length = length, param = param, value = value, next = next, loop = loop };
+			State s = new State { name = Strip(name), length = length, param = param, value = value, next = next };
 			states.Add(s);
 			if (current == null) { current = s; time = 0f; }
 		}
@@ -57,49 +51,30 @@ namespace UnityEngine
 			return states.Find(s => s.name == name);
 		}
 
-		State Find(int hash) { return states.Find(s => StringToHash("Base." + s.name) == hash || StringToHash(s.name) == hash); }
-
-		void Enter(State s, float normalizedTime = float.NegativeInfinity)
+		void Enter(State s)
 		{
-			if (s == null) return;
 			current = s;
-			time = float.IsInfinity(normalizedTime) ? 0f : normalizedTime * s.length;
+			time = 0f;
 		}
 
 		public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
 		public void SetFloat(int id, float value) { Own(); values[id] = value; }
-		public void SetFloat(string name, float value, float dampTime, float deltaTime) { SetFloat(name, value); }
 		public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
 		public float GetFloat(int id) { return values.TryGetValue(id, out object o) && o is float f ? f : 0f; }
 		public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
 		public void SetBool(int id, bool value) { Own(); values[id] = value; }
 		public bool GetBool(string name) { return GetBool(StringToHash(name)); }
-		public bool GetBool(int id) { return triggers.Contains(id) || values.TryGetValue(id, out object o) && o is bool b && b; }
+		public bool GetBool(int id) { return values.TryGetValue(id, out object o) && o is bool b && b; }
 		public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
 		public void SetInteger(int id, int value) { Own(); values[id] = value; }
 		public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
 		public int GetInteger(int id) { return values.TryGetValue(id, out object o) && o is int i ? i : 0; }
-		public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
-		public void SetTrigger(int id) { Own(); triggers.Add(id); }
-		public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
-		public void ResetTrigger(int id) { Own(); triggers.Remove(id); }
-
-		public void SetLayerWeight(int layerIndex, float weight) { Own(); layerWeights[layerIndex] = weight; }
-		public float GetLayerWeight(int layerIndex) { return layerWeights.TryGetValue(layerIndex, out float w) ? w : layerIndex == 0 ? 1f : 0f; }
-
-		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { Enter(Find(stateName), normalizedTime); }
-		public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity) { Enter(Find(stateNameHash), normalizedTime); }
-		public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity) { Enter(Find(stateName), normalizedTime); }
-		public void CrossFade(int stateNameHash, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity) { Enter(Find(stateNameHash), normalizedTime); }
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			if (current == null) return default(AnimatorStateInfo);
-			return new AnimatorStateInfo(current.name, current.length > 0f ? time / current.length : 1f, current.length, current.loop);
+			return new AnimatorStateInfo(current.name);
 		}
-
-		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return GetCurrentAnimatorStateInfo(layerIndex); }
-		public bool IsInTransition(int layerIndex) { return false; }
 
 		bool Holds(State s)
 		{
@@ -116,8 +91,8 @@ namespace UnityEngine
 			}
 		}
 
-		// One frame: a state whose condition has just become true is entered (the first such, in table order; a trigger
-		// is consumed then), then the clock runs and a finished clip goes on to its next state.
+		// One frame: a state whose condition has just become true is entered (the first such, in table order), then the
+		// clock runs and a finished clip goes on to its next state.
 		internal void Step(float dt)
 		{
 			Own();
@@ -129,10 +104,9 @@ namespace UnityEngine
 				if (on) holding.Add(s); else holding.Remove(s);
 				if (!on || was || entered || s == current) continue;
 				Enter(s);
-				triggers.Remove(StringToHash(s.param));
 				entered = true;
 			}
-			time += dt * speed;
+			time += dt;
 			if (current.next != null && time >= current.length)
 			{
 				State n = Find(current.next);
@@ -145,20 +119,8 @@ namespace UnityEngine
 	{
 		readonly string name;
 
-		internal AnimatorStateInfo(string name, float normalizedTime, float length, bool loop)
-		{
-			this.name = name;
-			nameHash = Animator.StringToHash("Base." + name);
-			this.normalizedTime = normalizedTime;
-			this.length = length;
-			this.loop = loop;
-		}
+		internal AnimatorStateInfo(string name) { this.name = name; }
 
-		public int nameHash { get; }
-		public float normalizedTime { get; }
-		public float length { get; }
-		public bool loop { get; }
 		public bool IsName(string name) { return this.name != null && (name == this.name || name == "Base." + this.name); }
-		public bool IsTag(string tag) { return false; }
 	}
 }

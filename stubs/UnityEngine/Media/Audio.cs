@@ -11,50 +11,32 @@ namespace UnityEngine
 		public AudioClip(string name, float length) { this.name = name; this.length = length; }
 	}
 
-	public class AudioListener : Behaviour
-	{
-		public static float volume = 1f;
-		public static bool pause;
-	}
-
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		public bool playOnAwake = true;
-		public bool ignoreListenerPause;
-		public int priority = 128;
-		public float minDistance = 1f;
-		public float maxDistance = 500f;
-		public float panLevel = 1f;
 		public float time;
 		bool playing, paused;
-		float delay, oneShot;
+		float oneShot;
 		int started;
 
 		// One-shots count as playing for their clip's length.
-		public bool isPlaying { get { return playing && delay <= 0f || oneShot > 0f; } }
+		public bool isPlaying { get { return playing || oneShot > 0f; } }
 
 		// Play resumes a paused source; otherwise the clip starts from its beginning.
 		public void Play()
 		{
-			delay = 0f;
 			if (!paused) time = 0f;
 			paused = false;
 			playing = clip != null;
 		}
 
-		public void PlayDelayed(float delay) { Play(); this.delay = delay; }
-		public void Stop() { playing = paused = false; time = 0f; delay = 0f; }
+		public void Stop() { playing = paused = false; time = 0f; }
 		public void Pause() { if (playing) paused = true; playing = false; }
 		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { if (clip != null) oneShot = Mathf.Max(oneShot, clip.length); }
-
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
 
 		internal void Step(float dt)
 		{
@@ -64,10 +46,9 @@ namespace UnityEngine
 				if (playOnAwake && !playing && !paused) Play();
 			}
 			oneShot -= dt;
-			if (!playing || AudioListener.pause && !ignoreListenerPause) return;
-			if (delay > 0f) { delay -= dt; return; }
+			if (!playing) return;
 			if (clip == null) { playing = false; return; }
-			time += dt * Mathf.Abs(pitch);
+			time += dt;
 			if (time < clip.length) return;
 			if (loop && clip.length > 0f) time %= clip.length;
 			else Stop();
@@ -77,9 +58,6 @@ namespace UnityEngine
 	public class MovieTexture : Texture
 	{
 		public float duration;
-		public bool loop;
-		public AudioClip audioClip;
-		public bool isReadyToPlay = true;
 		internal float time;
 		bool playing, paused;
 		internal static readonly List<MovieTexture> Running = new List<MovieTexture>();
@@ -101,9 +79,7 @@ namespace UnityEngine
 		{
 			if (!playing) return;
 			time += dt;
-			if (time < duration) return;
-			if (loop && duration > 0f) time %= duration;
-			else Stop();
+			if (time >= duration) Stop();
 		}
 	}
 }

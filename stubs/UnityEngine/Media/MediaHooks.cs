@@ -23,14 +23,12 @@ namespace UnityEngine
 			foreach (MovieTexture m in MovieTexture.Running.ToArray()) m.Step(dt);
 		}
 
-		// Back to a fresh start (for Engine.Reset): GUI state, movie clocks, listener, fog and ambient light.
+		// Back to a fresh start (for Engine.Reset): GUI state, movie clocks, fog.
 		internal static void ResetMedia()
 		{
 			GUI.Begin();
 			GUI.skin = new GUISkin();
 			MovieTexture.Running.Clear();
-			AudioListener.volume = 1f;
-			AudioListener.pause = false;
 			RenderSettings.Reset();
 		}
 

@@ -1,30 +1,20 @@
 // Stand-in for Unity's API (not Unity): a character controller, an upright box moved by Move and pushed out of colliders.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	[Flags]
-	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
-
 	public class ControllerColliderHit
 	{
 		public Collider collider;
-		public Vector3 point, normal, moveDirection;
-		public GameObject gameObject { get { return collider.gameObject; } }
+		public Vector3 moveDirection;
 	}
 
 	public class CharacterController : Collider
 	{
 		public Vector3 center;
 		public float radius = 0.5f, height = 2f;
-		Vector3 velocity_;
 		bool grounded_;
-		CollisionFlags flags_;
 		float fallSpeed_;
-
-		public bool isGrounded { get { return grounded_; } }
-		public Vector3 velocity { get { return velocity_; } }
 
 		// Upright whatever the rotation, like Unity's.
 		internal override Bounds WorldBounds()
@@ -46,17 +36,12 @@ namespace UnityEngine
 			return true;
 		}
 
-		public CollisionFlags Move(Vector3 motion)
+		public void Move(Vector3 motion)
 		{
 			Transform t = transform;
 			Vector3 start = t.position;
-			float dt = Time.deltaTime;
-			if (motion.sqrMagnitude == 0f)
-			{
-				velocity_ = Vector3.zero;
-				return flags_;
-			}
-			CollisionFlags flags = CollisionFlags.None;
+			if (motion.sqrMagnitude == 0f) return;
+			bool grounded = false;
 			var hits = new List<ControllerColliderHit>();
 			if (!enabled || !gameObject.activeInHierarchy)
 				t.position = start + motion;
@@ -76,28 +61,24 @@ namespace UnityEngine
 						if (push.y < 0f && o.attachedRigidbody != null && !Physics.PushOut(this, bounds, o, ob, 2, out push, out nrm)) continue;
 						if (o.attachedRigidbody != null) push = Physics.Shove(bounds, push, others);
 						t.position += push;
-						flags |= nrm.y > 0.5f ? CollisionFlags.Below : nrm.y < -0.5f ? CollisionFlags.Above : CollisionFlags.Sides;
+						grounded |= nrm.y > 0.5f;
 						if (Vector3.Dot(step, nrm) < 0f) step -= nrm * Vector3.Dot(step, nrm);
 						if (hits.Exists(h => ReferenceEquals(h.collider, o))) continue;
-						hits.Add(new ControllerColliderHit { collider = o, normal = nrm, point = ob.ClosestPoint(bounds.center), moveDirection = motion.normalized });
+						hits.Add(new ControllerColliderHit { collider = o, moveDirection = motion.normalized });
 					}
 				}
 			}
-			velocity_ = dt > 0f ? (t.position - start) / dt : Vector3.zero;
-			flags_ = flags;
-			grounded_ = (flags & CollisionFlags.Below) != 0;
+			grounded_ = grounded;
 			foreach (ControllerColliderHit h in hits)
 				if (this != null && gameObject.activeInHierarchy) Engine.SendMessageAll(gameObject, "OnControllerColliderHit", h);
-			return flags;
 		}
 
-		// Horizontal speed in units per second; gravity builds while in the air. Returns isGrounded.
-		public bool SimpleMove(Vector3 speed)
+		// Horizontal speed in units per second; gravity builds while in the air.
+		public void SimpleMove(Vector3 speed)
 		{
 			float dt = Time.deltaTime;
 			fallSpeed_ = grounded_ ? Physics.gravity.y * dt : fallSpeed_ + Physics.gravity.y * dt;
 			Move(new Vector3(speed.x, fallSpeed_, speed.z) * dt);
-			return grounded_;
 		}
 	}
 }

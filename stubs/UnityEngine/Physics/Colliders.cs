@@ -57,16 +57,15 @@ namespace UnityEngine
 
 	public class SphereCollider : Collider
 	{
-		public Vector3 center;
 		public float radius = 0.5f;
 		internal override Bounds WorldBounds()
 		{
 			float r = radius * MaxAbs(transform.lossyScale);
-			return new Bounds(transform.TransformPoint(center), new Vector3(r, r, r) * 2f);
+			return new Bounds(transform.TransformPoint(Vector3.zero), new Vector3(r, r, r) * 2f);
 		}
 		internal override bool Round(out Vector3 a, out Vector3 b, out float r)
 		{
-			a = b = transform.TransformPoint(center);
+			a = b = transform.TransformPoint(Vector3.zero);
 			r = radius * MaxAbs(transform.lossyScale);
 			return true;
 		}
@@ -76,31 +75,19 @@ namespace UnityEngine
 	{
 		public Vector3 center;
 		public float radius = 0.5f, height = 2f;
-		// 0 = X, 1 = Y, 2 = Z.
-		public int direction = 1;
+		// Along its Y axis.
 		internal override Bounds WorldBounds()
 		{
-			Vector3 size = new Vector3(radius, radius, radius) * 2f;
-			size[direction] = Mathf.Max(height, radius * 2f);
-			return Box(center, size);
+			return Box(center, new Vector3(radius * 2f, Mathf.Max(height, radius * 2f), radius * 2f));
 		}
 		internal override bool Round(out Vector3 a, out Vector3 b, out float r)
 		{
-			Vector3 s = transform.lossyScale, axis = Vector3.zero;
-			axis[direction] = 1f;
-			r = radius * Mathf.Max(Mathf.Abs(s[(direction + 1) % 3]), Mathf.Abs(s[(direction + 2) % 3]));
-			Vector3 half = transform.TransformDirection(axis) * Mathf.Max(height * 0.5f * Mathf.Abs(s[direction]) - r, 0f);
+			Vector3 s = transform.lossyScale;
+			r = radius * Mathf.Max(Mathf.Abs(s.z), Mathf.Abs(s.x));
+			Vector3 half = transform.TransformDirection(Vector3.up) * Mathf.Max(height * 0.5f * Mathf.Abs(s.y) - r, 0f);
 			a = transform.TransformPoint(center) - half;
 			b = a + half * 2f;
 			return true;
 		}
-	}
-
-	// No mesh here: the host gives it the box of its mesh.
-	public class MeshCollider : Collider
-	{
-		public Vector3 center;
-		public Vector3 size = Vector3.one;
-		internal override Bounds WorldBounds() { return Box(center, size); }
 	}
 }

@@ -4,21 +4,11 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-	public struct ContactPoint
-	{
-		public Vector3 point { get; internal set; }
-		public Vector3 normal { get; internal set; }
-	}
-
 	// What one side of a collision is told about the other side.
 	public class Collision
 	{
 		public Collider collider;
-		public Vector3 relativeVelocity;
-		public ContactPoint[] contacts = new ContactPoint[0];
 		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
 
 	internal static partial class Hooks
@@ -33,10 +23,9 @@ namespace UnityEngine
 			public Collider a, b;
 			public Rigidbody ra, rb;
 			public bool trigger;
-			public Vector3 point, normal, va, vb; // normal points from b to a
 		}
 
-		sealed class Anchor { public Vector3 offset; public Rigidbody to; }
+		sealed class Anchor { public Vector3 at; }
 
 		// A collider this step with its body (null when static).
 		struct Entry { public Collider c; public Rigidbody rb; public Bounds box; }
@@ -60,18 +49,16 @@ namespace UnityEngine
 			var entries = new List<Entry>();
 			foreach (Collider c in live) entries.Add(new Entry { c = c, rb = c.attachedRigidbody });
 
-			// Joints remember where their body sat when first seen (or when given another connectedBody).
+			// Joints remember where their body sat when first seen.
 			foreach (Joint j in joints)
 			{
 				Rigidbody body = j.GetComponent(typeof(Rigidbody)) as Rigidbody;
-				if (body != null && (!anchors.TryGetValue(j, out Anchor an) || !ReferenceEquals(an.to, j.connectedBody)))
-					anchors.AddOrUpdate(j, new Anchor { offset = body.transform.position - JointBase(j), to = j.connectedBody });
+				if (body != null && !anchors.TryGetValue(j, out _)) anchors.Add(j, new Anchor { at = body.transform.position });
 			}
 
 			foreach (Rigidbody body in bodies)
 			{
 				body.Integrate(dt);
-				body.stepVelocity = body.velocity;
 				if (!body.isKinematic) MoveBody(body, entries, dt);
 			}
 
@@ -83,17 +70,12 @@ namespace UnityEngine
 			UpdateContacts(entries);
 		}
 
-		static Vector3 JointBase(Joint j) { return j.connectedBody != null ? j.connectedBody.transform.position : Vector3.zero; }
-
-		// The body is put back at its offset; the force that takes breaks the joint when it reaches breakForce.
+		// The body is put back where it sat; the force that takes (on a unit mass) breaks the joint when it reaches breakForce.
 		static void HoldJoint(Joint j, float dt)
 		{
 			Rigidbody body = j.GetComponent(typeof(Rigidbody)) as Rigidbody;
 			if (body == null || body.isKinematic || !anchors.TryGetValue(j, out Anchor an)) return;
-			// A destroyed connectedBody leaves the body free.
-			if ((object)j.connectedBody != null && j.connectedBody == null) return;
-			Vector3 baseVel = j.connectedBody != null ? j.connectedBody.velocity : Vector3.zero;
-			float force = body.mass * (body.velocity - baseVel).magnitude / dt;
+			float force = body.velocity.magnitude / dt;
 			if (force >= j.breakForce)
 			{
 				j.broken = true;
@@ -101,8 +83,8 @@ namespace UnityEngine
 				Object.Destroy(j);
 				return;
 			}
-			body.transform.position = JointBase(j) + an.offset;
-			body.velocity = baseVel;
+			body.transform.position = an.at;
+			body.velocity = Vector3.zero;
 		}
 
 		// Moves a body by its velocity in small pieces; after each, its solid colliders are pushed out of the others and the velocity into them is dropped.
@@ -114,10 +96,10 @@ namespace UnityEngine
 			{
 				if (e.c.isTrigger) continue;
 				if (ReferenceEquals(e.rb, body)) own.Add(e.c);
-				else if (e.rb == null || e.rb.detectCollisions) others.Add(new Entry { c = e.c, rb = e.rb, box = e.c.bounds });
+				else others.Add(new Entry { c = e.c, rb = e.rb, box = e.c.bounds });
 			}
 			Transform t = body.transform;
-			if (own.Count == 0 || !body.detectCollisions || others.Count == 0) { t.position += body.velocity * dt; return; }
+			if (own.Count == 0 || others.Count == 0) { t.position += body.velocity * dt; return; }
 			Bounds all = own[0].bounds;
 			foreach (Collider c in own) all.Encapsulate(c.bounds);
 			int n = Substeps(all, body.velocity * dt);
@@ -152,13 +134,6 @@ namespace UnityEngine
 
 		static bool Dynamic(Entry e) { return e.c is CharacterController || e.rb != null && !e.rb.isKinematic; }
 
-		static Vector3 VelocityOf(Collider c, Rigidbody rb)
-		{
-			if (rb != null) return rb.stepVelocity;
-			CharacterController cc = c as CharacterController;
-			return cc != null ? cc.velocity : Vector3.zero;
-		}
-
 		// Pairs touching now (one side moving: a body or a CharacterController), compared with last step's: Enter, Stay, Exit.
 		static void UpdateContacts(List<Entry> entries)
 		{
@@ -171,28 +146,24 @@ namespace UnityEngine
 					Entry a = entries[i], b = entries[k];
 					if (a.rb == null && b.rb == null && !(a.c is CharacterController) && !(b.c is CharacterController)) continue;
 					if (a.rb != null && ReferenceEquals(a.rb, b.rb) || ReferenceEquals(a.c.gameObject, b.c.gameObject)) continue;
-					if (a.rb != null && !a.rb.detectCollisions || b.rb != null && !b.rb.detectCollisions) continue;
 					bool trigger = a.c.isTrigger || b.c.isTrigger;
 					// Solid contacts need a side that really moves: a non-kinematic body or a CharacterController.
 					if (!trigger && !Dynamic(a) && !Dynamic(b)) continue;
 					if (!Touching(a, b) || !Collides(a.c, b.c)) continue;
 					var pair = new ColliderPair(a.c, b.c);
 					if (!ReferenceEquals(pair.a, a.c)) { Entry x = a; a = b; b = x; }
-					Bounds overlap = new Bounds();
-					overlap.SetMinMax(Vector3.Max(a.box.min, b.box.min), Vector3.Min(a.box.max, b.box.max));
-					PushOut(a.c, a.box, b.c, b.box, 0, out Vector3 push, out Vector3 normal);
-					now[pair] = new Contact { a = a.c, b = b.c, ra = a.rb, rb = b.rb, trigger = trigger, point = overlap.center, normal = normal, va = VelocityOf(a.c, a.rb), vb = VelocityOf(b.c, b.rb) };
+					now[pair] = new Contact { a = a.c, b = b.c, ra = a.rb, rb = b.rb, trigger = trigger };
 				}
 			Dictionary<ColliderPair, Contact> before = contacts;
 			contacts = now;
 			// A pair whose collider was made a trigger (or solid) while touching ends its old kind of contact and enters the new.
 			foreach (KeyValuePair<ColliderPair, Contact> kv in before)
-				if ((!now.TryGetValue(kv.Key, out Contact n) || n.trigger != kv.Value.trigger) && kv.Value.a != null && kv.Value.b != null) Send(kv.Value, "Exit", false);
+				if ((!now.TryGetValue(kv.Key, out Contact n) || n.trigger != kv.Value.trigger) && kv.Value.a != null && kv.Value.b != null) Send(kv.Value, "Exit");
 			foreach (KeyValuePair<ColliderPair, Contact> kv in now)
-				Send(kv.Value, before.TryGetValue(kv.Key, out Contact old) && old.trigger == kv.Value.trigger ? "Stay" : "Enter", true);
+				Send(kv.Value, before.TryGetValue(kv.Key, out Contact old) && old.trigger == kv.Value.trigger ? "Stay" : "Enter");
 		}
 
-		static void Send(Contact k, string phase, bool withContacts)
+		static void Send(Contact k, string phase)
 		{
 			if (k.trigger)
 			{
@@ -200,17 +171,8 @@ namespace UnityEngine
 				SendSide(k.b, k.rb, "OnTrigger" + phase, k.a);
 				return;
 			}
-			SendSide(k.a, k.ra, "OnCollision" + phase, Describe(k, true, withContacts));
-			SendSide(k.b, k.rb, "OnCollision" + phase, Describe(k, false, withContacts));
-		}
-
-		static Collision Describe(Contact k, bool forA, bool withContacts)
-		{
-			Collider other = forA ? k.b : k.a;
-			var col = new Collision { collider = other, relativeVelocity = forA ? k.vb - k.va : k.va - k.vb };
-			if (withContacts)
-				col.contacts = new[] { new ContactPoint { point = k.point, normal = forA ? k.normal : -k.normal } };
-			return col;
+			SendSide(k.a, k.ra, "OnCollision" + phase, new Collision { collider = k.b });
+			SendSide(k.b, k.rb, "OnCollision" + phase, new Collision { collider = k.a });
 		}
 
 		// To the collider's object and to its body's object when that is another one; inactive or destroyed objects get nothing.

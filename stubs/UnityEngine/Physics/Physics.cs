@@ -8,10 +8,8 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 		public Collider collider { get; internal set; }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 		// The body's transform when the collider has one, as in Unity.
 		public Transform transform
 		{
@@ -40,7 +38,7 @@ namespace UnityEngine
 
 	public static partial class Physics
 	{
-		public const int DefaultRaycastLayers = -5, AllLayers = -1;
+		public const int DefaultRaycastLayers = -5;
 		static readonly Vector3 DefaultGravity = new Vector3(0f, -9.81f, 0f);
 		public static Vector3 gravity = DefaultGravity;
 		static readonly HashSet<ColliderPair> ignored = new HashSet<ColliderPair>();
@@ -93,34 +91,18 @@ namespace UnityEngine
 
 		// ---- queries ----
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			return Raycast(origin, direction, out RaycastHit hit, distance, layerMask);
-		}
-
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
-			return Nearest(Cast(origin, direction, 0f, distance, layerMask), out hitInfo);
-		}
-
-		public static bool Raycast(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			return Raycast(ray.origin, ray.direction, out RaycastHit hit, distance, layerMask);
-		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			return Raycast(ray.origin, ray.direction, out hitInfo, distance, layerMask);
+			hitInfo = new RaycastHit();
+			bool any = false;
+			foreach (RaycastHit h in Cast(origin, direction, distance, layerMask))
+				if (!any || h.distance < hitInfo.distance) { hitInfo = h; any = true; }
+			return any;
 		}
 
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
-			return Cast(origin, direction, 0f, distance, layerMask).ToArray();
-		}
-
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers)
-		{
-			return Linecast(start, end, out RaycastHit hit, layerMask);
+			return Cast(origin, direction, distance, layerMask).ToArray();
 		}
 
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers)
@@ -129,35 +111,8 @@ namespace UnityEngine
 			return Raycast(start, d, out hitInfo, d.magnitude, layerMask);
 		}
 
-		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			return Nearest(Cast(origin, direction, radius, distance, layerMask), out hitInfo);
-		}
-
-		public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			return SphereCast(ray.origin, radius, ray.direction, out hitInfo, distance, layerMask);
-		}
-
-		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers)
-		{
-			var found = new List<Collider>();
-			foreach (Collider c in LiveColliders())
-				if ((layerMask & (1 << (c.gameObject.layer & 31))) != 0 && c.bounds.SqrDistance(position) <= radius * radius) found.Add(c);
-			return found.ToArray();
-		}
-
-		static bool Nearest(List<RaycastHit> hits, out RaycastHit nearest)
-		{
-			nearest = new RaycastHit();
-			bool any = false;
-			foreach (RaycastHit h in hits)
-				if (!any || h.distance < nearest.distance) { nearest = h; any = true; }
-			return any;
-		}
-
-		// Every collider the ray (a sphere of radius grow when > 0) meets within maxDistance; triggers included, a collider holding the start skipped.
-		static List<RaycastHit> Cast(Vector3 origin, Vector3 direction, float grow, float maxDistance, int layerMask)
+		// Every collider the ray meets within maxDistance; triggers included, a collider holding the start skipped.
+		static List<RaycastHit> Cast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
 		{
 			var hits = new List<RaycastHit>();
 			if (direction.sqrMagnitude < 1e-12f) return hits;
@@ -165,22 +120,19 @@ namespace UnityEngine
 			foreach (Collider c in LiveColliders())
 			{
 				if ((layerMask & (1 << (c.gameObject.layer & 31))) == 0) continue;
-				if (Hit(c, origin, d, grow, out float dist, out Vector3 normal) && dist <= maxDistance)
-					hits.Add(new RaycastHit { collider = c, distance = dist, normal = normal, point = origin + d * dist - normal * grow });
+				if (Hit(c, origin, d, out float dist) && dist <= maxDistance)
+					hits.Add(new RaycastHit { collider = c, distance = dist, point = origin + d * dist });
 			}
 			return hits;
 		}
 
 		// Where the ray first meets the collider: spheres and capsules round, other colliders as their box. A start
 		// inside it, or within Skin of it (a foot on its own collider's base), is no hit, as in Unity.
-		static bool Hit(Collider c, Vector3 o, Vector3 d, float grow, out float dist, out Vector3 normal)
+		static bool Hit(Collider c, Vector3 o, Vector3 d, out float dist)
 		{
 			dist = 0f;
-			normal = Vector3.zero;
-			if (c.Round(out Vector3 a, out Vector3 b, out float r)) return RoundHit(a, b, r + grow, o, d, out dist, out normal);
-			Bounds box = c.bounds, near;
-			box.Expand(2f * grow);
-			near = box;
+			if (c.Round(out Vector3 a, out Vector3 b, out float r)) return RoundHit(a, b, r, o, d, out dist);
+			Bounds box = c.bounds, near = box;
 			near.Expand(2f * Skin);
 			if (near.Contains(o)) return false;
 			Vector3 lo = box.min, hi = box.max;
@@ -200,16 +152,14 @@ namespace UnityEngine
 			}
 			if (axis < 0 || tNear < 0f || tNear > tFar) return false;
 			dist = tNear;
-			normal[axis] = d[axis] > 0f ? -1f : 1f;
 			return true;
 		}
 
 		// The same for a capsule round the segment a-b (a sphere when a = b): its side, then its two round ends. A ray
 		// that only grazes it (a camera offset by the player's radius) passes, as it dips less than Skin into it.
-		static bool RoundHit(Vector3 a, Vector3 b, float r, Vector3 o, Vector3 d, out float dist, out Vector3 normal)
+		static bool RoundHit(Vector3 a, Vector3 b, float r, Vector3 o, Vector3 d, out float dist)
 		{
 			dist = float.PositiveInfinity;
-			normal = Vector3.zero;
 			Vector3 ab = b - a, m = o - a;
 			float len = ab.magnitude;
 			Vector3 u = len > 1e-6f ? ab / len : Vector3.zero;
@@ -220,7 +170,7 @@ namespace UnityEngine
 			if (len > 1e-6f && qa > 1e-12f && qb * qb - qa * qc >= 0f)
 			{
 				float t = (-qb - Mathf.Sqrt(qb * qb - qa * qc)) / qa, along = Vector3.Dot(m + d * t, u);
-				if (t >= 0f && along >= 0f && along <= len) { dist = t; normal = (mp + dp * t).normalized; }
+				if (t >= 0f && along >= 0f && along <= len) dist = t;
 			}
 			foreach (Vector3 e in new[] { a, b })
 			{
@@ -228,7 +178,7 @@ namespace UnityEngine
 				float bq = Vector3.Dot(me, d), cq = me.sqrMagnitude - r * r;
 				if (bq > 0f || bq * bq < cq) continue;
 				float t = -bq - Mathf.Sqrt(bq * bq - cq);
-				if (t >= 0f && t < dist) { dist = t; normal = (me + d * t).normalized; }
+				if (t >= 0f && t < dist) dist = t;
 			}
 			return dist < float.PositiveInfinity;
 		}

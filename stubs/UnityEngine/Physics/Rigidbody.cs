@@ -16,29 +16,23 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public float mass = 1f, drag, angularDrag = 0.05f;
-		public bool useGravity = true, isKinematic, detectCollisions = true;
+		public float drag, angularDrag = 0.05f;
+		public bool useGravity = true, isKinematic;
 		public RigidbodyConstraints constraints;
 		// Forces waiting for the next step: acceleration (× dt) and velocity change.
-		internal Vector3 accel, deltaV, stepVelocity;
+		internal Vector3 accel, deltaV;
 		internal int stillSteps;
 
 		public bool freezeRotation
 		{
-			get { return (constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation; }
 			set { constraints = value ? constraints | RigidbodyConstraints.FreezeRotation : constraints & ~RigidbodyConstraints.FreezeRotation; }
 		}
 
+		// Every body has a unit mass (the game sets none).
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
 		{
-			float m = mass > 0f ? mass : 1f;
-			switch (mode)
-			{
-				case ForceMode.Force: accel += force / m; break;
-				case ForceMode.Acceleration: accel += force; break;
-				case ForceMode.Impulse: deltaV += force / m; break;
-				default: deltaV += force; break;
-			}
+			if (mode == ForceMode.Force || mode == ForceMode.Acceleration) accel += force;
+			else deltaV += force;
 			stillSteps = 0;
 		}
 
@@ -66,12 +60,11 @@ namespace UnityEngine
 
 	public class Joint : Component
 	{
-		public Rigidbody connectedBody;
-		public float breakForce = float.PositiveInfinity, breakTorque = float.PositiveInfinity;
+		public float breakForce = float.PositiveInfinity;
 		internal bool broken;
 	}
 
-	// Holds its body at a fixed offset from connectedBody (or from the world when none).
+	// Holds its body where it sat when first seen.
 	public class FixedJoint : Joint
 	{
 	}
