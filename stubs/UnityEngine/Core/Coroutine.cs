@@ -33,8 +33,8 @@ namespace UnityEngine
 	[System.AttributeUsage(System.AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : System.Attribute
 	{
-		public System.Type m_Type0;
-		public RequireComponent(System.Type requiredComponent) { m_Type0 = requiredComponent; }
+		internal readonly System.Type type;
+		public RequireComponent(System.Type requiredComponent) { type = requiredComponent; }
 	}
 
 	[System.AttributeUsage(System.AttributeTargets.Field)]

@@ -321,11 +321,7 @@ namespace UnityEngine
 		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
 		{
 			if (routine == null) return null;
-			if (mb.destroyed || !mb.go.activeInHierarchy)
-			{
-				Debug.LogWarning("Coroutine couldn't be started because the game object '" + mb.name + "' is inactive!");
-				return null;
-			}
+			if (mb.destroyed || !mb.go.activeInHierarchy) return null;
 			Coroutine co = new Coroutine { owner = mb, routine = routine };
 			coroutines.Add(co);
 			Advance(co);
@@ -407,7 +403,7 @@ namespace UnityEngine
 		internal static void DestroyNow(Object o)
 		{
 			if (o.destroyed) return;
-			if (o is Transform) { Debug.LogError("Destroying the transform component is not allowed."); return; }
+			if (o is Transform) return;
 			if (o is GameObject root)
 			{
 				List<GameObject> tree = Subtree(root);
@@ -446,7 +442,7 @@ namespace UnityEngine
 
 		internal static Object Instantiate(Object original, Vector3? position, Quaternion rotation)
 		{
-			if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
+			if (!original) throw new ArgumentNullException(nameof(original));
 			GameObject src = original as GameObject ?? (original as Component)?.go;
 			if (src == null) return original.CloneAsset();
 			AwakePending();

@@ -62,7 +62,7 @@ namespace UnityEngine
 		{
 			if (componentType == typeof(Transform)) return null;
 			foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				if (!rc.m_Type0.IsAbstract && GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
+				if (!rc.type.IsAbstract && GetComponent(rc.type) == null) AddComponent(rc.type);
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			Attach(c);
 			Engine.ComponentAdded(c);
@@ -110,11 +110,7 @@ namespace UnityEngine
 			return into;
 		}
 
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			if (!Engine.SendMessageAll(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.SendMessageAll(this, methodName, value); }
 
 		public static GameObject Find(string name)
 		{

@@ -92,8 +92,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Engine.Log?.Invoke(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Log(message); }
-		public static void LogError(object message) { Log(message); }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}

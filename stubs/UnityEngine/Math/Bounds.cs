@@ -3,20 +3,18 @@ namespace UnityEngine
 {
 	public struct Bounds
 	{
-		Vector3 m_Center, m_Extents;
+		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
 
-		public Bounds(Vector3 center, Vector3 size) { m_Center = center; m_Extents = size * 0.5f; }
-
-		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-		public Vector3 extents { get { return m_Extents; } }
-		public Vector3 size { get { return m_Extents * 2f; } }
-		public Vector3 min { get { return m_Center - m_Extents; } }
-		public Vector3 max { get { return m_Center + m_Extents; } }
+		public Vector3 center { get; set; }
+		public Vector3 extents { get; private set; }
+		public Vector3 size { get { return extents * 2f; } }
+		public Vector3 min { get { return center - extents; } }
+		public Vector3 max { get { return center + extents; } }
 
 		public void SetMinMax(Vector3 min, Vector3 max)
 		{
-			m_Extents = (max - min) * 0.5f;
-			m_Center = min + m_Extents;
+			extents = (max - min) * 0.5f;
+			center = min + extents;
 		}
 
 		public void Encapsulate(Vector3 point) { SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point)); }
@@ -25,7 +23,7 @@ namespace UnityEngine
 			Encapsulate(bounds.min);
 			Encapsulate(bounds.max);
 		}
-		public void Expand(float amount) { m_Extents += new Vector3(amount, amount, amount) * 0.5f; }
+		public void Expand(float amount) { extents += new Vector3(amount, amount, amount) * 0.5f; }
 
 		// Boundary included.
 		public bool Contains(Vector3 point)
