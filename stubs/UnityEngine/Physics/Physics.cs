@@ -100,9 +100,12 @@ namespace UnityEngine
 			return any;
 		}
 
+		// Nearest first (ViewTriggerRaycast reads them in that order).
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
-			return Cast(origin, direction, distance, layerMask).ToArray();
+			RaycastHit[] hits = Cast(origin, direction, distance, layerMask).ToArray();
+			Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
+			return hits;
 		}
 
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers)
