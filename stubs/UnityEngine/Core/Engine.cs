@@ -54,7 +54,6 @@ namespace UnityEngine
 			{
 				AwakePending();
 				Time.frameCount++;
-				Time.realtime += FrameTime;
 				Time.delta = FrameTime * Time.timeScale;
 				Time.now += Time.delta;
 				RunStarts();
@@ -65,7 +64,6 @@ namespace UnityEngine
 					Time.inFixed = true;
 					Broadcast("FixedUpdate");
 					Hooks.FixedStep(Time.fixedDeltaTime);
-					Resume(typeof(WaitForFixedUpdate));
 					Time.inFixed = false;
 				}
 				RunStarts();
@@ -84,7 +82,7 @@ namespace UnityEngine
 					pendingLevel = null;
 					pendingOp = null;
 					LoadLevel(level);
-					if (op != null) { op.isDone = true; op.progress = 1f; }
+					if (op != null) op.isDone = true;
 				}
 			}
 			finally
@@ -215,7 +213,7 @@ namespace UnityEngine
 					else
 					{
 						if (mb.enableFired) { mb.enableFired = false; Call(mb, "OnDisable", null); }
-						StopCoroutines(mb, null);
+						StopCoroutines(mb);
 					}
 				}
 			}
@@ -323,11 +321,7 @@ namespace UnityEngine
 		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
 		{
 			if (routine == null) return null;
-			if (mb.destroyed || !mb.go.activeInHierarchy)
-			{
-				Debug.LogWarning("Coroutine couldn't be started because the game object '" + mb.name + "' is inactive!");
-				return null;
-			}
+			if (mb.destroyed || !mb.go.activeInHierarchy) return null;
 			Coroutine co = new Coroutine { owner = mb, routine = routine };
 			coroutines.Add(co);
 			Advance(co);
@@ -374,17 +368,17 @@ namespace UnityEngine
 				object w = co.wait;
 				bool ready;
 				if (kind != null) ready = w != null && w.GetType() == kind;
-				else if (w is WaitForFixedUpdate || w is WaitForEndOfFrame || w is Coroutine) ready = false;
+				else if (w is WaitForEndOfFrame || w is Coroutine) ready = false;
 				else if (w is AsyncOperation op) ready = op.isDone;
 				else ready = Time.frameCount >= co.frame && (!(w is WaitForSeconds) || Time.now >= co.wakeAt);
 				if (ready) Advance(co);
 			}
 		}
 
-		internal static void StopCoroutines(MonoBehaviour mb, IEnumerator routine)
+		internal static void StopCoroutines(MonoBehaviour mb)
 		{
 			foreach (Coroutine co in coroutines.ToArray())
-				if (co.owner == (object)mb && (routine == null || co.routine == routine))
+				if (co.owner == (object)mb)
 				{
 					co.done = true;
 					coroutines.Remove(co);
@@ -409,7 +403,7 @@ namespace UnityEngine
 		internal static void DestroyNow(Object o)
 		{
 			if (o.destroyed) return;
-			if (o is Transform) { Debug.LogError("Destroying the transform component is not allowed."); return; }
+			if (o is Transform) return;
 			if (o is GameObject root)
 			{
 				List<GameObject> tree = Subtree(root);
@@ -441,14 +435,14 @@ namespace UnityEngine
 		{
 			c.destroyed = true;
 			if (!(c is MonoBehaviour mb)) return;
-			StopCoroutines(mb, null);
+			StopCoroutines(mb);
 			behaviours.Remove(mb);
 			pending.Remove(mb);
 		}
 
 		internal static Object Instantiate(Object original, Vector3? position, Quaternion rotation)
 		{
-			if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
+			if (!original) throw new ArgumentNullException(nameof(original));
 			GameObject src = original as GameObject ?? (original as Component)?.go;
 			if (src == null) return original.CloneAsset();
 			AwakePending();
@@ -497,14 +491,14 @@ namespace UnityEngine
 		}
 
 		// Copies the fields Unity would copy: every field of engine components; the serialized fields
-		// of scripts (public or [SerializeField], not [NonSerialized], of a serializable type).
+		// of scripts (public, not [NonSerialized], of a serializable type).
 		static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
 		{
 			bool engine = src.GetType().Assembly == typeof(Engine).Assembly;
 			for (Type t = src.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (!engine && (NotSerialized(f) || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) || !Serializable(f.FieldType))) continue;
+					if (!engine && (NotSerialized(f) || !f.IsPublic || !Serializable(f.FieldType))) continue;
 					f.SetValue(dst, CopyValue(f.GetValue(src), map, 0));
 				}
 			if (src is Behaviour b) ((Behaviour)dst)._enabled = b._enabled;
