@@ -19,7 +19,7 @@ public static partial class Scenes
 	// The Animator states the EBYS_* code waits on (Base.X), with clip lengths and the bool that enters each.
 	static void YaoAnimator(Animator anim)
 	{
-		anim.AddState("Fly", 1f, null, null, null, true);
+		anim.AddState("Fly", 1f);
 		anim.AddState("SpawnMinion", 2f, "IsSpawningMinion", null, "Fly");
 		anim.AddState("FireBall", 1.5f, "IsShooting", null, "FireBall Return");
 		anim.AddState("FireBall Return", 2f, null, null, "Fly");
@@ -28,17 +28,17 @@ public static partial class Scenes
 		anim.AddState("DashAnticipation_2", 2f, "IsDashing", null, "Fly");
 		anim.AddState("MeleeAnticipation", 1.5f, "IsMeleeCharging", null, "Fly");
 		anim.AddState("MeleeStuck", 1f, "IsMeleeStuck", null, "MeleeStuckIdle");
-		anim.AddState("MeleeStuckIdle", 1f, null, null, null, true);
+		anim.AddState("MeleeStuckIdle", 1f);
 		anim.AddState("MeleeStuckRecover", 1.5f, "IsMeleeStuckRecover", null, "Fly");
 		anim.AddState("FlinchKnee", 1f, "IsKneeFlinching", null, "Fly");
 		anim.AddState("ChaseAttackAnticipation", 1f, "IsChaseAttacking", null, "ChaseAttack");
 		anim.AddState("ChaseAttack", 1f, null, null, "Fly");
 		anim.AddState("FallToGround", 1.5f, "IsFallingToGround", null, "GroundIdle");
-		anim.AddState("GroundIdle", 1f, null, null, null, true);
+		anim.AddState("GroundIdle", 1f);
 		anim.AddState("GroundRecover", 1.5f, "IsGroundRecover", null, "Fly");
 		anim.AddState("FlinchHalo", 1f, "IsHaloFlinching", null, "Death");
 		anim.AddState("Death", 3f, null, null, "DeathLoop");
-		anim.AddState("DeathLoop", 1f, null, null, null, true);
+		anim.AddState("DeathLoop", 1f);
 	}
 
 	static GameObject Part(string name, Transform parent, Vector3 local, float radius)

@@ -140,7 +140,7 @@ public static partial class Scenes
 		((EnemyTarget)go.GetComponent(typeof(EnemyTarget))).hp_ = 2;
 		var yu = Obj("Yu", go.transform);
 		var anim = Add<Animator>(yu);
-		anim.AddState("Idle", 1, null, null, null, true);
+		anim.AddState("Idle", 1);
 		anim.AddState("ShootFireballAnticipation", 0.5f, "ShootFireball", true, "ShootFireballRecover");
 		anim.AddState("ShootFireballRecover", 0.4f, null, null, "Idle");
 		anim.AddState("Die", 1, "Die", true);

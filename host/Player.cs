@@ -19,7 +19,7 @@ public static partial class Scenes
 		controller.radius = 0.3f;
 		// The states the scripts ask about: the roll and the interaction block input and hits while they play.
 		var anim = Add<Animator>(player);
-		anim.AddState("Idle", 1, null, null, null, true);
+		anim.AddState("Idle", 1);
 		anim.AddState("DodgeRoll", 0.8f, "Dodge", true, "Idle");
 		anim.AddState("Interact", 3.4f, "Interact", true, "Idle");
 		var motor = Add<CharPhysMotor>(player);

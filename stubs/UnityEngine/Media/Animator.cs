@@ -34,8 +34,8 @@ namespace UnityEngine
 
 		// The scene's state table: the first state added is the default; param/value is the condition that enters it
 		// from any state (null value = bool true, bool = equal, int = equal, float = greater than); next is
-		// where it goes when its clip ends (else it stays). loop: as the scene marks its clips (nothing reads it).
-		public void AddState(string name, float length, string param = null, object value = null, string next = null, bool loop = false)
+		// where it goes when its clip ends (else it stays).
+		public void AddState(string name, float length, string param = null, object value = null, string next = null)
 		{
 			Own();
 			State s = new State { name = Strip(name), length = length, param = param, value = value, next = next };
