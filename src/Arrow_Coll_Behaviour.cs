@@ -65,7 +65,8 @@ public class Arrow_Coll_Behaviour : MonoBehaviour
 			{
 				yield return new WaitForSeconds(2);
 				Destroy(DestroyChain);
-				Destroy(UnfreezeRigidBody.transform.gameObject);
+				if(UnfreezeRigidBody)
+					Destroy(UnfreezeRigidBody.transform.gameObject);
 			}
 			
 			// This removes only this component, not its object, so later arrow hits are no

@@ -872,10 +872,12 @@ public class CharController : MonoBehaviour {
 		{
 			EnemyTarget enemyType = enemyList_[x] as EnemyTarget;
 			
-			// Removing entries while looping forward skips the entry that follows each removed
-			// one.
+			// The entry that moves up into a removed one's place is checked next.
 			if((!enemyType) || (!enemyType.transform))
+			{
 				enemyList_.Remove(enemyType);
+				x--;
+			}
 		}
 		
 		sounds_.PlayOnce("BowDraw");
@@ -910,9 +912,8 @@ public class CharController : MonoBehaviour {
 			{
 				EnemyTarget enemyType = enemyList_[x] as EnemyTarget;
 				
-				// Entries are cast without a null check here. Destroyed entries are only removed
-				// in ShootStart.
-				if(enemyType.enabled_ == false)
+				// An enemy destroyed since ShootStart is skipped; its entry goes at the next aim.
+				if(!enemyType || enemyType.enabled_ == false)
 					continue;
 				
 				Transform enemyTransform = enemyType.transform;

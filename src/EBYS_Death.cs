@@ -39,9 +39,9 @@ public class EBYS_Death : MonoBehaviour {
 		bossYao_.sfxManager_.PlayOnce ("YaoDie");
 		bossYao_.sfxManager_.PlayOnce ("YaoDissolve");	
 	
-		// combatAudio stays null when no "BossCombatAudio" object exists, and this call then
-		// throws.
-		StartCoroutine (combatAudio.EndCombatAudio ());		
+		// combatAudio stays null when no "BossCombatAudio" object exists; there is no music to end.
+		if(combatAudio)
+			StartCoroutine (combatAudio.EndCombatAudio ());		
 
 		if(bossBattleEndEvent)
 			bossBattleEndEvent.gameObject.SetActive (true);

@@ -53,7 +53,8 @@ public class EBYS_Escape : MonoBehaviour {
         bossYao_.sfxManager_.PlayLoop("YaoFly");
         // Battle music is ended and the optional end-of-battle object is switched on when the
         // escape starts.
-        StartCoroutine(combatAudio.EndCombatAudio());
+        if (combatAudio)
+            StartCoroutine(combatAudio.EndCombatAudio());
         if (bossBattleEndEvent)
             bossBattleEndEvent.gameObject.SetActive(true);
     }
@@ -80,7 +81,7 @@ public class EBYS_Escape : MonoBehaviour {
         escapeSpeed_ = escapeSpeed_ + Time.deltaTime * 1.2f;
 
         // Rotation
-        Quaternion tmpEulerAngle = this.transform.rotation;
+        Vector3 tmpEulerAngle = this.transform.rotation.eulerAngles;
         // The timer is used as the lerp factor, so the turn tightens over the first 0.95 seconds
         // and then snaps.
         if (escapeTimer_ < 0.95f)
@@ -93,8 +94,7 @@ public class EBYS_Escape : MonoBehaviour {
         // Climb per frame grows with the timer, so the ascent accelerates.
         this.transform.position = new Vector3(this.transform.position.x, this.transform.position.y + escapeTimer_ * 0.4f , this.transform.position.z);
 
-        // Keeps only the yaw from the new rotation; the x and z read here are quaternion
-        // components, not angles.
+        // Keeps only the yaw from the new rotation; pitch and roll stay as they were.
         this.transform.rotation = Quaternion.Euler(tmpEulerAngle.x, this.transform.rotation.eulerAngles.y, tmpEulerAngle.z);
 
         // From 4.8 to 5.5 seconds the boss shrinks; after that everything is switched off and the

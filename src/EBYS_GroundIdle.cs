@@ -74,9 +74,8 @@ public class EBYS_GroundIdle : MonoBehaviour
             dirUnit /= dist;
             this.transform.Translate(dirUnit * 0.25f * Time.deltaTime, Space.World);
             
-            // dist is the fixed start-to-destination distance, so this is decided by offsetY_
-            // against the check distance, not by progress.
-            if (dist < bossYao_.closeToPointCheckDist_)
+            // Stops once the body is within the check distance of the destination.
+            if ((destPos_ - this.transform.position).magnitude < bossYao_.closeToPointCheckDist_)
             {
                 this.transform.position = destPos_;
                 stopMovingY_ = true;

@@ -85,11 +85,13 @@ public class EBYS_Idle : MonoBehaviour
 	
 	public virtual void fsmUpdate()
 	{
-		// Checked first every frame. The rest of this update still runs after ChangeState.
+		// Checked first every frame; the switch to phase 2 ends this update, so no move or
+		// attack chosen below can override it.
 		if (ebys_flinchPhase1.flinchTimes_ >= bossYao_.phase1FlinchMax_)
 		{
 			ebys_flinchPhase1.flinchTimes_ = 0;
 			bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_FlinchPhase2);
+			return;
 		}
 		
 		bossYao_.FacePlayer(6f);

@@ -32,8 +32,8 @@ public class EBYS_SpawnMinion : MonoBehaviour {
 	public int numSpawn_;
 	public float spawnMinionTime_;
 	/// <summary>
-	/// Counted only after the orbs are launched; the state leaves afterSpawnDelayTime_ seconds
-	/// later.
+	/// Counted once the orbs are launched, or at once when there are too few spawn points; the
+	/// state leaves afterSpawnDelayTime_ seconds later.
 	/// </summary>
 	private float afterSpawnTimer_;
 	public float afterSpawnDelayTime_;
@@ -160,7 +160,7 @@ public class EBYS_SpawnMinion : MonoBehaviour {
 				}
 			}
 		}
-		else if(minionsSpawned_ == true)
+		else
 		{
 			afterSpawnTimer_ += Time.deltaTime;
 

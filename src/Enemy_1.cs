@@ -302,9 +302,9 @@ public class Enemy_1 : MonoBehaviour {
 	/// <summary>
 	/// Called from Update once an arrow is incoming and the dodge timer is full. From patrol, it
 	/// saves the current spot at patrol height as the return point; from any other state,
-	/// prevWasPatrol_ keeps its last value. The enemy briefly faces the arrow so that its right
-	/// vector lies across the arrow's path, picks a side at random, scales it by dodgeForce_, then
-	/// restores its rotation.
+	/// prevWasPatrol_ is cleared, so the recovery goes back to engaging. The enemy briefly faces
+	/// the arrow so that its right vector lies across the arrow's path, picks a side at random,
+	/// scales it by dodgeForce_, then restores its rotation.
 	/// </summary>
 	public virtual void DodgeArrow() {
 		// Check for current patrol state
@@ -319,6 +319,8 @@ public class Enemy_1 : MonoBehaviour {
 				oriPatrolPos_.y = oriY_;	
 			}
 		}
+		else
+			prevWasPatrol_ = false;
 		
 		// Reset dodge recover timer
 		arrowIncomingPattern_.dodgeRecoverTimer_ = arrowIncomingPattern_.dodgeRecoverTimerMax_;

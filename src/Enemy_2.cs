@@ -1032,6 +1032,8 @@ public class Enemy_2 : MonoBehaviour
             if (patrolWander_ != null)
                 oriPatrolPos_.y = oriY_;
         }
+        else
+            prevWasPatrol_ = false;
         arrowIncomingPattern_.dodgeRecoverTimer_ = arrowIncomingPattern_.dodgeRecoverTimerMax_;
         arrowIncomingPattern_.dodgeTimer_ = 0f;
         arrowIncomingPattern_.dodgeEndTimer_ = 0f;

@@ -16,12 +16,12 @@ public class FakeArrow : MonoBehaviour
     void Update()
     {
         // Once enabled, the fake arrow is removed as soon as its parent object is gone; it copies
-        // the parent's position and rotation every frame.
+        // the parent's position and rotation every frame while it has one.
         if (enabled_ && parentTrans_ == null)
         {
             Destroy(this.gameObject);
         }
-        else
+        else if (parentTrans_ != null)
         {
             transform.position = parentTrans_.position;
             transform.rotation = parentTrans_.rotation;

@@ -62,8 +62,8 @@ public class HaloTarget_BossYao : MonoBehaviour
 		if( active_ && collInfo.collider.CompareTag("Arrow") )
 		{
 			ebys_groundIdle.Hit( true );
-			Activate (false);
 			hit_ = true;
+			Activate (false);
 		}
 	}
 	

@@ -14,10 +14,11 @@ public class BossTests : GameTest
 	bool ShieldUp { get { return boss.transform.Find("SphereShield").collider.enabled; } }
 	CharController Player { get { return Find<CharController>("Player"); } }
 
-	void StartFight()
+	void StartFight(bool music = true)
 	{
 		Random.seed = 1;
 		Host.Boot("Level_2");
+		if (!music) GameObject.Find("BossCombatAudio").SetActive(false);
 		Frames(2);
 		GameObject.FindWithTag("Player").transform.position = new Vector3(0, 0, 416);
 		Frames(250);
@@ -149,6 +150,18 @@ public class BossTests : GameTest
 		Assert.Equal(3, Object.FindObjectsOfType(typeof(SpawnMinionFireOrb)).Length);
 	}
 
+	// An arena without spawn points: the summon launches nothing and moves on.
+	[Fact]
+	public void ASummonWithoutSpawnPointsMovesOnToHover()
+	{
+		StartFight();
+		Until(EnemyBossYaoStates.ES_Hover, 600);
+		((EBYS_SpawnMinion)boss.GetComponent(typeof(EBYS_SpawnMinion))).spawnPointList_.Clear();
+		boss.fsm_.ChangeState((int)EnemyBossYaoStates.ES_SpawnMinion);
+		Until(EnemyBossYaoStates.ES_SpawnMinion, 5);
+		Until(EnemyBossYaoStates.ES_Hover, 600);
+	}
+
 	[Fact]
 	public void BeatingTheBossPlaysTheEndingAndReturnsToLevel1()
 	{
@@ -159,6 +172,16 @@ public class BossTests : GameTest
 		for (int i = 0; i < 1500 && Application.loadedLevelName == "Level_2"; i++) { Frames(1); played |= ending != null && ending.enabled; }
 		Assert.True(played);
 		Assert.Equal("Level_1", Application.loadedLevelName);
+	}
+
+	// An arena without its combat music: the death still switches on the battle's end.
+	[Fact]
+	public void WithoutCombatMusicTheDeathStillEndsTheBattle()
+	{
+		StartFight(false);
+		boss.fsm_.ChangeState((int)EnemyBossYaoStates.ES_Death);
+		Until(EnemyBossYaoStates.ES_Death, 5);
+		Assert.True(GameObject.Find("BossBattleEnd") != null);
 	}
 
 	[Fact]
@@ -300,6 +323,7 @@ public class BossTests : GameTest
 			Assert.True(ShieldUp);
 		}
 		Part<HaloTarget_BossYao>().OnCollisionEnter(Arrow());
+		Assert.False(ShieldUp);
 		Until(EnemyBossYaoStates.ES_FlinchPhase3, 5);
 		Until(EnemyBossYaoStates.ES_Death, 200);
 		Assert.True(GameObject.Find("BossBattleEnd") != null);

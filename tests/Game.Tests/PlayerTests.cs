@@ -82,10 +82,14 @@ public class PlayerTests : GameTest
 	[Fact]
 	public void AimAssistChargesAPerfectShotThatHomesHitsAndSticks()
 	{
-		GameObject target = null;
-		Stage(() => target = Target(new Vector3(1, 0, 12), 3));
+		GameObject target = null, gone1 = null, gone2 = null;
+		Stage(() => { target = Target(new Vector3(1, 0, 12), 3); gone1 = Target(new Vector3(-6, 0, 12), 1); gone2 = Target(new Vector3(-8, 0, 12), 1); });
+		// Two enemies gone side by side in the list both leave it when the aim starts.
+		UnityEngine.Object.Destroy(gone1);
+		UnityEngine.Object.Destroy(gone2);
 		Input.SetButton("Fire1", true);
 		Frames(50);
+		Assert.Equal(1, cc.enemyList_.length);
 		Assert.Equal(3, cc.fsm_.curr_);
 		Assert.Equal(3, Rig.currCamBehaviour);
 		Assert.Same(target.transform, cc.currEnemyTrans_);
