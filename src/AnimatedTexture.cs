@@ -20,7 +20,7 @@ public class AnimatedTexture : MonoBehaviour
         // UV size of one tile. A 4x2 sheet gives 0.25 by 0.5.
         tileSize = new Vector2(1.0f / tilemap.x, 1.0f / tilemap.y);
         renderer.material.SetTextureScale("_MainTex", tileSize);
-        ChangeMaterial(renderer.material, true);
+        ChangeMaterial(renderer.material, newMaterialInstance);
         StartCoroutine(AnimateTiles());
 	}
 	

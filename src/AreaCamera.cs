@@ -43,7 +43,7 @@ public class AreaCamera : MonoBehaviour {
 	void OnDisable() {
 		// The look target is cleared on disable, so it must be set again after each enable.
 		lookTarget = null;
-		controller.SetCameraInterp(exitEase, exitEase);
+		controller.SetCameraInterp(interpolationFactor, exitEase);
 	}
 	
 	

@@ -60,18 +60,20 @@ public class Button : MonoBehaviour {
 	}
 	
 	public virtual void OnTriggerEnter(Collider collData) {
-		if(collData.gameObject.CompareTag("Player"))
+		if(collData.gameObject.CompareTag("Player")) {
 			inrange = true;
 		
-		// The tooltip is not shown again once the button has been used.
-		if(!used && showUseTooltip)
-			SubtitleManager.GetInstance().ShowSubtitle(useText, 1, 0);
+			// The tooltip is not shown again once the button has been used.
+			if(!used && showUseTooltip)
+				SubtitleManager.GetInstance().ShowSubtitle(useText, 1, 0);
+		}
 	}
 	
 	public virtual void OnTriggerExit(Collider collData) {
-		if(collData.gameObject.CompareTag("Player"))
+		if(collData.gameObject.CompareTag("Player")) {
 			inrange = false;
-		if(!used)
-			SubtitleManager.GetInstance().EndSubtitle(1f);
+			if(!used)
+				SubtitleManager.GetInstance().EndSubtitle(1f);
+		}
 	}
 }

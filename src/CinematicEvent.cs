@@ -109,8 +109,7 @@ public class CinematicEvent : MonoBehaviour
 
     public virtual void OnEnable()
     {
-        // The camera is set up only on the first run or when repeatable. The sequence still
-        // replays and the player is still locked on every enable.
+        // The sequence plays, and the player is locked, only on the first run or when repeatable.
         if ((!cineComplete_) || Repeatable_)
         {
             InitAnimStateList();
@@ -118,12 +117,10 @@ public class CinematicEvent : MonoBehaviour
             camController.SwitchCam((int)CamBehaviours.cinematic);
             cineCamBehaviour.InitCameraProperties(cineCameraTrans, cameraEase, easeIn, easeOut);
             cineCamBehaviour.InitCineSequence(cineCamAnimation, animStateList);
-        }
 
-        // Disabling this component stops the coroutine, so EndSequence never runs and the player
-        // stays locked.
-        StartCoroutine_Auto(RunSequence());
-        DisablePlayer(true);
+            StartCoroutine_Auto(RunSequence());
+            DisablePlayer(true);
+        }
     }
 
     public virtual void OnDisable()

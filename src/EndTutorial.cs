@@ -29,8 +29,8 @@ public class EndTutorial : MonoBehaviour {
 			if(_canTrigger)
 				_tutorialPopup.EndTutorial((int)tutorialType);
 		}
-		// Any collider, not only the player, uses up a non-repeating box.
-		if(!repeat)
+		// Only the player uses up a non-repeating box.
+		if(!repeat && other.gameObject.CompareTag("Player"))
 			_canTrigger = false;
 	}
 }

@@ -52,17 +52,19 @@ public class HeavenBannerBtn : MonoBehaviour {
 	}
 	
 	public virtual void OnTriggerEnter(Collider collData) {
-		if(collData.gameObject.CompareTag("Player"))
+		if(collData.gameObject.CompareTag("Player")) {
 			inrange = true;
 		
-		subMgr.ShowSubtitle(txtDisplay, fadeTime, duration);
+			subMgr.ShowSubtitle(txtDisplay, fadeTime, duration);
+		}
 	}
 	
 	public virtual void OnTriggerExit(Collider collData) {
-		if(collData.gameObject.CompareTag("Player"))
+		if(collData.gameObject.CompareTag("Player")) {
 			inrange = false;
 		
-		subMgr.EndSubtitle(fadeTime);
+			subMgr.EndSubtitle(fadeTime);
+		}
 	}
 	
 	public virtual IEnumerator CheckUnlockedStatus()

@@ -65,7 +65,8 @@ public class MuralReveal : MonoBehaviour
 			yield return null;
 		}
 		
-		SaveSystem.current.saveInfo.unlockedMurals[muralNum] = true;
+		if(muralNum >= 0 && muralNum < SaveSystem.current.saveInfo.unlockedMurals.Length)
+			SaveSystem.current.saveInfo.unlockedMurals[muralNum] = true;
 		SaveSystem.current.SaveGameInfo();
 	}
 	

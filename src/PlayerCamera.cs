@@ -51,6 +51,9 @@ public class PlayerCamera : MonoBehaviour
 		
 		Vector3 tempEulerAngles = this.transform.eulerAngles;
 		xInput_ = tempEulerAngles.y;
+		// The same signed pitch as OnEnable, which has already run.
+		if (tempEulerAngles.x > 180)
+			tempEulerAngles.x -= 360;
 		yInput_ = tempEulerAngles.x;
 		
 		// The camera sits behind the target along local -z, camDistance away, shifted

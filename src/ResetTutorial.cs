@@ -29,8 +29,8 @@ public class ResetTutorial : MonoBehaviour {
 			if(_canTrigger)
 				_tutorialPopup.ResetTutorial((int)tutorialType);
 		}
-		// Any collider, not only the player, uses up a non-repeating box.
-		if(!repeat)
+		// Only the player uses up a non-repeating box.
+		if(!repeat && other.gameObject.CompareTag("Player"))
 			_canTrigger = false;
 	}
 }

@@ -32,7 +32,7 @@ public class TestTranslate : MonoBehaviour {
 		if (hspeed < hmaxspeed) {
 			hspeed += hmaxspeed / timeToMaxSpeed * Time.deltaTime;
 		} else {
-			hspeed = 30;
+			hspeed = hmaxspeed;
 		}
 
 	}

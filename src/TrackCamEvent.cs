@@ -134,9 +134,8 @@ public class TrackCamEvent : MonoBehaviour
         Debug.DrawRay(pA.pos, trgProj, Color.white);
         // Segment start plus the fraction of the player's projection along the segment. For
         // example, with 5 points, index 2 and halfway along: 0.5 + 0.5×0.25 = 0.625. The
-        // projection's magnitude ignores direction, so a player behind pA still moves the
-        // parameter forward.
-        float f = (pA.index * percFrac) + (((trgProj.magnitude / bNormVec.magnitude) * percFrac));
+        // projection is signed, so a player behind pA moves the parameter back.
+        float f = (pA.index * percFrac) + (((Vector3.Dot(trgProj, bNormVec) / bNormVec.sqrMagnitude) * percFrac));
         trackCamPivot.position = track.Evaluate(f);
     }
 

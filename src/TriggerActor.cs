@@ -28,8 +28,7 @@ public class TriggerActor : MonoBehaviour
             // A cutscene zone carries CutsceneTrigger instead of Trigger.
             CutsceneTrigger cutscene = (CutsceneTrigger) gObj.GetComponent(typeof(CutsceneTrigger));
             if (cutscene) { cutscene.EntryAction(); return; }
-            // Remembers the trigger last entered. ExitAction goes to that trigger, not the one
-            // that owns the exit collider.
+            // Remembers the trigger last entered.
             triggerComponent = (Trigger) gObj.GetComponent(typeof(Trigger) as Type);
             triggerComponent.EntryAction();
         }
@@ -41,7 +40,8 @@ public class TriggerActor : MonoBehaviour
         if (collName == "ExitColl")
         {
             GameObject gObj = other.transform.parent.gameObject;
-            // Throws if an ExitColl is left before any EntryColl has been entered.
+            // The exit goes to the trigger that owns this exit collider.
+            triggerComponent = (Trigger) gObj.GetComponent(typeof(Trigger) as Type);
             triggerComponent.ExitAction();
         }
     }

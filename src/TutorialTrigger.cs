@@ -23,7 +23,7 @@ public class TutorialTrigger : MonoBehaviour {
 			if(canTrigger)
 				StartCoroutine(tutorialPopup.ShowTutorial((int)tutorialType, delay));
 		}
-		if(!repeat)
+		if(!repeat && other.gameObject.CompareTag("Player"))
 			canTrigger = false;
 	}
 }

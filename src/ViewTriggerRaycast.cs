@@ -28,6 +28,8 @@ public class ViewTriggerRaycast : MonoBehaviour {
 
 		//get all hits from raycast
 		hitsToSkip = Physics.RaycastAll(transform.position, transform.forward, raycastLength);
+		// RaycastAll's order is undefined: nearest first, so hits[0] is the first thing in view.
+		System.Array.Sort(hitsToSkip, (a, b) => a.distance.CompareTo(b.distance));
 
 		//only add hits without this tag
 		foreach(RaycastHit h in hitsToSkip)

@@ -264,6 +264,10 @@ public class PlayerTests : GameTest
 		var motor = Find<CharPhysMotor>("Player");
 		var area = (AreaCamera)Camera.main.GetComponent(typeof(AreaCamera));
 		void At(float z) { cc.transform.position = new Vector3(24, 0, z); Frames(3); }
+		// Out through an exit collider never entered by its entry: its own trigger takes the exit.
+		At(37);
+		At(29);
+		Assert.Null(Engine.LastError);
 		At(34);
 		Assert.Equal(3, Rig.currCamBehaviour);
 		Assert.True(cc.disableDodge_ && motor.disableJump_ && !cc.disableShoot_ && cc.PlayerControlActive());
@@ -427,6 +431,10 @@ public class PlayerTests : GameTest
 		Assert.Equal(15f, track.trackCamXform.position.z, 1);
 		Frames(120);
 		Assert.InRange(Camera.main.transform.position.z, 14, 16);
+		// Behind the first point the pivot stays at the track's start.
+		player.transform.position = new Vector3(0, 0, -5);
+		Frames(2);
+		Assert.Equal(0f, track.trackCamXform.position.z, 1);
 		track.enabled = false;
 		Frames(2);
 		Assert.Equal(0, Rig.currCamBehaviour);

@@ -227,6 +227,12 @@ public class WorldTests : GameTest
 		PressKey("c");
 		Assert.Equal(0, cam.currCamBehaviour);
 		Assert.True(cc.PlayerControlActive());
+		// Nor does it replay when switched off and on again, as a zone's exit and entry would.
+		var cine = Get<CinematicEvent>("IntroCinematic");
+		cine.enabled = false;
+		cine.enabled = true;
+		Frames(30);
+		Assert.True(cc.PlayerControlActive());
 	}
 
 	[Fact]
