@@ -49,7 +49,9 @@ public class FadeToWhiteWithDelay : MonoBehaviour
 	{
 		if(fadeOut)
 		{
-			fadeTimer += Time.deltaTime;
+			// OnGUI runs once per GUI event; the timer counts on the repaint alone, once a frame.
+			if (Event.current.type == EventType.Repaint)
+				fadeTimer += Time.deltaTime;
 			// Alpha rises in proportion to time; with fadeOutTime 10, it is 0.5 after 5 s and
 			// stays at 1 once t passes 1.
 			var fadeVal = Mathf.Lerp(0,1,fadeTimer/fadeOutTime);

@@ -681,10 +681,11 @@ public class Menu : MonoBehaviour
 			
 			foreach (ButtonTexture buttonTexture in currBTList) {
 				
-				// Timers count down only while positive; negative values mean "hidden" and are
-				// left alone. When the game is paused with timeScale 0, Time.deltaTime is 0, so a
-				// fixed 1/60 step is used instead. Without it the countdown would freeze.
-				if (buttonTexture.hoverTimer_ > 0.0f) {
+				// Timers count down only while positive, once a frame on the repaint (OnGUI runs
+				// once per GUI event); negative values mean "hidden" and are left alone. When the
+				// game is paused with timeScale 0, Time.deltaTime is 0, so a fixed 1/60 step is
+				// used instead. Without it the countdown would freeze.
+				if (buttonTexture.hoverTimer_ > 0.0f && Event.current.type == EventType.Repaint) {
 					
 					if (Time.deltaTime > float.Epsilon)
 						buttonTexture.hoverTimer_ -= Time.deltaTime;
@@ -817,7 +818,7 @@ public class Menu : MonoBehaviour
 					}
 				}
 				
-				if (buttonTexture.hoverTimer_ > 0.0f) {
+				if (buttonTexture.hoverTimer_ > 0.0f && Event.current.type == EventType.Repaint) {
 					
 					if (Time.deltaTime > float.Epsilon)
 						buttonTexture.hoverTimer_ -= Time.deltaTime;

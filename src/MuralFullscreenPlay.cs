@@ -45,9 +45,8 @@ public class MuralFullscreenPlay : MonoBehaviour
 		
 		while(movieTex.isPlaying)
 		{
-			// Skipping can start StopMovie on several frames, and the loop end starts it once
-			// more.
-			if(Input.GetButtonDown("Fire2")) StartCoroutine_Auto(StopMovie());
+			// A skip leaves the loop, so StopMovie starts once, below.
+			if(Input.GetButtonDown("Fire2")) break;
 			yield return null;
 		}
 		

@@ -87,7 +87,8 @@ public class OpeneingScene : MonoBehaviour {
 		if (fadeOut) {
 			
 			// fadeOut is never set in the code shown, so only the fade-in branch runs.
-			fadeTimer += Time.deltaTime;
+			if (Event.current.type == EventType.Repaint)
+				fadeTimer += Time.deltaTime;
 			
 			// fade from transparent to opaque
         	float alpha = Mathf.Lerp(0.0f, 1.0f, fadeTimer/fadeOutTime);
@@ -102,9 +103,9 @@ public class OpeneingScene : MonoBehaviour {
 	
 		} else {
 			
-			// Runs every OnGUI call, which can be several times per frame, so the fade may finish
-			// sooner than fadeInTime.
-			fadeTimer += Time.deltaTime;
+			// OnGUI runs once per GUI event; the timer counts on the repaint alone, once a frame.
+			if (Event.current.type == EventType.Repaint)
+				fadeTimer += Time.deltaTime;
 		
 	        // fade from opaque to transparent
 	        float alpha = Mathf.Lerp(1.0f, 0.0f, fadeTimer/fadeInTime);

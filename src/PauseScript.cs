@@ -109,21 +109,21 @@ public class PauseScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Sets each unmuted volume to a flat 1 rather than to a stored value; muted channels are left
-	/// as they are.
+	/// Sets each unmuted volume back to the one recorded on pausing; muted channels are left as
+	/// they are, and so is one unmuted while paused (recorded at 0, it keeps the unmuted level).
 	/// </summary>
 	public void ResetVolumeLevel()
 	{
 		//make sure we're not muting sfx/bgm
-		if(!menu_.sfxMuted_)
+		if(!menu_.sfxMuted_ && oriSfxVol_ > 0)
 		{
-			globals_.sfxVolumeGlobal = 1;
+			globals_.sfxVolumeGlobal = oriSfxVol_;
 
 		}
 		
-		if(!menu_.bgmMuted_)
+		if(!menu_.bgmMuted_ && oriBgmVol_ > 0)
 		{
-			globals_.bgmVolumeGlobal = 1;
+			globals_.bgmVolumeGlobal = oriBgmVol_;
 		}
 	}
 }

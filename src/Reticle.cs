@@ -59,8 +59,9 @@ public class Reticle : MonoBehaviour
 		//updates the reticle while easing
 		if(_updateReticle)
 		{
-			// OnGUI can run several times per frame, and each call adds Time.deltaTime again.
-			_fadeTimer += Time.deltaTime;
+			// OnGUI runs once per GUI event; the timer counts on the repaint alone, once a frame.
+			if (Event.current.type == EventType.Repaint)
+				_fadeTimer += Time.deltaTime;
 			//clamp value of opacity
 			float fadeVal = Mathf.Clamp(Mathf.Lerp(_fadeStartVal, _fadeEndVal, _fadeTimer/fadeTime), -0.1f, opacity);
 			//lerp value between opacity and 1 (transparent and opaque)
@@ -105,7 +106,7 @@ public class Reticle : MonoBehaviour
 			float scaledvarXPosition =  _nativeWidth/2  -  reticleImage.width * scaledValue /2  +   heightOffsetScaled;
 			// Positions are in 1920x1080 layout units; the GUI.matrix below scales them to the
 			// screen.
-			float scaledVarYPosition =  _nativeHeight/2 - reticleImage.width * scaledValue /2 + widthOffsetScaled;
+			float scaledVarYPosition =  _nativeHeight/2 - reticleImage.height * scaledValue /2 + widthOffsetScaled;
 			
 			// Uniform scale from layout units to pixels, taken from the limiting axis chosen
 			// above.

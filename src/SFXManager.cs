@@ -27,12 +27,12 @@ public class SFXManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Play, PlayLoop, Stop, Pause, Unpause and IsPlaying dereference the lookup result directly;
-	/// only PlayOnce checks an unknown name.
+	/// A name that is not in the cue list does nothing (IsPlaying says false); only PlayOnce
+	/// reports it.
 	/// </summary>
 	public void Play(string soundName) {
 		SoundCue soundCue = LookThruList(soundName);
-		soundCue.Play();
+		if(soundCue) soundCue.Play();
 	}
 
 	public void PlayOnce(string soundName) {
@@ -48,13 +48,14 @@ public class SFXManager : MonoBehaviour {
 
 	public void PlayLoop(string soundName) {
 		SoundCue soundCue = LookThruList(soundName);
+		if(!soundCue) return;
 		soundCue.loop = true;
 		soundCue.Play();
 	}
 
 	public void Stop(string soundName) {
 		SoundCue soundCue = LookThruList(soundName);
-		soundCue.Stop();
+		if(soundCue) soundCue.Stop();
 	}
 
 	public IEnumerator FinishAndStop(string soundName) {
@@ -67,17 +68,17 @@ public class SFXManager : MonoBehaviour {
 
 	public void Pause(string soundName){
 		SoundCue soundCue = LookThruList(soundName);
-		soundCue.Pause();
+		if(soundCue) soundCue.Pause();
 	}
 
 	public void Unpause(string soundName){
 		SoundCue soundCue = LookThruList(soundName);
-		soundCue.Unpause();
+		if(soundCue) soundCue.Unpause();
 	}
 
 	public bool IsPlaying(string soundName){
 		SoundCue soundCue = LookThruList(soundName);
-		return soundCue.IsPlaying();
+		return soundCue && soundCue.IsPlaying();
 	}
 
 	/// <summary>

@@ -17,8 +17,9 @@ public class ScreenFadeInAndOut : MonoBehaviour {
 	
 	void OnGUI(){
 		// fadeDir is -1 to fade in and 1 to fade out; at 0.3 per second a full fade takes about
-		// 3.3 seconds.
-		alpha += fadeDir * fadeSpeed * Time.deltaTime;
+		// 3.3 seconds. OnGUI runs once per GUI event; alpha steps on the repaint alone.
+		if (Event.current.type == EventType.Repaint)
+			alpha += fadeDir * fadeSpeed * Time.deltaTime;
 		alpha = Mathf.Clamp01(alpha);
 		
 		Color newColor = GUI.color;

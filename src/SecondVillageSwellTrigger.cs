@@ -37,8 +37,9 @@ public class SecondVillageSwellTrigger : MonoBehaviour {
 		if(collider.gameObject.tag == "Player" && musicNotPlaying) {
 			if(!gongSwellShort.isPlaying) gongSwellShort.Play();
 			yield return new WaitForSeconds(2.5f);
-			// Checked after the 2.5 s wait, so arming during the wait still counts.
-			if(canPlayMusic) {
+			// Checked after the 2.5 s wait, so arming during the wait still counts; an earlier
+			// entry's wait may have started the music already.
+			if(canPlayMusic && musicNotPlaying) {
 				// time and loop are never assigned here and keep their defaults, 0 and false.
 				audioManager.FadeInBGM((int)bgmClip, time, volume, loop);
 				musicNotPlaying = false;

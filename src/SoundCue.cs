@@ -30,6 +30,7 @@ public class SoundCue : MonoBehaviour {
 		if(audioSource.clip == null) audioSource.clip = audioClips[0] ;
 		baseVolume = audioSource.volume;
 		currVolume = baseVolume * audioManager.volumeTypeModifier[2];
+		audioSource.volume = currVolume;
 		currClip = audioSource.clip;
 	}
 	
@@ -38,9 +39,10 @@ public class SoundCue : MonoBehaviour {
 
 		if(loop){
 			if(audioSource.clip == null) print(gameObject.name);
-			// Manual looping lets each repeat pick another clip; this only fires once time reaches
-			// the clip length.
-			if(audioSource.time >= audioSource.clip.length){	
+			// Manual looping lets each repeat pick another clip; this fires once the clip has
+			// played to its end, where the source stops and its time goes back to 0 (a paused
+			// source keeps its time; Stop ends the loop).
+			if(!audioSource.isPlaying && audioSource.time == 0){	
 				// With one clip the same one repeats; with several the loop below redraws until
 				// the clip differs from the last.
 				if(audioClips.Length > 1)//if we have more than one audio clip to choose from 
@@ -51,8 +53,7 @@ public class SoundCue : MonoBehaviour {
 			}
 		}
 		
-		// The volume is rewritten only when the product changes, so a fixed modifier leaves the
-		// source untouched.
+		// The volume is rewritten only when the product changes; Start wrote the first one.
 		if(currVolume != baseVolume * audioManager.volumeTypeModifier[2]){
 			currVolume = baseVolume * audioManager.volumeTypeModifier[2];
 			audioSource.volume = currVolume;
@@ -69,6 +70,7 @@ public class SoundCue : MonoBehaviour {
 	}
 	
 	public void Stop() {
+		loop = false;
 		if(audioSource.isPlaying) audioSource.Stop();
 	}
 	

@@ -53,8 +53,10 @@ public class SplashScreen : MonoBehaviour
 			yield return StartCoroutine(DisplaySplashScreen(screenList[screenNo]));
 		}
 		
-		// Loading starts once all screens have finished or been skipped, even if levelName is
-		// empty.
+		// Loading starts once all screens have finished or been skipped, when jumpToLevelAfterEnd
+		// is set, even if levelName is empty.
+		if(!jumpToLevelAfterEnd)
+			yield break;
 		AsyncOperation async = Application.LoadLevelAsync(levelName);
 		Debug.Log("Async Loading started, do not exit play mode until loading complete");
 		while(async.isDone == false)
@@ -100,8 +102,9 @@ public class SplashScreen : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Stretches the texture so its 16:9 layout keeps its shape on other screens; at 1280x1024 the
-	/// ratios are 0.667 and 0.948, giving an X scale of 1.42 and a Y scale of 0.70.
+	/// Shrinks the texture along one axis so its 16:9 layout keeps its shape, whole, on other
+	/// screens; at 1280x1024 the ratios are 0.667 and 0.948, giving an X scale of 1 and a Y scale
+	/// of 0.70 (on a screen wider than 16:9 the X scale shrinks instead).
 	/// </summary>
 	public void FitAspectRatio(Transform obj)
 	{
@@ -109,12 +112,12 @@ public class SplashScreen : MonoBehaviour
 		var nativeToCurrHeightRatio = Screen.height / _nativeHeight;
 		var newScaleFactor = nativeToCurrHeightRatio / nativeToCurrWidthRatio;
 		Vector3 scale = obj.localScale;
-		scale.x = newScaleFactor;
+		scale.x = Mathf.Min(newScaleFactor, 1);
 		obj.localScale = scale;
 		
 		nativeToCurrWidthRatio = nativeToCurrWidthRatio / nativeToCurrHeightRatio;
 		scale = obj.localScale;
-		scale.y = nativeToCurrWidthRatio;
+		scale.y = Mathf.Min(nativeToCurrWidthRatio, 1);
 		obj.localScale = scale;
 	}
 }

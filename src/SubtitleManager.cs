@@ -120,8 +120,8 @@ public class SubtitleManager : MonoBehaviour {
 		//do main stuff
 		if(_showSubtitle)
 		{
-			// CalculateAlpha advances the fade timer, so it must run exactly once per OnGUI pass
-			// in each branch or the fade speed changes.
+			// CalculateAlpha advances the fade timer, so it must run exactly once per OnGUI pass;
+			// ShowSubtitle ends the ending branch, so only one of the two runs.
 			_currAlphaVal = tr.CalculateAlpha();
 			float originalAlpha = _currAlphaVal;
 
@@ -133,9 +133,9 @@ public class SubtitleManager : MonoBehaviour {
 			GUI.Label(new Rect(sNDX, ((float)fontHeightOffset + sNDY), _nativeWidth, (float)fontSize), _subtitleText, _textStyle);
 
 
-			// OnGUI can run several times per frame, so adding deltaTime here can end the subtitle
-			// earlier than the duration.
-			_durationTimer += Time.deltaTime;
+			// OnGUI runs once per GUI event, so the timer counts on the repaint alone, once a frame.
+			if (Event.current.type == EventType.Repaint)
+				_durationTimer += Time.deltaTime;
 			if (_durationTimer >= _duration)
 			{
 				EndSubtitle(_fadeTime);
@@ -183,6 +183,7 @@ public class SubtitleManager : MonoBehaviour {
 			_duration = duration;
 
 		_showSubtitle = true;
+		_endingSubtitle = false;
 		_fadeTimer = 0;
 		_fadeStartVal = _currAlphaVal;
 		_fadeEndVal = 1;
@@ -213,7 +214,8 @@ public class SubtitleManager : MonoBehaviour {
 	/// value.
 	/// </summary>
 	private float CalculateAlpha(){
-		_fadeTimer += Time.deltaTime;
+		if (Event.current.type == EventType.Repaint)
+			_fadeTimer += Time.deltaTime;
 		float value = Mathf.Lerp(_fadeStartVal, _fadeEndVal, (_fadeTimer/_fadeTime));
 		return Mathf.Clamp(value, 0, 1);
 	}

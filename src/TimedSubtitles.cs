@@ -56,17 +56,17 @@ public class TimedSubtitles : MonoBehaviour
 			yield return new WaitForSeconds(delay);
 			
 			// Checked after the wait, so a skip during the wait stops any more subtitles from
-			// showing.
-			if(!playing) break;
+			// showing; the skip has ended the subtitle already.
+			if(!playing) yield break;
 			
 			SubtitleManager.GetInstance().ShowSubtitle(sub.txt, fadeTime, sub.duration);
 			
 			timeElapsed += delay;			
 		}
 		
-		// This still runs after a skip, so EndSubtitle is called a second time.
 		yield return new WaitForSeconds(lastSubDuration);
 		SubtitleManager.GetInstance().EndSubtitle(fadeTime);
+		playing = false;
 	}
 	
 	public virtual void StopSubtitles()

@@ -79,8 +79,9 @@ public class TitleScript : MonoBehaviour {
 		if (fadeIn) {
 			
 			// With 7 seconds of fade but 5 seconds before fade-out, the title reaches only about
-			// 5/7 opacity.
-			fadeTimer += Time.deltaTime;
+			// 5/7 opacity. OnGUI runs once per GUI event; the timer counts on the repaint alone.
+			if (Event.current.type == EventType.Repaint)
+				fadeTimer += Time.deltaTime;
 			
 			float alpha = Mathf.Lerp(0.0f, 1.0f, fadeTimer/fadeTime);
 
@@ -96,7 +97,8 @@ public class TitleScript : MonoBehaviour {
 		
 		if (fadeOut) {
 			
-			fadeTimer += Time.deltaTime;
+			if (Event.current.type == EventType.Repaint)
+				fadeTimer += Time.deltaTime;
 		
 	        float alpha = Mathf.Lerp(1.0f, 0.0f, fadeTimer/fadeTime);
 

@@ -102,8 +102,9 @@ public class TutorialPopup : MonoBehaviour {
 			
 			GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(sXc, sYc, 1));
 
-			//adjust alpha
-			fadeTimer += Time.deltaTime;
+			//adjust alpha (OnGUI runs once per GUI event; the timer counts on the repaint alone)
+			if (Event.current.type == EventType.Repaint)
+				fadeTimer += Time.deltaTime;
 			float val = Mathf.Clamp(Mathf.Lerp(fadeStartVal, fadeEndVal, fadeTimer / fadeTime), 0, 1);
 			Color vColor = GUI.color;
 			vColor.a = val;

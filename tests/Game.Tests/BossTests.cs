@@ -195,12 +195,14 @@ public class BossTests : GameTest
 		Assert.Equal(EnemyBossYaoStates.ES_Flight, State);
 		Assert.False(boss.active_);
 		Assert.True(boss.anim_.GetBool("Flight"));
+		Assert.True(boss.sfxManager_.IsPlaying("YaoFly"));	// its loop, past the clip's 1 s
 		GameObject.FindWithTag("Player").transform.position = new Vector3(0, 0, -134);
 		Until(EnemyBossYaoStates.ES_BattleRoar, 10);
 		Assert.True(ShieldUp);
 		Assert.True(Find<TriggeredCollisionAndParticles>("FlameWall1").active_);
 		Assert.True(boss.anim_.GetCurrentAnimatorStateInfo(0).IsName("Base.BattleRoar"));
 		Until(EnemyBossYaoStates.ES_Idle, 300);
+		Assert.False(boss.sfxManager_.IsPlaying("YaoFly"));	// the flight's end stopped the loop
 		for (int i = 0; i < 600 && State == EnemyBossYaoStates.ES_Idle; i++) Frames(1);
 		Assert.Contains(State, new[] { EnemyBossYaoStates.ES_MoveToPoint, EnemyBossYaoStates.ES_ShootFireball, EnemyBossYaoStates.ES_ShootFlameWave, EnemyBossYaoStates.ES_DashCharge });
 	}

@@ -208,12 +208,14 @@ public class EnemyTests : GameTest
 	{
 		Boot();
 		var zone = Get<EnemySpawnZone>("EnemySpawnZone");
+		Get<Globals>("Globals").sfxVolumeGlobal = 0;	// SFX muted before they come
 		PlacePlayer(new Vector3(160, 0, -10));
 		Frames(200);
 		Assert.True(zone.enabled_);
 		Assert.Equal(2, zone.enemiesAlive_);
 		var spawned = zone.GetComponentsInChildren(typeof(EnemyTarget)).Cast<EnemyTarget>().ToList();
 		Assert.Equal(2, spawned.Count);
+		Assert.All(spawned.SelectMany(t => t.GetComponentsInChildren(typeof(SoundCue)).Cast<SoundCue>()), c => Assert.Equal(0f, c.audioSource.volume));
 		Assert.All(spawned, t => Assert.Equal(new Vector3(160, 2.5f, -24), t.rootPos_));
 		Assert.Contains(output, l => l.Contains("startAudio"));
 

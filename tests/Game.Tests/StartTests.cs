@@ -44,4 +44,19 @@ public class StartTests : GameTest
 		Assert.Equal(MenuState.MS_Game, menu.GetMenuState());
 		Assert.True(Find<CharController>("Player").PlayerControlActive());
 	}
+
+	// On a 4:3 screen a splash keeps its 16:9 shape, whole; one set not to jump to the level stays.
+	[Fact]
+	public void SplashKeepsItsShapeAndStaysWhenNotToJumpOn()
+	{
+		Host.Boot(null);
+		Screen.SetResolution(1024, 768, false);
+		Find<SplashScreen>("SplashScreens").jumpToLevelAfterEnd = false;
+		Frames(2);
+		Vector3 scale = GameObject.Find("SplashLogo(Clone)").transform.localScale;
+		Assert.Equal(16f / 9f, scale.x * 1024 / (scale.y * 768), 2);
+		Assert.True(scale.x <= 1 && scale.y <= 1);
+		Frames(600);
+		Assert.Equal("Splash", Application.loadedLevelName);
+	}
 }

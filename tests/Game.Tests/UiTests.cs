@@ -64,6 +64,16 @@ public class UiTests : GameTest
 
 	bool Drawn(string what) { return GUI.Drawn.Any(d => d.Contains(what)); }
 
+	// A stray arrow lands in the named trigger box.
+	static void Stray(string box)
+	{
+		var arrow = Scenes.Obj("Arrow", GameObject.Find(box).transform.position, null, "Arrow");
+		Scenes.Add<SphereCollider>(arrow);
+		Scenes.Add<Rigidbody>(arrow).isKinematic = true;
+		Frames(2);
+		Object.Destroy(arrow);
+	}
+
 	[Fact]
 	public void MainMenuByMouseOpensOptionsWhoseSfxMuteReachesTheSoundCues()
 	{
@@ -139,6 +149,12 @@ public class UiTests : GameTest
 		Assert.Equal(MenuState.MS_Game, menu.GetMenuState());
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(1f, globals.bgmVolumeGlobal);
+		// A lowered volume comes back as it was.
+		globals.bgmVolumeGlobal = 0.5f;
+		Press("Pause");
+		Frames(20);
+		Press("Pause");
+		Assert.Equal(0.5f, globals.bgmVolumeGlobal);
 
 		Press("Pause");
 		Frames(20);
@@ -285,6 +301,9 @@ public class UiTests : GameTest
 	public void TutorialPopupShowsOnEntryAndClearsByItsControlOrAnEndBox()
 	{
 		Level1InPlay();
+		// Stray arrows in the boxes before the player use up neither the popup nor its end box.
+		Stray("ShootTutorial");
+		Stray("ShootTutorialEnd");
 		Enter("ShootTutorial", 40);
 		Assert.True(Drawn("TutShoot"));
 		Press("Fire1");
@@ -330,6 +349,15 @@ public class UiTests : GameTest
 		Assert.True(Drawn("The road climbs"));
 		Frames(100);
 		Assert.False(Drawn("The road climbs"));
+		// A line shown while the last one fades out is drawn once.
+		var subtitles = SubtitleManager.GetInstance();
+		subtitles.ShowSubtitle("First line", 1, 0);
+		Frames(30);
+		subtitles.EndSubtitle(1);
+		Frames(10);
+		subtitles.ShowSubtitle("Second line", 1, 0);
+		Frames(2);
+		Assert.Single(GUI.Drawn, d => d.Contains("Second line"));
 	}
 
 	[Fact]

@@ -27,6 +27,15 @@ namespace UnityEngine
 
 	public class GUISkin : Object { }
 
+	// The GUI event OnGUI is called for: the frame loop makes one GUI pass a frame, the one that draws.
+	public enum EventType { Repaint }
+
+	public class Event
+	{
+		public static readonly Event current = new Event();
+		public EventType type = EventType.Repaint;
+	}
+
 	public class GUITexture : Behaviour
 	{
 		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
