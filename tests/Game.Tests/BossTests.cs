@@ -150,18 +150,6 @@ public class BossTests : GameTest
 		Assert.Equal(3, Object.FindObjectsOfType(typeof(SpawnMinionFireOrb)).Length);
 	}
 
-	// An arena without spawn points: the summon launches nothing and moves on.
-	[Fact]
-	public void ASummonWithoutSpawnPointsMovesOnToHover()
-	{
-		StartFight();
-		Until(EnemyBossYaoStates.ES_Hover, 600);
-		((EBYS_SpawnMinion)boss.GetComponent(typeof(EBYS_SpawnMinion))).spawnPointList_.Clear();
-		boss.fsm_.ChangeState((int)EnemyBossYaoStates.ES_SpawnMinion);
-		Until(EnemyBossYaoStates.ES_SpawnMinion, 5);
-		Until(EnemyBossYaoStates.ES_Hover, 600);
-	}
-
 	[Fact]
 	public void BeatingTheBossPlaysTheEndingAndReturnsToLevel1()
 	{

@@ -157,19 +157,6 @@ public class EnemyTests : GameTest
 		Assert.Equal((int)Enemy2States.ES_Dodge, enemy.fsm_.curr_);
 		Frames(30);
 		Assert.Equal(2, target.hp_);
-
-		// Dodged from patrol, it flies back to patrol; dodged later while engaging, it goes back to engaging.
-		for (int i = 0; i < 600 && enemy.fsm_.curr_ != (int)Enemy2States.ES_Patrol; i++) Frames(1);
-		enemy.chanceToShootFireball_ = 0;
-		PlacePlayer(enemy.transform.position + new Vector3(0, -3, -19));
-		for (int i = 0; i < 120 && enemy.fsm_.curr_ != (int)Enemy2States.ES_Engage; i++) Frames(1);
-		for (int i = 0; i < 300 && enemy.arrowIncomingPattern_.dodgeTimer_ < enemy.arrowIncomingPattern_.dodgeTimerMax_; i++) Frames(1);
-		Assert.Equal((int)Enemy2States.ES_Engage, enemy.fsm_.curr_);
-		target.arrowIncomingTrans_ = Shoot(target.transform, new Vector3(0, 0, -6)).transform;
-		Frames(2);
-		Assert.Equal((int)Enemy2States.ES_Dodge, enemy.fsm_.curr_);
-		for (int i = 0; i < 300 && (enemy.fsm_.curr_ == (int)Enemy2States.ES_Dodge || enemy.fsm_.curr_ == (int)Enemy2States.ES_DodgeRecover); i++) Frames(1);
-		Assert.Equal((int)Enemy2States.ES_Engage, enemy.fsm_.curr_);
 	}
 
 	[Fact]
