@@ -41,7 +41,7 @@ public class EBYS_ShootFlameWave : MonoBehaviour
     /// The order is always 0, 1, 2, 3, 4, and each step comes from a time threshold; Update moves 3
     /// to 4 even after this state has exited.
     /// </summary>
-    private int flameBreathState_ = 0; // 0: haven't started yet, 1: breath started, 2: breath and flame floor started, 3: flames over but player is in the range, resets until finished
+    private int flameBreathState_ = (int)FlameWaveStates.FW_None; // 0: haven't started yet, 1: breath started, 2: breath and flame floor started, 3: flames over but player is in the range, resets until finished
     // 4 is total finish
     private Transform flameBreathTrans_;
 
@@ -91,7 +91,7 @@ public class EBYS_ShootFlameWave : MonoBehaviour
     {
         // This runs in Update and not fsmUpdate so the floor keeps burning for flameWallStayTime_
         // after the state has ended.
-        if (flameBreathState_ == 3) // this is the staying fire (for like 2 seconds) after the attack for hitting the player
+        if (flameBreathState_ == (int)FlameWaveStates.FW_FadeFlameWall) // this is the staying fire (for like 2 seconds) after the attack for hitting the player
         {
             if (fwTimer_ < flameWallStayTime_)
                 fwTimer_ += Time.deltaTime;
@@ -103,7 +103,7 @@ public class EBYS_ShootFlameWave : MonoBehaviour
                     EnableRenderers(floorBurnTrans_, false);
                     hitBox_.EnableHitBox(false);
                 }
-                flameBreathState_ = 4; // final stage in attack 1
+                flameBreathState_ = (int)FlameWaveStates.FW_End; // final stage in attack 1
             }
         }
     }
@@ -129,7 +129,7 @@ public class EBYS_ShootFlameWave : MonoBehaviour
     public void fsmStart()
     {
         fbTimer_ = 0f;
-        flameBreathState_ = 0;
+        flameBreathState_ = (int)FlameWaveStates.FW_None;
         targetLocked_ = false;
         fwTimer_ = 0f;
 
@@ -167,14 +167,14 @@ public class EBYS_ShootFlameWave : MonoBehaviour
             targetPos_ = new Vector3(bossYao_.playerTrans_.position.x, floorBurnTrans_.position.y, bossYao_.playerTrans_.position.z);
             targetLocked_ = true;
         }
-        if (flameBreathState_ == 0 && fbTimer_ > flameBreathTimeStart_)
+        if (flameBreathState_ == (int)FlameWaveStates.FW_None && fbTimer_ > flameBreathTimeStart_)
         {
-            flameBreathState_ = 1;
+            flameBreathState_ = (int)FlameWaveStates.FW_ShootFire;
             EnableParticleSystems(flameBreathTrans_, true); // enable particle systems
         }
-        else if (flameBreathState_ == 1 && fbTimer_ > flameWallCreateTime_)
+        else if (flameBreathState_ == (int)FlameWaveStates.FW_ShootFire && fbTimer_ > flameWallCreateTime_)
         {
-            flameBreathState_ = 2;
+            flameBreathState_ = (int)FlameWaveStates.FW_CreateFlameWall;
             if (floorBurnTrans_)
             {
                 EnableParticleSystems(floorBurnTrans_, true); // enable particle systems
@@ -191,14 +191,14 @@ public class EBYS_ShootFlameWave : MonoBehaviour
                 fwTimer_ = 0f;
             }
         }
-        else if (flameBreathState_ == 2 && fbTimer_ > flameBreathTimeEnd_)
+        else if (flameBreathState_ == (int)FlameWaveStates.FW_CreateFlameWall && fbTimer_ > flameBreathTimeEnd_)
         {
-            flameBreathState_ = 3;
+            flameBreathState_ = (int)FlameWaveStates.FW_FadeFlameWall;
             EnableParticleSystems(flameBreathTrans_, false); // disable particle systems
         }
 
         // During phase 1 the breath follows the player; from phase 2 on it keeps its last aim.
-        if (flameBreathState_ == 1)
+        if (flameBreathState_ == (int)FlameWaveStates.FW_ShootFire)
         {
             flameBreathTrans_.rotation = Quaternion.identity;
             flameBreathTrans_.LookAt(bossYao_.playerTrans_.position);
