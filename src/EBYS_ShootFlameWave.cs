@@ -181,11 +181,10 @@ public class EBYS_ShootFlameWave : MonoBehaviour
                 EnableRenderers(floorBurnTrans_, true);
                 floorBurnTrans_.position = targetPos_;
                 // Keeps the floor's original x tilt and turns it only so it faces the boss.
-                float temp = floorBurnTrans_.eulerAngles.x;
+                float tiltX = floorBurnTrans_.eulerAngles.x;
                 floorBurnTrans_.LookAt(transform.position);
-                float temp2 = temp;
                 Vector3 tempV = floorBurnTrans_.eulerAngles;
-                tempV.x = temp2;
+                tempV.x = tiltX;
                 floorBurnTrans_.eulerAngles = tempV;
                 hitBox_.EnableHitBox(true);
                 fwTimer_ = 0f;
