@@ -32,7 +32,7 @@ public class EBYS_Chase : MonoBehaviour
         Vector3 distance = target - transform.position;
         float distMag = distance.magnitude;
         // If the boss is exactly on the player, distMag is 0 and moveDir becomes NaN.
-        Vector3 moveDir = (Vector3)distance / distMag; // Vector with distance of 1
+        Vector3 moveDir = distance / distMag; // Vector with distance of 1
         transform.Translate(moveDir * chaseSpeed_ * Time.deltaTime, Space.World);
 
         if (distMag < attackDist_)

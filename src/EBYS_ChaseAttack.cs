@@ -56,7 +56,7 @@ public class EBYS_ChaseAttack : MonoBehaviour
         {
             Vector3 distance = destPosition_ - transform.position;
             float distMag = distance.magnitude;
-            Vector3 moveDir = (Vector3)distance / distMag; // Vector with distance of 1
+            Vector3 moveDir = distance / distMag; // Vector with distance of 1
             transform.Translate(moveDir * 5f * Time.deltaTime, Space.World);
 
             // Snapping to the target when close avoids overshooting back and forth at a fixed

@@ -31,7 +31,7 @@ public class EBYS_ChaseLand : MonoBehaviour
         float distMag = distance.magnitude;
         // At exactly the target, distMag is 0 and the division gives NaN before the snap check
         // runs.
-        Vector3 moveDir = (Vector3)distance / distMag; // Vector with distance of 1
+        Vector3 moveDir = distance / distMag; // Vector with distance of 1
         transform.Translate(moveDir * landSpeed_ * Time.deltaTime, Space.World);
 
         // Snaps to the target within closeToPointCheckDist_ so the fixed step does not overshoot.

@@ -26,7 +26,7 @@ public class EBYS_ChaseReturn : MonoBehaviour
         // Uses the hover script's stored position, so it must be set before this state is entered.
         Vector3 distance = ebys_hover.prevPosition_ - transform.position;
         float distMag = distance.magnitude;
-        Vector3 moveDir = (Vector3)distance / distMag; // Vector with distance of 1
+        Vector3 moveDir = distance / distMag; // Vector with distance of 1
         transform.Translate(moveDir * returnSpeed_ * Time.deltaTime, Space.World);
 
         if (distMag < bossYao_.closeToPointCheckDist_)
