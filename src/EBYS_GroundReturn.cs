@@ -68,7 +68,6 @@ public class EBYS_GroundReturn : MonoBehaviour
         else
         {
             Vector3 dirUnit = ebys_hover.prevPosition_ - this.transform.position;
-            float dist2 = dirUnit.magnitude;
             dirUnit.y = 0;
             dirUnit = dirUnit.normalized;
             this.transform.Translate(dirUnit * returnSpeed_ * Time.deltaTime, Space.World);

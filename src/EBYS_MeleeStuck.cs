@@ -46,7 +46,7 @@ public class EBYS_MeleeStuck : MonoBehaviour {
 	public void fsmStart ()
 	{
 		// spawn fissure
-		Transform fissure = (Transform)Instantiate (prefabFissureFX, transform.position, Quaternion.identity);
+		Instantiate (prefabFissureFX, transform.position, Quaternion.identity);
 		
 		inMecanimState_ = false;
 		bossYao_.anim_.SetBool ("IsMeleeStuck", true);
