@@ -135,9 +135,9 @@ public class EBYS_MoveToPoint : MonoBehaviour
 					}
 					else
 					{
-						var xPos = Mathf.Lerp(transform.position.y, point.y, Time.deltaTime*returnToStartYSpeed_);
+						var yPos = Mathf.Lerp(transform.position.y, point.y, Time.deltaTime*returnToStartYSpeed_);
 						Vector3 returnYPos = transform.position;
-						returnYPos.y = xPos;
+						returnYPos.y = yPos;
 						transform.position = returnYPos;
 					}
 				}
