@@ -141,21 +141,21 @@ public class EBYS_SpawnMinion : MonoBehaviour {
 
 					// Number of points to drop at random; e.g. 5 points with numSpawn_ 3 removes
 					// 2, leaving 3 distinct targets.
-					int random = spawnPointList_.Count - numSpawn_;
+					int numToDrop = spawnPointList_.Count - numSpawn_;
 
-					for(int i = 0; i < random; i ++)
+					for(int i = 0; i < numToDrop; i ++)
 						spawnList.Remove (spawnList[Random.Range(0, spawnList.Count)]);
 				
 
 					for(int i = 0; i < spawnList.Count; i ++)
 					{
-						Transform minion_ = (Transform)Instantiate (prefabSpawnMinionFireOrb_, ebys_shootFireball.fireballSpawnerTrans_.position, Quaternion.Euler(0,0,0));
-						SpawnMinionFireOrb sfo_ = (SpawnMinionFireOrb)minion_.GetComponent (typeof (SpawnMinionFireOrb));
-						sfo_.prefabMinion_ = prefabMinion_;
-						sfo_.endPt = spawnList[i];
+						Transform fireOrbTrans = (Transform)Instantiate (prefabSpawnMinionFireOrb_, ebys_shootFireball.fireballSpawnerTrans_.position, Quaternion.Euler(0,0,0));
+						SpawnMinionFireOrb fireOrb = (SpawnMinionFireOrb)fireOrbTrans.GetComponent (typeof (SpawnMinionFireOrb));
+						fireOrb.prefabMinion_ = prefabMinion_;
+						fireOrb.endPt = spawnList[i];
 						// Each orb gets a back-reference, giving it access to this state's
 						// spawnMinionList_.
-						sfo_.ebys_spawnMinion = this;
+						fireOrb.ebys_spawnMinion = this;
 					}
 				}
 			}
