@@ -34,7 +34,6 @@ public class EBYS_DeathLoop : MonoBehaviour {
 			// Only renderers with a second material take part; that slot is assumed to carry the
 			// dissolve shader.
 			if(child.renderer && child.renderer.materials.Length > 1)
-            if (child.renderer && child.renderer.materials.Length > 1)
             {
                 child.renderer.materials[1].SetFloat("_DissolveVal", 0f);
 			}
