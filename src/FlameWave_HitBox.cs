@@ -4,7 +4,7 @@ using UnityEngine;
 public class FlameWave_HitBox : MonoBehaviour {
 	
 	/// <summary>
-	/// Not read by any shown code.
+	/// Never read.
 	/// </summary>
 	private bool hitPlayer_ = false;
 	private float timer_ = 0.0f;
