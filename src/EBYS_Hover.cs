@@ -125,9 +125,9 @@ public class EBYS_Hover : MonoBehaviour
 
 			if (!movedFromPoint_)
 			{
-				int temp = Random.Range(0, 100);
+				int chance = Random.Range(0, 100);
 				// Default 70% chance to move; otherwise the next interval picks an attack.
-				if (temp < chanceToMove_)
+				if (chance < chanceToMove_)
 				{
 					// Move
 					bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_MoveToPoint);
@@ -157,20 +157,20 @@ public class EBYS_Hover : MonoBehaviour
 					if (chanceToMeleeStrike_ + chanceToDashCharge_ + chanceToChaseLand_ + chanceToSpawnMinion_ > 100)
 						Debug.Log("More than 100% chance to perform a move in hover!");
 					
-					int temp = Random.Range(0, 100);
+					int chance = Random.Range(0, 100);
 					// One roll over cumulative bands: with defaults 0-59 melee, 60-89 chase land,
 					// 90-99 dash.
-					if (temp < chanceToMeleeStrike_)
+					if (chance < chanceToMeleeStrike_)
 					{
 						// Strike Window (PCT)
 						bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_MeleeAnticipation);
 					}
-					else if (temp < chanceToMeleeStrike_ + chanceToChaseLand_)
+					else if (chance < chanceToMeleeStrike_ + chanceToChaseLand_)
 					{
 						// Chase Land
 						bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_ChaseLand);
 					}
-					else if (temp < chanceToMeleeStrike_ + chanceToChaseLand_ + chanceToSpawnMinion_)
+					else if (chance < chanceToMeleeStrike_ + chanceToChaseLand_ + chanceToSpawnMinion_)
 					{
 						// Spawn Minion
 						bossYao_.fsm_.ChangeState((int)EnemyBossYaoStates.ES_SpawnMinion);
