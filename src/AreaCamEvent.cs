@@ -40,8 +40,8 @@ public class AreaCamEvent : MonoBehaviour {
 	
 	void OnEnable() {
 	
-		// Index 1 selects the area camera, 0 returns to the default.
-		camController.SwitchCam(1);
+		// Selects the area camera; OnDisable returns to the main one.
+		camController.SwitchCam((int)CamBehaviours.area);
 		areaCamBehaviour.Init(areaCameraTrans, cameraEase, easeIn, easeOut);
 		
 		DisablePlayer(true);
@@ -53,7 +53,7 @@ public class AreaCamEvent : MonoBehaviour {
 	
 	void OnDisable() {
 		
-		camController.SwitchCam(0);
+		camController.SwitchCam((int)CamBehaviours.main);
 		
 		// Disabling restores every control, whatever state it had before.
 		DisablePlayer(false);

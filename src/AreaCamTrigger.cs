@@ -24,7 +24,7 @@ public class AreaCamTrigger : MonoBehaviour {
 	/// </summary>
 	void OnEnable() {
 		
-		camController.SwitchCam(1);
+		camController.SwitchCam((int)CamBehaviours.area);
 		areaCamBehaviour.Init(areaCameraTrans, cameraEase, easeIn, easeOut);
 		
 		if (lookTarget != null)  areaCamBehaviour.SetCameraLookTarget(lookTarget);
@@ -33,8 +33,8 @@ public class AreaCamTrigger : MonoBehaviour {
 	
 	void OnDisable() {
 		
-		// Switches back to camera 0 without restoring any player controls.
-		camController.SwitchCam(0);
+		// Switches back to the main camera without restoring any player controls.
+		camController.SwitchCam((int)CamBehaviours.main);
 
 	}
 	
