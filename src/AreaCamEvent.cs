@@ -67,22 +67,22 @@ public class AreaCamEvent : MonoBehaviour {
 		
 		//checks for a player physics motor
 		CharController charController = (CharController) FindObjectOfType(typeof(CharController));
-		CharPhysMotor touchMe = (CharPhysMotor)FindObjectOfType(typeof(CharPhysMotor));
+		CharPhysMotor charPhysMotor = (CharPhysMotor)FindObjectOfType(typeof(CharPhysMotor));
 		
-		// In the Heaven level controls are left untouched; touchMe must exist whenever
+		// In the Heaven level controls are left untouched; charPhysMotor must exist whenever
 		// charController does.
 		if (charController && Application.loadedLevelName != "Heaven")
 		{
 			if (b == blank) {
 				charController.disableShoot_ = disablePlayerShoot;
 				charController.disableDodge_ = disablePlayerDodge;
-				touchMe.disableJump_ = disablePlayerJump;
+				charPhysMotor.disableJump_ = disablePlayerJump;
 				// Move is enabled unless disablePlayerMove is set.
 				charController.PlayerControlActive(!disablePlayerMove);
 			} else {
 				charController.disableShoot_ = false;
 				charController.disableDodge_ = false;
-				touchMe.disableJump_ = false;
+				charPhysMotor.disableJump_ = false;
 				charController.PlayerControlActive(true);
 				
 			}

@@ -35,7 +35,7 @@ public class SwitchCamera : MonoBehaviour {
 		
 		//checks for a player physics motor
 		CharController charController = (CharController) FindObjectOfType(typeof(CharController));
-		CharPhysMotor touchMe = (CharPhysMotor)FindObjectOfType(typeof(CharPhysMotor));
+		CharPhysMotor charPhysMotor = (CharPhysMotor)FindObjectOfType(typeof(CharPhysMotor));
 		
 		// Heaven is skipped; a missing CharPhysMotor throws here.
 		if (charController && Application.loadedLevelName != "Heaven")
@@ -43,7 +43,7 @@ public class SwitchCamera : MonoBehaviour {
 			charController.disableShoot_ = !enablePlayerShoot;
 			charController.disableDodge_ = !enablePlayerDodge;
 			// The enable flags map to the inverted disable fields.
-			touchMe.disableJump_ = !enablePlayerJump;
+			charPhysMotor.disableJump_ = !enablePlayerJump;
 			charController.PlayerControlActive(enablePlayerMove);
 		}
 		
