@@ -63,7 +63,6 @@ public class AreaCamEvent : MonoBehaviour {
 	public void DisablePlayer(bool b) {
 		
 		// b equal to true means lock the controls set by the flags.
-		bool blank = true;
 		
 		//checks for a player physics motor
 		CharController charController = (CharController) FindObjectOfType(typeof(CharController));
@@ -73,7 +72,7 @@ public class AreaCamEvent : MonoBehaviour {
 		// charController does.
 		if (charController && Application.loadedLevelName != "Heaven")
 		{
-			if (b == blank) {
+			if (b) {
 				charController.disableShoot_ = disablePlayerShoot;
 				charController.disableDodge_ = disablePlayerDodge;
 				charPhysMotor.disableJump_ = disablePlayerJump;

@@ -67,12 +67,11 @@ public class CinematicEvent : MonoBehaviour
     /// </summary>
     public virtual void DisablePlayer(bool b)
     {
-        var val = true;
         CharController charControl = (CharController) UnityEngine.Object.FindObjectOfType(typeof(CharController));
         CharPhysMotor charPhysMotor = (CharPhysMotor) UnityEngine.Object.FindObjectOfType(typeof(CharPhysMotor));
         if (charControl)
         {
-            if (b == val)
+            if (b)
             {
                 charControl.disableShoot_ = disablePlayerShoot;
                 charControl.disableDodge_ = disablePlayerDodge;

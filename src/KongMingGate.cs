@@ -32,10 +32,9 @@ public class KongMingGate : MonoBehaviour
 	}
 	
 	public void ReadyToOpen() {
-		bool activated = true;
 		bool ready = true;
 		for(int i = 0; i < lanterns.Count; ++i) {
-			if(lanterns[i].activated != activated) {
+			if(!lanterns[i].activated) {
 				ready = false;
 			}
 		}
