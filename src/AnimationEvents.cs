@@ -114,7 +114,7 @@ public class HouyiCineControls : MonoBehaviour
 	public virtual void Start () 
 	{
 		// Needs an object tagged Player carrying CharController at start.
-		playerCharControl = ((GameObject.FindGameObjectWithTag("Player") as GameObject).
+		playerCharControl = (GameObject.FindGameObjectWithTag("Player").
 			GetComponent(typeof(CharController))as CharController);
 	}
 	
@@ -144,7 +144,7 @@ public class Event_FusangBird : MonoBehaviour
 	
 	public virtual void Start () 
 	{
-		player = (GameObject.FindGameObjectWithTag("Player")as GameObject).transform;
+		player = GameObject.FindGameObjectWithTag("Player").transform;
 		playerCharControl = ((player.GetComponent(typeof(CharController)))as CharController);
 	}
 	

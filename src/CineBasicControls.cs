@@ -10,7 +10,7 @@ public class CineBasicControls : MonoBehaviour
 	public virtual void Start () 
 	{
 		// Needs an object tagged Menu carrying CineLetterBoxes when this starts.
-		menuCine = ((GameObject.FindGameObjectWithTag("Menu")as GameObject).GetComponent(typeof(CineLetterBoxes))as CineLetterBoxes);
+		menuCine = (GameObject.FindGameObjectWithTag("Menu").GetComponent(typeof(CineLetterBoxes))as CineLetterBoxes);
 	}
 	
 	public virtual void Update () 

@@ -43,8 +43,8 @@ public class TrackCamEvent : MonoBehaviour
     {
         camController = (CameraController)
         GameObject.FindGameObjectWithTag("MainCamera").GetComponent
-            (typeof(CameraController) as Type) as CameraController;
-        areaCamBehaviour = (AreaCamera) camController.GetComponent(typeof(AreaCamera) as Type);
+            (typeof(CameraController));
+        areaCamBehaviour = (AreaCamera) camController.GetComponent(typeof(AreaCamera));
         // With no separate pivot, the camera transform itself moves along the track.
         if (!trackCamPivot) trackCamPivot = trackCamXform;
         trackTarget = GameObject.FindGameObjectWithTag("Player").transform;

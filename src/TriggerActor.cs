@@ -29,7 +29,7 @@ public class TriggerActor : MonoBehaviour
             CutsceneTrigger cutscene = (CutsceneTrigger) gObj.GetComponent(typeof(CutsceneTrigger));
             if (cutscene) { cutscene.EntryAction(); return; }
             // Remembers the trigger last entered.
-            triggerComponent = (Trigger) gObj.GetComponent(typeof(Trigger) as Type);
+            triggerComponent = (Trigger) gObj.GetComponent(typeof(Trigger));
             triggerComponent.EntryAction();
         }
     }
@@ -41,7 +41,7 @@ public class TriggerActor : MonoBehaviour
         {
             GameObject gObj = other.transform.parent.gameObject;
             // The exit goes to the trigger that owns this exit collider.
-            triggerComponent = (Trigger) gObj.GetComponent(typeof(Trigger) as Type);
+            triggerComponent = (Trigger) gObj.GetComponent(typeof(Trigger));
             triggerComponent.ExitAction();
         }
     }
