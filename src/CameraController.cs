@@ -37,7 +37,7 @@ public class CameraController : MonoBehaviour
 
 	private List<Vector3> frustumRelativeCorners_ = new List<Vector3>(4);
 	private List<Vector3> frustumCorners_ = new List<Vector3>(4);
-	private List<Vector3> p_ = new List<Vector3>(4);
+	private List<Vector3> clipHitPoints_ = new List<Vector3>(4);
 	
 	/*
 	 * First Update the current camera Behaviour (immediately after completion of it's
@@ -55,9 +55,9 @@ public class CameraController : MonoBehaviour
 		
 		xForm = this.transform;
 		StartCoroutine(SmoothCameraInterp());
-        // p_ must hold four entries before CheckClipping writes p_[i]; Start fills it here.
+        // clipHitPoints_ must hold four entries before CheckClipping writes them; Start fills it here.
         for (int i = 0; i < 4; i++)
-            p_.Add(Vector3.zero);
+            clipHitPoints_.Add(Vector3.zero);
 	}
 	
 	public virtual void Update () 
@@ -169,10 +169,10 @@ public class CameraController : MonoBehaviour
 		Transform cam = Camera.main.transform;
 		
 		Vector3 transformedToCameraSpace = (camNextPos - targetPos);
-		float direction = transformedToCameraSpace.magnitude;
+		float rayLength = transformedToCameraSpace.magnitude;
 		// The rays reach 20% beyond the next camera position so obstacles just behind it also
 		// count.
-		direction *= 1.2f;
+		rayLength *= 1.2f;
 		
 		List<RaycastHit> results = new List<RaycastHit>();
         for (int i = 0; i < 4; i++)
@@ -182,23 +182,23 @@ public class CameraController : MonoBehaviour
 
             // Puts the x&y axis into the visual forefront
             if (i == 0)
-                Debug.DrawRay(frustumCorners_[i], transformedToCameraSpace.normalized * direction, UnityEngine.Color.red);
+                Debug.DrawRay(frustumCorners_[i], transformedToCameraSpace.normalized * rayLength, UnityEngine.Color.red);
             if (i == 1)
-                Debug.DrawRay(frustumCorners_[i], transformedToCameraSpace.normalized * direction, UnityEngine.Color.blue);
+                Debug.DrawRay(frustumCorners_[i], transformedToCameraSpace.normalized * rayLength, UnityEngine.Color.blue);
             if (i == 2)
-                Debug.DrawRay(frustumCorners_[i], transformedToCameraSpace.normalized * direction, UnityEngine.Color.green);
+                Debug.DrawRay(frustumCorners_[i], transformedToCameraSpace.normalized * rayLength, UnityEngine.Color.green);
             if (i == 3)
-                Debug.DrawRay(frustumCorners_[i], transformedToCameraSpace.normalized * direction, UnityEngine.Color.gray);
+                Debug.DrawRay(frustumCorners_[i], transformedToCameraSpace.normalized * rayLength, UnityEngine.Color.gray);
 
             // Performs the raycast
             RaycastHit clippingPointHit = new RaycastHit();
             // Layer mask -4097 is every layer except layer 12.
-            Physics.Raycast(frustumCorners_[i], transformedToCameraSpace.normalized, out clippingPointHit, direction, -4097);
+            Physics.Raycast(frustumCorners_[i], transformedToCameraSpace.normalized, out clippingPointHit, rayLength, -4097);
 
             // Create a List of the results
             results.Add(clippingPointHit);
 
-            p_[i] = clippingPointHit.point;
+            clipHitPoints_[i] = clippingPointHit.point;
         }
 
         // Grab the closest point of the raycast result
