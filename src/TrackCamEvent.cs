@@ -128,14 +128,14 @@ public class TrackCamEvent : MonoBehaviour
         // Each segment between neighbouring points covers an equal share of the 0–1 range. For
         // example, with 5 points each segment covers 0.25.
         float percFrac = 1.0f / (track.m_controlPoints.Count - 1);
-        Vector3 bNormVec = pB.pos - pA.pos;
-        Vector3 trgProj = Vector3.Project(pA.vec, bNormVec);
-        Debug.DrawRay(pA.pos, bNormVec, Color.black);
+        Vector3 segmentVec = pB.pos - pA.pos;
+        Vector3 trgProj = Vector3.Project(pA.vec, segmentVec);
+        Debug.DrawRay(pA.pos, segmentVec, Color.black);
         Debug.DrawRay(pA.pos, trgProj, Color.white);
         // Segment start plus the fraction of the player's projection along the segment. For
         // example, with 5 points, index 2 and halfway along: 0.5 + 0.5×0.25 = 0.625. The
         // projection is signed, so a player behind pA moves the parameter back.
-        float f = (pA.index * percFrac) + (((Vector3.Dot(trgProj, bNormVec) / bNormVec.sqrMagnitude) * percFrac));
+        float f = (pA.index * percFrac) + (((Vector3.Dot(trgProj, segmentVec) / segmentVec.sqrMagnitude) * percFrac));
         trackCamPivot.position = track.Evaluate(f);
     }
 
