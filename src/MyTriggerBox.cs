@@ -23,8 +23,8 @@ public class MyTriggerBox : MonoBehaviour {
 	public bool debugDraw;
 	
 	//previous state
-	bool _prevBoolean;
-	bool _currBoolean;
+	bool _prevTriggered;
+	bool _currTriggered;
 	
 	public MyTriggerBox()
 	{
@@ -44,12 +44,12 @@ public class MyTriggerBox : MonoBehaviour {
 	// Update is called once per frame
 	public void Update () 
 	{
-		// After a trigger, the first Update sees true with _prevBoolean false and keeps it; the
+		// After a trigger, the first Update sees true with _prevTriggered false and keeps it; the
 		// second sees it true twice and clears it, so readers have about two frames to notice it.
-		_currBoolean = isTriggered;
-		if(_prevBoolean && _currBoolean)
+		_currTriggered = isTriggered;
+		if(_prevTriggered && _currTriggered)
 			isTriggered = false;
-		_prevBoolean = _currBoolean;
+		_prevTriggered = _currTriggered;
 	}
 	
 	/// <summary>

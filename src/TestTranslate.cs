@@ -5,7 +5,7 @@ public class TestTranslate : MonoBehaviour {
 	public Transform targetTransform;
 	Vector3 pos;
 	Vector3 hdelta;
-	Vector3 targetTransformp;
+	Vector3 targetPos;
 	public float descendFactor = 0.1f; 
 	public float hmaxspeed = 50;
 	public float hspeed = 1;
@@ -14,9 +14,9 @@ public class TestTranslate : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		pos = transform.position;
-		targetTransformp = targetTransform.position;
+		targetPos = targetTransform.position;
 
-		hdelta = targetTransformp - pos;
+		hdelta = targetPos - pos;
 		hdelta.y = 0;
 	
 	}
@@ -24,7 +24,7 @@ public class TestTranslate : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		pos.y = Mathf.Lerp (pos.y, targetTransformp.y, descendFactor);
+		pos.y = Mathf.Lerp (pos.y, targetPos.y, descendFactor);
 		hdelta = hdelta.normalized * hspeed * Time.deltaTime;
 		pos += hdelta;
 		transform.position = pos;
