@@ -23,22 +23,21 @@ public class ViewTriggerRaycast : MonoBehaviour {
 
 		RaycastHit hit;
 
-		RaycastHit[] hitsToSkip = null;
+		RaycastHit[] allHits = null;
 		var hits = new Array();
 
 		//get all hits from raycast
-		hitsToSkip = Physics.RaycastAll(transform.position, transform.forward, raycastLength);
+		allHits = Physics.RaycastAll(transform.position, transform.forward, raycastLength);
 		// RaycastAll's order is undefined: nearest first, so hits[0] is the first thing in view.
-		System.Array.Sort(hitsToSkip, (a, b) => a.distance.CompareTo(b.distance));
+		System.Array.Sort(allHits, (a, b) => a.distance.CompareTo(b.distance));
 
 		//only add hits without this tag
-		foreach(RaycastHit h in hitsToSkip)
+		foreach(RaycastHit h in allHits)
 		{
-			hit = h;
 			// Zone volumes are skipped so the camera's own enclosing trigger does not block the
 			// view check.
-			if (hit.transform.gameObject.tag != "ViewTriggerZone")
-				hits.push(hit);
+			if (h.transform.gameObject.tag != "ViewTriggerZone")
+				hits.push(h);
 		}
 
 		if (hits.length >= 1){
