@@ -40,8 +40,8 @@ public class AreaCamEvent : MonoBehaviour {
 	
 	void OnEnable() {
 	
-		// Index 1 selects the area camera, 0 returns to the default.
-		camController.SwitchCam(1);
+		// Selects the area camera; OnDisable returns to the main one.
+		camController.SwitchCam((int)CamBehaviours.area);
 		areaCamBehaviour.Init(areaCameraTrans, cameraEase, easeIn, easeOut);
 		
 		DisablePlayer(true);
@@ -53,7 +53,7 @@ public class AreaCamEvent : MonoBehaviour {
 	
 	void OnDisable() {
 		
-		camController.SwitchCam(0);
+		camController.SwitchCam((int)CamBehaviours.main);
 		
 		// Disabling restores every control, whatever state it had before.
 		DisablePlayer(false);
@@ -63,26 +63,25 @@ public class AreaCamEvent : MonoBehaviour {
 	public void DisablePlayer(bool b) {
 		
 		// b equal to true means lock the controls set by the flags.
-		bool blank = true;
 		
 		//checks for a player physics motor
 		CharController charController = (CharController) FindObjectOfType(typeof(CharController));
-		CharPhysMotor touchMe = (CharPhysMotor)FindObjectOfType(typeof(CharPhysMotor));
+		CharPhysMotor charPhysMotor = (CharPhysMotor)FindObjectOfType(typeof(CharPhysMotor));
 		
-		// In the Heaven level controls are left untouched; touchMe must exist whenever
+		// In the Heaven level controls are left untouched; charPhysMotor must exist whenever
 		// charController does.
 		if (charController && Application.loadedLevelName != "Heaven")
 		{
-			if (b == blank) {
+			if (b) {
 				charController.disableShoot_ = disablePlayerShoot;
 				charController.disableDodge_ = disablePlayerDodge;
-				touchMe.disableJump_ = disablePlayerJump;
+				charPhysMotor.disableJump_ = disablePlayerJump;
 				// Move is enabled unless disablePlayerMove is set.
 				charController.PlayerControlActive(!disablePlayerMove);
 			} else {
 				charController.disableShoot_ = false;
 				charController.disableDodge_ = false;
-				touchMe.disableJump_ = false;
+				charPhysMotor.disableJump_ = false;
 				charController.PlayerControlActive(true);
 				
 			}
