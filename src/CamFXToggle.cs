@@ -35,7 +35,7 @@ public class CamFXToggle : MonoBehaviour {
 	/// </summary>
 	public bool KeyPress (string s)
 	{
-		return (Input.GetKeyUp(s) ? true : false);
+		return Input.GetKeyUp(s);
 	}
 	
 	public void ToggleComponent (MonoBehaviour c)
