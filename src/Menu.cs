@@ -133,13 +133,12 @@ public class Menu : MonoBehaviour
 	public virtual void Awake () {
 		// Awake runs before Start and before any SetMenuState call, so pauseScript_ is in place
 		// when OnGUI first reads it.
-		pauseScript_ = (PauseScript)this.GetComponent("PauseScript") as PauseScript;
+		pauseScript_ = this.GetComponent("PauseScript") as PauseScript;
 	}
 	
 	// Use this for initialization
 	public virtual void Start () {
 		
-		bool firstTime = true; // used to check if it is the first time load up
 		currToolTip = "StartButton";
 		prevToolTip = currToolTip;
 		
@@ -176,10 +175,10 @@ public class Menu : MonoBehaviour
 			conPausedToolTipArray.Push(button.toolTip);
 		}
 		
-		GameObject pObj = (GameObject.FindWithTag("Player"));
+		GameObject pObj = GameObject.FindWithTag("Player");
 		// Start expects objects tagged Player and Globals and one named AudioManager. Player
 		// control stays off until the menu decides on the startup path.
-		playerController_ = ( CharController )pObj.GetComponent( "CharController" ) as CharController;
+		playerController_ = pObj.GetComponent( "CharController" ) as CharController;
 		playerController_.PlayerControlActive(false);
 		
 		GameObject globalObj = GameObject.FindWithTag("Globals");
@@ -197,7 +196,7 @@ public class Menu : MonoBehaviour
 			// The main menu is shown only while SaveSystem reports a first startup, and that flag
 			// is cleared here. Any later Start that begins in MS_MainMenu hides the menu camera
 			// and goes straight into play.
-			if (SaveSystem.current.firstTimeStartup == firstTime) {
+			if (SaveSystem.current.firstTimeStartup) {
 				SaveSystem.current.firstTimeStartup = false;
 			
 				Screen.showCursor = true;
