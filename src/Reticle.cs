@@ -97,22 +97,22 @@ public class Reticle : MonoBehaviour
 			float heightOffset = Mathf.Ceil((Screen.height - nativeDisplayHeight)/2);
 			float widthOffset = Mathf.Ceil((Screen.width - nativeDisplayWidth)/2);
 			
-			float widthOffsetScaled = Mathf.Floor(heightOffset/nativeToCurrHeightRatio);
-			// In the 1920x1200 example widthOffsetScaled is 60 and ends up added to the Y
+			float heightOffsetScaled = Mathf.Floor(heightOffset/nativeToCurrHeightRatio);
+			// In the 1920x1200 example heightOffsetScaled is 60 and is added to the Y
 			// position, moving the reticle down into the centre of the taller screen.
-			float heightOffsetScaled = Mathf.Floor(widthOffset/nativeToCurrWidthRatio);
+			float widthOffsetScaled = Mathf.Floor(widthOffset/nativeToCurrWidthRatio);
 			//------------
 			
-			float scaledvarXPosition =  _nativeWidth/2  -  reticleImage.width * scaledValue /2  +   heightOffsetScaled;
+			float scaledXPosition =  _nativeWidth/2  -  reticleImage.width * scaledValue /2  +   widthOffsetScaled;
 			// Positions are in 1920x1080 layout units; the GUI.matrix below scales them to the
 			// screen.
-			float scaledVarYPosition =  _nativeHeight/2 - reticleImage.height * scaledValue /2 + widthOffsetScaled;
+			float scaledYPosition =  _nativeHeight/2 - reticleImage.height * scaledValue /2 + heightOffsetScaled;
 			
 			// Uniform scale from layout units to pixels, taken from the limiting axis chosen
 			// above.
 			GUI.matrix = Matrix4x4.TRS(new Vector3(0,0,0), Quaternion.identity, new Vector3(nativeToCurrWidthRatio,nativeToCurrHeightRatio,1));
 			
-			GUI.DrawTexture( new Rect(scaledvarXPosition,scaledVarYPosition, reticleImage.width * scaledValue, reticleImage.height * scaledValue), reticleImage,ScaleMode.StretchToFill, true);
+			GUI.DrawTexture( new Rect(scaledXPosition,scaledYPosition, reticleImage.width * scaledValue, reticleImage.height * scaledValue), reticleImage,ScaleMode.StretchToFill, true);
 			
 			if(GUI.color.a < 0)
 				_updateReticle = false;
