@@ -16,8 +16,8 @@ public class TutorialScreen : MonoBehaviour
 	float height_ratio = 9;
 	
 	float dodgeTimer_ = -1;
-	float dodgeTimerMax_ = 0.01f;
-	float dodgeTimerMax2_ = 0.5f;
+	float dodgeDelayTimerMax_ = 0.01f;
+	float dodgeShownTimerMax_ = 0.5f;
 	
 	/// <summary>
 	/// A fixed step is used because Time.deltaTime is 0 while timeScale is 0 during the dodge
@@ -53,7 +53,7 @@ public class TutorialScreen : MonoBehaviour
 			if (dodgeTimer_ < 0)
 			{
 				// After the delay, TriggerOn moves to the dodge state and pauses time.
-				dodgeTimer_ = dodgeTimerMax2_;
+				dodgeTimer_ = dodgeShownTimerMax_;
 				TriggerOn();
 			}
 		}
@@ -118,7 +118,7 @@ public class TutorialScreen : MonoBehaviour
 	public void DodgeTutorial ()
 	{
 		ts_ = TutorialState.TTS_ShootComplete;
-		dodgeTimer_ = dodgeTimerMax_;
+		dodgeTimer_ = dodgeDelayTimerMax_;
 		TriggerOn();
 	}
 	
