@@ -43,7 +43,7 @@ public class TutorialPopup : MonoBehaviour {
 		for(int i = 0; i < 7; i++)
 			tutorialBooleansArray[i] = true;
 
-		tutorialBooleansArray[0] = false;
+		tutorialBooleansArray[(int)TutorialType.NoTutorial] = false;
 
 		audioSource = gameObject.GetComponent(typeof(AudioSource)) as AudioSource;
 	}
@@ -53,24 +53,24 @@ public class TutorialPopup : MonoBehaviour {
 		// Each control clears its flag the moment it is used, which makes OnGUI fade the popup
 		// out.
 		if (Input.GetButtonDown("Fire1")){
-			tutorialBooleansArray[4] = false;
+			tutorialBooleansArray[(int)TutorialType.ShootTutorial] = false;
 		}
 		if (Input.GetButtonDown("Dodge")){
-			tutorialBooleansArray[3] = false;
+			tutorialBooleansArray[(int)TutorialType.DodgeTutorial] = false;
 		}
 		if (Input.GetAxis("Horizontal") != 0 || Input.GetAxis("Vertical") != 0){
-			tutorialBooleansArray[2] = false;
+			tutorialBooleansArray[(int)TutorialType.MovementTutorial] = false;
 		}
 		if (Input.GetAxis("Mouse X") != 0 || Input.GetAxis("Mouse Y") != 0){
-			tutorialBooleansArray[1] = false;
+			tutorialBooleansArray[(int)TutorialType.CameraTutorial] = false;
 		}
 		if (Input.GetButtonDown("Jump"))
 		{
-			tutorialBooleansArray[6] = false;
+			tutorialBooleansArray[(int)TutorialType.JumpTutorial] = false;
 		}
 		if (Input.GetButtonDown("Fire2"))
 		{
-			tutorialBooleansArray[5] = false;
+			tutorialBooleansArray[(int)TutorialType.InteractTutorial] = false;
 		}
 	}
 
