@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Volume follows the manager's category modifier at index 2 times the source's starting volume.
+/// Volume follows the manager's SFX modifier times the source's starting volume.
 /// </summary>
 [RequireComponent(typeof(AudioSource))]
 public class SoundCue : MonoBehaviour {
@@ -29,7 +29,7 @@ public class SoundCue : MonoBehaviour {
 		// An empty clip list throws here when the source has no clip assigned.
 		if(audioSource.clip == null) audioSource.clip = audioClips[0] ;
 		baseVolume = audioSource.volume;
-		currVolume = baseVolume * audioManager.volumeTypeModifier[2];
+		currVolume = baseVolume * audioManager.volumeTypeModifier[(int)VolumeType.SFX];
 		audioSource.volume = currVolume;
 		currClip = audioSource.clip;
 	}
@@ -54,8 +54,8 @@ public class SoundCue : MonoBehaviour {
 		}
 		
 		// The volume is rewritten only when the product changes; Start wrote the first one.
-		if(currVolume != baseVolume * audioManager.volumeTypeModifier[2]){
-			currVolume = baseVolume * audioManager.volumeTypeModifier[2];
+		if(currVolume != baseVolume * audioManager.volumeTypeModifier[(int)VolumeType.SFX]){
+			currVolume = baseVolume * audioManager.volumeTypeModifier[(int)VolumeType.SFX];
 			audioSource.volume = currVolume;
 		}
 	}
