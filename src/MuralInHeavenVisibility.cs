@@ -15,7 +15,7 @@ public class MuralInHeavenVisibility : MonoBehaviour
 	public virtual void Awake()
 	{
 		// The dissolve starts at 0 so the mural stays hidden until the save data says otherwise.
-		renderer_ = (ClothRenderer)((Transform)transform).GetComponent(typeof(ClothRenderer));
+		renderer_ = (ClothRenderer)transform.GetComponent(typeof(ClothRenderer));
 		if(renderer_) renderer_.material.SetFloat("_DissolveVal", 0);
 		
 		// Both coroutines wait for SaveSystem.current; the unlock check starts first so it sets
@@ -42,7 +42,7 @@ public class MuralInHeavenVisibility : MonoBehaviour
 	{		
 		while(SaveSystem.current == null) yield return null;
 		
-		renderer_ = (ClothRenderer)((Transform)transform).GetComponent(typeof(ClothRenderer));
+		renderer_ = (ClothRenderer)transform.GetComponent(typeof(ClothRenderer));
 		if(renderer_) renderer_.material.SetFloat("_DissolveVal", visibility_);
 	}
 	

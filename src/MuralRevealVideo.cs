@@ -21,7 +21,7 @@ public class MuralRevealVideo : MonoBehaviour
 	public virtual void Start()
 	{
 		// movieTex is read even if renderer_ is null, so a MeshRenderer is needed.
-		renderer_ = (MeshRenderer)((Transform)transform).GetComponent(typeof(MeshRenderer));
+		renderer_ = (MeshRenderer)transform.GetComponent(typeof(MeshRenderer));
 		if(renderer_) renderer_.material.SetFloat("_DissolveVal", 0);
 		
 		movieTex = renderer_.material.mainTexture as MovieTexture;

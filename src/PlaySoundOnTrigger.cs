@@ -22,7 +22,7 @@ public class PlaySoundOnTrigger : MonoBehaviour {
 			// Without repeat, the first player entry disables every later play.
 			if(!repeat) _canPlay = false;
 			for (int x=0; x<audioSourceList.Length; x++) {
-				AudioSource a = audioSourceList[x] as AudioSource;
+				AudioSource a = audioSourceList[x];
 				// Sources that are already playing are skipped rather than restarted.
 				if (!a.isPlaying) a.Play();
 			}
