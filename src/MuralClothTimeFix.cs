@@ -15,13 +15,12 @@ public class MuralClothTimeFix : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		bool enabled = true;
 		if(icloth != null)
 		{
-			if(Time.timeScale == 0 && icloth.enabled == enabled)
+			if(Time.timeScale == 0 && icloth.enabled)
 				icloth.enabled = false;
 			
-			else if(Time.timeScale != 0 && icloth.enabled == !enabled)
+			else if(Time.timeScale != 0 && !icloth.enabled)
 				icloth.enabled = true;
 		}
 	}
