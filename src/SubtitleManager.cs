@@ -79,8 +79,6 @@ public class SubtitleManager : MonoBehaviour {
 	}
 
 	void OnGUI(){
-		SubtitleManager tr = this;
-
 		//calcs
 		float r_w = _nativeHeight / _nativeWidth;
 		// Comparing height/width ratios picks the limiting axis so the 1920x1080 layout keeps its
@@ -115,22 +113,21 @@ public class SubtitleManager : MonoBehaviour {
 		GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(sX, sY, 1));
 
 		//test stuff
-		_textStyle.fontSize = (int)(fontSize);
+		_textStyle.fontSize = fontSize;
 
 		//do main stuff
 		if(_showSubtitle)
 		{
 			// CalculateAlpha advances the fade timer, so it must run exactly once per OnGUI pass;
 			// ShowSubtitle ends the ending branch, so only one of the two runs.
-			_currAlphaVal = tr.CalculateAlpha();
-			float originalAlpha = _currAlphaVal;
+			_currAlphaVal = CalculateAlpha();
 
 			Color color = GUI.color;
-			color.a = originalAlpha;
+			color.a = _currAlphaVal;
 			GUI.color = color;
 
-			GUI.DrawTexture(new Rect(sNDX, _nativeHeight-newGradientHeight + sNDY, (_nativeWidth), (float)newGradientHeight), gradientImage, ScaleMode.StretchToFill, true);
-			GUI.Label(new Rect(sNDX, ((float)fontHeightOffset + sNDY), _nativeWidth, (float)fontSize), _subtitleText, _textStyle);
+			GUI.DrawTexture(new Rect(sNDX, _nativeHeight-newGradientHeight + sNDY, _nativeWidth, newGradientHeight), gradientImage, ScaleMode.StretchToFill, true);
+			GUI.Label(new Rect(sNDX, fontHeightOffset + sNDY, _nativeWidth, fontSize), _subtitleText, _textStyle);
 
 
 			// OnGUI runs once per GUI event, so the timer counts on the repaint alone, once a frame.
@@ -144,23 +141,21 @@ public class SubtitleManager : MonoBehaviour {
 
 		if(_endingSubtitle)
 		{
-			_currAlphaVal = tr.CalculateAlpha();
-			float originalAlpha = _currAlphaVal;
+			_currAlphaVal = CalculateAlpha();
 			
 			Color color = GUI.color;
-			color.a = originalAlpha;
+			color.a = _currAlphaVal;
 			GUI.color = color;
 
-			GUI.DrawTexture(new Rect(sNDX, _nativeHeight-newGradientHeight + sNDY, _nativeWidth, (float)newGradientHeight), gradientImage, ScaleMode.StretchToFill, true);
-			GUI.Label(new Rect(sNDX, ((float)fontHeightOffset + sNDY), _nativeWidth, (float)fontSize), _subtitleText, _textStyle);
+			GUI.DrawTexture(new Rect(sNDX, _nativeHeight-newGradientHeight + sNDY, _nativeWidth, newGradientHeight), gradientImage, ScaleMode.StretchToFill, true);
+			GUI.Label(new Rect(sNDX, fontHeightOffset + sNDY, _nativeWidth, fontSize), _subtitleText, _textStyle);
 
 			// Once fully faded, stop drawing; the text and gradient stay loaded for the next
 			// ShowSubtitle.
 			if (GUI.color.a <= 0)
 			{
-				float alphaVal = 0;
 				Color vColor = GUI.color;
-				vColor.a = alphaVal;
+				vColor.a = 0;
 				GUI.color = vColor;
 				_endingSubtitle = false;
             }
