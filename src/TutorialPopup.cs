@@ -142,12 +142,11 @@ public class TutorialPopup : MonoBehaviour {
 			GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(sX, sY, 1));
 
 			//do main drawing
-			GUI.Label(new Rect(sNDX+sWc, (float)heightOffset + sNDY, tutImgToShow.width, tutImgToShow.height), tutImgToShow);
+			GUI.Label(new Rect(sNDX+sWc, heightOffset + sNDY, tutImgToShow.width, tutImgToShow.height), tutImgToShow);
 
 		} else{
-			float val = 0;
 			Color vColor = GUI.color;
-			vColor.a = val;
+			vColor.a = 0;
 			GUI.color = vColor;
 			
 			tutorialToShow = 0;
@@ -201,9 +200,8 @@ public class TutorialPopup : MonoBehaviour {
 		} else{
 			tutImgToShow = null;
 			
-			float val = 0;
 			Color vColor = GUI.color;
-			vColor.a = val;
+			vColor.a = 0;
 			GUI.color = vColor;
 			
 			tutorialToShow = 0;
