@@ -89,7 +89,6 @@ public class AspectRatioLetterBoxes : MonoBehaviour {
 	/// </summary>
 	public virtual IEnumerator LetterBoxTranslate (float start, float end, float length) {
 		float move = 0;
-		move = 0;
 		while (move <= 1) {
 			letterbox_offset = Mathf.Lerp (start, end, move);
 			yield return null;

@@ -74,9 +74,9 @@ public class CineLetterBoxes : MonoBehaviour {
 
 		GUI.matrix = Matrix4x4.TRS (new Vector3 (0.0f, 0.0f, 0.0f), Quaternion.identity, new Vector3 (width_scale, height_scale, 1.0f));
 
-		Color x = GUI.color;
-		x.a = 1;
-		GUI.color = x;
+		Color guiColor = GUI.color;
+		guiColor.a = 1;
+		GUI.color = guiColor;
 		// The top bar rests fully above the picture at offset 0 and slides down by
 		// cine_letterbox_offset; pixel_offset adds a 10-unit margin.
 		GUI.Label(new Rect(scaled_letterbox_width+0, scaled_letterbox_height-pixel_offset-cineLetterBoxTexture.height+cine_letterbox_offset, cineLetterBoxTexture.width, cineLetterBoxTexture.height), new GUIContent(cineLetterBoxTexture, ""));
@@ -94,7 +94,6 @@ public class CineLetterBoxes : MonoBehaviour {
 	/// </summary>
 	private IEnumerator CineLetterBoxTranslaterHelper (float start, float end, float length) {
 		float move = 0;
-		move = 0;
 		while (move <= 1) {
 			cine_letterbox_offset = Mathf.Lerp (start, end, move);
 			yield return null;
