@@ -44,8 +44,8 @@ public class PauseScript : MonoBehaviour
 		menu_ = (Menu)GetComponent("Menu");
 
 		// Get the Globals script and assign so at to read the control settings.
-		GameObject glboalsObject = GameObject.FindWithTag("Globals");
-		globals_ = (Globals) glboalsObject.GetComponent(typeof(Globals));
+		GameObject globalsObject = GameObject.FindWithTag("Globals");
+		globals_ = (Globals) globalsObject.GetComponent(typeof(Globals));
 	}
 	
 	// Update is called once per frame
