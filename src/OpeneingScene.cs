@@ -86,7 +86,7 @@ public class OpeneingScene : MonoBehaviour {
 		
 		if (fadeOut) {
 			
-			// fadeOut is never set in the code shown, so only the fade-in branch runs.
+			// fadeOut is never set, so only the fade-in branch runs.
 			if (Event.current.type == EventType.Repaint)
 				fadeTimer += Time.deltaTime;
 			
