@@ -51,9 +51,9 @@ public class Projectile_Enemy : MonoBehaviour
         enemyTarget_.incomingHitToPlayer_ = true;
         startPos_ = transform.position;
         startAttackPos_ = playerTrans_.position;
-        // Turns off collisions between layers 10 and 9 for the whole scene, not only this object,
-        // and the change is never undone.
-        Physics.IgnoreLayerCollision(10, 9, true);
+        // Turns off collisions between the enemy and player projectile layers for the whole scene,
+        // not only this object, and the change is never undone.
+        Physics.IgnoreLayerCollision((int)GameLayers.PROJECTILEENEMY, (int)GameLayers.PROJECTILEPLAYER, true);
     }
 
     public virtual void Update()
@@ -65,16 +65,16 @@ public class Projectile_Enemy : MonoBehaviour
         }
         else
         {
-            // Player FSM states 5 and 6 stop homing. Once dodged_ is set, the fireball flies
-            // straight for the rest of its life, even after the player leaves those states.
-            if ((playerController_.fsm_.curr_ != 5) && (playerController_.fsm_.curr_ != 6) &&
+            // The player's dodge and flinch states stop homing. Once dodged_ is set, the fireball
+            // flies straight for the rest of its life, even after the player leaves those states.
+            if ((playerController_.fsm_.curr_ != (int)PlayerStates.PS_Dodge) && (playerController_.fsm_.curr_ != (int)PlayerStates.PS_Flinch) &&
                 !dodged_)
             {
                 HomeTowardsPlayer(playerTrans_.position);
             }
             else
             {
-                if ((playerController_.fsm_.curr_ == 5) || (playerController_.fsm_.curr_ == 6) ||
+                if ((playerController_.fsm_.curr_ == (int)PlayerStates.PS_Dodge) || (playerController_.fsm_.curr_ == (int)PlayerStates.PS_Flinch) ||
                     dodged_)
                 {
                     // Flies along the line from the launch point to where the player stood at
