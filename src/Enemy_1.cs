@@ -492,8 +492,6 @@ public class Enemy_1 : MonoBehaviour {
 		playerPos_.y += playerController_.playerHeight_;
 		
 		// Direction
-		Vector3 dir = (playerPos_ - this.transform.position).normalized;
-		
 		Vector3 lookVector = playerPos_ - this.transform.position;
 		
 		// FEATURE: Can look up and down

@@ -287,7 +287,6 @@ public class Enemy_2 : MonoBehaviour
         Vector3 playerPos_ = playerTrans_.position;
         playerPos_.y += playerController_.playerHeight_;
 
-        Vector3 targetDirection = (playerPos_ - transform.position).normalized;
         Vector3 dir = playerPos_ - transform.position;
         Quaternion targetRotation = Quaternion.LookRotation(dir, transform.up);
         transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, Time.deltaTime * engageSpeed_);
@@ -526,7 +525,7 @@ public class Enemy_2 : MonoBehaviour
 
         // Safety limit: however the charge goes, it returns after attackReturnTimerMax_ (1 s) of
         // active charging.
-        if (attackReturnTimer_ >= (attackReturnTimerMax_ / 1f))
+        if (attackReturnTimer_ >= attackReturnTimerMax_)
             fsm_.ChangeState((int)Enemy2States.ES_AttackReturn);
     }
 
@@ -577,8 +576,7 @@ public class Enemy_2 : MonoBehaviour
                 fsm_.ChangeState((int)Enemy2States.ES_Disengage);
 
             attackInterpTimer_ += Time.deltaTime * 2f;
-            Vector3 dir = direction;
-            Quaternion targetRotation = Quaternion.LookRotation(dir, transform.up);
+            Quaternion targetRotation = Quaternion.LookRotation(direction, transform.up);
             transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, attackInterpTimer_);
 
             // Keeps only the yaw so the body stays upright while flying back.
@@ -998,7 +996,7 @@ public class Enemy_2 : MonoBehaviour
 
             if (attackPattern_.prefabHammerGroundImpact_ != null)
             {
-                Transform hammerImpact = Instantiate(attackPattern_.prefabHammerGroundImpact_, transform.position, Quaternion.Euler(0f, 0f, 0f)) as Transform;
+                Instantiate(attackPattern_.prefabHammerGroundImpact_, transform.position, Quaternion.Euler(0f, 0f, 0f));
             }
         }
 
