@@ -418,13 +418,13 @@ public class Enemy_1 : MonoBehaviour {
 	/// </summary>
 	public virtual void PatrolUpdate() {
 		// Player position
-		Vector3 playerPos_ = playerTrans_.position;
-		playerPos_.y += playerController_.playerHeight_;
+		Vector3 playerPos = playerTrans_.position;
+		playerPos.y += playerController_.playerHeight_;
 		bool ignoreEngageCheckCollWithWall = false;
 		
 		RaycastHit hit = new RaycastHit();
 		
-		Vector3 engagePos = playerPos_ - this.transform.position;
+		Vector3 engagePos = playerPos - this.transform.position;
 		// FIX: if setting is exactly 0, it will hit everything
 		if(engageDist_ > float.Epsilon)
 			Physics.Raycast(this.transform.position, engagePos, out hit, engageDist_, 9);
@@ -488,11 +488,11 @@ public class Enemy_1 : MonoBehaviour {
 	/// </summary>
 	public virtual void EngageUpdate() {
 		// Player position
-		Vector3 playerPos_ = playerTrans_.position;
-		playerPos_.y += playerController_.playerHeight_;
+		Vector3 playerPos = playerTrans_.position;
+		playerPos.y += playerController_.playerHeight_;
 		
 		// Direction
-		Vector3 lookVector = playerPos_ - this.transform.position;
+		Vector3 lookVector = playerPos - this.transform.position;
 		
 		// FEATURE: Can look up and down
 		Quaternion wantedRotation = Quaternion.LookRotation(lookVector, this.transform.up);
@@ -530,7 +530,7 @@ public class Enemy_1 : MonoBehaviour {
 		
 		RaycastHit hit = new RaycastHit();
 		
-		Vector3 engagePos = playerPos_ - this.transform.position;
+		Vector3 engagePos = playerPos - this.transform.position;
 		// FIX: if setting is exactly 0, it will hit everything
 		if(engageDist_ > float.Epsilon)
 			Physics.Raycast(this.transform.position, engagePos, out hit, engageDist_, 9);
@@ -540,7 +540,7 @@ public class Enemy_1 : MonoBehaviour {
 		if(hit.collider && hit.collider.tag != "CollisionPlayerOnly" && hit.collider.tag != "Player")
 			ignoreEngageCheckCollWithWall = true;
 		
-		float playerDist = (playerPos_ - this.transform.position).magnitude;
+		float playerDist = (playerPos - this.transform.position).magnitude;
 		// rootDist measures how far the enemy has been drawn from EnemyTarget's root point; going
 		// beyond maxDistFromRoot_ ends the chase.
 		float rootDist = (enemyTarget_.rootPos_ - this.transform.position).magnitude;

@@ -225,16 +225,16 @@ public class Enemy_2 : MonoBehaviour
             playerController_ = player.GetComponent("CharController") as CharController;
         }
 
-        Vector3 playerPos_ = playerTrans_.position;
-        playerPos_.y += playerController_.playerHeight_;
+        Vector3 playerPos = playerTrans_.position;
+        playerPos.y += playerController_.playerHeight_;
         bool blocked = false;
 
         RaycastHit hit = new RaycastHit();
-        Vector3 direction = playerPos_ - transform.position;
+        Vector3 direction = playerPos - transform.position;
         // With engageDist_ at zero no linecast runs, the hit stays empty and the view counts as
         // clear; the distance check below then never passes.
         if (engageDist_ > float.Epsilon)
-            Physics.Linecast(transform.position, playerPos_, out hit);
+            Physics.Linecast(transform.position, playerPos, out hit);
 
         // Only colliders tagged other than Player or CollisionPlayerOnly block the line of sight.
         if (hit.collider != null)
@@ -284,10 +284,10 @@ public class Enemy_2 : MonoBehaviour
 
     public virtual void EngageUpdate()
     {
-        Vector3 playerPos_ = playerTrans_.position;
-        playerPos_.y += playerController_.playerHeight_;
+        Vector3 playerPos = playerTrans_.position;
+        playerPos.y += playerController_.playerHeight_;
 
-        Vector3 dir = playerPos_ - transform.position;
+        Vector3 dir = playerPos - transform.position;
         Quaternion targetRotation = Quaternion.LookRotation(dir, transform.up);
         transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, Time.deltaTime * engageSpeed_);
 
@@ -313,16 +313,16 @@ public class Enemy_2 : MonoBehaviour
 
         bool blocked = false;
         RaycastHit hit = new RaycastHit();
-        Vector3 direction = playerPos_ - transform.position;
+        Vector3 direction = playerPos - transform.position;
         if (engageDist_ > float.Epsilon)
-            Physics.Linecast(transform.position, playerPos_, out hit);
+            Physics.Linecast(transform.position, playerPos, out hit);
 
         if (hit.collider != null)
             if (hit.collider.tag != "CollisionPlayerOnly" && hit.collider.tag != "Player")
                 blocked = true;
 
-        float playerDist = (playerPos_ - transform.position).magnitude;
-        float targetDist = (enemyTarget_.rootPos_ - transform.position).magnitude;
+        float playerDist = (playerPos - transform.position).magnitude;
+        float rootDist = (enemyTarget_.rootPos_ - transform.position).magnitude;
         // attackDistHelper_ begins at shootDist_. At that range one roll decides: below
         // chanceToShootFireball_ it shoots, otherwise the range drops to attackDist_ and the enemy
         // keeps closing in until a charge. With the default of 100 the roll (0..99) always picks
@@ -357,7 +357,7 @@ public class Enemy_2 : MonoBehaviour
 
         }
         else
-            if (playerDist > disengageDist_ || targetDist > enemyTarget_.maxDistFromRoot_)
+            if (playerDist > disengageDist_ || rootDist > enemyTarget_.maxDistFromRoot_)
                 fsm_.ChangeState((int)Enemy2States.ES_Disengage);
     }
 
