@@ -130,21 +130,21 @@ public class PatrolWander : MonoBehaviour
 	/// position at Start.
 	/// </summary>
 	public virtual void GetStartPos() {
-		var foundSpline = false;
+		var foundWanderRoot = false;
 		var parentTransform = transform.parent;
 		if ( parentTransform ) {
 			foreach(Transform child in parentTransform)
 			{
 				if(child != null && child.name == "WanderRoot") {
-					wanderRootTrans_ = child as Transform;
+					wanderRootTrans_ = child;
 					startPos_ = wanderRootTrans_.position;
-					foundSpline = true;
+					foundWanderRoot = true;
 					break;
 				}
 			}			
 		}
 		
-		if( !foundSpline ) startPos_ = transform.position;
+		if( !foundWanderRoot ) startPos_ = transform.position;
 	}
 
 	public virtual void Activate(bool active)
