@@ -18,3 +18,16 @@ public class Falling : MonoBehaviour
         transform.position = pos;
 	}
 }
+
+public class falling : MonoBehaviour {
+	
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
