@@ -1,5 +1,5 @@
 /// <summary>
-/// Layer numbers of the projectiles; Projectile_Enemy calls IgnoreLayerCollision(10, 9) with its own layer first.
+/// Layer numbers of the projectiles; Projectile_Enemy ignores collisions between the two, its own layer first.
 /// </summary>
 public enum GameLayers : int
 {
