@@ -243,9 +243,9 @@ public class CharController : MonoBehaviour {
 		
 		if(targetIndicator_)
 		{
-			// State 3 is aiming, so the target indicator only shows while the bow is drawn and a
+			// PS_Shooting is aiming, so the target indicator only shows while the bow is drawn and a
 			// target is currently chosen.
-			if(currEnemyFound_ && currEnemyTrans_ && fsm_.curr_ == 3)
+			if(currEnemyFound_ && currEnemyTrans_ && fsm_.curr_ == (int)PlayerStates.PS_Shooting)
 				targetIndicator_.Enable(true, currEnemyTrans_);
 			else
 				targetIndicator_.Enable(false, currEnemyTrans_);
@@ -289,7 +289,7 @@ public class CharController : MonoBehaviour {
 	{
 		
 		//check the condition first
-		if(fsm_.curr_ == 5 
+		if(fsm_.curr_ == (int)PlayerStates.PS_Dodge 
 			|| anim_.GetCurrentAnimatorStateInfo(0).IsName("Base.DodgeRoll")
 			|| anim_.GetCurrentAnimatorStateInfo(0).IsName("Base.Interact"))
 			return;
@@ -332,7 +332,7 @@ public class CharController : MonoBehaviour {
 			Instantiate(prefabGetHit_, getHitSpawnPos, Quaternion.identity);
 		}
 		
-		fsm_.ChangeState(6);
+		fsm_.ChangeState((int)PlayerStates.PS_Flinch);
 		
 		CamDistortScreen();
 	}
@@ -366,7 +366,7 @@ public class CharController : MonoBehaviour {
 			anim_.SetFloat("Speed", 0);
 			// Taking control away always sends the state machine to idle, including during a
 			// cutscene walk.
-			fsm_.ChangeState(0);
+			fsm_.ChangeState((int)PlayerStates.PS_Idle);
 		}
 		else
 		{
@@ -426,7 +426,7 @@ public class CharController : MonoBehaviour {
 		// Interaction needs control, the player on the ground, idle or movement state, and no
 		// interact animation already playing.
 		if(active_ == false || anim_.GetCurrentAnimatorStateInfo(0).IsName("Base.Interact") 
-			|| ((fsm_.curr_ != 0 && fsm_.curr_ != 1)
+			|| ((fsm_.curr_ != (int)PlayerStates.PS_Idle && fsm_.curr_ != (int)PlayerStates.PS_Movement)
 				|| charPhysMotor_.grounded_  != interactCheckFinal ))
 			return false;
 		
@@ -458,24 +458,24 @@ public class CharController : MonoBehaviour {
 				tutorialScreens_.TriggerOn();
 			}
 			
-			if(charPhysMotor_.grounded_ == IsUsed && fsm_.curr_ != 3 
-					&& fsm_.curr_ != 4 && fsm_.curr_ != 5 
-						&& fsm_.curr_ != 6)
-				fsm_.ChangeState(3);
-			else if(charPhysMotor_.grounded_ == IsUsed && fsm_.curr_ == 5)
+			if(charPhysMotor_.grounded_ == IsUsed && fsm_.curr_ != (int)PlayerStates.PS_Shooting 
+					&& fsm_.curr_ != (int)PlayerStates.PS_ShootRelease && fsm_.curr_ != (int)PlayerStates.PS_Dodge 
+						&& fsm_.curr_ != (int)PlayerStates.PS_Flinch)
+				fsm_.ChangeState((int)PlayerStates.PS_Shooting);
+			else if(charPhysMotor_.grounded_ == IsUsed && fsm_.curr_ == (int)PlayerStates.PS_Dodge)
 			{
 				shootToDodge_ = true;
 			}
 		}
 		
 		if (Input.GetButtonUp("Fire1") && gamePaused_ == false && active_ == true && disableShoot_ == false 
-			&& charPhysMotor_.grounded_ == IsUsed && fsm_.curr_ == 3 ) 
+			&& charPhysMotor_.grounded_ == IsUsed && fsm_.curr_ == (int)PlayerStates.PS_Shooting ) 
 		{
-			fsm_.ChangeState(4);
+			fsm_.ChangeState((int)PlayerStates.PS_ShootRelease);
 		}
 		
 		//dodge can be done without aiming
-		if(charPhysMotor_.grounded_ == IsUsed && fsm_.curr_ != 5 && fsm_.curr_ != 6)
+		if(charPhysMotor_.grounded_ == IsUsed && fsm_.curr_ != (int)PlayerStates.PS_Dodge && fsm_.curr_ != (int)PlayerStates.PS_Flinch)
 		{
 			//horizontal/vertical input
 			Vector3 directionVec = new Vector3(Input.GetAxis("Horizontal"), Input.GetAxis("Vertical"), 0); //inputaxis
@@ -495,10 +495,10 @@ public class CharController : MonoBehaviour {
 		}
 		
 		if (Input.GetButtonUp("Fire2") && gamePaused_ == false && active_ == true && disableShoot_ == false
-			&& charPhysMotor_.grounded_ == IsUsed && fsm_.curr_ == 3 ) 
+			&& charPhysMotor_.grounded_ == IsUsed && fsm_.curr_ == (int)PlayerStates.PS_Shooting ) 
 		{
 			shotCancel_ = true;
-			fsm_.ChangeState(4);
+			fsm_.ChangeState((int)PlayerStates.PS_ShootRelease);
 		}
 	}
 	
@@ -668,7 +668,7 @@ public class CharController : MonoBehaviour {
 		rigidbody.velocity = Vector3.zero;
 		
 		dodgeTime_ = dodgeTimeMax_;
-		fsm_.ChangeState(5);
+		fsm_.ChangeState((int)PlayerStates.PS_Dodge);
 		
 		anim_.SetBool("Dodge", IsUsed); 
 	}
@@ -865,7 +865,7 @@ public class CharController : MonoBehaviour {
 				aimVec_ = charPhysMotor_.inputVec_;
 		}
 		else
-			mainCam_.nextCamBehaviour = 3;
+			mainCam_.nextCamBehaviour = (int)CamBehaviours.aim;
 		
 		//remove destroyed enemies
 		for(int x = 0; x < enemyList_.length; x++)
@@ -1123,7 +1123,7 @@ public class CharController : MonoBehaviour {
 		
 		if(Input.GetButton("Fire1") == false)
 		{
-			fsm_.ChangeState(4);
+			fsm_.ChangeState((int)PlayerStates.PS_ShootRelease);
 		}
 		
 		
@@ -1142,7 +1142,7 @@ public class CharController : MonoBehaviour {
 		charPhysMotor_.canJump_ = true;
 		
 		//for shooting to release, maxspeed is still the same
-		if(fsm_.next_ != 4)
+		if(fsm_.next_ != (int)PlayerStates.PS_ShootRelease)
 			charPhysMotor_.maxSpeed_ = charPhysMotor_.maxSpeedOri_;
 		
 		// Letting go while still loading always cancels the shot.
@@ -1154,7 +1154,7 @@ public class CharController : MonoBehaviour {
 		
 		// No arrow is fired if the shot was cancelled or aiming was cut short by a dodge or a
 		// flinch.
-		if(shotCancel_ == false && fsm_.next_ != 5 && fsm_.next_ != 6)
+		if(shotCancel_ == false && fsm_.next_ != (int)PlayerStates.PS_Dodge && fsm_.next_ != (int)PlayerStates.PS_Flinch)
 		{
 			Transform shotTrans = ((Transform)Instantiate(prefabShot, arrowSpawnerTrans_.position, Quaternion.Euler(0,0,0)));
 			GameObject shotObjGameObj = shotTrans.gameObject;
@@ -1231,22 +1231,22 @@ public class CharController : MonoBehaviour {
 				sounds_.PlayOnce("ArrowLaunchOvercharge");
 			
 		}
-		else if(shotCancel_ == false && fsm_.next_ != 6)
+		else if(shotCancel_ == false && fsm_.next_ != (int)PlayerStates.PS_Flinch)
 			anim_.SetInteger("ShootState", 0); 
 		
 		// The charge stage is kept when dodging, so ShootStart can resume it after the roll.
-		if(fsm_.next_ == 5)
+		if(fsm_.next_ == (int)PlayerStates.PS_Dodge)
 			shootToDodge_ = true;
 		else
 			pss_ = PlayerShootingStates.PSS_None;
 		
 		// Control taken away mid-aim (PlayerControlActive(false) goes to idle) ends the aim as a
 		// finished shot does, keeping a camera that the script taking control switched to.
-		if(fsm_.next_ == 0)
+		if(fsm_.next_ == (int)PlayerStates.PS_Idle)
 		{
 			int camBehaviour = mainCam_.nextCamBehaviour;
 			ShootReleaseExit();
-			if(camBehaviour != 3)
+			if(camBehaviour != (int)CamBehaviours.aim)
 				mainCam_.nextCamBehaviour = camBehaviour;
 		}
 	}
@@ -1305,7 +1305,7 @@ public class CharController : MonoBehaviour {
 		
 		if(shootTimer_ <= 0)
 		{
-			fsm_.ChangeState(0);
+			fsm_.ChangeState((int)PlayerStates.PS_Idle);
 		}
  
 	}
@@ -1313,7 +1313,7 @@ public class CharController : MonoBehaviour {
 	public virtual void ShootReleaseExit()
 	{
 		if(fixedCam_ == false)
-		mainCam_.nextCamBehaviour = 0; //back to follow cam
+		mainCam_.nextCamBehaviour = (int)CamBehaviours.main; //back to follow cam
 		
 		anim_.SetInteger("ShootState", 0); 
 		
@@ -1346,9 +1346,9 @@ public class CharController : MonoBehaviour {
 		sounds_.PlayOnce("HouYiDodge");
 		
 		if(fixedCam_ == false)
-			mainCam_.nextCamBehaviour = 0; //back to normal camera (since dodge back out of the shooting state)
+			mainCam_.nextCamBehaviour = (int)CamBehaviours.main; //back to normal camera (since dodge back out of the shooting state)
 		
-		if(fsm_.prev_ == 3)
+		if(fsm_.prev_ == (int)PlayerStates.PS_Shooting)
 			reticle.DisableReticle();
 		
 		dodgeAnimEnabled_ = false;
@@ -1391,10 +1391,10 @@ public class CharController : MonoBehaviour {
 			if(shootToDodge_ == true)
 			{
 				shootToDodge_ = false;
-				fsm_.ChangeState(3);
+				fsm_.ChangeState((int)PlayerStates.PS_Shooting);
 			}
 			else
-				fsm_.ChangeState(0);
+				fsm_.ChangeState((int)PlayerStates.PS_Idle);
 		}
 		
 		// The Dodge flag is cleared once the roll animation has been entered and left, so the
@@ -1459,9 +1459,9 @@ public class CharController : MonoBehaviour {
 		sounds_.PlayOnce("HouYiOnHit");
 		
 		if(fixedCam_ == false)
-			mainCam_.nextCamBehaviour = 0; //back to normal camera (since flinch back out of the shooting state)
+			mainCam_.nextCamBehaviour = (int)CamBehaviours.main; //back to normal camera (since flinch back out of the shooting state)
 		
-		if(fsm_.prev_ == 3)
+		if(fsm_.prev_ == (int)PlayerStates.PS_Shooting)
 			reticle.DisableReticle();
 	}
 	
@@ -1477,7 +1477,7 @@ public class CharController : MonoBehaviour {
 		
 		if(flinchTime_ < 0)
 		{
-			fsm_.ChangeState(0);
+			fsm_.ChangeState((int)PlayerStates.PS_Idle);
 		}
 		else if(flinchTime_ > flinchTimeZeroMax_) //short stop before the knockback
 		{
@@ -1537,8 +1537,8 @@ public class CharController : MonoBehaviour {
 	public virtual void Main()
 	{
 		// Actions are pushed in Start/Update/Exit triples, so state n owns list slots 3n..3n+2: 0
-		// idle, 1 movement, 2 jump, 3 aim, 4 release, 5 dodge, 6 flinch. Every ChangeState number
-		// in this class depends on this exact push order.
+		// idle, 1 movement, 2 jump, 3 aim, 4 release, 5 dodge, 6 flinch. Every PlayerStates value
+		// used with the FSM in this class depends on this exact push order.
 		fsm_.stateList.Push(new System.Action(IdleStart)); //0
 		fsm_.stateList.Push(new System.Action(IdleUpdate)); //1
 		fsm_.stateList.Push(new System.Action(IdleExit)); //2
