@@ -91,7 +91,7 @@ public class CharIKAttraction : MonoBehaviour
         }
         if (this.hasCurrentIkAttraction_)
         {
-            this.fsm_.ChangeState(1);
+            this.fsm_.ChangeState((int)IKAStates.IKA_DtoA);
         }
     }
 
@@ -109,7 +109,7 @@ public class CharIKAttraction : MonoBehaviour
     {
         if (!this.hasCurrentIkAttraction_)
         {
-            this.fsm_.ChangeState(1);
+            this.fsm_.ChangeState((int)IKAStates.IKA_DtoA);
         }
         // Example: at 60 frames per second with rotateToSpeed_ 2, each frame adds about 0.033,
         // reaching 1 after about 30 frames.
@@ -121,18 +121,18 @@ public class CharIKAttraction : MonoBehaviour
         {
             this.headInterp_ = 1f;
             this.headLookController_.effect = this.headInterp_;
-            this.fsm_.ChangeState(2);
+            this.fsm_.ChangeState((int)IKAStates.IKA_Attracted);
         }
         else
         {
             if ((((this.currentIkAttraction_.trans_.position - this.transform.position).magnitude > this.currentIkAttraction_.playerDistToActivate_) || (this.currentIkAttraction_.enabled_ == false)))
             {
-                this.fsm_.ChangeState(3);
+                this.fsm_.ChangeState((int)IKAStates.IKA_AtoD);
             }
 
             if (!(this.enabled_))
             {
-                this.fsm_.ChangeState(0);
+                this.fsm_.ChangeState((int)IKAStates.IKA_Default);
             }
         }
     }
@@ -149,12 +149,12 @@ public class CharIKAttraction : MonoBehaviour
     {
         if ((((this.currentIkAttraction_.trans_.position - this.transform.position).magnitude > this.currentIkAttraction_.playerDistToActivate_) || (this.currentIkAttraction_.enabled_ == false)))
         {
-            this.fsm_.ChangeState(3);
+            this.fsm_.ChangeState((int)IKAStates.IKA_AtoD);
         }
 
         if (!(this.enabled_))
         {
-            this.fsm_.ChangeState(0);
+            this.fsm_.ChangeState((int)IKAStates.IKA_Default);
         }
 
     }
@@ -173,7 +173,7 @@ public class CharIKAttraction : MonoBehaviour
     {
         if (!this.hasCurrentIkAttraction_)
         {
-            this.fsm_.ChangeState(0);
+            this.fsm_.ChangeState((int)IKAStates.IKA_Default);
         }
         this.headInterp_ -= (Time.deltaTime * this.rotateBackSpeed_);
         this.headLookController_.effect = this.headInterp_;
@@ -183,11 +183,11 @@ public class CharIKAttraction : MonoBehaviour
         {
             this.headInterp_ = 0;
             this.headLookController_.effect = this.headInterp_;
-            this.fsm_.ChangeState(0);
+            this.fsm_.ChangeState((int)IKAStates.IKA_Default);
         }
         else if (!(this.enabled_))
         {
-            this.fsm_.ChangeState(0);
+            this.fsm_.ChangeState((int)IKAStates.IKA_Default);
         }
     }
 
@@ -199,7 +199,7 @@ public class CharIKAttraction : MonoBehaviour
 
     public virtual void Main()
     {
-        // Handlers are pushed as start, update, exit triples; the numbers passed to ChangeState
+        // Handlers are pushed as start, update, exit triples; the IKAStates passed to ChangeState
         // elsewhere (0 default, 1 turning toward, 2 attracted, 3 turning back) follow this order.
         this.fsm_.stateList.Push(new System.Action(DefaultStart));
         this.fsm_.stateList.Push(new System.Action(DefaultUpdate));
