@@ -234,12 +234,10 @@ public class CharController : MonoBehaviour {
 	
 	public virtual void Update()
 	{
-		CharController this_ = this;
-		
 		fsm_.OnUpdate();
 		
-		this_.InputControl_();
-		this_.CineControl_();
+		InputControl_();
+		CineControl_();
 		
 		if(targetIndicator_)
 		{
@@ -421,13 +419,11 @@ public class CharController : MonoBehaviour {
 	
 	public virtual bool CheckIfCanInteract()
 	{
-		bool interactCheckFinal = true;
-		
 		// Interaction needs control, the player on the ground, idle or movement state, and no
 		// interact animation already playing.
 		if(active_ == false || anim_.GetCurrentAnimatorStateInfo(0).IsName("Base.Interact") 
 			|| ((fsm_.curr_ != (int)PlayerStates.PS_Idle && fsm_.curr_ != (int)PlayerStates.PS_Movement)
-				|| charPhysMotor_.grounded_  != interactCheckFinal ))
+				|| charPhysMotor_.grounded_ == false ))
 			return false;
 		
 		return true;
@@ -435,9 +431,6 @@ public class CharController : MonoBehaviour {
 	
 	void InputControl_()
 	{
-		const bool IsUsed = true;
-		CharController this_ = this;
-		
 		if(anim_.GetCurrentAnimatorStateInfo(0).IsName("Base.EpicLanding"))
 			return;
 		
@@ -458,29 +451,29 @@ public class CharController : MonoBehaviour {
 				tutorialScreens_.TriggerOn();
 			}
 			
-			if(charPhysMotor_.grounded_ == IsUsed && fsm_.curr_ != (int)PlayerStates.PS_Shooting 
+			if(charPhysMotor_.grounded_ == true && fsm_.curr_ != (int)PlayerStates.PS_Shooting 
 					&& fsm_.curr_ != (int)PlayerStates.PS_ShootRelease && fsm_.curr_ != (int)PlayerStates.PS_Dodge 
 						&& fsm_.curr_ != (int)PlayerStates.PS_Flinch)
 				fsm_.ChangeState((int)PlayerStates.PS_Shooting);
-			else if(charPhysMotor_.grounded_ == IsUsed && fsm_.curr_ == (int)PlayerStates.PS_Dodge)
+			else if(charPhysMotor_.grounded_ == true && fsm_.curr_ == (int)PlayerStates.PS_Dodge)
 			{
 				shootToDodge_ = true;
 			}
 		}
 		
 		if (Input.GetButtonUp("Fire1") && gamePaused_ == false && active_ == true && disableShoot_ == false 
-			&& charPhysMotor_.grounded_ == IsUsed && fsm_.curr_ == (int)PlayerStates.PS_Shooting ) 
+			&& charPhysMotor_.grounded_ == true && fsm_.curr_ == (int)PlayerStates.PS_Shooting ) 
 		{
 			fsm_.ChangeState((int)PlayerStates.PS_ShootRelease);
 		}
 		
 		//dodge can be done without aiming
-		if(charPhysMotor_.grounded_ == IsUsed && fsm_.curr_ != (int)PlayerStates.PS_Dodge && fsm_.curr_ != (int)PlayerStates.PS_Flinch)
+		if(charPhysMotor_.grounded_ == true && fsm_.curr_ != (int)PlayerStates.PS_Dodge && fsm_.curr_ != (int)PlayerStates.PS_Flinch)
 		{
 			//horizontal/vertical input
 			Vector3 directionVec = new Vector3(Input.GetAxis("Horizontal"), Input.GetAxis("Vertical"), 0); //inputaxis
 			if(Input.GetButtonDown("Dodge") && gamePaused_ == false && active_ == true && disableDodge_ == false)
-				this_.CheckDodge(new Vector3(directionVec.x, directionVec.y, 0));
+				CheckDodge(new Vector3(directionVec.x, directionVec.y, 0));
 			
 			inputVec_ = directionVec;
 		}
@@ -495,7 +488,7 @@ public class CharController : MonoBehaviour {
 		}
 		
 		if (Input.GetButtonUp("Fire2") && gamePaused_ == false && active_ == true && disableShoot_ == false
-			&& charPhysMotor_.grounded_ == IsUsed && fsm_.curr_ == (int)PlayerStates.PS_Shooting ) 
+			&& charPhysMotor_.grounded_ == true && fsm_.curr_ == (int)PlayerStates.PS_Shooting ) 
 		{
 			shotCancel_ = true;
 			fsm_.ChangeState((int)PlayerStates.PS_ShootRelease);
@@ -504,7 +497,6 @@ public class CharController : MonoBehaviour {
 	
 	void CineControl_()
 	{
-		const bool IsUsed = true;
 		//move char to target point (useful for cutscenes done in game)
 		if(movingToPoint_)
 		{
@@ -593,12 +585,12 @@ public class CharController : MonoBehaviour {
 				if(lanternDisplayRenderer_ && (lanternDisplayRenderer_.enabled == false))
 					lanternDisplayRenderer_.enabled = true;
 				
-				if(lanternInteractRenderer_ && (lanternInteractRenderer_.enabled == IsUsed))
+				if(lanternInteractRenderer_ && (lanternInteractRenderer_.enabled == true))
 					lanternInteractRenderer_.enabled = false;
 			}
 			else if(interactTimer_ < (interactTimerMax_ - lanternAppearTime_ ) ) //handle the later bit of swap
 			{
-				if(lanternDisplayRenderer_ && (lanternDisplayRenderer_.enabled == IsUsed))
+				if(lanternDisplayRenderer_ && (lanternDisplayRenderer_.enabled == true))
 					lanternDisplayRenderer_.enabled = false;
 				
 				if(lanternInteractRenderer_ && (lanternInteractRenderer_.enabled  == false))
@@ -616,7 +608,6 @@ public class CharController : MonoBehaviour {
 			|| anim_.GetCurrentAnimatorStateInfo(0).IsName("Base.JumpEnd"))
 			return;
 		
-		const bool IsUsed = true;
 		dodgeEnemyList_.Clear();
 		for(int x = 0; x < enemyList_.length; x++)
 		{
@@ -629,7 +620,7 @@ public class CharController : MonoBehaviour {
 				
 				// Enemies that are about to land a hit stop colliding with the player for the
 				// roll. DodgeExit turns this back on using dodgeEnemyList_.
-				Physics.IgnoreCollision(collider, enemyGameObj.collider, IsUsed);
+				Physics.IgnoreCollision(collider, enemyGameObj.collider, true);
 				
 			}
 			
@@ -670,7 +661,7 @@ public class CharController : MonoBehaviour {
 		dodgeTime_ = dodgeTimeMax_;
 		fsm_.ChangeState((int)PlayerStates.PS_Dodge);
 		
-		anim_.SetBool("Dodge", IsUsed); 
+		anim_.SetBool("Dodge", true); 
 	}
 	
 	bool CheckDodgeTutorial()
@@ -886,9 +877,6 @@ public class CharController : MonoBehaviour {
 	
 	public virtual void ShootUpdate()
 	{
-		const bool IsUsed = true;
-		CharController this_ = this;
-		
 		
 		
 		//forward with respect to cam facing
@@ -928,7 +916,7 @@ public class CharController : MonoBehaviour {
 				
 				if(!(detectedCols.collider))
 					continue;
-				else if (!(detectedCols.collider == enemyTransform.collider || (detectedCols.collider).CompareTag("IgnoreCamClipping") == IsUsed || (detectedCols.collider).CompareTag("CollisionPlayerOnly") == IsUsed))
+				else if (!(detectedCols.collider == enemyTransform.collider || (detectedCols.collider).CompareTag("IgnoreCamClipping") || (detectedCols.collider).CompareTag("CollisionPlayerOnly")))
 					continue;
 				
 				
@@ -1008,7 +996,7 @@ public class CharController : MonoBehaviour {
 				oriRotationBeforeAim_ = spineFinalRotation_;
 			}
 			
-			this_.SpineRotateTowardsEnemy((CalcEnemyTargetPosition(currEnemyTrans_) - spineTrans_.position).normalized, true, true);
+			SpineRotateTowardsEnemy((CalcEnemyTargetPosition(currEnemyTrans_) - spineTrans_.position).normalized, true, true);
 			
 			prevEnemyFound_ = true;
 			prevEnemyTrans_ = currEnemyTrans_;
@@ -1017,16 +1005,16 @@ public class CharController : MonoBehaviour {
 		}
 		else
 		{
-			if(prevEnemyFound_ == IsUsed)
+			if(prevEnemyFound_ == true)
 			{
 				spineInterp_ = 0; //lerp from the start
 				oriRotationBeforeAim_ = spineFinalRotation_;
 			}
 			
 			if(fixedCam_ == true)
-				this_.SpineRotateTowardsEnemy(transform.forward, true, false);
+				SpineRotateTowardsEnemy(transform.forward, true, false);
 			else
-				this_.SpineRotateTowardsEnemy(aimVec_, true, false);
+				SpineRotateTowardsEnemy(aimVec_, true, false);
 			
 			prevEnemyFound_ = false;
 		}
@@ -1131,9 +1119,6 @@ public class CharController : MonoBehaviour {
 	
 	public virtual void ShootExit()
 	{
-		const bool IsUsed = true;
-		CharController this_ = this;
-		
 		if(arrowRenderer_)
 			arrowRenderer_.enabled = false; //disable arrow
 		
@@ -1147,7 +1132,7 @@ public class CharController : MonoBehaviour {
 		
 		// Letting go while still loading always cancels the shot.
 		if(pss_ == PlayerShootingStates.PSS_Loading)
-			shotCancel_ = IsUsed;
+			shotCancel_ = true;
 		
 		
 		sounds_.Stop("BowDraw");
@@ -1178,14 +1163,14 @@ public class CharController : MonoBehaviour {
 			
 			if(currEnemyFound_ == false)
 			{
-				if(fixedCam_ == IsUsed)
+				if(fixedCam_ == true)
 					shotRot = Quaternion.LookRotation(transform.forward + offsetHor + offsetVer);
 				else
 					shotRot = Quaternion.LookRotation(cam_.transform.forward + offsetHor + offsetVer);
 			}
 			else if(currEnemyTrans_ != null)
 			{
-				shotRot = Quaternion.LookRotation(this_.CalcEnemyTargetPosition(currEnemyTrans_) - arrowSpawnerTrans_.position + offsetHor + offsetVer);
+				shotRot = Quaternion.LookRotation(CalcEnemyTargetPosition(currEnemyTrans_) - arrowSpawnerTrans_.position + offsetHor + offsetVer);
 			}
 			
 			
@@ -1210,7 +1195,7 @@ public class CharController : MonoBehaviour {
 			{
 				homingVal.currEnemyTrans_ = currEnemyTrans_;
 				
-				Vector3 arrowDirTemp = (this_.CalcEnemyTargetPosition(currEnemyTrans_) - arrowSpawnerTrans_.position);
+				Vector3 arrowDirTemp = (CalcEnemyTargetPosition(currEnemyTrans_) - arrowSpawnerTrans_.position);
 				
 				homingVal.distFromTarget_ = arrowDirTemp.magnitude;
 				homingVal.startingRotation_ = shotTrans.rotation;
@@ -1267,29 +1252,28 @@ public class CharController : MonoBehaviour {
 	public virtual void ShootReleaseUpdate()
 	{
 
-		CharController this_ = this;
 		
 		//let it aim for a little longer
 		
 		if(shootTimer_ <= shootStayTimerMin_)
 		{
 			if(fixedCam_ == true)
-				this_.SpineRotateTowardsEnemy(transform.forward, false, false);
+				SpineRotateTowardsEnemy(transform.forward, false, false);
 			else
-				this_.SpineRotateTowardsEnemy(cam_.transform.forward, false, false);
+				SpineRotateTowardsEnemy(cam_.transform.forward, false, false);
 		}
 		else
 		{//else rotate towards enemy
 			if(currEnemyFound_ && currEnemyTrans_ != null)
 			{
-				this_.SpineRotateTowardsEnemy((this_.CalcEnemyTargetPosition(currEnemyTrans_) - spineTrans_.position).normalized, true, true);
+				SpineRotateTowardsEnemy((CalcEnemyTargetPosition(currEnemyTrans_) - spineTrans_.position).normalized, true, true);
 			}
 			else
 			{
 				if(fixedCam_ == true)
-					this_.SpineRotateTowardsEnemy(transform.forward, true, false);
+					SpineRotateTowardsEnemy(transform.forward, true, false);
 				else
-					this_.SpineRotateTowardsEnemy(cam_.transform.forward, true, false);
+					SpineRotateTowardsEnemy(cam_.transform.forward, true, false);
 			}
 		}
 		
@@ -1411,8 +1395,6 @@ public class CharController : MonoBehaviour {
 	
 	public virtual void DodgeExit()
 	{
-		const bool IsUsed = true;
-		
 		anim_.SetBool("Dodge", false); 
 		anim_.SetBool("Knockback", false);
 		
@@ -1435,7 +1417,7 @@ public class CharController : MonoBehaviour {
 		GameObject[] dodgeTriggers = GameObject.FindGameObjectsWithTag("DodgeColl");
 		foreach(GameObject dodgeTrigger in dodgeTriggers)
 		{
-			(dodgeTrigger.collider).enabled = IsUsed;
+			(dodgeTrigger.collider).enabled = true;
 		}
 		
 	}
@@ -1516,7 +1498,6 @@ public class CharController : MonoBehaviour {
 	
 	public virtual void FlinchExit()
 	{
-		const bool IsUsed = true;
 		anim_.SetBool("Knockback", false);
 		playerInvulnerable_ = false;
 		
