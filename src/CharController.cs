@@ -682,7 +682,7 @@ public class CharController : MonoBehaviour {
 	
 	void SpineRotateTowardsEnemy(Vector3 rotateVec, bool rotateTowards, bool hasTarget)
 	{
-		Quaternion currEve = oriRotationBeforeAim_;
+		Quaternion startRot = oriRotationBeforeAim_;
 		
 		Quaternion intendedRot = Quaternion.LookRotation(rotateVec, Vector3.up);
 		
@@ -714,17 +714,17 @@ public class CharController : MonoBehaviour {
 		}
 		
 		spineInterp_ = Mathf.Clamp01(spineInterp_);
-		spineFinalRotation_ = Quaternion.Slerp(currEve, intendedRot, spineInterp_);
+		spineFinalRotation_ = Quaternion.Slerp(startRot, intendedRot, spineInterp_);
 			
 		spineRotate_ = true;
 		
 	}
 	
 	
-	Vector3 CalcEnemyTargetPosition(Transform currEnemyTrans_)
+	Vector3 CalcEnemyTargetPosition(Transform enemyTrans)
 	{
-		EnemyTarget enemyTypeEnemy = currEnemyTrans_.GetComponent("EnemyTarget") as EnemyTarget;
-		return new Vector3(currEnemyTrans_.position.x, currEnemyTrans_.position.y + enemyTypeEnemy.enemyHeight_, currEnemyTrans_.position.z);
+		EnemyTarget enemyTarget = enemyTrans.GetComponent("EnemyTarget") as EnemyTarget;
+		return new Vector3(enemyTrans.position.x, enemyTrans.position.y + enemyTarget.enemyHeight_, enemyTrans.position.z);
 			
 	}
 	
@@ -906,8 +906,7 @@ public class CharController : MonoBehaviour {
 				
 				Transform enemyTransform = enemyType.transform;
 				
-				RaycastHit detectedCols;
-				detectedCols = new RaycastHit ();
+				RaycastHit detectedCols = new RaycastHit ();
 				Vector3 arrowToEnemy = (enemyTransform.position - arrowSpawnerTrans_.position);
 				
 			
@@ -1144,8 +1143,7 @@ public class CharController : MonoBehaviour {
 			Transform shotTrans = ((Transform)Instantiate(prefabShot, arrowSpawnerTrans_.position, Quaternion.Euler(0,0,0)));
 			GameObject shotObjGameObj = shotTrans.gameObject;
 			
-			Quaternion shotRot;
-			shotRot = new Quaternion();
+			Quaternion shotRot = new Quaternion();
 			
 			Vector3 offsetHor = Vector3.zero;
 			Vector3 offsetVer = Vector3.zero;
@@ -1176,31 +1174,30 @@ public class CharController : MonoBehaviour {
 			
 			shotTrans.rotation = shotRot * shotTrans.rotation;
 			
-			Vector3 shotForce = shotObjGameObj.transform.forward + new Vector3(0, shotUpwardOffset_, 0) + offsetHor + offsetVer;
-			shotObjGameObj.rigidbody.AddForce(shotForce * shotForce_);
+			Vector3 shotDir = shotObjGameObj.transform.forward + new Vector3(0, shotUpwardOffset_, 0) + offsetHor + offsetVer;
+			shotObjGameObj.rigidbody.AddForce(shotDir * shotForce_);
 			
 			//get out of char rigidbody
 			shotTrans.position = shotTrans.position + shotTrans.forward * 1.1f;
 			
-			Arrow homingVal = null;
-			homingVal = shotObjGameObj.GetComponent("Arrow") as Arrow;
-			homingVal.shotForce_ = shotForce_;
-			homingVal.shotForceMax_ = shootVars_.shootPerfectForce_;
-			homingVal.homingForce_ = shotHoming_;
-			homingVal.maxHomingForceAngle_ = shootVars_.maxHomingForceAngle_;
-			homingVal.damage_ = (int)shotDamage_;
+			Arrow arrow = shotObjGameObj.GetComponent("Arrow") as Arrow;
+			arrow.shotForce_ = shotForce_;
+			arrow.shotForceMax_ = shootVars_.shootPerfectForce_;
+			arrow.homingForce_ = shotHoming_;
+			arrow.maxHomingForceAngle_ = shootVars_.maxHomingForceAngle_;
+			arrow.damage_ = (int)shotDamage_;
 			
 			//targeting for the homing shot
 			if(currEnemyFound_ == true && currEnemyTrans_ != null)
 			{
-				homingVal.currEnemyTrans_ = currEnemyTrans_;
+				arrow.currEnemyTrans_ = currEnemyTrans_;
 				
 				Vector3 arrowDirTemp = (CalcEnemyTargetPosition(currEnemyTrans_) - arrowSpawnerTrans_.position);
 				
-				homingVal.distFromTarget_ = arrowDirTemp.magnitude;
-				homingVal.startingRotation_ = shotTrans.rotation;
+				arrow.distFromTarget_ = arrowDirTemp.magnitude;
+				arrow.startingRotation_ = shotTrans.rotation;
 				// Flight time is the straight-line distance divided by the arrow speed.
-				homingVal.totalTime_ = homingVal.distFromTarget_ / homingVal.speed_;
+				arrow.totalTime_ = arrow.distFromTarget_ / arrow.speed_;
 				
 				EnemyTarget enemyTarget = currEnemyTrans_.GetComponent("EnemyTarget") as EnemyTarget;
 				enemyTarget.arrowIncomingTrans_ = shotTrans; //send it your arrow (linkedtarget)
