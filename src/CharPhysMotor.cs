@@ -202,8 +202,6 @@ public class CharPhysMotor : MonoBehaviour
 
     public virtual void ConvertInputToMove_()
     {
-        bool TRUE = true;
-        var _this = this;
         this.moveVec_ = inputVec_ * this.maxSpeed_;
         var accel = this.groundAccel_;
         if (!(this.grounded_))
@@ -215,21 +213,21 @@ public class CharPhysMotor : MonoBehaviour
             // Turn limit in degrees: 2000 × 2 / 2 gives 2000 degrees per second on the ground and
             // 2000 × 0.5 / 2 gives 500 in the air, about 33 and 8 degrees per frame at 60 frames
             // per second.
-            var sloped_ = ConstantSlerp_(this.transform.forward, this.inputVec_, this.maxRotationSpeed_ * Time.deltaTime * accel / 2);
-            sloped_ = ProjectOntoPlane_(sloped_, this.transform.up);
-            this.transform.rotation = Quaternion.LookRotation(sloped_, this.transform.up);
+            var sloped = ConstantSlerp_(this.transform.forward, this.inputVec_, this.maxRotationSpeed_ * Time.deltaTime * accel / 2);
+            sloped = ProjectOntoPlane_(sloped, this.transform.up);
+            this.transform.rotation = Quaternion.LookRotation(sloped, this.transform.up);
         }
         if ((this.rotationMode_ == CharRotationMode.cameraDirection))
         {
-            var orientation_ = this.transform.position - this.camReference_.transform.position;
-            orientation_ = this.ProjectOntoPlane_(orientation_, this.transform.up);
-            this.transform.rotation = Quaternion.LookRotation(orientation_, this.transform.up);
+            var orientation = this.transform.position - this.camReference_.transform.position;
+            orientation = this.ProjectOntoPlane_(orientation, this.transform.up);
+            this.transform.rotation = Quaternion.LookRotation(orientation, this.transform.up);
         }
         var hits = new RaycastHit();
         var pos = new Vector3(this.transform.position.x, this.transform.position.y + 1.75f, this.transform.position.z);
         // A jump needs a press this frame, both jump flags allowing it, ground underfoot, and
         // layer 0 not already in a jump, landing or dodge state.
-        if ((Input.GetButtonDown("Jump") && (this.canJump_ && (!(this.disableJump_) && (this.grounded_ == TRUE)))))
+        if ((Input.GetButtonDown("Jump") && (this.canJump_ && (!(this.disableJump_) && (this.grounded_ == true)))))
         {
             if ((!(this.anim_.GetCurrentAnimatorStateInfo(0).IsName("Base.JumpEnd")) && (!(this.anim_.GetCurrentAnimatorStateInfo(0).IsName("Base.EpicLanding")) && (!(this.anim_.GetCurrentAnimatorStateInfo(0).IsName("Base.JumpStart")) && (!(this.anim_.GetCurrentAnimatorStateInfo(0).IsName("Base.JumpHover")) && (!(this.anim_.GetCurrentAnimatorStateInfo(0).IsName("Base.DodgeRoll"))))))))
             {
@@ -244,11 +242,11 @@ public class CharPhysMotor : MonoBehaviour
                 // speed to 85 percent.
                 if ((Physics.Raycast(pos, Vector3.up, out hits, 1.75f) && !(hits.collider.CompareTag("Player"))))
                 {
-                    this.velocityY_ = (_this.CalculateJumpVerticalSpeed_() * 0.85f);
+                    this.velocityY_ = (this.CalculateJumpVerticalSpeed_() * 0.85f);
                 }
                 else
                 {
-                    this.velocityY_ = _this.CalculateJumpVerticalSpeed_();
+                    this.velocityY_ = this.CalculateJumpVerticalSpeed_();
                 }
                 this.previousPositionY_ = this.transform.position.y;
                 // NewGroundCheck_ runs later in this same Update but ignores its ray while
@@ -263,8 +261,8 @@ public class CharPhysMotor : MonoBehaviour
         // IgnoreCamClipping tells the animator the ground is near.
         if ((!(grounded_) && !(this.velocityY_ >= this.downwardsVelocityY_)))
         {
-            var hitdown_ = new RaycastHit();
-            if ((Physics.Raycast(this.transform.position, Vector3.down, out hitdown_, 2.8f) && !(hitdown_.collider.CompareTag("IgnoreCamClipping"))))
+            var hitDown = new RaycastHit();
+            if ((Physics.Raycast(this.transform.position, Vector3.down, out hitDown, 2.8f) && !(hitDown.collider.CompareTag("IgnoreCamClipping"))))
             {
                 anim_.SetBool("MovingToGround", true);
             }
@@ -370,8 +368,8 @@ public class CharPhysMotor : MonoBehaviour
         // Fraction of the way to slerp so the turn is at most angle degrees: at 90 degrees apart
         // with a 33 degree limit it moves 0.37 of the way; a remaining angle at or below the limit
         // gives 1.
-        float cLocal = Mathf.Min(1, (angle / Vector3.Angle(from, to)));
-        return Vector3.Slerp(from, to, cLocal);
+        float fraction = Mathf.Min(1, (angle / Vector3.Angle(from, to)));
+        return Vector3.Slerp(from, to, fraction);
     }
 
     private float CalculateJumpVerticalSpeed_()
@@ -384,8 +382,8 @@ public class CharPhysMotor : MonoBehaviour
     public virtual bool NewGroundCheck_()
     {
         var hit = new RaycastHit();
-        var ray = transform.position + Vector3.up;
-        var hitGround = Physics.Raycast(ray, Vector3.down, out hit, groundRayLength);
+        var rayOrigin = transform.position + Vector3.up;
+        var hitGround = Physics.Raycast(rayOrigin, Vector3.down, out hit, groundRayLength);
         // The ray starts one unit above the pivot, so it finds ground down to half a unit below
         // the feet; above 5 upward speed the character counts as airborne whatever it hits.
         if ((velocityY_ > 5f))
@@ -407,12 +405,11 @@ public class CharPhysMotor : MonoBehaviour
         this.groundCheckJumpCurr_ = 0;
     }
 
-    public virtual void SetGrounded_(bool @bool)
+    public virtual void SetGrounded_(bool grounded)
     {
-        bool TRUE = true;
         // The landing sound plays only on the change from airborne to grounded, and landing dust
         // is skipped while the Knockback animator flag is set.
-        if ((((!(this.grounded_) && @bool == TRUE) && this.sounds_) && !(this.sounds_.IsPlaying(this.soundTags_.landSound_))))
+        if ((((!(this.grounded_) && grounded == true) && this.sounds_) && !(this.sounds_.IsPlaying(this.soundTags_.landSound_))))
         {
             this.sounds_.PlayOnce(this.soundTags_.landSound_);
             if (!(this.anim_.GetBool("Knockback")))
@@ -420,11 +417,11 @@ public class CharPhysMotor : MonoBehaviour
                 this.CreateParticles(particlePrefabs_.prefabLandParticles_);
             }
         }
-        this.grounded_ = @bool;
-        this.anim_.SetBool("Grounded", @bool);
+        this.grounded_ = grounded;
+        this.anim_.SetBool("Grounded", grounded);
         // NewGroundCheck_ calls this every frame, so a grounded character has velocityY_ reset to
         // 0 each frame.
-        if (grounded_ == TRUE)
+        if (grounded_ == true)
         {
             this.velocityY_ = 0;
             this.anim_.SetBool("MovingToGround", false);
