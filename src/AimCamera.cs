@@ -14,7 +14,7 @@ public class AimCamera : MonoBehaviour {
 	private Transform aimPivot;
 	
 	public float camDistance = 1f;
-	private float camDistance2;
+	private float currCamDistance;
 	public float camHeight = 0.6f;
 	public float camRightOffset = 0.3f;
 	
@@ -46,7 +46,7 @@ public class AimCamera : MonoBehaviour {
 		camRelativeOffset.z = -camDistance;
 		camRelativeOffset.y = 0;
 		camRelativeOffset.x = camRightOffset;
-		camDistance2 = camDistance;
+		currCamDistance = camDistance;
 		
 		// set aimPivot - point around which the camera moves
 		aimPivot = GameObject.FindWithTag("Player").transform;
@@ -123,15 +123,15 @@ public class AimCamera : MonoBehaviour {
 		// A hit on an ignored tag acts like no hit, so tagged objects never pull the camera in.
 		if(Physics.Raycast(center, verify, out hit, camDistance) && !CheckIgnore(hit)) {
 			// The camera snaps in at once to the hit distance, but further down it eases back out.
-			camDistance2 = hit.distance;
+			currCamDistance = hit.distance;
 		}
 		else {
 			// reinterpolate to the starting distance if nothing is in the way
-			camDistance2 = Mathf.Lerp(camDistance2, camDistance, 0.1f);
+			currCamDistance = Mathf.Lerp(currCamDistance, camDistance, 0.1f);
 		}
 		
 		// cam z always changes
-		camRelativeOffset.z = -camDistance2;
+		camRelativeOffset.z = -currCamDistance;
 	}
 	
 	
