@@ -33,17 +33,17 @@ public class Arrow : MonoBehaviour
     // Use this for initialization
     void Start()
     {        
-        GameObject playerThisFrame = GameObject.FindWithTag("Player");        
-		playerController_ = playerThisFrame.GetComponent("CharController") as CharController;
-		playerTrans_ = playerThisFrame.GetComponent("Transform") as Transform;
+        GameObject player = GameObject.FindWithTag("Player");        
+		playerController_ = player.GetComponent("CharController") as CharController;
+		playerTrans_ = player.GetComponent("Transform") as Transform;
         
         //ignore collisions with player
-		Physics.IgnoreCollision(playerThisFrame.collider, collider);
+		Physics.IgnoreCollision(player.collider, collider);
         
         //ignore enemy projectile collisions
         Physics.IgnoreLayerCollision((int)GameLayers.PROJECTILEPLAYER,(int)GameLayers.PROJECTILEENEMY);
 
-        // When the boss is in the DESTROYED state and its collider is still enabled, the arrow
+        // When the boss is in its death loop and its collider is still enabled, the arrow
         // passes through it in both directions.
         GameObject yao = GameObject.Find("Yao");
         if(yao)
@@ -96,19 +96,18 @@ public class Arrow : MonoBehaviour
 			else
 			{
 				Vector3 currPos = currEnemyTrans_.position;			
-				Vector3 distance = (currPos - transform.position).normalized;
+				Vector3 targetDir = (currPos - transform.position).normalized;
 				
 				//acquire target direction and look at it
-				Quaternion targetRot = Quaternion.LookRotation(distance, transform.up);
+				Quaternion targetRot = Quaternion.LookRotation(targetDir, transform.up);
 
 				//change turn angle based on homing force and shot force
 				float step = homingForce_ * (shotForce_ / shotForceMax_) * maxHomingForceAngle_ * Time.deltaTime;
 				transform.rotation = Quaternion.RotateTowards(transform.rotation, targetRot, step);
 				
 				//move in current direction
-				Vector3 forwardVec = new Vector3(transform.forward.x, transform.forward.y, transform.forward.z);
 				// Velocity is reset to the facing direction at full speed_ each step while homing.
-				rigidbody.velocity = forwardVec * speed_;	
+				rigidbody.velocity = transform.forward * speed_;	
 			}
         }
 
