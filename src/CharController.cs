@@ -234,18 +234,16 @@ public class CharController : MonoBehaviour {
 	
 	public virtual void Update()
 	{
-		CharController this_ = this;
-		
 		fsm_.OnUpdate();
 		
-		this_.InputControl_();
-		this_.CineControl_();
+		InputControl_();
+		CineControl_();
 		
 		if(targetIndicator_)
 		{
-			// State 3 is aiming, so the target indicator only shows while the bow is drawn and a
+			// PS_Shooting is aiming, so the target indicator only shows while the bow is drawn and a
 			// target is currently chosen.
-			if(currEnemyFound_ && currEnemyTrans_ && fsm_.curr_ == 3)
+			if(currEnemyFound_ && currEnemyTrans_ && fsm_.curr_ == (int)PlayerStates.PS_Shooting)
 				targetIndicator_.Enable(true, currEnemyTrans_);
 			else
 				targetIndicator_.Enable(false, currEnemyTrans_);
@@ -289,7 +287,7 @@ public class CharController : MonoBehaviour {
 	{
 		
 		//check the condition first
-		if(fsm_.curr_ == 5 
+		if(fsm_.curr_ == (int)PlayerStates.PS_Dodge 
 			|| anim_.GetCurrentAnimatorStateInfo(0).IsName("Base.DodgeRoll")
 			|| anim_.GetCurrentAnimatorStateInfo(0).IsName("Base.Interact"))
 			return;
@@ -332,7 +330,7 @@ public class CharController : MonoBehaviour {
 			Instantiate(prefabGetHit_, getHitSpawnPos, Quaternion.identity);
 		}
 		
-		fsm_.ChangeState(6);
+		fsm_.ChangeState((int)PlayerStates.PS_Flinch);
 		
 		CamDistortScreen();
 	}
@@ -366,7 +364,7 @@ public class CharController : MonoBehaviour {
 			anim_.SetFloat("Speed", 0);
 			// Taking control away always sends the state machine to idle, including during a
 			// cutscene walk.
-			fsm_.ChangeState(0);
+			fsm_.ChangeState((int)PlayerStates.PS_Idle);
 		}
 		else
 		{
@@ -421,13 +419,11 @@ public class CharController : MonoBehaviour {
 	
 	public virtual bool CheckIfCanInteract()
 	{
-		bool interactCheckFinal = true;
-		
 		// Interaction needs control, the player on the ground, idle or movement state, and no
 		// interact animation already playing.
 		if(active_ == false || anim_.GetCurrentAnimatorStateInfo(0).IsName("Base.Interact") 
-			|| ((fsm_.curr_ != 0 && fsm_.curr_ != 1)
-				|| charPhysMotor_.grounded_  != interactCheckFinal ))
+			|| ((fsm_.curr_ != (int)PlayerStates.PS_Idle && fsm_.curr_ != (int)PlayerStates.PS_Movement)
+				|| charPhysMotor_.grounded_ == false ))
 			return false;
 		
 		return true;
@@ -435,9 +431,6 @@ public class CharController : MonoBehaviour {
 	
 	void InputControl_()
 	{
-		const bool IsUsed = true;
-		CharController this_ = this;
-		
 		if(anim_.GetCurrentAnimatorStateInfo(0).IsName("Base.EpicLanding"))
 			return;
 		
@@ -458,29 +451,29 @@ public class CharController : MonoBehaviour {
 				tutorialScreens_.TriggerOn();
 			}
 			
-			if(charPhysMotor_.grounded_ == IsUsed && fsm_.curr_ != 3 
-					&& fsm_.curr_ != 4 && fsm_.curr_ != 5 
-						&& fsm_.curr_ != 6)
-				fsm_.ChangeState(3);
-			else if(charPhysMotor_.grounded_ == IsUsed && fsm_.curr_ == 5)
+			if(charPhysMotor_.grounded_ == true && fsm_.curr_ != (int)PlayerStates.PS_Shooting 
+					&& fsm_.curr_ != (int)PlayerStates.PS_ShootRelease && fsm_.curr_ != (int)PlayerStates.PS_Dodge 
+						&& fsm_.curr_ != (int)PlayerStates.PS_Flinch)
+				fsm_.ChangeState((int)PlayerStates.PS_Shooting);
+			else if(charPhysMotor_.grounded_ == true && fsm_.curr_ == (int)PlayerStates.PS_Dodge)
 			{
 				shootToDodge_ = true;
 			}
 		}
 		
 		if (Input.GetButtonUp("Fire1") && gamePaused_ == false && active_ == true && disableShoot_ == false 
-			&& charPhysMotor_.grounded_ == IsUsed && fsm_.curr_ == 3 ) 
+			&& charPhysMotor_.grounded_ == true && fsm_.curr_ == (int)PlayerStates.PS_Shooting ) 
 		{
-			fsm_.ChangeState(4);
+			fsm_.ChangeState((int)PlayerStates.PS_ShootRelease);
 		}
 		
 		//dodge can be done without aiming
-		if(charPhysMotor_.grounded_ == IsUsed && fsm_.curr_ != 5 && fsm_.curr_ != 6)
+		if(charPhysMotor_.grounded_ == true && fsm_.curr_ != (int)PlayerStates.PS_Dodge && fsm_.curr_ != (int)PlayerStates.PS_Flinch)
 		{
 			//horizontal/vertical input
 			Vector3 directionVec = new Vector3(Input.GetAxis("Horizontal"), Input.GetAxis("Vertical"), 0); //inputaxis
 			if(Input.GetButtonDown("Dodge") && gamePaused_ == false && active_ == true && disableDodge_ == false)
-				this_.CheckDodge(new Vector3(directionVec.x, directionVec.y, 0));
+				CheckDodge(new Vector3(directionVec.x, directionVec.y, 0));
 			
 			inputVec_ = directionVec;
 		}
@@ -495,16 +488,15 @@ public class CharController : MonoBehaviour {
 		}
 		
 		if (Input.GetButtonUp("Fire2") && gamePaused_ == false && active_ == true && disableShoot_ == false
-			&& charPhysMotor_.grounded_ == IsUsed && fsm_.curr_ == 3 ) 
+			&& charPhysMotor_.grounded_ == true && fsm_.curr_ == (int)PlayerStates.PS_Shooting ) 
 		{
 			shotCancel_ = true;
-			fsm_.ChangeState(4);
+			fsm_.ChangeState((int)PlayerStates.PS_ShootRelease);
 		}
 	}
 	
 	void CineControl_()
 	{
-		const bool IsUsed = true;
 		//move char to target point (useful for cutscenes done in game)
 		if(movingToPoint_)
 		{
@@ -593,12 +585,12 @@ public class CharController : MonoBehaviour {
 				if(lanternDisplayRenderer_ && (lanternDisplayRenderer_.enabled == false))
 					lanternDisplayRenderer_.enabled = true;
 				
-				if(lanternInteractRenderer_ && (lanternInteractRenderer_.enabled == IsUsed))
+				if(lanternInteractRenderer_ && (lanternInteractRenderer_.enabled == true))
 					lanternInteractRenderer_.enabled = false;
 			}
 			else if(interactTimer_ < (interactTimerMax_ - lanternAppearTime_ ) ) //handle the later bit of swap
 			{
-				if(lanternDisplayRenderer_ && (lanternDisplayRenderer_.enabled == IsUsed))
+				if(lanternDisplayRenderer_ && (lanternDisplayRenderer_.enabled == true))
 					lanternDisplayRenderer_.enabled = false;
 				
 				if(lanternInteractRenderer_ && (lanternInteractRenderer_.enabled  == false))
@@ -616,7 +608,6 @@ public class CharController : MonoBehaviour {
 			|| anim_.GetCurrentAnimatorStateInfo(0).IsName("Base.JumpEnd"))
 			return;
 		
-		const bool IsUsed = true;
 		dodgeEnemyList_.Clear();
 		for(int x = 0; x < enemyList_.length; x++)
 		{
@@ -629,7 +620,7 @@ public class CharController : MonoBehaviour {
 				
 				// Enemies that are about to land a hit stop colliding with the player for the
 				// roll. DodgeExit turns this back on using dodgeEnemyList_.
-				Physics.IgnoreCollision(collider, enemyGameObj.collider, IsUsed);
+				Physics.IgnoreCollision(collider, enemyGameObj.collider, true);
 				
 			}
 			
@@ -668,9 +659,9 @@ public class CharController : MonoBehaviour {
 		rigidbody.velocity = Vector3.zero;
 		
 		dodgeTime_ = dodgeTimeMax_;
-		fsm_.ChangeState(5);
+		fsm_.ChangeState((int)PlayerStates.PS_Dodge);
 		
-		anim_.SetBool("Dodge", IsUsed); 
+		anim_.SetBool("Dodge", true); 
 	}
 	
 	bool CheckDodgeTutorial()
@@ -691,7 +682,7 @@ public class CharController : MonoBehaviour {
 	
 	void SpineRotateTowardsEnemy(Vector3 rotateVec, bool rotateTowards, bool hasTarget)
 	{
-		Quaternion currEve = oriRotationBeforeAim_;
+		Quaternion startRot = oriRotationBeforeAim_;
 		
 		Quaternion intendedRot = Quaternion.LookRotation(rotateVec, Vector3.up);
 		
@@ -723,17 +714,17 @@ public class CharController : MonoBehaviour {
 		}
 		
 		spineInterp_ = Mathf.Clamp01(spineInterp_);
-		spineFinalRotation_ = Quaternion.Slerp(currEve, intendedRot, spineInterp_);
+		spineFinalRotation_ = Quaternion.Slerp(startRot, intendedRot, spineInterp_);
 			
 		spineRotate_ = true;
 		
 	}
 	
 	
-	Vector3 CalcEnemyTargetPosition(Transform currEnemyTrans_)
+	Vector3 CalcEnemyTargetPosition(Transform enemyTrans)
 	{
-		EnemyTarget enemyTypeEnemy = currEnemyTrans_.GetComponent("EnemyTarget") as EnemyTarget;
-		return new Vector3(currEnemyTrans_.position.x, currEnemyTrans_.position.y + enemyTypeEnemy.enemyHeight_, currEnemyTrans_.position.z);
+		EnemyTarget enemyTarget = enemyTrans.GetComponent("EnemyTarget") as EnemyTarget;
+		return new Vector3(enemyTrans.position.x, enemyTrans.position.y + enemyTarget.enemyHeight_, enemyTrans.position.z);
 			
 	}
 	
@@ -865,7 +856,7 @@ public class CharController : MonoBehaviour {
 				aimVec_ = charPhysMotor_.inputVec_;
 		}
 		else
-			mainCam_.nextCamBehaviour = 3;
+			mainCam_.nextCamBehaviour = (int)CamBehaviours.aim;
 		
 		//remove destroyed enemies
 		for(int x = 0; x < enemyList_.length; x++)
@@ -886,9 +877,6 @@ public class CharController : MonoBehaviour {
 	
 	public virtual void ShootUpdate()
 	{
-		const bool IsUsed = true;
-		CharController this_ = this;
-		
 		
 		
 		//forward with respect to cam facing
@@ -918,8 +906,7 @@ public class CharController : MonoBehaviour {
 				
 				Transform enemyTransform = enemyType.transform;
 				
-				RaycastHit detectedCols;
-				detectedCols = new RaycastHit ();
+				RaycastHit detectedCols = new RaycastHit ();
 				Vector3 arrowToEnemy = (enemyTransform.position - arrowSpawnerTrans_.position);
 				
 			
@@ -928,7 +915,7 @@ public class CharController : MonoBehaviour {
 				
 				if(!(detectedCols.collider))
 					continue;
-				else if (!(detectedCols.collider == enemyTransform.collider || (detectedCols.collider).CompareTag("IgnoreCamClipping") == IsUsed || (detectedCols.collider).CompareTag("CollisionPlayerOnly") == IsUsed))
+				else if (!(detectedCols.collider == enemyTransform.collider || (detectedCols.collider).CompareTag("IgnoreCamClipping") || (detectedCols.collider).CompareTag("CollisionPlayerOnly")))
 					continue;
 				
 				
@@ -1008,7 +995,7 @@ public class CharController : MonoBehaviour {
 				oriRotationBeforeAim_ = spineFinalRotation_;
 			}
 			
-			this_.SpineRotateTowardsEnemy((CalcEnemyTargetPosition(currEnemyTrans_) - spineTrans_.position).normalized, true, true);
+			SpineRotateTowardsEnemy((CalcEnemyTargetPosition(currEnemyTrans_) - spineTrans_.position).normalized, true, true);
 			
 			prevEnemyFound_ = true;
 			prevEnemyTrans_ = currEnemyTrans_;
@@ -1017,16 +1004,16 @@ public class CharController : MonoBehaviour {
 		}
 		else
 		{
-			if(prevEnemyFound_ == IsUsed)
+			if(prevEnemyFound_ == true)
 			{
 				spineInterp_ = 0; //lerp from the start
 				oriRotationBeforeAim_ = spineFinalRotation_;
 			}
 			
 			if(fixedCam_ == true)
-				this_.SpineRotateTowardsEnemy(transform.forward, true, false);
+				SpineRotateTowardsEnemy(transform.forward, true, false);
 			else
-				this_.SpineRotateTowardsEnemy(aimVec_, true, false);
+				SpineRotateTowardsEnemy(aimVec_, true, false);
 			
 			prevEnemyFound_ = false;
 		}
@@ -1123,7 +1110,7 @@ public class CharController : MonoBehaviour {
 		
 		if(Input.GetButton("Fire1") == false)
 		{
-			fsm_.ChangeState(4);
+			fsm_.ChangeState((int)PlayerStates.PS_ShootRelease);
 		}
 		
 		
@@ -1131,9 +1118,6 @@ public class CharController : MonoBehaviour {
 	
 	public virtual void ShootExit()
 	{
-		const bool IsUsed = true;
-		CharController this_ = this;
-		
 		if(arrowRenderer_)
 			arrowRenderer_.enabled = false; //disable arrow
 		
@@ -1142,25 +1126,24 @@ public class CharController : MonoBehaviour {
 		charPhysMotor_.canJump_ = true;
 		
 		//for shooting to release, maxspeed is still the same
-		if(fsm_.next_ != 4)
+		if(fsm_.next_ != (int)PlayerStates.PS_ShootRelease)
 			charPhysMotor_.maxSpeed_ = charPhysMotor_.maxSpeedOri_;
 		
 		// Letting go while still loading always cancels the shot.
 		if(pss_ == PlayerShootingStates.PSS_Loading)
-			shotCancel_ = IsUsed;
+			shotCancel_ = true;
 		
 		
 		sounds_.Stop("BowDraw");
 		
 		// No arrow is fired if the shot was cancelled or aiming was cut short by a dodge or a
 		// flinch.
-		if(shotCancel_ == false && fsm_.next_ != 5 && fsm_.next_ != 6)
+		if(shotCancel_ == false && fsm_.next_ != (int)PlayerStates.PS_Dodge && fsm_.next_ != (int)PlayerStates.PS_Flinch)
 		{
 			Transform shotTrans = ((Transform)Instantiate(prefabShot, arrowSpawnerTrans_.position, Quaternion.Euler(0,0,0)));
 			GameObject shotObjGameObj = shotTrans.gameObject;
 			
-			Quaternion shotRot;
-			shotRot = new Quaternion();
+			Quaternion shotRot = new Quaternion();
 			
 			Vector3 offsetHor = Vector3.zero;
 			Vector3 offsetVer = Vector3.zero;
@@ -1178,44 +1161,43 @@ public class CharController : MonoBehaviour {
 			
 			if(currEnemyFound_ == false)
 			{
-				if(fixedCam_ == IsUsed)
+				if(fixedCam_ == true)
 					shotRot = Quaternion.LookRotation(transform.forward + offsetHor + offsetVer);
 				else
 					shotRot = Quaternion.LookRotation(cam_.transform.forward + offsetHor + offsetVer);
 			}
 			else if(currEnemyTrans_ != null)
 			{
-				shotRot = Quaternion.LookRotation(this_.CalcEnemyTargetPosition(currEnemyTrans_) - arrowSpawnerTrans_.position + offsetHor + offsetVer);
+				shotRot = Quaternion.LookRotation(CalcEnemyTargetPosition(currEnemyTrans_) - arrowSpawnerTrans_.position + offsetHor + offsetVer);
 			}
 			
 			
 			shotTrans.rotation = shotRot * shotTrans.rotation;
 			
-			Vector3 shotForce = shotObjGameObj.transform.forward + new Vector3(0, shotUpwardOffset_, 0) + offsetHor + offsetVer;
-			shotObjGameObj.rigidbody.AddForce(shotForce * shotForce_);
+			Vector3 shotDir = shotObjGameObj.transform.forward + new Vector3(0, shotUpwardOffset_, 0) + offsetHor + offsetVer;
+			shotObjGameObj.rigidbody.AddForce(shotDir * shotForce_);
 			
 			//get out of char rigidbody
 			shotTrans.position = shotTrans.position + shotTrans.forward * 1.1f;
 			
-			Arrow homingVal = null;
-			homingVal = shotObjGameObj.GetComponent("Arrow") as Arrow;
-			homingVal.shotForce_ = shotForce_;
-			homingVal.shotForceMax_ = shootVars_.shootPerfectForce_;
-			homingVal.homingForce_ = shotHoming_;
-			homingVal.maxHomingForceAngle_ = shootVars_.maxHomingForceAngle_;
-			homingVal.damage_ = (int)shotDamage_;
+			Arrow arrow = shotObjGameObj.GetComponent("Arrow") as Arrow;
+			arrow.shotForce_ = shotForce_;
+			arrow.shotForceMax_ = shootVars_.shootPerfectForce_;
+			arrow.homingForce_ = shotHoming_;
+			arrow.maxHomingForceAngle_ = shootVars_.maxHomingForceAngle_;
+			arrow.damage_ = (int)shotDamage_;
 			
 			//targeting for the homing shot
 			if(currEnemyFound_ == true && currEnemyTrans_ != null)
 			{
-				homingVal.currEnemyTrans_ = currEnemyTrans_;
+				arrow.currEnemyTrans_ = currEnemyTrans_;
 				
-				Vector3 arrowDirTemp = (this_.CalcEnemyTargetPosition(currEnemyTrans_) - arrowSpawnerTrans_.position);
+				Vector3 arrowDirTemp = (CalcEnemyTargetPosition(currEnemyTrans_) - arrowSpawnerTrans_.position);
 				
-				homingVal.distFromTarget_ = arrowDirTemp.magnitude;
-				homingVal.startingRotation_ = shotTrans.rotation;
+				arrow.distFromTarget_ = arrowDirTemp.magnitude;
+				arrow.startingRotation_ = shotTrans.rotation;
 				// Flight time is the straight-line distance divided by the arrow speed.
-				homingVal.totalTime_ = homingVal.distFromTarget_ / homingVal.speed_;
+				arrow.totalTime_ = arrow.distFromTarget_ / arrow.speed_;
 				
 				EnemyTarget enemyTarget = currEnemyTrans_.GetComponent("EnemyTarget") as EnemyTarget;
 				enemyTarget.arrowIncomingTrans_ = shotTrans; //send it your arrow (linkedtarget)
@@ -1231,22 +1213,22 @@ public class CharController : MonoBehaviour {
 				sounds_.PlayOnce("ArrowLaunchOvercharge");
 			
 		}
-		else if(shotCancel_ == false && fsm_.next_ != 6)
+		else if(shotCancel_ == false && fsm_.next_ != (int)PlayerStates.PS_Flinch)
 			anim_.SetInteger("ShootState", 0); 
 		
 		// The charge stage is kept when dodging, so ShootStart can resume it after the roll.
-		if(fsm_.next_ == 5)
+		if(fsm_.next_ == (int)PlayerStates.PS_Dodge)
 			shootToDodge_ = true;
 		else
 			pss_ = PlayerShootingStates.PSS_None;
 		
 		// Control taken away mid-aim (PlayerControlActive(false) goes to idle) ends the aim as a
 		// finished shot does, keeping a camera that the script taking control switched to.
-		if(fsm_.next_ == 0)
+		if(fsm_.next_ == (int)PlayerStates.PS_Idle)
 		{
 			int camBehaviour = mainCam_.nextCamBehaviour;
 			ShootReleaseExit();
-			if(camBehaviour != 3)
+			if(camBehaviour != (int)CamBehaviours.aim)
 				mainCam_.nextCamBehaviour = camBehaviour;
 		}
 	}
@@ -1267,29 +1249,28 @@ public class CharController : MonoBehaviour {
 	public virtual void ShootReleaseUpdate()
 	{
 
-		CharController this_ = this;
 		
 		//let it aim for a little longer
 		
 		if(shootTimer_ <= shootStayTimerMin_)
 		{
 			if(fixedCam_ == true)
-				this_.SpineRotateTowardsEnemy(transform.forward, false, false);
+				SpineRotateTowardsEnemy(transform.forward, false, false);
 			else
-				this_.SpineRotateTowardsEnemy(cam_.transform.forward, false, false);
+				SpineRotateTowardsEnemy(cam_.transform.forward, false, false);
 		}
 		else
 		{//else rotate towards enemy
 			if(currEnemyFound_ && currEnemyTrans_ != null)
 			{
-				this_.SpineRotateTowardsEnemy((this_.CalcEnemyTargetPosition(currEnemyTrans_) - spineTrans_.position).normalized, true, true);
+				SpineRotateTowardsEnemy((CalcEnemyTargetPosition(currEnemyTrans_) - spineTrans_.position).normalized, true, true);
 			}
 			else
 			{
 				if(fixedCam_ == true)
-					this_.SpineRotateTowardsEnemy(transform.forward, true, false);
+					SpineRotateTowardsEnemy(transform.forward, true, false);
 				else
-					this_.SpineRotateTowardsEnemy(cam_.transform.forward, true, false);
+					SpineRotateTowardsEnemy(cam_.transform.forward, true, false);
 			}
 		}
 		
@@ -1305,7 +1286,7 @@ public class CharController : MonoBehaviour {
 		
 		if(shootTimer_ <= 0)
 		{
-			fsm_.ChangeState(0);
+			fsm_.ChangeState((int)PlayerStates.PS_Idle);
 		}
  
 	}
@@ -1313,7 +1294,7 @@ public class CharController : MonoBehaviour {
 	public virtual void ShootReleaseExit()
 	{
 		if(fixedCam_ == false)
-		mainCam_.nextCamBehaviour = 0; //back to follow cam
+		mainCam_.nextCamBehaviour = (int)CamBehaviours.main; //back to follow cam
 		
 		anim_.SetInteger("ShootState", 0); 
 		
@@ -1346,9 +1327,9 @@ public class CharController : MonoBehaviour {
 		sounds_.PlayOnce("HouYiDodge");
 		
 		if(fixedCam_ == false)
-			mainCam_.nextCamBehaviour = 0; //back to normal camera (since dodge back out of the shooting state)
+			mainCam_.nextCamBehaviour = (int)CamBehaviours.main; //back to normal camera (since dodge back out of the shooting state)
 		
-		if(fsm_.prev_ == 3)
+		if(fsm_.prev_ == (int)PlayerStates.PS_Shooting)
 			reticle.DisableReticle();
 		
 		dodgeAnimEnabled_ = false;
@@ -1391,10 +1372,10 @@ public class CharController : MonoBehaviour {
 			if(shootToDodge_ == true)
 			{
 				shootToDodge_ = false;
-				fsm_.ChangeState(3);
+				fsm_.ChangeState((int)PlayerStates.PS_Shooting);
 			}
 			else
-				fsm_.ChangeState(0);
+				fsm_.ChangeState((int)PlayerStates.PS_Idle);
 		}
 		
 		// The Dodge flag is cleared once the roll animation has been entered and left, so the
@@ -1411,8 +1392,6 @@ public class CharController : MonoBehaviour {
 	
 	public virtual void DodgeExit()
 	{
-		const bool IsUsed = true;
-		
 		anim_.SetBool("Dodge", false); 
 		anim_.SetBool("Knockback", false);
 		
@@ -1435,7 +1414,7 @@ public class CharController : MonoBehaviour {
 		GameObject[] dodgeTriggers = GameObject.FindGameObjectsWithTag("DodgeColl");
 		foreach(GameObject dodgeTrigger in dodgeTriggers)
 		{
-			(dodgeTrigger.collider).enabled = IsUsed;
+			(dodgeTrigger.collider).enabled = true;
 		}
 		
 	}
@@ -1459,9 +1438,9 @@ public class CharController : MonoBehaviour {
 		sounds_.PlayOnce("HouYiOnHit");
 		
 		if(fixedCam_ == false)
-			mainCam_.nextCamBehaviour = 0; //back to normal camera (since flinch back out of the shooting state)
+			mainCam_.nextCamBehaviour = (int)CamBehaviours.main; //back to normal camera (since flinch back out of the shooting state)
 		
-		if(fsm_.prev_ == 3)
+		if(fsm_.prev_ == (int)PlayerStates.PS_Shooting)
 			reticle.DisableReticle();
 	}
 	
@@ -1477,7 +1456,7 @@ public class CharController : MonoBehaviour {
 		
 		if(flinchTime_ < 0)
 		{
-			fsm_.ChangeState(0);
+			fsm_.ChangeState((int)PlayerStates.PS_Idle);
 		}
 		else if(flinchTime_ > flinchTimeZeroMax_) //short stop before the knockback
 		{
@@ -1516,7 +1495,6 @@ public class CharController : MonoBehaviour {
 	
 	public virtual void FlinchExit()
 	{
-		const bool IsUsed = true;
 		anim_.SetBool("Knockback", false);
 		playerInvulnerable_ = false;
 		
@@ -1537,8 +1515,8 @@ public class CharController : MonoBehaviour {
 	public virtual void Main()
 	{
 		// Actions are pushed in Start/Update/Exit triples, so state n owns list slots 3n..3n+2: 0
-		// idle, 1 movement, 2 jump, 3 aim, 4 release, 5 dodge, 6 flinch. Every ChangeState number
-		// in this class depends on this exact push order.
+		// idle, 1 movement, 2 jump, 3 aim, 4 release, 5 dodge, 6 flinch. Every PlayerStates value
+		// used with the FSM in this class depends on this exact push order.
 		fsm_.stateList.Push(new System.Action(IdleStart)); //0
 		fsm_.stateList.Push(new System.Action(IdleUpdate)); //1
 		fsm_.stateList.Push(new System.Action(IdleExit)); //2
