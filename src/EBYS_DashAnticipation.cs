@@ -45,7 +45,7 @@ public class EBYS_DashAnticipation : MonoBehaviour
 		startPos_ = transform.position;
 		destPos_ = new Vector3(transform.position.x, transform.position.y + offsetY_, transform.position.z);
 		
-		// Captured on entry because fsm_.prev_ changes once this state hands over to DashStrike.
+		// Captured on entry because fsm_.prev_ changes once this state hands over to ES_Dash.
 		prevState_ = (EnemyBossYaoStates)bossYao_.fsm_.prev_;
 	}
 	
@@ -67,7 +67,7 @@ public class EBYS_DashAnticipation : MonoBehaviour
 			transform.position = destPos_;
 		
 		ebys_dash.prevState_ = prevState_;
-		// Leaves for DashStrike once the named animation clip has finished.
+		// Leaves for ES_Dash once the named animation clip has finished.
 		inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_, "Base.DashAnticipation_2", (int)EnemyBossYaoStates.ES_Dash);
 	}
 	

@@ -76,7 +76,7 @@ public class EBYS_FlinchPhase2 : MonoBehaviour
 	
 	public void fsmUpdate ()
 	{
-		// Goes to Phase2 once the knee flinch clip has finished.
+		// Goes to ES_HoverUp once the knee flinch clip has finished.
 		inMecanimState_ = bossYao_.CheckAnimationFinished(inMecanimState_, "Base.FlinchKnee", (int)EnemyBossYaoStates.ES_HoverUp);
 	}
 	

@@ -3,7 +3,7 @@ using System.Collections;
 
 /// <summary>
 /// Return state: flies the boss back to its earlier hover position along a four-node arc, then goes
-/// to float idle.
+/// to Hover.
 /// </summary>
 [System.Serializable]
 public class EBYS_MeleeReturn : MonoBehaviour {

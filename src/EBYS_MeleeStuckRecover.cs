@@ -46,7 +46,7 @@ public class EBYS_MeleeStuckRecover : MonoBehaviour {
 	
 	public void fsmUpdate ()
 	{
-		// Moves on to MELEERETURN only when the recover animation has finished.
+		// Moves on to ES_MeleeReturn only when the recover animation has finished.
 		inMecanimState_ = bossYao_.CheckAnimationFinished (inMecanimState_, "Base.MeleeStuckRecover", (int)EnemyBossYaoStates.ES_MeleeReturn);
 	}
 	

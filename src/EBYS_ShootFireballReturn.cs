@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Recovery state after a shot. The head can be hit here, and a hit switches to Flinch instead of
+/// Recovery state after a shot. The head can be hit here, and a hit switches to FlinchPhase1 instead of
 /// Idle.
 /// </summary>
 public class EBYS_ShootFireballReturn : MonoBehaviour 

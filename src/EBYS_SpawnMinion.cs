@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Summon state: fires one orb per chosen spawn point from the fireball spawner, waits, then
-/// returns to float idle.
+/// returns to Hover.
 /// </summary>
 [System.Serializable]
 public class EBYS_SpawnMinion : MonoBehaviour {
