@@ -196,7 +196,8 @@ public class EBYS_ShootFlameWave : MonoBehaviour
             EnableParticleSystems(flameBreathTrans_, false); // disable particle systems
         }
 
-        // During phase 1 the breath follows the player; from phase 2 on it keeps its last aim.
+        // During FW_ShootFire the breath follows the player; from FW_CreateFlameWall on it keeps
+        // its last aim.
         if (flameBreathState_ == (int)FlameWaveStates.FW_ShootFire)
         {
             flameBreathTrans_.rotation = Quaternion.identity;
