@@ -45,9 +45,9 @@ public class EBYS_GroundReturn : MonoBehaviour
 
     public void fsmUpdate()
     {
-        Vector3 startPos = new Vector3(this.transform.position.x, 0, this.transform.position.z);
+        Vector3 currentPos = new Vector3(this.transform.position.x, 0, this.transform.position.z);
         Vector3 destPos = new Vector3(ebys_hover.prevPosition_.x, 0, ebys_hover.prevPosition_.z);
-        float dist = ( destPos - startPos ).magnitude;
+        float dist = ( destPos - currentPos ).magnitude;
 
         // Horizontal is close enough; now settle the height by easing toward the stored y.
         if(dist < bossYao_.closeToPointCheckDist_ / 2)

@@ -221,8 +221,8 @@ public class EBYS_Hover : MonoBehaviour
 				sinTimerIncreasing_ = true;
 		}
 			
-		Vector3 newTrans = transform.position;
-		newTrans.y = startY_ + Mathf.Sin(sinTimer_ * bobWaveSpeed_) * bobWaveMagnitude_;
-		transform.position = newTrans;
+		Vector3 bobPos = transform.position;
+		bobPos.y = startY_ + Mathf.Sin(sinTimer_ * bobWaveSpeed_) * bobWaveMagnitude_;
+		transform.position = bobPos;
 	}
 }
