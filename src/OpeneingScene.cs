@@ -93,8 +93,7 @@ public class OpeneingScene : MonoBehaviour {
 			// fade from transparent to opaque
         	float alpha = Mathf.Lerp(0.0f, 1.0f, fadeTimer/fadeOutTime);
         	// tint the texture
-        	Color oldColor = GUI.color;
-        	Color tintColor = oldColor;
+        	Color tintColor = GUI.color;
         	tintColor.a = alpha;
         	GUI.color = tintColor;
         
@@ -110,8 +109,7 @@ public class OpeneingScene : MonoBehaviour {
 	        // fade from opaque to transparent
 	        float alpha = Mathf.Lerp(1.0f, 0.0f, fadeTimer/fadeInTime);
 	        // tint the texture
-	        Color oldColor = GUI.color;
-	        Color tintColor = oldColor;
+	        Color tintColor = GUI.color;
 	        tintColor.a = alpha;
 	        GUI.color = tintColor;
 	        

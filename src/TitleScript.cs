@@ -85,8 +85,7 @@ public class TitleScript : MonoBehaviour {
 			
 			float alpha = Mathf.Lerp(0.0f, 1.0f, fadeTimer/fadeTime);
 
-			Color oldColor = GUI.color;
-			Color tintColor = oldColor;
+			Color tintColor = GUI.color;
 			tintColor.a = alpha;
 			GUI.color = tintColor;
         
@@ -102,8 +101,7 @@ public class TitleScript : MonoBehaviour {
 		
 	        float alpha = Mathf.Lerp(1.0f, 0.0f, fadeTimer/fadeTime);
 
-	        Color oldColor = GUI.color;
-	        Color tintColor = oldColor;
+	        Color tintColor = GUI.color;
 	        tintColor.a = alpha;
 	        GUI.color = tintColor;
 	        
