@@ -22,11 +22,11 @@ public class SoundArea : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		MeshRenderer meshRendererMin = (MeshRenderer) gameObject.transform.Find("MinimumDistance").GetComponent(typeof(MeshRenderer));
-		meshRendererMin.enabled = debugDraw;
+		MeshRenderer meshRenderer = (MeshRenderer) gameObject.transform.Find("MinimumDistance").GetComponent(typeof(MeshRenderer));
+		meshRenderer.enabled = debugDraw;
 		
-		meshRendererMin = (MeshRenderer) gameObject.transform.Find("MaximumDistance").GetComponent(typeof(MeshRenderer));
-		meshRendererMin.enabled = debugDraw;
+		meshRenderer = (MeshRenderer) gameObject.transform.Find("MaximumDistance").GetComponent(typeof(MeshRenderer));
+		meshRenderer.enabled = debugDraw;
 		
 		minDistSphere_ = gameObject.transform.Find("MinimumDistance").transform;
 		maxDistSphere_ = gameObject.transform.Find("MaximumDistance").transform;
