@@ -52,16 +52,16 @@ public class LevelInfoManager : MonoBehaviour
         levelInfo.levelName = Application.loadedLevelName;
 
         //add all spawn groups
-        int maxGroupID = 0;
-        // maxGroupID ends up as the highest group ID plus one. For example, IDs 0 and 2 give 3
+        int groupCount = 0;
+        // groupCount ends up as the highest group ID plus one. For example, IDs 0 and 2 give 3
         // slots.
         foreach (SpawnMinion enemySpawn in enemySpawns)
         {
-            if (enemySpawn.spawnGroupID >= maxGroupID)
-                maxGroupID = enemySpawn.spawnGroupID + 1;
+            if (enemySpawn.spawnGroupID >= groupCount)
+                groupCount = enemySpawn.spawnGroupID + 1;
         }
         // Only adds entries, so existing defeat flags are kept; new groups start as undefeated.
-        while (levelInfo.undefeatedEnemyGroups.Count < maxGroupID)
+        while (levelInfo.undefeatedEnemyGroups.Count < groupCount)
             levelInfo.undefeatedEnemyGroups.Add(true);
     }
 
