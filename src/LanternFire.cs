@@ -66,9 +66,9 @@ public class LanternFire : MonoBehaviour {
 			// Fades in at fadeTime per second and stays clamped at 1.
 			if (uiAlpha <= 1) {
 				float alpha = calcAlpha(1);
-				Color x = GUI.color;
-				x.a = alpha;
-				GUI.color = x;
+				Color guiColor = GUI.color;
+				guiColor.a = alpha;
+				GUI.color = guiColor;
 				
 			}
 						
@@ -80,9 +80,9 @@ public class LanternFire : MonoBehaviour {
 			// vanishing.
 			if (uiAlpha > 0) {
 				float alpha = calcAlpha(-1);
-				Color x = GUI.color;
-				x.a = alpha;
-				GUI.color = x;
+				Color guiColor = GUI.color;
+				guiColor.a = alpha;
+				GUI.color = guiColor;
 				
 				GUI.Label(new Rect(scaled_letterbox_width, scaled_letterbox_height-bgHeight+_nativeHeight, bgWidth, bgHeight),SaveSystem.current.saveInfo.fireCount.ToString(),guiStyle);		
 			}
