@@ -28,8 +28,8 @@ public class AreaCamera : MonoBehaviour {
 		// The look target overwrites the rotation of the target transform itself, so the change
 		// persists on that object.
 		if (lookTarget) {
-			Vector3 targetPos = lookTarget.position - controller.gameObject.transform.position;
-			targetCameraXform.rotation = Quaternion.LookRotation(targetPos);
+			Vector3 lookDir = lookTarget.position - controller.gameObject.transform.position;
+			targetCameraXform.rotation = Quaternion.LookRotation(lookDir);
 			controller.RotateCamera(targetCameraXform.rotation);
 		}
 	}
