@@ -233,8 +233,8 @@ public class PlayerCamera : MonoBehaviour
 			else
 				camVerticalLookHeightOffset_ = rotAngle * camDistance;			
 			
-			Vector3 newxYCamPos = new Vector3(transform.position.x, transform.position.y + (camVerticalLookHeightOffset_), transform.position.z);
-			controller.MoveCamera(newxYCamPos);
+			Vector3 raisedCamPos = new Vector3(transform.position.x, transform.position.y + (camVerticalLookHeightOffset_), transform.position.z);
+			controller.MoveCamera(raisedCamPos);
 		}
 		else
 			camVerticalLookHeightOffset_ = 0;
