@@ -153,9 +153,9 @@ public class CameraController : MonoBehaviour
 	
 	// Basic switch case to take the a camBehaviour and to interpolate to the next camera behaviour
 	// between the current camera position and the camera position at the next target
-	public virtual void SwitchCam(int camState)
+	public virtual void SwitchCam(int camBehaviour)
 	{
-		nextCamBehaviour = camState;
+		nextCamBehaviour = camBehaviour;
 	}
 	
 	
@@ -164,12 +164,12 @@ public class CameraController : MonoBehaviour
 	 * takes the vector until the end of the next calculated target of the camera, and checks if there is any objects in the way
 	 * based off that plane (for obstructing vision).
 	 */
-	public virtual RaycastHit CheckClipping(Vector3 targetPos, Vector3 camNextPos) // Onwards to x + 1!
+	public virtual RaycastHit CheckClipping(Vector3 collCheckPos, Vector3 camNextPos) // Onwards to x + 1!
 	{
 		Transform cam = Camera.main.transform;
 		
-		Vector3 transformedToCameraSpace = (camNextPos - targetPos);
-		float rayLength = transformedToCameraSpace.magnitude;
+		Vector3 toCamNextPos = (camNextPos - collCheckPos);
+		float rayLength = toCamNextPos.magnitude;
 		// The rays reach 20% beyond the next camera position so obstacles just behind it also
 		// count.
 		rayLength *= 1.2f;
@@ -178,22 +178,22 @@ public class CameraController : MonoBehaviour
         for (int i = 0; i < 4; i++)
         {
             // Updates the new frustumCorners in real world space
-            frustumCorners_[i] = targetPos + (cam.rotation * (frustumRelativeCorners_[i]));
+            frustumCorners_[i] = collCheckPos + (cam.rotation * (frustumRelativeCorners_[i]));
 
             // Puts the x&y axis into the visual forefront
             if (i == 0)
-                Debug.DrawRay(frustumCorners_[i], transformedToCameraSpace.normalized * rayLength, UnityEngine.Color.red);
+                Debug.DrawRay(frustumCorners_[i], toCamNextPos.normalized * rayLength, UnityEngine.Color.red);
             if (i == 1)
-                Debug.DrawRay(frustumCorners_[i], transformedToCameraSpace.normalized * rayLength, UnityEngine.Color.blue);
+                Debug.DrawRay(frustumCorners_[i], toCamNextPos.normalized * rayLength, UnityEngine.Color.blue);
             if (i == 2)
-                Debug.DrawRay(frustumCorners_[i], transformedToCameraSpace.normalized * rayLength, UnityEngine.Color.green);
+                Debug.DrawRay(frustumCorners_[i], toCamNextPos.normalized * rayLength, UnityEngine.Color.green);
             if (i == 3)
-                Debug.DrawRay(frustumCorners_[i], transformedToCameraSpace.normalized * rayLength, UnityEngine.Color.gray);
+                Debug.DrawRay(frustumCorners_[i], toCamNextPos.normalized * rayLength, UnityEngine.Color.gray);
 
             // Performs the raycast
             RaycastHit clippingPointHit = new RaycastHit();
             // Layer mask -4097 is every layer except layer 12.
-            Physics.Raycast(frustumCorners_[i], transformedToCameraSpace.normalized, out clippingPointHit, rayLength, -4097);
+            Physics.Raycast(frustumCorners_[i], toCamNextPos.normalized, out clippingPointHit, rayLength, -4097);
 
             // Create a List of the results
             results.Add(clippingPointHit);
