@@ -46,7 +46,7 @@ public class CameraController : MonoBehaviour
 	 */
 	public virtual void Start()
 	{
-		currCamBehaviour = 0;
+		currCamBehaviour = (int)CamBehaviours.main;
 		// Requires at least one entry in camBehaviourList; index 0 is the behaviour active on
 		// start.
 		camBehaviourList[currCamBehaviour].enabled = true;
