@@ -52,9 +52,9 @@ public class ActorDummy : MonoBehaviour
 		actorTransform.gameObject.SetActive(true);
 	}
 	
-	public virtual void DummyPlayAnimation(string s, bool k)
+	public virtual void DummyPlayAnimation(string animName, bool toAnim)
 	{
-		actorControl.SetPlayerAnimation(s, k);
+		actorControl.SetPlayerAnimation(animName, toAnim);
 	}
 	
 	public virtual void DummyControl(int k)
