@@ -95,8 +95,7 @@ public class Arrow : MonoBehaviour
             }			
 			else
 			{
-				Vector3 currPos = currEnemyTrans_.position;			
-				Vector3 targetDir = (currPos - transform.position).normalized;
+				Vector3 targetDir = (currEnemyTrans_.position - transform.position).normalized;
 				
 				//acquire target direction and look at it
 				Quaternion targetRot = Quaternion.LookRotation(targetDir, transform.up);
@@ -114,8 +113,6 @@ public class Arrow : MonoBehaviour
       
         RaycastHit hit = new RaycastHit();
        
-        Vector3 f = transform.forward;
-
         // Casts as far as the velocity's magnitude, or speed_ when the arrow is at rest, to record
         // the surface the arrow is about to hit.
         float maxDistance = rigidbody.velocity.magnitude;
@@ -123,7 +120,7 @@ public class Arrow : MonoBehaviour
         if(maxDistance <= kEPS)
              maxDistance = speed_;
        
-        Physics.Raycast(transform.position, f, out hit, maxDistance);
+        Physics.Raycast(transform.position, transform.forward, out hit, maxDistance);
        
         // Only the first hit that is neither Player nor CollisionPlayerOnly is kept, so the hit
         // point and object are fixed from then on.
@@ -177,9 +174,8 @@ public class Arrow : MonoBehaviour
             if(collPoint_ != Vector3.zero
                && collidedObject_ == collInfo.gameObject)
             {
-                float x = playerTrans_.position.x;
                 float y = playerTrans_.position.y + NumConst.ONEANDAHALF;
-                Vector3 point = new Vector3(x, y, playerTrans_.position.z);
+                Vector3 point = new Vector3(playerTrans_.position.x, y, playerTrans_.position.z);
                 Vector3 direction = this.transform.position - point;
                 // LookRotation cannot take a zero vector; when the arrow sits exactly at the aim
                 // point no fake arrow is made.
