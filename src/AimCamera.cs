@@ -112,16 +112,16 @@ public class AimCamera : MonoBehaviour {
 		center.y += camHeight;
 		
 		// point from player to the camera
-		Vector3 verify = transform.position - center;
+		Vector3 toCamera = transform.position - center;
 		// Normalized and rescaled so the ray reaches only the full distance, not the current,
 		// shortened one.
-		verify.Normalize();
-		verify *= camDistance;
+		toCamera.Normalize();
+		toCamera *= camDistance;
 		
 		// raycast from the player to the original camera position to see if something is between them
 		RaycastHit hit = new RaycastHit();
 		// A hit on an ignored tag acts like no hit, so tagged objects never pull the camera in.
-		if(Physics.Raycast(center, verify, out hit, camDistance) && !CheckIgnore(hit)) {
+		if(Physics.Raycast(center, toCamera, out hit, camDistance) && !CheckIgnore(hit)) {
 			// The camera snaps in at once to the hit distance, but further down it eases back out.
 			currCamDistance = hit.distance;
 		}
