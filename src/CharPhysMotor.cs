@@ -213,9 +213,9 @@ public class CharPhysMotor : MonoBehaviour
             // Turn limit in degrees: 2000 × 2 / 2 gives 2000 degrees per second on the ground and
             // 2000 × 0.5 / 2 gives 500 in the air, about 33 and 8 degrees per frame at 60 frames
             // per second.
-            var sloped = ConstantSlerp_(this.transform.forward, this.inputVec_, this.maxRotationSpeed_ * Time.deltaTime * accel / 2);
-            sloped = ProjectOntoPlane_(sloped, this.transform.up);
-            this.transform.rotation = Quaternion.LookRotation(sloped, this.transform.up);
+            var newForward = ConstantSlerp_(this.transform.forward, this.inputVec_, this.maxRotationSpeed_ * Time.deltaTime * accel / 2);
+            newForward = ProjectOntoPlane_(newForward, this.transform.up);
+            this.transform.rotation = Quaternion.LookRotation(newForward, this.transform.up);
         }
         if ((this.rotationMode_ == CharRotationMode.cameraDirection))
         {
@@ -223,7 +223,7 @@ public class CharPhysMotor : MonoBehaviour
             orientation = this.ProjectOntoPlane_(orientation, this.transform.up);
             this.transform.rotation = Quaternion.LookRotation(orientation, this.transform.up);
         }
-        var hits = new RaycastHit();
+        var hitUp = new RaycastHit();
         var pos = new Vector3(this.transform.position.x, this.transform.position.y + 1.75f, this.transform.position.z);
         // A jump needs a press this frame, both jump flags allowing it, ground underfoot, and
         // layer 0 not already in a jump, landing or dodge state.
@@ -240,7 +240,7 @@ public class CharPhysMotor : MonoBehaviour
                 }
                 // Anything within 1.75 units above the head that is not tagged Player cuts jump
                 // speed to 85 percent.
-                if ((Physics.Raycast(pos, Vector3.up, out hits, 1.75f) && !(hits.collider.CompareTag("Player"))))
+                if ((Physics.Raycast(pos, Vector3.up, out hitUp, 1.75f) && !(hitUp.collider.CompareTag("Player"))))
                 {
                     this.velocityY_ = (this.CalculateJumpVerticalSpeed_() * 0.85f);
                 }
