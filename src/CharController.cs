@@ -166,8 +166,7 @@ public class CharController : MonoBehaviour {
 		else if (prefabTargetIndicator_) //create in the scene
 		{
 			Transform trans = ((Transform)Instantiate(prefabTargetIndicator_, Vector3.zero, Quaternion.Euler(0,0,0)));
-			GameObject gameObj = trans.gameObject;
-			targetIndicator_ = (TargetIndicator)gameObj.GetComponent(typeof(TargetIndicator));
+			targetIndicator_ = (TargetIndicator)trans.gameObject.GetComponent(typeof(TargetIndicator));
 
 		}
 		
@@ -192,25 +191,25 @@ public class CharController : MonoBehaviour {
 		spineFinalRotation_ = initialSpineRotation_;
 		transform.rotation = ogRot;
 		
-		Component[] infoList = GetComponentsInChildren(typeof(Transform));
+		Component[] children = GetComponentsInChildren(typeof(Transform));
 		
-		foreach(Transform info in infoList)
+		foreach(Transform child in children)
 		{
-			if(info.name == "SFXManager")
+			if(child.name == "SFXManager")
 			{
-				sounds_ = (SFXManager)info.GetComponent(typeof(SFXManager));
+				sounds_ = (SFXManager)child.GetComponent(typeof(SFXManager));
 			}
-			else if(info.name == "Arrow_shooting01")
+			else if(child.name == "Arrow_shooting01")
 			{
-				arrowRenderer_ = (SkinnedMeshRenderer)info.GetComponent(typeof(SkinnedMeshRenderer));
+				arrowRenderer_ = (SkinnedMeshRenderer)child.GetComponent(typeof(SkinnedMeshRenderer));
 			}
-			else if(info.name == "Lantern")
+			else if(child.name == "Lantern")
 			{
-				lanternDisplayRenderer_ = (SkinnedMeshRenderer)info.renderer;
+				lanternDisplayRenderer_ = (SkinnedMeshRenderer)child.renderer;
 			}
-			else if(info.name == "LanternInteractMesh")
+			else if(child.name == "LanternInteractMesh")
 			{
-				lanternInteractRenderer_ = (MeshRenderer)info.renderer;
+				lanternInteractRenderer_ = (MeshRenderer)child.renderer;
 				lanternInteractRenderer_.enabled = false;
 			}
 		}
@@ -614,13 +613,11 @@ public class CharController : MonoBehaviour {
 			EnemyTarget enemyType = enemyList_[x] as EnemyTarget;
 			if(enemyType && enemyType.ableToAttack_ && enemyType.incomingHitToPlayer_)
 			{
-				GameObject enemyGameObj = enemyType.gameObject;
-
 				dodgeEnemyList_.Add(enemyType.gameObject);
 				
 				// Enemies that are about to land a hit stop colliding with the player for the
 				// roll. DodgeExit turns this back on using dodgeEnemyList_.
-				Physics.IgnoreCollision(collider, enemyGameObj.collider, true);
+				Physics.IgnoreCollision(collider, enemyType.gameObject.collider, true);
 				
 			}
 			
@@ -923,13 +920,13 @@ public class CharController : MonoBehaviour {
 				Vector3 distToEnemy = dirToEnemy;
 				dirToEnemy.Normalize();
 				
-				float dotVec = Vector3.Dot(dirToEnemy, aimVec);
+				float aimDot = Vector3.Dot(dirToEnemy, aimVec);
 				
-				if(dotVec > 1)
+				if(aimDot > 1)
 					continue;
 				
 				
-				if(dotVec > enemyAimAngle_) //possible target
+				if(aimDot > enemyAimAngle_) //possible target
 				{
 					float distMag = distToEnemy.magnitude;
 					
@@ -943,7 +940,7 @@ public class CharController : MonoBehaviour {
 						// This maps a dot product in (enemyAimAngle_, 1] onto (0, 1]. For example,
 						// a cone of 0.8 and a dot of 0.9 give 0.5. A cone of exactly 1 divides by
 						// zero.
-						float anglePriority = (dotVec - enemyAimAngle_) * (1 / (1 - enemyAimAngle_));
+						float anglePriority = (aimDot - enemyAimAngle_) * (1 / (1 - enemyAimAngle_));
 						
 						// Distance and angle are blended by enemyAnglePriorityFactor_, and then
 						// the enemy's own threat is added on top without any scaling. For example,
@@ -1192,9 +1189,9 @@ public class CharController : MonoBehaviour {
 			{
 				arrow.currEnemyTrans_ = currEnemyTrans_;
 				
-				Vector3 arrowDirTemp = (CalcEnemyTargetPosition(currEnemyTrans_) - arrowSpawnerTrans_.position);
+				Vector3 arrowToTarget = (CalcEnemyTargetPosition(currEnemyTrans_) - arrowSpawnerTrans_.position);
 				
-				arrow.distFromTarget_ = arrowDirTemp.magnitude;
+				arrow.distFromTarget_ = arrowToTarget.magnitude;
 				arrow.startingRotation_ = shotTrans.rotation;
 				// Flight time is the straight-line distance divided by the arrow speed.
 				arrow.totalTime_ = arrow.distFromTarget_ / arrow.speed_;
