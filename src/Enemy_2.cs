@@ -116,28 +116,28 @@ public class Enemy_2 : MonoBehaviour
         rigidbody.freezeRotation = true;
         originalDrag_ = rigidbody.drag;
 
-        Component[] tempArray;
+        Component[] children;
         // Looks up child objects by exact name; if none is named SFXManager or Yu, later calls on
         // sounds_ or anim_ will fail.
-        tempArray = gameObject.GetComponentsInChildren(typeof(Transform));
-        for (int i = 0, l = tempArray.Length; i < l; ++i)
+        children = gameObject.GetComponentsInChildren(typeof(Transform));
+        for (int i = 0, l = children.Length; i < l; ++i)
         {
             // Find the sounds
-            if (tempArray[i].name == "SFXManager")
+            if (children[i].name == "SFXManager")
             {
-                sounds_ = tempArray[i].GetComponent("SFXManager") as SFXManager;
+                sounds_ = children[i].GetComponent("SFXManager") as SFXManager;
             }
 
             // Retrieve Animator
-            if (tempArray[i].name == "Yu")
+            if (children[i].name == "Yu")
             {
-                anim_ = tempArray[i].GetComponent(typeof(Animator)) as Animator;
+                anim_ = children[i].GetComponent(typeof(Animator)) as Animator;
             }
 
             // Retrieve Weakspot GameObject
-            if (tempArray[i].name == "WeakSpot")
+            if (children[i].name == "WeakSpot")
             {
-                weakSpot_ = tempArray[i].gameObject;
+                weakSpot_ = children[i].gameObject;
             }
         }
 	}
@@ -313,7 +313,6 @@ public class Enemy_2 : MonoBehaviour
 
         bool blocked = false;
         RaycastHit hit = new RaycastHit();
-        Vector3 direction = playerPos - transform.position;
         if (engageDist_ > float.Epsilon)
             Physics.Linecast(transform.position, playerPos, out hit);
 
@@ -400,9 +399,9 @@ public class Enemy_2 : MonoBehaviour
 
     public virtual void AttackChargeUpdate()
     {
-        Vector3 vel = attackPosition_ - transform.position;
-        float dist = vel.magnitude;
-        vel.Normalize();
+        Vector3 toAttackPos = attackPosition_ - transform.position;
+        float dist = toAttackPos.magnitude;
+        toAttackPos.Normalize();
 
         // The homing factor ramps the turn toward the player's live position; past 0.95 it snaps
         // and locks on facing the target.
@@ -689,9 +688,9 @@ public class Enemy_2 : MonoBehaviour
         // Shoot fireball
         Transform fireball = Instantiate(prefabFireball_, transform.position, Quaternion.Euler(0f, 0f, 0f)) as Transform;
         GameObject fireballObj = fireball.gameObject;
-        Projectile_Enemy projectileE = fireballObj.GetComponent("Projectile_Enemy") as Projectile_Enemy;
-        projectileE.enemyTrans_ = transform;
-        projectileE.knockDown_ = fireballKnockDown_;
+        Projectile_Enemy projectileEnemy = fireballObj.GetComponent("Projectile_Enemy") as Projectile_Enemy;
+        projectileEnemy.enemyTrans_ = transform;
+        projectileEnemy.knockDown_ = fireballKnockDown_;
 
 
         // Look at player
