@@ -424,17 +424,17 @@ public class Enemy_1 : MonoBehaviour {
 		
 		RaycastHit hit = new RaycastHit();
 		
-		Vector3 engagePos = playerPos - this.transform.position;
+		Vector3 toPlayer = playerPos - this.transform.position;
 		// FIX: if setting is exactly 0, it will hit everything
 		if(engageDist_ > float.Epsilon)
-			Physics.Raycast(this.transform.position, engagePos, out hit, engageDist_, 9);
+			Physics.Raycast(this.transform.position, toPlayer, out hit, engageDist_, 9);
 		
 		// With engageDist_ at zero no ray is cast, hit keeps a null collider, and only the
 		// distance check decides.
 		if(hit.collider && hit.collider.tag != "CollisionPlayerOnly" && hit.collider.tag != "Player")
 			ignoreEngageCheckCollWithWall = true;
 		
-		if(!ignoreEngageCheckCollWithWall && engagePos.magnitude < engageDist_ &&
+		if(!ignoreEngageCheckCollWithWall && toPlayer.magnitude < engageDist_ &&
 		!playerController_.GotHit() && attackCooldownTimer_ < 0)
 			fsm_.ChangeState(EngageState);
 		
@@ -530,10 +530,10 @@ public class Enemy_1 : MonoBehaviour {
 		
 		RaycastHit hit = new RaycastHit();
 		
-		Vector3 engagePos = playerPos - this.transform.position;
+		Vector3 toPlayer = playerPos - this.transform.position;
 		// FIX: if setting is exactly 0, it will hit everything
 		if(engageDist_ > float.Epsilon)
-			Physics.Raycast(this.transform.position, engagePos, out hit, engageDist_, 9);
+			Physics.Raycast(this.transform.position, toPlayer, out hit, engageDist_, 9);
 		
 		// A blocking hit here makes the enemy disengage rather than charge once it is within
 		// attack range.
