@@ -56,7 +56,6 @@ public class PatrolWander : MonoBehaviour
 			rot.z = 0;
 			transform.rotation = rot;
 		}
-		var controller = GetComponent(typeof(CharacterController)) as CharacterController;
 		var dirToReturnPoint = startPos_ - transform.position;
 		var dist = dirToReturnPoint.magnitude;
 		
