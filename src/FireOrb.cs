@@ -91,8 +91,8 @@ public class FireOrb : MonoBehaviour
     /// </summary>
     public virtual void CollectChase()
     {
-        Vector3 targetPos = lanternPt.position - transform.position;
-        Quaternion targetRot = Quaternion.LookRotation(targetPos, transform.up);
+        Vector3 lookDir = lanternPt.position - transform.position;
+        Quaternion targetRot = Quaternion.LookRotation(lookDir, transform.up);
         transform.rotation = Quaternion.Slerp(transform.rotation, targetRot, currAcc);
         rigidbody.velocity = transform.forward * collectionSpeed;
 

@@ -122,8 +122,8 @@ public class SpawnMinionFireOrb : MonoBehaviour {
 	{
 		// move towards end pt
 		
-		Vector3 lookPt = endPt - transform.position;	// rotate towards endPt
-		Quaternion look = Quaternion.LookRotation(lookPt, transform.up);
+		Vector3 lookDir = endPt - transform.position;	// rotate towards endPt
+		Quaternion look = Quaternion.LookRotation(lookDir, transform.up);
 		// currAcc is the Slerp fraction. Near 0 the orb turns slowly, and at 1 it faces endPt at
 		// once.
 		transform.rotation = Quaternion.Slerp(transform.rotation, look, currAcc);
